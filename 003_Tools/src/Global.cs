@@ -95,7 +95,7 @@ namespace Tools
         }
       
         // These values are the name of all the supported table that need special action when one of them is deleted or updated
-        public static string[] StockTable { get; } = { "Stock", "BL", "BOMorder", "MFGOrder" };
+        public static string[] StockTable { get; } = { "Stock", "BL", "BOMorder", "MFGorder" };
 
         // These values are used to know how many message detail is opened to not overflow the visibility of content
         public static int MessageDetailsOpened { get; private set; } = 0;

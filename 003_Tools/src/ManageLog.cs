@@ -164,7 +164,7 @@ namespace Tools
         /// </summary>
         /// <param name="x_strAction">Action of the log</param>
         /// <param name="x_strData">Data of the log</param>
-        public static void SetLog(string x_strAction, string[] x_strData)
+        public static void SetLog(string x_strAction, params string[] x_strData)
         {
             MySQLRequestCreator l_MySQLRequestCreator = new MySQLRequestCreator();
             List<string> l_strColumnValue = new List<string>();
@@ -698,5 +698,25 @@ namespace Tools
         }
 
         #endregion
+    }
+
+    /// <summary>
+    /// A table watched by the log
+    /// </summary>
+    public class TSetLog
+    {
+        public string TableName { get; set; }
+        /// <summary>
+        /// Fields whose update is logged ("*": any field)
+        /// </summary>
+        public string[] FirstField { get; set; }
+        /// <summary>
+        /// Primary key, fields separated by ';'
+        /// </summary>
+        public string PrimaryKey { get; set; }
+        /// <summary>
+        /// Fields written in the log comments
+        /// </summary>
+        public string[] WatchInsertString { get; set; }
     }
 }

@@ -600,7 +600,7 @@ namespace Tools
         }
 
         //Return a condition when all field are valid at the same time (AND condition)
-        public string CreateCondition(string x_strTable, string[] x_strCondition)
+        public string CreateCondition(string x_strTable, params string[] x_strCondition)
         {
             string l_strCondition = "";
             for (int i = 0; i < x_strCondition.Length; i++)
@@ -644,7 +644,7 @@ namespace Tools
             }
             return (l_strCondition.TrimEnd(new char[] { }).TrimEnd(l_cTrimEnd).TrimEnd(new char[] { }));
         }
-        public string CreateCondition(Condition[] x_Condition)
+        public string CreateCondition(params Condition[] x_Condition)
         {
             return (CreateCondition(x_Condition, true));
         }

@@ -150,6 +150,12 @@ namespace Tools
         public ErrorType TErrorBOM { get; set; }
     }
 
+    /// <summary>
+    /// Result of a BOM import/export: NoError, Warning, Error (also the level of a CheckInfoPN),
+    /// OK, KO or cancel
+    /// </summary>
+    public enum ErrorType { NoError, Warning, Error, OK, KO, cancel }
+
     public class SqlListParameters
     {
         public ParamsSqlList SqlList { get; set; }

@@ -75,7 +75,7 @@ namespace Tools
                                 TableName1 = PartNumber.DataTableName,
                                 TableName2 = Case.DataTableName,
                                 Field1 = PartNumber.Case,
-                                Field2 = Case.Case} },
+                                Field2 = Case.CaseField} },
                         m_RequestCreator.CreateCondition(PartNumber.DataTableName, PartNumber.PartNumberField, x_strPartNumber)), ManageDataBase.Access.Read);
             return dtDatasheetPath.Rows.Count > 0 ? dtDatasheetPath.Rows[0][Case.Image].ToString() : "";
         }
@@ -88,7 +88,7 @@ namespace Tools
         {
             DataTable dtDatasheetPath = m_ConnectedDataBase.SendRequest(m_RequestCreator.SelectInTable(Case.DataTableName,
                         new string[] { Case.Image },
-                        m_RequestCreator.CreateCondition(Case.DataTableName, Case.Case, x_strCase)), ManageDataBase.Access.ForceRead);
+                        m_RequestCreator.CreateCondition(Case.DataTableName, Case.CaseField, x_strCase)), ManageDataBase.Access.ForceRead);
             return dtDatasheetPath.Rows.Count > 0 ? dtDatasheetPath.Rows[0][Case.Image].ToString() : "";
             
         }
@@ -113,7 +113,7 @@ namespace Tools
             DataTable dtDatasheetPath = m_ConnectedDataBase.SendRequest(
                 m_RequestCreator.SelectInTable(Case.DataTableName,
                 new string[] { Case.PDF, Case.PDF2, Case.PDF3 },
-                m_RequestCreator.CreateCondition(Case.DataTableName,Case.Case, x_strCase)), ManageDataBase.Access.ForceRead);
+                m_RequestCreator.CreateCondition(Case.DataTableName,Case.CaseField, x_strCase)), ManageDataBase.Access.ForceRead);
 
             List<string> lstPaths = new List<string>();
             for (int i = 0; i < dtDatasheetPath.Columns.Count; i++)
@@ -134,7 +134,7 @@ namespace Tools
             DataTable dtDataCase = m_ConnectedDataBase.SendRequest(
                 m_RequestCreator.SelectInTable(Case.DataTableName,
                 new string[] { x_strField },
-                m_RequestCreator.CreateCondition(Case.DataTableName, Case.Case, x_strCase)), ManageDataBase.Access.Read);
+                m_RequestCreator.CreateCondition(Case.DataTableName, Case.CaseField, x_strCase)), ManageDataBase.Access.Read);
 
             return dtDataCase.Rows.Count > 0 ? dtDataCase.Rows[0][x_strField].ToString() : "";
         }
@@ -849,7 +849,7 @@ namespace Tools
                             Field1 = MFGorder.Type, 
                             TableName2 = TypeMFGOrder.DataTableName, 
                             Field2 = TypeMFGOrder.ID} }),
-                    m_RequestCreator.CreateCondition(MFGorder.DataTableName, MFGorder.MfgOrder, x_strMFGorder)), ManageDataBase.Access.Read);
+                    m_RequestCreator.CreateCondition(MFGorder.DataTableName, MFGorder.MfgOrder, x_strMFGorder), ""), ManageDataBase.Access.Read);
             return dtMFGorder.Rows.Count > 0 ? dtMFGorder.Rows[0][0].ToString() : "";
         }
         /// <summary>
@@ -870,7 +870,7 @@ namespace Tools
                             Field1 = MFGorder.MfgID, 
                             TableName2 = Manufacturer.DataTableName, 
                             Field2 = Manufacturer.ID } }),
-                    m_RequestCreator.CreateCondition(MFGorder.DataTableName, MFGorder.MfgOrder, x_strMFGorder)), ManageDataBase.Access.Read);
+                    m_RequestCreator.CreateCondition(MFGorder.DataTableName, MFGorder.MfgOrder, x_strMFGorder), ""), ManageDataBase.Access.Read);
             return dtMFGorder.Rows.Count > 0 ? dtMFGorder.Rows[0][0].ToString() : "";
         }
         /// <summary>
@@ -1109,7 +1109,7 @@ namespace Tools
                     Field1 = MFGorder.PCBA, 
                     TableName2 = PCBAssembly.DataTableName, 
                     Field2 = PCBAssembly.PCB } }),
-            m_RequestCreator.CreateCondition(BL.DataTableName, BL.DNNumber, x_strDN)));
+            m_RequestCreator.CreateCondition(BL.DataTableName, BL.DNNumber, x_strDN), ""));
             return dtResult.Rows.Count > 0 ? dtResult.Rows[0][0].ToString() : "";
         }
 

@@ -1169,7 +1169,7 @@ namespace Tools
                 l_PossibleValue[i].TableName = x_strTable;
                 l_PossibleValue[i].Field = l_SQLResult.Rows[i][0].ToString();
                 // tinyint(1) columns are treated as boolean and shown as a boolean input.
-                l_PossibleValue[i].TType = x_ConnectedDataBase.TypeField(l_PossibleValue[i].TableName, l_PossibleValue[i].Field) == "tinyint(1)" ? ParamsTextBox.TypeTextBox.Bool : ParamsTextBox.TypeTextBox.Simple;
+                l_PossibleValue[i].TType = x_ConnectedDataBase.TypeField(l_PossibleValue[i].TableName, l_PossibleValue[i].Field) == "tinyint(1)" ? ParamsTextBox.TypeTextBox.SmartCheckBox : ParamsTextBox.TypeTextBox.SmartTextBox;
                 l_PossibleValue[i].Descritpion = "";
                 l_PossibleValue[i].Enabled = true;
                 l_PossibleValue[i].SpaceLbTb = 0;
