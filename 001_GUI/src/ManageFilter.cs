@@ -85,19 +85,19 @@ namespace GUI
                 m_TType[i] = m_TextBoxAssociation[i].TType;
                 switch (m_TType[i])
                 {
-                    case ParamsTextBox.TypeTextBox.Text:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         InitSearchBox(iIndexInputTb, m_TextBoxAssociation[i]);
                         // TabIndex takes the overall field index so tabbing follows field order
                         // across the three lists, not list by list.
                         m_aInputTextBox[iIndexInputTb].TabIndex = i;
                         ++iIndexInputTb;
                         break;
-                    case ParamsTextBox.TypeTextBox.List:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         InitSearchList(iIndexList, m_TextBoxAssociation[i]);
                         m_aSearchList[iIndexList].TabIndex = i;
                         ++iIndexList;
                         break;
-                    case ParamsTextBox.TypeTextBox.CheckBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         InitCheckBox(iIndexCb, m_TextBoxAssociation[i]);
                         m_aSmartCheckBox[iIndexCb].TabIndex = i;
                         ++iIndexCb;
@@ -301,13 +301,13 @@ namespace GUI
             {
                 switch(m_TextBoxAssociation[i].TType)
                 {
-                    case ParamsTextBox.TypeTextBox.Text:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         ++iIndexInputTb;
                         break;
-                    case ParamsTextBox.TypeTextBox.List:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         ++iIndexList;
                         break;
-                    case ParamsTextBox.TypeTextBox.CheckBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         ++iIndexCb;
                         break;
                     default:
@@ -317,13 +317,13 @@ namespace GUI
             }
             switch(m_TextBoxAssociation[x_iIndexTextBoxAssociation].TType)
             {
-                case ParamsTextBox.TypeTextBox.Text:
+                case ParamsTextBox.TypeTextBox.SmartTextBox:
                     iRet = iIndexInputTb;
                     break;
-                case ParamsTextBox.TypeTextBox.List:
+                case ParamsTextBox.TypeTextBox.SmartList:
                     iRet = iIndexList;
                     break;
-                case ParamsTextBox.TypeTextBox.CheckBox:
+                case ParamsTextBox.TypeTextBox.SmartCheckBox:
                     iRet = iIndexCb;
                     break;
                 default:
@@ -344,13 +344,13 @@ namespace GUI
             {
                 switch (m_TextBoxAssociation[i].TType)
                 {
-                    case ParamsTextBox.TypeTextBox.Text:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         iIndexInputTb++;
                         break;
-                    case ParamsTextBox.TypeTextBox.List:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         iIndexList++;
                         break;
-                    case ParamsTextBox.TypeTextBox.CheckBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         iIndexCb++;
                         break;
                     default:
@@ -362,15 +362,15 @@ namespace GUI
             // to refresh the combined filter.
             switch (m_TextBoxAssociation[x_iIndexTextBox].TType)
             {
-                case ParamsTextBox.TypeTextBox.Text:
+                case ParamsTextBox.TypeTextBox.SmartTextBox:
                     m_aInputTextBox[iIndexInputTb].m_InputTextBox = x_strValue;
                     m_aInputTextBox[iIndexInputTb].SetCondition();
                     break;
-                case ParamsTextBox.TypeTextBox.List:
+                case ParamsTextBox.TypeTextBox.SmartList:
                     m_aSearchList[iIndexList].m_InputList = x_strValue;
                     m_aSearchList[iIndexList].SetCondition();
                     break;
-                case ParamsTextBox.TypeTextBox.CheckBox:
+                case ParamsTextBox.TypeTextBox.SmartCheckBox:
                     m_aSmartCheckBox[iIndexCb].m_InputCheckBox = x_strValue;
                     m_aSmartCheckBox[iIndexCb].SetCondition();
                     break;
@@ -390,13 +390,13 @@ namespace GUI
             {
                 switch (m_TextBoxAssociation[i].TType)
                 {
-                    case ParamsTextBox.TypeTextBox.Text:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         iIndexInputTb++;
                         break;
-                    case ParamsTextBox.TypeTextBox.List:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         iIndexList++;
                         break;
-                    case ParamsTextBox.TypeTextBox.CheckBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         iIndexCb++;
                         break;
                     default:
@@ -406,13 +406,13 @@ namespace GUI
             }
             switch (m_TextBoxAssociation[x_iIndexTextBox].TType)
             {
-                case ParamsTextBox.TypeTextBox.Text:
+                case ParamsTextBox.TypeTextBox.SmartTextBox:
                     strRet = m_aInputTextBox[iIndexInputTb].m_InputTextBox;
                     break;
-                case ParamsTextBox.TypeTextBox.List:
+                case ParamsTextBox.TypeTextBox.SmartList:
                     strRet = m_aSearchList[iIndexList].m_InputList;
                     break;
-                case ParamsTextBox.TypeTextBox.CheckBox:
+                case ParamsTextBox.TypeTextBox.SmartCheckBox:
                     strRet = m_aSmartCheckBox[iIndexCb].m_InputCheckBox;
                     break;
             }
@@ -440,13 +440,13 @@ namespace GUI
             {
                 switch (m_TextBoxAssociation[i].TType)
                 {
-                    case ParamsTextBox.TypeTextBox.Text:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         iIndexInputTb++;
                         break;
-                    case ParamsTextBox.TypeTextBox.List:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         iIndexList++;
                         break;
-                    case ParamsTextBox.TypeTextBox.CheckBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         iIndexCb++;
                         break;
                     default:
@@ -456,13 +456,13 @@ namespace GUI
             }
             switch (m_TextBoxAssociation[x_iIndexTextBox].TType)
             {
-                case ParamsTextBox.TypeTextBox.Text:
+                case ParamsTextBox.TypeTextBox.SmartTextBox:
                     m_aInputTextBox[iIndexInputTb].Enabled = l_bEnable;
                     break;
-                case ParamsTextBox.TypeTextBox.List:
+                case ParamsTextBox.TypeTextBox.SmartList:
                     m_aSearchList[iIndexList].Enabled = l_bEnable;
                     break;
-                case ParamsTextBox.TypeTextBox.CheckBox:
+                case ParamsTextBox.TypeTextBox.SmartCheckBox:
                     m_aSmartCheckBox[iIndexCb].Enabled = l_bEnable;
                     break;
             }
@@ -476,13 +476,13 @@ namespace GUI
             {
                 switch (m_TextBoxAssociation[i].TType)
                 {
-                    case ParamsTextBox.TypeTextBox.Text:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         iIndexInputTb++;
                         break;
-                    case ParamsTextBox.TypeTextBox.List:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         iIndexList++;
                         break;
-                    case ParamsTextBox.TypeTextBox.CheckBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         iIndexCb++;
                         break;
                     default:
@@ -493,12 +493,12 @@ namespace GUI
             // Only drop-down lists have data to reload; text and check box fields are ignored.
             switch (m_TextBoxAssociation[x_iIndexTextBox].TType)
             {
-                case ParamsTextBox.TypeTextBox.Text:
+                case ParamsTextBox.TypeTextBox.SmartTextBox:
                     break;
-                case ParamsTextBox.TypeTextBox.List:
+                case ParamsTextBox.TypeTextBox.SmartList:
                     m_aSearchList[iIndexList].RefreshList();
                     break;
-                case ParamsTextBox.TypeTextBox.CheckBox:
+                case ParamsTextBox.TypeTextBox.SmartCheckBox:
                     break;
             }
         }
@@ -610,13 +610,13 @@ namespace GUI
                     // one, so rows line up only when the controls share one height.
                     switch (m_TType[i])
                     {
-                        case ParamsTextBox.TypeTextBox.Text:
+                        case ParamsTextBox.TypeTextBox.SmartTextBox:
                             y += m_aInputTextBox[iIndexInputTB].Height + m_Params.VerticalSpace;
                             break;
-                        case ParamsTextBox.TypeTextBox.List:
+                        case ParamsTextBox.TypeTextBox.SmartList:
                             y += m_aSearchList[iIndexList].Height + m_Params.VerticalSpace;              
                             break;
-                        case ParamsTextBox.TypeTextBox.CheckBox:
+                        case ParamsTextBox.TypeTextBox.SmartCheckBox:
                             y += m_aSmartCheckBox[iIndexCb].Height + m_Params.VerticalSpace;
                             break;
                         default:
@@ -626,7 +626,7 @@ namespace GUI
                 }
                 switch (m_TType[i])
                 {
-                    case ParamsTextBox.TypeTextBox.Text:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         m_aInputTextBox[iIndexInputTB].Size = new Size(m_Params.WidthColumn[iColumn] - m_Params.HorizontalSpace, m_aInputTextBox[iIndexInputTB].Size.Height);  //We dimension this object
                         // Fields in the last column lose an extra HorizontalSpace so they do not
                         // reach the right edge; the test uses the first field index of that
@@ -636,7 +636,7 @@ namespace GUI
                         m_aInputTextBox[iIndexInputTB].Location = new Point(x, y);   //Set control location
                         ++iIndexInputTB;                      //Increment current index
                         break;
-                    case ParamsTextBox.TypeTextBox.List:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         m_aSearchList[iIndexList].Size = new Size(m_Params.WidthColumn[iColumn] - m_Params.HorizontalSpace, m_aSearchList[iIndexList].Size.Height);  //We dimension this object
                         //Adust position for last column object
                         m_aSearchList[iIndexList].Size -= i >= (m_Params.NbColumn - 1) * iNbLinesPerColumn ? new Size(m_Params.HorizontalSpace, 0) : new Size(0, 0);  //remove the extend space to last line
@@ -644,7 +644,7 @@ namespace GUI
                         m_aSearchList[iIndexList].Location = new Point(x, y);   //Set control location
                         ++iIndexList;                                                 //Increment current index
                         break;
-                    case ParamsTextBox.TypeTextBox.CheckBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         m_aSmartCheckBox[iIndexCb].Size = new Size(m_Params.WidthColumn[iColumn] - m_Params.HorizontalSpace, m_aSmartCheckBox[iIndexCb].Size.Height);
                         m_aSmartCheckBox[iIndexCb].Size -= i >= (m_Params.NbColumn - 1) * iNbLinesPerColumn ? new Size(m_Params.HorizontalSpace, 0) : new Size(0, 0);
                         m_aSmartCheckBox[iIndexCb].ResizeAuto();
@@ -676,7 +676,7 @@ namespace GUI
                 {
                     switch (m_TextBoxAssociation[i].TType)
                     {
-                        case ParamsTextBox.TypeTextBox.Text:
+                        case ParamsTextBox.TypeTextBox.SmartTextBox:
                             ++iIndexInputTB;
                             // Only fields inside the column count toward the widest label; earlier
                             // ones only advance the counters.
@@ -685,14 +685,14 @@ namespace GUI
                                 iIndexMaxWidht = m_aInputTextBox[iIndexInputTB].m_iWidthLB;
                             }
                             break;
-                        case ParamsTextBox.TypeTextBox.List:
+                        case ParamsTextBox.TypeTextBox.SmartList:
                             ++iIndexSearchTb;
                             if (m_aSearchList[iIndexSearchTb].m_iWidthLB > iIndexMaxWidht && i >= iIndexResizeTextBox)
                             {
                                 iIndexMaxWidht = m_aSearchList[iIndexSearchTb].m_iWidthLB;
                             }
                             break;
-                        case ParamsTextBox.TypeTextBox.CheckBox:
+                        case ParamsTextBox.TypeTextBox.SmartCheckBox:
                             break;
                         default:
                             MessageBox.Show("Error switch l296 ManaFilter.cs");
@@ -710,16 +710,16 @@ namespace GUI
                 {
                     switch (m_TextBoxAssociation[i].TType)
                     {
-                        case ParamsTextBox.TypeTextBox.Text:
+                        case ParamsTextBox.TypeTextBox.SmartTextBox:
                             m_aInputTextBox[iIndexInputTB].m_Params.SpaceLbTb = iIndexMaxWidht - m_aInputTextBox[iIndexInputTB].m_iWidthLB;
                             iIndexInputTB--;
 
                             break;
-                        case ParamsTextBox.TypeTextBox.List:
+                        case ParamsTextBox.TypeTextBox.SmartList:
                             m_aSearchList[iIndexSearchTb].m_Params.SpaceLbTb = iIndexMaxWidht - m_aSearchList[iIndexSearchTb].m_iWidthLB;
                             iIndexSearchTb--;
                             break;
-                        case ParamsTextBox.TypeTextBox.CheckBox:
+                        case ParamsTextBox.TypeTextBox.SmartCheckBox:
                             break;
                         default:
                             MessageBox.Show("Error switch l312 ManaFilter.cs");
@@ -749,26 +749,26 @@ namespace GUI
             {
                 switch (m_TextBoxAssociation[i].TType)
                 {
-                    case ParamsTextBox.TypeTextBox.Text:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         ++iIndexInputTB;
                         break;
-                    case ParamsTextBox.TypeTextBox.List:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         ++iIndexSearchTb;
                         break;
-                    case ParamsTextBox.TypeTextBox.CheckBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         ++iIndexCb;
                         break;
                 }
             }
             switch (m_TextBoxAssociation[x_iIndex].TType)
             {
-                case ParamsTextBox.TypeTextBox.Text:
+                case ParamsTextBox.TypeTextBox.SmartTextBox:
                     cPoint = new Point(m_aInputTextBox[iIndexInputTB].m_iWidthLB + m_aInputTextBox[iIndexInputTB].m_Params.SpaceLbTb + m_aInputTextBox[iIndexInputTB].Location.X, m_aInputTextBox[iIndexInputTB].Location.Y + (m_aInputTextBox[iIndexInputTB].Size.Height - m_aInputTextBox[iIndexInputTB].m_iHeightTB) / 2);
                     break;
-                case ParamsTextBox.TypeTextBox.List:
+                case ParamsTextBox.TypeTextBox.SmartList:
                     cPoint = new Point(m_aSearchList[iIndexSearchTb].m_iWidthLB + m_aSearchList[iIndexSearchTb].m_Params.SpaceLbTb + m_aSearchList[iIndexSearchTb].Location.X, m_aSearchList[iIndexSearchTb].Location.Y + (m_aSearchList[iIndexSearchTb].Size.Height - m_aSearchList[iIndexSearchTb].m_iHeightTB) / 2);
                     break;
-                case ParamsTextBox.TypeTextBox.CheckBox:
+                case ParamsTextBox.TypeTextBox.SmartCheckBox:
                     break;
                 default:
                     MessageBox.Show("Error switch ManageFilter.cs l539");
@@ -790,26 +790,26 @@ namespace GUI
             {
                 switch (m_TextBoxAssociation[i].TType)
                 {
-                    case ParamsTextBox.TypeTextBox.Text:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         ++iIndexInputTB;
                         break;
-                    case ParamsTextBox.TypeTextBox.List:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         ++iIndexSearchTb;
                         break;
-                    case ParamsTextBox.TypeTextBox.CheckBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         ++iIndexCb;
                         break;
                 }
             }
             switch (m_TextBoxAssociation[x_iIndex].TType)
             {
-                case ParamsTextBox.TypeTextBox.Text:
+                case ParamsTextBox.TypeTextBox.SmartTextBox:
                     iRet = m_aInputTextBox[iIndexInputTB].m_iWidthLB;
                     break;
-                case ParamsTextBox.TypeTextBox.List:
+                case ParamsTextBox.TypeTextBox.SmartList:
                     iRet = m_aSearchList[iIndexSearchTb].m_iWidthLB;
                     break;
-                case ParamsTextBox.TypeTextBox.CheckBox:
+                case ParamsTextBox.TypeTextBox.SmartCheckBox:
                     iRet = m_aSmartCheckBox[iIndexCb].Size.Width;
                     break;
                 default:

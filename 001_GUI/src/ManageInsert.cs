@@ -86,13 +86,13 @@ namespace GUI
             {
                 switch (m_TextBoxAssociation[i].TType)
                 {
-                    case ParamsTextBox.TypeTextBox.Text:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         ++iIndexInputTB;
                         break;
-                    case ParamsTextBox.TypeTextBox.List:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         ++iIndexSerachBox;
                         break;
-                    case ParamsTextBox.TypeTextBox.CheckBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         ++iIndexCb;
                         break;
                     default:
@@ -103,13 +103,13 @@ namespace GUI
             }
             switch (m_TextBoxAssociation[x_iIndex].TType)
             {
-                case ParamsTextBox.TypeTextBox.Text:
+                case ParamsTextBox.TypeTextBox.SmartTextBox:
                     m_aInputTextBox[iIndexInputTB].ReadOnly();
                     break;
-                case ParamsTextBox.TypeTextBox.List:
+                case ParamsTextBox.TypeTextBox.SmartList:
                     m_aSearchList[iIndexSerachBox].ReadOnly();
                     break;
-                case ParamsTextBox.TypeTextBox.CheckBox:
+                case ParamsTextBox.TypeTextBox.SmartCheckBox:
                     m_aSmartCheckBox[iIndexCb].ReadOnly();
                     break;
                 default:

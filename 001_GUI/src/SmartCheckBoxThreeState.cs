@@ -94,7 +94,7 @@ namespace GUI
 
             switch (m_Params.TFonction)
             {
-                case ParamsTextBox.Fonction.Condition:
+                case ParamsTextBox.Fonction.Search:
                     m_CheckBox.ThreeState = true;
                     m_CheckBox.CheckState = CheckState.Indeterminate;
                     break;
@@ -133,7 +133,7 @@ namespace GUI
             {
                 switch (m_Params.TFonction)
                 {
-                    case ParamsTextBox.Fonction.Condition:
+                    case ParamsTextBox.Fonction.Search:
                         m_strCondition = m_RequestCreator.CreateCondition(m_Params.TableName, m_Params.Field, m_InputCheckBox);
                         break;
                     case ParamsTextBox.Fonction.Insert:

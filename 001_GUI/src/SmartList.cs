@@ -71,7 +71,7 @@ namespace GUI
 
             switch (m_Params.TFonction)
             {
-                case ParamsTextBox.Fonction.Condition:
+                case ParamsTextBox.Fonction.Search:
                     m_Style = ComboBoxStyle.DropDown;
                     break;
                 case ParamsTextBox.Fonction.Insert:
@@ -137,7 +137,7 @@ namespace GUI
 
             switch (m_Params.TFonction)
             {
-                case ParamsTextBox.Fonction.Condition:
+                case ParamsTextBox.Fonction.Search:
                     break;
                 case ParamsTextBox.Fonction.Insert:
                     if (!m_DropDownList.Items.Contains(m_InputList))
@@ -173,7 +173,7 @@ namespace GUI
                 input.Add(dt.Rows[i][m_Params.Field].ToString());
             }
 
-            if(!bEmpty && m_Params.TFonction == ParamsTextBox.Fonction.Condition)
+            if(!bEmpty && m_Params.TFonction == ParamsTextBox.Fonction.Search)
             {
                 input.Add("");
             }
@@ -209,7 +209,7 @@ namespace GUI
             {
                 switch (m_Params.TFonction)
                 {
-                    case ParamsTextBox.Fonction.Condition:
+                    case ParamsTextBox.Fonction.Search:
                         m_strCondition = m_RequestCreator.CreateCondition(m_Params.TableName, m_Params.Field, m_DropDownList.Text);
                         break;
                     case ParamsTextBox.Fonction.Insert:

@@ -139,7 +139,7 @@ namespace GUI
         }
         public void CheckAndReplaceGhostChar()
         {
-            if (m_Params.TFonction == Tools.ParamsTextBox.Fonction.TEXT)
+            if (m_Params.TFonction == Tools.ParamsTextBox.Fonction.Insert)
             {
                 if (Tools.Utils.CheckForGhostChar(m_InputTextBox))
                 {
@@ -158,7 +158,7 @@ namespace GUI
         }
         public void SetDefaultValue()
         {
-            if(m_Params.TFonction== Tools.ParamsTextBox.Fonction.TEXT)
+            if(m_Params.TFonction== Tools.ParamsTextBox.Fonction.Insert)
             {
                 m_InputTextBox = m_Params.DefaultValue;
             }
@@ -184,10 +184,10 @@ namespace GUI
             {
                 switch (m_Params.TFonction)
                 {
-                    case Tools.ParamsTextBox.Fonction.FIELD:
+                    case Tools.ParamsTextBox.Fonction.Search:
                         m_strCondition = m_RequestCreator.CreateCondition(m_Params.TableName, m_Params.Field.Replace('\n', ' '), m_InputTextBox);
                         break;
-                    case Tools.ParamsTextBox.Fonction.TEXT:
+                    case Tools.ParamsTextBox.Fonction.Insert:
                         CheckAndReplaceGhostChar();
                         m_strCondition = string.Format("{0}={1}", m_Params.Field.Replace('\n', ' '), m_InputTextBox);
                         break;

@@ -324,7 +324,7 @@ namespace GUI
             // then both are restored once binding is done.
             m_SqlListView.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.DisableResizing;
             this.m_SqlListView.RowHeadersVisible = false;
-            m_SqlListView.DataSource = m_ConnectedDataBase.SendRequest(m_strSqlRequest, ManageDataBase.Access.READ);
+            m_SqlListView.DataSource = m_ConnectedDataBase.SendRequest(m_strSqlRequest, ManageDataBase.Access.Read);
             m_SqlListView.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.EnableResizing;
             this.m_SqlListView.RowHeadersVisible = true;
             this.OrderColumn();

@@ -261,7 +261,7 @@ namespace EPDB_GalbelorPartDataBase
             l_Params.WidthColumn = new int[] { Size.Width / 2 - 10, Size.Width / 2 - 10 };
             // One textbox per column: the count is the number of rows returned by the column
             // query.
-            l_Params.NbTextBox = m_ConnectedDataBase.SendRequest(m_RequestCreator.GetColumn(m_strTable), ManageDataBase.Access.admin).Rows.Count;
+            l_Params.NbTextBox = m_ConnectedDataBase.SendRequest(m_RequestCreator.GetColumn(m_strTable), ManageDataBase.Access.Read).Rows.Count;
             m_Params.Filter = l_Params;
         }
 
@@ -289,11 +289,11 @@ namespace EPDB_GalbelorPartDataBase
                     l_Params[i].TableName = m_strTable;
                     l_Params[i].Field = x_strField.Split('$')[0];
                     // A tinyint(1) column, the MySQL boolean form, becomes a checkbox.
-                    l_Params[i].TType = m_ConnectedDataBase.TypeField(l_Params[i].TableName, l_Params[i].Field) == "tinyint(1)" ? ParamsTextBox.TypeTextBox.checkBox : ParamsTextBox.TypeTextBox.simple;
+                    l_Params[i].TType = m_ConnectedDataBase.TypeField(l_Params[i].TableName, l_Params[i].Field) == "tinyint(1)" ? ParamsTextBox.TypeTextBox.SmartCheckBox : ParamsTextBox.TypeTextBox.SmartTextBox;
                     l_Params[i].Descritpion = x_strField.Contains('$') ? x_strField.Split('$')[1] : "";
                     l_Params[i].Enabled = l_bEnable;
                     l_Params[i].SpaceLbTb = 0;
-                    l_Params[i].TFonction = ParamsTextBox.Fonction.normal;
+                    l_Params[i].TFonction = ParamsTextBox.Fonction.Insert;
 
 
                     //Si field appartient à une clé étrangère
@@ -301,7 +301,7 @@ namespace EPDB_GalbelorPartDataBase
                     {
                         if (l_ReferenceTable.Rows[j]["Column_name"].ToString() == l_Params[i].Field)
                         {
-                            DataTable l_KeyTable = m_ConnectedDataBase.SendRequest(m_RequestCreator.GetReferenceTable(l_ReferenceTable.Rows[j]["Key_name"].ToString()), ManageDataBase.Access.read);
+                            DataTable l_KeyTable = m_ConnectedDataBase.SendRequest(m_RequestCreator.GetReferenceTable(l_ReferenceTable.Rows[j]["Key_name"].ToString()), ManageDataBase.Access.Read);
                             l_Params[i].FieldDest = l_Params[i].Field;
                             l_Params[i].TableNameDest = l_Params[i].TableName;
                             l_Params[i].TableName = l_KeyTable.Rows[0]["REFERENCED_TABLE_NAME"].ToString();
@@ -311,7 +311,7 @@ namespace EPDB_GalbelorPartDataBase
                                 l_Params[i].Field = m_ConnectedDataBase.SendRequest(m_RequestCreator.GetColumnWithoutPrimaryKey(l_Params[i].TableName)).Rows[0][0].ToString();
                             }
 
-                            l_Params[i].TType = ParamsTextBox.TypeTextBox.searchList;
+                            l_Params[i].TType = ParamsTextBox.TypeTextBox.SmartList;
                         }
                     }
                 }
@@ -385,7 +385,7 @@ namespace EPDB_GalbelorPartDataBase
                                                                               "\nThis is all the rows corresponding to the same PN in this PCB" +
                                                                               "\nOnce you choose yes you can't go back" +
                                                                               "\nDo you want to update all those rows ?",
-                                                                               m_ConnectedDataBase.SendRequest(m_RequestCreator.GetRows("BOM", l_Condition), ManageDataBase.Access.read).Rows[0][0]),
+                                                                               m_ConnectedDataBase.SendRequest(m_RequestCreator.GetRows("BOM", l_Condition), ManageDataBase.Access.Read).Rows[0][0]),
                                                                 "Multi update",
                                                                 MessageBoxButtons.YesNo,
                                                                 MessageBoxIcon.Exclamation);
@@ -470,7 +470,7 @@ namespace EPDB_GalbelorPartDataBase
             DataTable l_DataTable = m_ConnectedDataBase.SendRequest(m_RequestCreator.SelectInTable(l_strTable,
                                                                                              l_strField,
                                                                                              l_strCondition),
-                                                                ManageDataBase.Access.read);
+                                                                ManageDataBase.Access.Read);
 
             return l_DataTable.Rows.Count > 0;
 
@@ -625,15 +625,15 @@ namespace EPDB_GalbelorPartDataBase
                 // Focus goes to the first control, whatever kind it is.
                 switch (m_Insert.m_TextBoxAssociation[0].TType)
                 {
-                    case ParamsTextBox.TypeTextBox.simple:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         m_Insert.m_aInputTextBox[0].SelectAll();
                         break;
 
-                    case ParamsTextBox.TypeTextBox.searchList:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         m_Insert.m_aSearchList[0].SelectAll();
                         break;
 
-                    case ParamsTextBox.TypeTextBox.checkBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         m_Insert.m_aSmartCheckBox[0].Focus();
                         break;
 
@@ -723,7 +723,7 @@ namespace EPDB_GalbelorPartDataBase
             //Get the textbox index for textbox
             int l_iIndexField = m_Insert.GetTextBox(m_strTable, x_strField);
             // This turns the overall field index into an index among simple textboxes only.
-            int l_iIndexTB = m_Insert.GetIndexType(l_iIndexField, ParamsTextBox.TypeTextBox.simple);
+            int l_iIndexTB = m_Insert.GetIndexType(l_iIndexField, ParamsTextBox.TypeTextBox.SmartTextBox);
 
 
 
@@ -782,15 +782,15 @@ namespace EPDB_GalbelorPartDataBase
             {
                 switch (m_Insert.m_TextBoxAssociation[j].TType)
                 {
-                    case ParamsTextBox.TypeTextBox.simple:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         l_iIterator++;
                         break;
 
-                    case ParamsTextBox.TypeTextBox.searchList:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         l_iListSelectNext++;
                         break;
 
-                    case ParamsTextBox.TypeTextBox.checkBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         l_iCheckBoxState++;
                         break;
 
@@ -802,7 +802,7 @@ namespace EPDB_GalbelorPartDataBase
 
             switch (m_Insert.m_TextBoxAssociation[x_iIndex].TType)
             {
-                case ParamsTextBox.TypeTextBox.simple:
+                case ParamsTextBox.TypeTextBox.SmartTextBox:
                     l_MyFolderBrowserDialog.SelectedPath = m_Insert.m_aInputTextBox[l_iIterator].m_InputTextBox;
 
                     DialogResult l_DialogResult = l_MyFolderBrowserDialog.ShowDialog();
@@ -811,10 +811,10 @@ namespace EPDB_GalbelorPartDataBase
                         m_Insert.m_aInputTextBox[l_iIterator].m_InputTextBox = l_MyFolderBrowserDialog.SelectedPath;
                     break;
 
-                case ParamsTextBox.TypeTextBox.searchList:
+                case ParamsTextBox.TypeTextBox.SmartList:
                     break;
 
-                case ParamsTextBox.TypeTextBox.checkBox:
+                case ParamsTextBox.TypeTextBox.SmartCheckBox:
                     break;
 
                 default:
@@ -834,15 +834,15 @@ namespace EPDB_GalbelorPartDataBase
             {
                 switch (m_Insert.m_TextBoxAssociation[j].TType)
                 {
-                    case ParamsTextBox.TypeTextBox.simple:
+                    case ParamsTextBox.TypeTextBox.SmartTextBox:
                         l_iIterator++;
                         break;
 
-                    case ParamsTextBox.TypeTextBox.searchList:
+                    case ParamsTextBox.TypeTextBox.SmartList:
                         l_iListSelectNext++;
                         break;
 
-                    case ParamsTextBox.TypeTextBox.checkBox:
+                    case ParamsTextBox.TypeTextBox.SmartCheckBox:
                         l_iCheckBoxState++;
                         break;
 
@@ -854,7 +854,7 @@ namespace EPDB_GalbelorPartDataBase
 
             switch (m_Insert.m_TextBoxAssociation[x_iIndex].TType)
             {
-                case ParamsTextBox.TypeTextBox.simple:
+                case ParamsTextBox.TypeTextBox.SmartTextBox:
                     if (m_Insert.m_aInputTextBox[l_iIterator].m_InputTextBox != "")
                     {
                         // The last path segment is stripped to open in the file's folder. For
@@ -872,10 +872,10 @@ namespace EPDB_GalbelorPartDataBase
                         m_Insert.m_aInputTextBox[l_iIterator].m_InputTextBox = l_MyFileBrowserDialog.FileName;
                     break;
 
-                case ParamsTextBox.TypeTextBox.searchList:
+                case ParamsTextBox.TypeTextBox.SmartList:
                     break;
 
-                case ParamsTextBox.TypeTextBox.checkBox:
+                case ParamsTextBox.TypeTextBox.SmartCheckBox:
                     break;
 
                 default:

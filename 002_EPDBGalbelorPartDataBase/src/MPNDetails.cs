@@ -192,7 +192,7 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     new Condition{ Table = "MfrPartNumber", Restriction = "ID="+m_strMPNID}
                 }
-            }), ManageDataBase.Access.READ);
+            }), ManageDataBase.Access.Read);
 
             // No matching row clears the three labels. An empty status matches no colour, so the
             // label keeps its last colour.

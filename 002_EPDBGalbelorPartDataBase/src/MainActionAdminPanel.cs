@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using Tools;
+using CustomMessage = Tools.CustomMessage;
 using System.IO;
 using System.Data;
 
@@ -108,7 +109,7 @@ namespace EPDB_GalbelorPartDataBase
             // only on Sucess or Abort.
             while (regState == Register.RegisterState.Failed)
             {
-                regState = Register.Show(m_Main.m_SELRINOR);
+                regState = Register.Show(m_Main.m_DVPELEC);
             }
             switch (regState)
             {
@@ -135,7 +136,7 @@ namespace EPDB_GalbelorPartDataBase
             DialogResult OkCancel = MessageBox.Show(string.Format("Do you want to delete the user {0} ?", x_strUserToDelete), "Delete user", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
             if (OkCancel != DialogResult.OK)
                 return;
-            m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("Users", m_Main.m_RequestCreator.CreateCondition("Users", "Username", x_strUserToDelete)), ManageDataBase.Access.Ask);
+            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("Users", m_Main.m_RequestCreator.CreateCondition("Users", "Username", x_strUserToDelete)), ManageDataBase.Access.Write);
             // The box is reset to its placeholder text after the delete.
             m_Main.m_TBUsernameGBUser.Text = "Username";
 
@@ -147,7 +148,7 @@ namespace EPDB_GalbelorPartDataBase
         {
             if (m_Main.m_RequestSimplifier.FieldValueExists("Users", "Username", x_strUserToModify))
             {
-                m_Main.m_FormAdd = new AddInDataBase(m_Main.m_SELRINOR, "Users");
+                m_Main.m_FormAdd = new AddInDataBase(m_Main.m_DVPELEC, "Users");
                 m_Main.m_FormAdd.SetReadOnly(0);
                 m_Main.m_FormAdd.ChangeMode(x_strUserToModify);
             }
@@ -161,13 +162,13 @@ namespace EPDB_GalbelorPartDataBase
         /// </summary>
         public void ModifyUserPermission(string x_strUserToModify)
         {
-            DataTable UserData = m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.SelectAllInTable("Users", m_Main.m_RequestCreator.CreateCondition("Users", "Username", x_strUserToModify)), ManageDataBase.Access.Read);
+            DataTable UserData = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectAllInTable("Users", m_Main.m_RequestCreator.CreateCondition("Users", "Username", x_strUserToModify)), ManageDataBase.Access.Read);
             // Exactly one matching row is required. Zero rows, or a duplicate username, shows the
             // not-found message and changes nothing.
             if (UserData.Rows.Count == 1)
             {
                 Dictionary<string, bool> DicPermission = new Dictionary<string, bool>();
-                DataTable UserColumns = m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.GetColumn("Users"), ManageDataBase.Access.Read);
+                DataTable UserColumns = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.GetColumn("Users"), ManageDataBase.Access.Read);
                 for (int iIndexCol = 0; iIndexCol < UserColumns.Rows.Count; iIndexCol++)
                 {
                     // Only columns whose type is tinyint(1), matched case-insensitively, are
@@ -194,7 +195,7 @@ namespace EPDB_GalbelorPartDataBase
                     // single update.
                     for (int iIndexRight = 0; iIndexRight < strKeys.Length; iIndexRight++)
                         NewRight[iIndexRight] = string.Format("{0}={1}", strKeys[iIndexRight], DicPermission[strKeys[iIndexRight]] ? 1 : 0);
-                    m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.UpdateTable("Users", NewRight, m_Main.m_RequestCreator.CreateCondition("Users", "Username", x_strUserToModify)), ManageDataBase.Access.Ask);
+                    m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.UpdateTable("Users", NewRight, m_Main.m_RequestCreator.CreateCondition("Users", "Username", x_strUserToModify)), ManageDataBase.Access.Write);
                     MessageBox.Show(string.Format("{0}'s rights has been successfully updated", x_strUserToModify), "User permission", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
@@ -237,7 +238,7 @@ namespace EPDB_GalbelorPartDataBase
         {
             if (Utils.CheckTable(x_strTable))
             {
-                m_Main.m_FormTableViewer = new TableViewer(m_Main.m_SELRINOR, x_strTable, x_ActionOnList);
+                m_Main.m_FormTableViewer = new TableViewer(m_Main.m_DVPELEC, x_strTable, x_ActionOnList);
             }
         }
         public void ShowColumnInfo(string x_strTable)
@@ -246,7 +247,7 @@ namespace EPDB_GalbelorPartDataBase
             {
                 // After a field is deleted, the viewer is closed and reopened so it lists the
                 // current columns.
-                m_Main.m_FormTableViewer = new TableViewer(m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.GetColumn(x_strTable), ManageDataBase.Access.Read), new ActionSQlList() { m_ActDClickSqlList = () => { if (DeleteField(x_strTable, m_Main.m_FormTableViewer.GetData("Field"))) { m_Main.m_FormTableViewer?.Close(); ShowColumnInfo(x_strTable); } } });
+                m_Main.m_FormTableViewer = new TableViewer(m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.GetColumn(x_strTable), ManageDataBase.Access.Read), new ActionSQlList() { m_ActDClickSqlList = () => { if (DeleteField(x_strTable, m_Main.m_FormTableViewer.GetData("Field"))) { m_Main.m_FormTableViewer?.Close(); ShowColumnInfo(x_strTable); } } });
                 m_Main.m_FormTableViewer.m_strInfo = "Double click to delete a field";
             }
         }
@@ -256,13 +257,13 @@ namespace EPDB_GalbelorPartDataBase
             {
                 // After a relation is deleted, the viewer is rebuilt so the removed constraint no
                 // longer appears.
-                m_Main.m_FormTableViewer = new TableViewer(m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.GetInfoRelation(x_strTable), ManageDataBase.Access.Read), new ActionSQlList() { m_ActDClickSqlList = () => { ShowRelationInfos(m_Main.m_FormTableViewer.GetData("Key_name")); }, m_ActDClickShiftSqlList = () => { if (DeleteRelation(x_strTable, m_Main.m_FormTableViewer.GetData("Key_name"))) { m_Main.m_FormTableViewer?.Close(); ShowColumnRelation(x_strTable); } } });
+                m_Main.m_FormTableViewer = new TableViewer(m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.GetInfoRelation(x_strTable), ManageDataBase.Access.Read), new ActionSQlList() { m_ActDClickSqlList = () => { ShowRelationInfos(m_Main.m_FormTableViewer.GetData("Key_name")); }, m_ActDClickShiftSqlList = () => { if (DeleteRelation(x_strTable, m_Main.m_FormTableViewer.GetData("Key_name"))) { m_Main.m_FormTableViewer?.Close(); ShowColumnRelation(x_strTable); } } });
                 m_Main.m_FormTableViewer.m_strInfo = "Double click to show constraint details (do not works with primary key)\nShift click to delete a constraint";
             }
         }
         public void ShowRelationInfos(string x_strRelationName)
         {
-            DataTable RelationInfo = m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.GetDetailsFK(x_strRelationName), ManageDataBase.Access.Read);
+            DataTable RelationInfo = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.GetDetailsFK(x_strRelationName), ManageDataBase.Access.Read);
             if (RelationInfo.Rows.Count > 0)
             {
                 m_Main.m_FormTableViewer = new TableViewer(RelationInfo, new ActionSQlList());
@@ -367,18 +368,18 @@ namespace EPDB_GalbelorPartDataBase
                     {
                         // The text "NULL" is passed on as "VOID"; any other text is passed as the
                         // default value itself.
-                        m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.NewTable(x_strTable, strFieldName, strListDataType[iIndexDataType], bValueNull, (strDefaultValue == "NULL") ? "VOID" : strDefaultValue), ManageDataBase.Access.Ask);
+                        m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.NewTable(x_strTable, strFieldName, strListDataType[iIndexDataType], bValueNull, (strDefaultValue == "NULL") ? "VOID" : strDefaultValue), ManageDataBase.Access.Write);
                         m_Main.m_TBTableGBTable.Text =  x_strTable;
                         MessageBox.Show(string.Format("Table '{0}' successfully added", x_strTable), "Add table", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     else
                     {
-                        m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.NewField(x_strTable, strFieldName, strListDataType[iIndexDataType], bValueNull, (strDefaultValue == "NULL") ? "VOID" : strDefaultValue), ManageDataBase.Access.Ask);
+                        m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.NewField(x_strTable, strFieldName, strListDataType[iIndexDataType], bValueNull, (strDefaultValue == "NULL") ? "VOID" : strDefaultValue), ManageDataBase.Access.Write);
                         MessageBox.Show(string.Format("Field '{0}' successfully added to the table '{1}'", strFieldName, x_strTable), "Add field", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     // The global table and field caches are reloaded so later checks, such as the
                     // duplicate-field test, see the change.
-                    Global.InitGlobalObject(m_Main.m_SELRINOR);
+                    Global.InitGlobalObject(m_Main.m_DVPELEC);
                 }
             }
            // Returns true only when a field or table was actually created.
@@ -395,11 +396,11 @@ namespace EPDB_GalbelorPartDataBase
                 DialogResult DlgRes = MessageBox.Show(string.Format("Do you want to remove the field '{0}' from the table '{1}' ?", x_strField, x_strTable), "Remove field", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (DlgRes != DialogResult.Yes)
                     return bReturned;
-                m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.DeleteField(x_strTable, x_strField), ManageDataBase.Access.Ask);
+                m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteField(x_strTable, x_strField), ManageDataBase.Access.Write);
                 // Returns true only after the delete request was sent, which is what tells the
                 // column viewer to refresh.
                 bReturned = true; // Something done
-                Global.InitGlobalObject(m_Main.m_SELRINOR); // Reset global variables
+                Global.InitGlobalObject(m_Main.m_DVPELEC); // Reset global variables
                 MessageBox.Show(string.Format("Field {0} has been deleted from {1}", x_strField, x_strTable), "Remove field", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             return bReturned;
@@ -411,7 +412,7 @@ namespace EPDB_GalbelorPartDataBase
         /// <returns></returns>
         public string GetTable(string x_strDefaultTable)
         {
-            DataTable Table = m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.GetTable(), ManageDataBase.Access.Read);
+            DataTable Table = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.GetTable(), ManageDataBase.Access.Read);
             string[] strTables = new string[Table.Rows.Count];
             int ibIndex = -1;
             for (int IIndexTable = 0; IIndexTable < strTables.Length; IIndexTable++)
@@ -433,7 +434,7 @@ namespace EPDB_GalbelorPartDataBase
             Ass.TableName1 = x_strTable;
             if (Utils.CheckTable(Ass.TableName1))
             {
-                Ass.Field1 = Utils.GetField(Ass.TableName1, m_Main.m_SELRINOR);
+                Ass.Field1 = Utils.GetField(Ass.TableName1, m_Main.m_DVPELEC);
                 // The relation is built only if a field, a second table and a second field are all
                 // chosen. A null at any step ends the method silently.
                 if (Ass.Field1 != null)
@@ -441,13 +442,13 @@ namespace EPDB_GalbelorPartDataBase
                     Ass.TableName2 = GetTable(null);
                     if (Ass.TableName2 != null)
                     {
-                        Ass.Field2 = Utils.GetField(Ass.TableName2, m_Main.m_SELRINOR);
+                        Ass.Field2 = Utils.GetField(Ass.TableName2, m_Main.m_DVPELEC);
                         if (Ass.Field2 != null)
                         {
                             DialogResult DlgRes = MessageBox.Show(string.Format("Do you want to create the relation between\n'{0}' from '{1}'\n'{2}' from '{3}'", Ass.Field1, Ass.TableName1, Ass.Field2, Ass.TableName2), "New relation", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                             if (DlgRes != DialogResult.Yes)
                                 return;
-                            m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.AddForeignKey(Ass), ManageDataBase.Access.Ask);
+                            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.AddForeignKey(Ass), ManageDataBase.Access.Write);
                             MessageBox.Show("New relation has been created", "New relation", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         }
                     }
@@ -466,7 +467,7 @@ namespace EPDB_GalbelorPartDataBase
             DialogResult DlgRes = MessageBox.Show(string.Format("Do you want to delete the relation '{0}' from the table {1}?", x_strRelation, x_strTable), "Delete relation", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (DlgRes != DialogResult.Yes)
                 return bReturned;
-            m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.DeleteForeignKey(x_strTable, x_strRelation), ManageDataBase.Access.Ask);
+            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteForeignKey(x_strTable, x_strRelation), ManageDataBase.Access.Write);
             bReturned = true;
             return bReturned;
         }
@@ -503,15 +504,15 @@ namespace EPDB_GalbelorPartDataBase
                 switch (MessageBox.Show(string.Format("Do you want to delete the table '{0}' (yes)\nOr clear all the table '{1}' (no)\nYou can also cancel?", x_strTable, x_strTable), "Delete table", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
                 {
                     case DialogResult.Yes:
-                        m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.DeleteTable(x_strTable), ManageDataBase.Access.Ask);
+                        m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteTable(x_strTable), ManageDataBase.Access.Write);
                         // Only a drop changes the table list, so only the drop reloads the global
                         // caches.
-                        Global.InitGlobalObject(m_Main.m_SELRINOR); // Reset global variables
+                        Global.InitGlobalObject(m_Main.m_DVPELEC); // Reset global variables
                         m_Main.m_TBTableGBTable.Text = "Table";
                         MessageBox.Show(string.Format("Table '{0}' deleted", x_strTable), "Delete Table", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         break;
                     case DialogResult.No:
-                        m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.ClearTable(x_strTable), ManageDataBase.Access.Ask);
+                        m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.ClearTable(x_strTable), ManageDataBase.Access.Write);
                         MessageBox.Show(string.Format("Table '{0}' cleaned", x_strTable), "Clean Table", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         break;
                 }
@@ -525,13 +526,13 @@ namespace EPDB_GalbelorPartDataBase
         {
             if (Utils.CheckTable(x_strTable))
             {
-                string strField = Utils.GetField(x_strTable, m_Main.m_SELRINOR);
+                string strField = Utils.GetField(x_strTable, m_Main.m_DVPELEC);
                 if (strField != "")
                 {
                     DialogResult AIField = MessageBox.Show(string.Format("Do you want to set the field '{0}' in the table {1} as AUTO INCREMENT ?", strField, x_strTable), "AI Field", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                     if (AIField != DialogResult.Yes)
                         return;
-                    m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.SetAutoIncrement(x_strTable, strField), ManageDataBase.Access.Ask);
+                    m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SetAutoIncrement(x_strTable, strField), ManageDataBase.Access.Write);
                 }
             }
         }
@@ -574,7 +575,7 @@ namespace EPDB_GalbelorPartDataBase
             }
             if (bExport)
             {
-                m_Main.m_SELRINOR.ExportFile(strPathFolder, x_strTableToExport);
+                m_Main.m_DVPELEC.ExportFile(strPathFolder, x_strTableToExport);
             }
         }
         /// <summary>
@@ -595,10 +596,10 @@ namespace EPDB_GalbelorPartDataBase
                     return;
                 if (File.Exists(strFile))
                 {
-                    if (m_Main.m_SELRINOR.ImportFile(strFile))
+                    if (m_Main.m_DVPELEC.ImportFile(strFile))
                     {
                         // The global caches are reloaded only when the import reports success.
-                        Global.InitGlobalObject(m_Main.m_SELRINOR); // Reset all global variables
+                        Global.InitGlobalObject(m_Main.m_DVPELEC); // Reset all global variables
                     }
                 }
                 else
@@ -613,7 +614,7 @@ namespace EPDB_GalbelorPartDataBase
         /// <returns></returns>
         public List<string> SelectTable()
         {
-            DataTable dtTable = m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.GetTable(), ManageDataBase.Access.Read);
+            DataTable dtTable = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.GetTable(), ManageDataBase.Access.Read);
             string[] strTable = new string[dtTable.Rows.Count];
             for (int iIndexTable = 0; iIndexTable < strTable.Length; iIndexTable++)
             {
@@ -634,7 +635,7 @@ namespace EPDB_GalbelorPartDataBase
         {
             List<MainForm.STParamsButton> ListBtn = new List<MainForm.STParamsButton>();
             ListBtn.Add(new MainForm.STParamsButton() { m_ActButton = () => { ShowTable(m_Main.m_TBTableGBTable.Text); }, m_bEnable = true, m_iIndex = 0, m_strBtnText = "Table View" });
-            ListBtn.Add(new MainForm.STParamsButton() { m_ActButton = () => { if (Utils.CheckTable(m_Main.m_TBTableGBTable.Text)) m_Main.m_FormAdd = new AddInDataBase(m_Main.m_SELRINOR, m_Main.m_TBTableGBTable.Text); }, m_bEnable = true, m_iIndex = 1, m_strBtnText = "Add in table" });
+            ListBtn.Add(new MainForm.STParamsButton() { m_ActButton = () => { if (Utils.CheckTable(m_Main.m_TBTableGBTable.Text)) m_Main.m_FormAdd = new AddInDataBase(m_Main.m_DVPELEC, m_Main.m_TBTableGBTable.Text); }, m_bEnable = true, m_iIndex = 1, m_strBtnText = "Add in table" });
             ListBtn.Add(new MainForm.STParamsButton() { m_ActButton = () => {  }, m_bEnable = false, m_iIndex = 2, m_strBtnText = "Hidden btn", m_bHide = true });
             ListBtn.Add(new MainForm.STParamsButton() { m_ActButton = () => { CreateNewField(m_Main.m_TBTableGBTable.Text, false); }, m_bEnable = true, m_iIndex = 3, m_strBtnText = "New field" });
             ListBtn.Add(new MainForm.STParamsButton() { m_ActButton = () => { Utils.OpenFile("http://dbhost.example/phpMyAdmin/index.php"); CustomMessage.MessageDetails.Show("LogIn", "Username : <DB_ADMIN_USER>\nPassword : <DB_ADMIN_PASSWORD>\nPort : dbserver.example", new string[] { "<DB_ADMIN_USER>", "<DB_ADMIN_PASSWORD>", "http://dbhost.example/phpMyAdmin/index.php" }, MessageBoxIcon.Information, false); }, m_bEnable = true, m_iIndex = 4, m_strBtnText = "PhpMyAdmin" });
@@ -729,7 +730,7 @@ namespace EPDB_GalbelorPartDataBase
                     {
                         // The case table is read only after the move has succeeded, so a failed
                         // move leaves every stored path untouched.
-                        DTLoc = m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.SelectInTable("Case", new string[] { "Case", "Path" }), ManageDataBase.Access.Read);
+                        DTLoc = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectInTable("Case", new string[] { "Case", "Path" }), ManageDataBase.Access.Read);
                         Utils.WaitCursor();
                         for (int iIndexPath = 0; iIndexPath < DTLoc.Rows.Count; iIndexPath++)
                         {
@@ -767,7 +768,7 @@ namespace EPDB_GalbelorPartDataBase
                                 {
                                     // Each matching case is updated by its "Case" key, with one
                                     // request per row.
-                                    m_Main.m_SELRINOR.SendRequest(m_Main.m_RequestCreator.UpdateTable("Case", new string[] { string.Format("Path={0}", strNewPath) }, m_Main.m_RequestCreator.CreateCondition("Case", "Case", DTLoc.Rows[iIndexPath]["Case"].ToString())), ManageDataBase.Access.Ask);
+                                    m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.UpdateTable("Case", new string[] { string.Format("Path={0}", strNewPath) }, m_Main.m_RequestCreator.CreateCondition("Case", "Case", DTLoc.Rows[iIndexPath]["Case"].ToString())), ManageDataBase.Access.Write);
                                     iCaseUpdated++;
                                 }
                             }
@@ -811,7 +812,7 @@ namespace EPDB_GalbelorPartDataBase
             ListBtn.Add(new MainForm.STParamsButton() { m_ActButton = () => { ToggleAutoRefreshMode(); }, m_bEnable = true, m_iIndex = m_iIndexButtonToggleAutoRefresh, m_strBtnText = string.Format("Auto refresh : [{0}]", Global.AutoRefresh) });
             ListBtn.Add(new MainForm.STParamsButton() { m_ActButton = () => { DeplaceCase(); }, m_bEnable = true, m_iIndex = 9, m_strBtnText = "Deplace case path" });
             // Parameters are reloaded first, and then the global caches are rebuilt.
-            ListBtn.Add(new MainForm.STParamsButton() { m_ActButton = () => { m_Main.GetParams(); Global.InitGlobalObject(m_Main.m_SELRINOR); }, m_bEnable = true, m_iIndex = 10, m_strBtnText = "Refresh params+Global" });
+            ListBtn.Add(new MainForm.STParamsButton() { m_ActButton = () => { m_Main.GetParams(); Global.InitGlobalObject(m_Main.m_DVPELEC); }, m_bEnable = true, m_iIndex = 10, m_strBtnText = "Refresh params+Global" });
             return ListBtn;
         }
     }

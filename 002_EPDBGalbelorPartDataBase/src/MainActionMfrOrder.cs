@@ -89,7 +89,7 @@ namespace EPDB_GalbelorPartDataBase
         {
             // The the number of BL attached to the order
             int iNbBL = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectInTable(
-                    "BL", new string[] { "MFG Order" }, m_Main.m_RequestCreator.CreateCondition("BL", "MFG Order", x_strMFGOrderID)), ManageDataBase.Access.READ_ONLY).Rows.Count;
+                    "BL", new string[] { "MFG Order" }, m_Main.m_RequestCreator.CreateCondition("BL", "MFG Order", x_strMFGOrderID)), ManageDataBase.Access.Read).Rows.Count;
 
             if (m_Main.m_RequestSimplifier.FieldValueExists("MFGorder", "MFG Order", x_strMFGOrderID)) // If an order exist
             {
@@ -103,7 +103,7 @@ namespace EPDB_GalbelorPartDataBase
                     if (dr == DialogResult.Yes)
                     {
                         // Delete the order
-                        m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("MFGorder", "MFG Order=" + x_strMFGOrderID), ManageDataBase.Access.READ_WRITE);
+                        m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("MFGorder", "MFG Order=" + x_strMFGOrderID), ManageDataBase.Access.Write);
                         ActionRefreshMFGOrder();
                     }
                 }
@@ -146,7 +146,7 @@ namespace EPDB_GalbelorPartDataBase
             bool bRequestOk = false;
             if (m_Main.m_RequestSimplifier.FieldValueExists("BL", "DN N°", x_strSelectedDN))
             {
-                DataTable dtReturned = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.GetPNReturned(x_strSelectedDN), ManageDataBase.Access.READ_ONLY);
+                DataTable dtReturned = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.GetPNReturned(x_strSelectedDN), ManageDataBase.Access.Read);
                 if (dtReturned.Rows.Count > 0)
                 {
                     MessageBox.Show($"There {(dtReturned.Rows.Count > 1 ? "are" : "is")} {dtReturned.Rows.Count} PN that has been already returned.\nImpossible to change the DN status", "Error reset DN", MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -158,7 +158,7 @@ namespace EPDB_GalbelorPartDataBase
                     {
                         // Update database
                         m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.UpdateTable("BL", new string[2] { "Sent=0", "Emission Date=NULL" },
-                                                                                          m_Main.m_RequestCreator.CreateCondition("BL", "DN N°", x_strSelectedDN)), ManageDataBase.Access.READ_WRITE);
+                                                                                          m_Main.m_RequestCreator.CreateCondition("BL", "DN N°", x_strSelectedDN)), ManageDataBase.Access.Write);
                         bRequestOk = true;
                     }
                 }
@@ -188,7 +188,7 @@ namespace EPDB_GalbelorPartDataBase
                                                                                             new string[4] { "DN N°=NULL",
                                                                                                             "MFG Order=" + x_strMFGorder,
                                                                                                             "Emission Date=NULL",
-                                                                                                            "Sent=0" }), ManageDataBase.Access.READ_WRITE);
+                                                                                                            "Sent=0" }), ManageDataBase.Access.Write);
                     ActionRefreshMFGOrder();
                     bRequestok = true;
                 }
@@ -238,11 +238,11 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("BOMorder",
                                                     "DN N°=" + x_strDN),
-                                                    ManageDataBase.Access.READ_WRITE);
+                                                    ManageDataBase.Access.Write);
 
                     m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("BL",
                                                  "DN N°=" + x_strDN),
-                                                 ManageDataBase.Access.READ_WRITE);
+                                                 ManageDataBase.Access.Write);
                     ActionRefreshMFGOrder();
                 }
             }
@@ -296,7 +296,7 @@ namespace EPDB_GalbelorPartDataBase
                 }
                 if (bDelete)
                 {
-                    m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("BOMorder", "N°=" + x_strBOMorderID), ManageDataBase.Access.READ_WRITE);
+                    m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("BOMorder", "N°=" + x_strBOMorderID), ManageDataBase.Access.Write);
                     ActionRefreshMFGOrder();
                 }
             }
@@ -342,7 +342,7 @@ namespace EPDB_GalbelorPartDataBase
                                                                                             string.Format("Delivered Qty={0}",x_iSuppliedQty),
                                                                                             string.Format("Stock ID=1"),
                                                                                             string.Format("Returned=0"),
-                                                                                            string.Format("SuppliedMFR=1") }), ManageDataBase.Access.READ_WRITE);
+                                                                                            string.Format("SuppliedMFR=1") }), ManageDataBase.Access.Write);
                         ActionRefreshMFGOrder();
                         bRequestOk = true;
                     }
@@ -559,8 +559,8 @@ namespace EPDB_GalbelorPartDataBase
 
                     if(iEquivBOMOrderID != -1)
                     { 
-                        // If the BOMorderID is selected
-                        ActionRefreshMFGOrder();
+                        // If the BOMorderID is selected, delete it (asks first, then refreshes)
+                        DeleteBOMorderID(iEquivBOMOrderID.ToString());
                     }
                 },
                 m_bEnable = true,

@@ -103,7 +103,7 @@ namespace EPDB_GalbelorPartDataBase
                                             TableName2 = "PCBAssembly",
                                         }
                                 },
-                                m_Main.m_RequestCreator.CreateCondition("BOM", "PCB", x_strPCB)), ManageDataBase.Access.ReadWrite).Rows.Count > 0)
+                                m_Main.m_RequestCreator.CreateCondition("BOM", "PCB", x_strPCB)), ManageDataBase.Access.Read).Rows.Count > 0)
                     {
                             MessageBox.Show(String.Format("A BOM is already attached to this PCBA\nPlease delete it first before imorting a new one"),
                             "Can't import BOM",

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using GUI;
 using Tools;
+using CustomMessage = Tools.CustomMessage;
 
 namespace EPDB_GalbelorPartDataBase
 {
@@ -64,7 +65,7 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     new Condition { Table = "MfrPartNumber", Restriction = "ID=" + x_strMPNID }
                 }
-            }), ManageDataBase.Access.eREAD);
+            }), ManageDataBase.Access.Read);
             if (l_bWarning)
             {
                 if (l_tableMPN.Rows.Count > 0)
@@ -80,7 +81,7 @@ namespace EPDB_GalbelorPartDataBase
                     }
                     l_bProceed = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectAllInTable("PartNumberAssembly",
                    m_Main.m_RequestCreator.CreateCondition("PartNumberAssembly", "Part Number", x_strPN) + " AND " +
-                   m_Main.m_RequestCreator.CreateCondition("PartNumberAssembly", "Mfr Part Number ID", x_strMPNID)), ManageDataBase.Access.eREAD).Rows.Count > 0 ? false : true;
+                   m_Main.m_RequestCreator.CreateCondition("PartNumberAssembly", "Mfr Part Number ID", x_strMPNID)), ManageDataBase.Access.Read).Rows.Count > 0 ? false : true;
 
                     if (l_bProceed == false)
                     {
@@ -101,7 +102,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.InsertInTable("PartNumberAssembly", new string[] { 
                 "Part Number=" + x_strPN,
                 "Mfr Part Number ID=" + x_strMPNID,
-                "Quantity="+l_strQuantity }), ManageDataBase.Access.eWR);
+                "Quantity="+l_strQuantity }), ManageDataBase.Access.Write);
                 ActionOnModifyPartNumberAssembly();
             }
             return l_bProceed;
@@ -126,13 +127,13 @@ namespace EPDB_GalbelorPartDataBase
 
         public void MultiSourceStatusUpdate()
         {
-            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Approved|Forbidden|No Info|Restricted|VOID", "=>0", "4"), ManageDataBase.Access.eWR);
-            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Approved|Forbidden|No Info|Restricted|VOID", "=<1", "5"), ManageDataBase.Access.eWR);
-            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Forbidden", "=>0", "3"), ManageDataBase.Access.eWR);
-            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Restricted", "=1", "6"), ManageDataBase.Access.eWR);
-            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Restricted", "=>1", "7"), ManageDataBase.Access.eWR);
-            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Approved", "=1", "1"), ManageDataBase.Access.eWR);
-            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Approved", "=>1", "2"), ManageDataBase.Access.eWR);
+            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Approved|Forbidden|No Info|Restricted|VOID", "=>0", "4"), ManageDataBase.Access.Write);
+            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Approved|Forbidden|No Info|Restricted|VOID", "=<1", "5"), ManageDataBase.Access.Write);
+            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Forbidden", "=>0", "3"), ManageDataBase.Access.Write);
+            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Restricted", "=1", "6"), ManageDataBase.Access.Write);
+            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Restricted", "=>1", "7"), ManageDataBase.Access.Write);
+            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Approved", "=1", "1"), ManageDataBase.Access.Write);
+            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestSimplifier.RequestUpdateMultiSourceStatus("Approved", "=>1", "2"), ManageDataBase.Access.Write);
         }
 
 
@@ -178,7 +179,7 @@ namespace EPDB_GalbelorPartDataBase
                     m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteTableCond("PartNumberAssembly",
                               m_Main.m_RequestCreator.CreateCondition("PartNumberAssembly", new string[]{
 		                    "Part Number="+x_strPN,
-                            "Mfr Part Number ID="+x_strMPNID})), ManageDataBase.Access.eREAD);
+                            "Mfr Part Number ID="+x_strMPNID})), ManageDataBase.Access.Write);
                 }
                 if (l_bNeedDeleteMFR)
                 {
@@ -341,7 +342,7 @@ namespace EPDB_GalbelorPartDataBase
                         if (l_strSheetsForCase.Count > 0)
                         {
                             m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.UpdateTable("Case", l_strSheetsForCase.ToArray(),
-                                m_Main.m_RequestCreator.CreateCondition("Case", "Case", x_strCase)) + "", ManageDataBase.Access.eWR);
+                                m_Main.m_RequestCreator.CreateCondition("Case", "Case", x_strCase)) + "", ManageDataBase.Access.Write);
                         }
                     }
                 }

@@ -114,8 +114,9 @@ namespace EPDB_GalbelorPartDataBase
         }
 
         /// <summary>
-        /// Search buttons from InitActionSelectInList come first and take the first two slots,
-        /// which is why the entries below start at index 0 again, then jump to 3.
+        /// Search buttons from InitActionSelectInList start at slot 1: Previous and Next take slots
+        /// 1 and 2, and First and Last (3 and 4) are overwritten by the entries below, which start
+        /// at index 0, then jump to 3.
         /// </summary>
         public List<MainForm.STParamsButton> InitBtnPNReturnBoxTextBox(SmartSqlList x_SmartSqlList)
         {
@@ -127,7 +128,7 @@ namespace EPDB_GalbelorPartDataBase
                 // Picking a PN from the search list closes this dialog and starts a return for
                 // that PN.
                 m_Main.m_ActMfrOrder.ReturnPNs(x_strPN, m_Main.m_FormManufacturingOrder.m_strPCBASelected, m_Main.m_FormManufacturingOrder.m_iPotentialReturned, m_Main.m_FormManufacturingOrder.m_strSelectedDN, m_Main.m_FormManufacturingOrder.m_strSelectedMFGOrder, x_SmartSqlList);
-            }, x_SmartSqlList, "Part Number", l_iNbButtonBeforeList: 2));
+            }, x_SmartSqlList, "Part Number", x_iStartIndex: 1));
 
             l_ListButton.Add(new MainForm.STParamsButton
             {

@@ -87,7 +87,7 @@ namespace EPDB_GalbelorPartDataBase {
     }
 
         public void DeleteStockLocation(string x_strStockID) {
-            DataTable dt_Stock = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectInTable("Stock", new string[] { "Cabinet/Shelf", "Stock", "Part Number" }, m_Main.m_RequestCreator.CreateCondition("Stock", "ID", x_strStockID)), Tools.ManageDataBase.Access.READ);
+            DataTable dt_Stock = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectInTable("Stock", new string[] { "Cabinet/Shelf", "Stock", "Part Number" }, m_Main.m_RequestCreator.CreateCondition("Stock", "ID", x_strStockID)), Tools.ManageDataBase.Access.Read);
             
             // No matching row means the ID was empty or stale. In that case nothing is deleted and
             // an error is shown.
@@ -102,7 +102,7 @@ namespace EPDB_GalbelorPartDataBase {
 
                 // The ID is converted to an integer before it is put into the condition, so the
                 // delete clause contains only a number.
-                m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("Stock", "ID=" + Tools.Utils.StringToInt(x_strStockID)), Tools.ManageDataBase.Access.WRITE);
+                m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("Stock", "ID=" + Tools.Utils.StringToInt(x_strStockID)), Tools.ManageDataBase.Access.Write);
                 ActionRefreshStock();
             }
             else

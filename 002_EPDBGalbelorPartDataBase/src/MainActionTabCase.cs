@@ -134,7 +134,7 @@ namespace EPDB_GalbelorPartDataBase
             if(bDelete)
             {
                 m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("Case",
-                    m_Main.m_RequestCreator.CreateCondition("Case", "Case", x_strCase)), ManageDataBase.Access.WRITE);
+                    m_Main.m_RequestCreator.CreateCondition("Case", "Case", x_strCase)), ManageDataBase.Access.Write);
             }
             return bDelete;
         }
@@ -204,7 +204,7 @@ namespace EPDB_GalbelorPartDataBase
                             Table = "PartNumber",
                             Restriction = "ALT_SYMBOLS=Case.ALT_SYMBOLS"
                         }
-                    }), ManageDataBase.Access.WRITE);
+                    }), ManageDataBase.Access.Write);
                 // The lists are refreshed after the database update so that they show the copied
                 // footprints.
                 m_Main.m_MTabPN.RefreshList();                  // refresh the PN list

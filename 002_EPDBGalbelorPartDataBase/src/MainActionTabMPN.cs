@@ -121,7 +121,7 @@ namespace EPDB_GalbelorPartDataBase
                                             new string[] {
                                                 "Part Number=" + x_strPN,
                                                 "Mfr Part Number ID=" + x_strMPNID,
-                                            })), ManageDataBase.Access.Create);
+                                            })), ManageDataBase.Access.Write);
 
                                 ActionOnRefreshMPN();
                             }
@@ -206,7 +206,7 @@ namespace EPDB_GalbelorPartDataBase
                         m_Main.m_ActPNDetails.DetachPNMPN(x_strMPNID, x_strPartNumber, false);
                     }
 
-                    m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("MfrPartNumber", "ID=" + x_strMPNID), ManageDataBase.Access.Create);
+                    m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("MfrPartNumber", "ID=" + x_strMPNID), ManageDataBase.Access.Write);
                     ActionOnRefreshMPN();
                 }
             }
@@ -256,7 +256,7 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     string[] strColumn = { "Manufacturer Name=" + strRes };
 
-                    m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.InsertInTable("MfrName", strColumn), ManageDataBase.Access.Create);
+                    m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.InsertInTable("MfrName", strColumn), ManageDataBase.Access.Write);
                 }
             }
 

@@ -6,8 +6,9 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using static Tools.CustomMessage;
-using Tools.ManageDataBase;
+using Tools.CustomMessage;
+using CustomMessage = Tools.CustomMessage;
+using static Tools.ManageDataBase;
 namespace EPDB_GalbelorPartDataBase
 {
     public class MainActionTabPCBA
@@ -90,7 +91,7 @@ namespace EPDB_GalbelorPartDataBase
             bool bOut = false;
 
             DataTable dtbl = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectInTable("PCBAssembly", new string[] { "Archived", "Protected" },
-                m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), Access.read);
+                m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), Access.Read);
 
             // The existence check runs separately from the flag query above; an empty result with
             // an existing PCB shows the "not found" message.
@@ -133,7 +134,7 @@ namespace EPDB_GalbelorPartDataBase
 
                     // Delete PCBA
                     m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("PCBAssembly",
-                        "PCB=" + x_strPCB), Access.write);
+                        "PCB=" + x_strPCB), Access.Write);
 
                     ActionOnRefreshPCBA();
                 }
@@ -345,7 +346,7 @@ namespace EPDB_GalbelorPartDataBase
             }
             // Update path field
             m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.UpdateTable("PCBAssembly", new string[] { @"Path=" + strParent + (bIsFirstRev ? @"\A60\" : @"\") },
-                m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), Access.write);
+                m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), Access.Write);
 
             m_Main.m_ActTabPCBA.ActionOnRefreshPCBA();
         }
@@ -617,7 +618,7 @@ namespace EPDB_GalbelorPartDataBase
                 else
                 {
                     // Create project in table
-                    m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.InsertInTable("Projects", new string[] { "Project=" + projectName }), Access.write);
+                    m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.InsertInTable("Projects", new string[] { "Project=" + projectName }), Access.Write);
                 }
             }
 
@@ -694,7 +695,7 @@ namespace EPDB_GalbelorPartDataBase
                 string Conditions = string.Format("JALVEVIK{0}_{1}*", PCBStructOld.PCBNumber, PCBStructOld.PCBMajRev);
 
                 DataTable dtbl = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectInTable("PCBAssembly", new string[] { "Protected", "Path" },
-                                m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), Access.read);
+                                m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), Access.Read);
 
                 if (dtbl.Rows.Count > 0)
                 {
@@ -735,7 +736,7 @@ namespace EPDB_GalbelorPartDataBase
                                 // Insert into field
                                 m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.UpdateTable("PCBAssembly",
                                     new string[] { "Protected=" + (bIsArchived ? "1" : "0") },
-                                    m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", Conditions)), Access.write);
+                                    m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", Conditions)), Access.Write);
                                 bOut = true;
                             }
                             else
@@ -793,7 +794,7 @@ namespace EPDB_GalbelorPartDataBase
 
             DataTable dtblSelRes = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectInTable("PCBAssembly",
                                    new string[] { "Archived", "Protected", "Path", "PCB", "Schematic PDF", "Layout PDF", "PCB tech file" },
-                                   m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), Access.read);
+                                   m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", x_strPCB)), Access.Read);
 
             if (dtblSelRes.Rows.Count > 0)
             {
@@ -807,7 +808,7 @@ namespace EPDB_GalbelorPartDataBase
                 // number of attached BOMs. This assumes the count query always returns at least
                 // one row.
                 int iNbBom = Utils.StringToInt(m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.GetRows("PCBAssembly",
-                    m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", Conditions)), Access.read).Rows[0][0].ToString());
+                    m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", Conditions)), Access.Read).Rows[0][0].ToString());
 
                 if (dtblSelRes.Rows.Count > 0)
                 {
@@ -896,7 +897,7 @@ namespace EPDB_GalbelorPartDataBase
                                         "PCB tech file=" + Regex.Replace(dtblSelRes.Rows[0]["PCB tech file"].ToString(), "encours", "Archives", RegexOptions.IgnoreCase),
                                         "Path=" + Regex.Replace(dtblSelRes.Rows[0]["Path"].ToString(), "encours", "Archives", RegexOptions.IgnoreCase)
                                         },
-                                        m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", Conditions)), Access.write);
+                                        m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", Conditions)), Access.Write);
 
                                     // Protect
                                     if (dtblSelRes.Rows[0]["Protected"].ToString() == false.ToString()) // Equal 0
@@ -907,7 +908,7 @@ namespace EPDB_GalbelorPartDataBase
 
                                     // Update Mfg linked to PCBA
                                     dtblSelRes = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectInTable("MFGorder", new string[] { "Offer link", "MFG Order" },
-                                                    m_Main.m_RequestCreator.CreateCondition("MFGorder", "PCBA", x_strPCB)), Access.read);
+                                                    m_Main.m_RequestCreator.CreateCondition("MFGorder", "PCBA", x_strPCB)), Access.Read);
 
                                     // Each manufacturing order linked to this exact PCB has its
                                     // offer link path rewritten in the same way as the folder.
@@ -918,7 +919,7 @@ namespace EPDB_GalbelorPartDataBase
                                             new string[] {
                                             "Offer link=" + Regex.Replace(dtblSelRes.Rows[i]["Offer link"].ToString(), "encours", "Archives", RegexOptions.IgnoreCase)
                                             },
-                                            m_Main.m_RequestCreator.CreateCondition("MFGorder", "MFG Order", dtblSelRes.Rows[i]["MFG Order"].ToString())), Access.write);
+                                            m_Main.m_RequestCreator.CreateCondition("MFGorder", "MFG Order", dtblSelRes.Rows[i]["MFG Order"].ToString())), Access.Write);
                                     }
                                 }
                                 else // Unarchive
@@ -932,11 +933,11 @@ namespace EPDB_GalbelorPartDataBase
                                         "PCB tech file=" + Regex.Replace(dtblSelRes.Rows[0]["PCB tech file"].ToString(), "archives", "EnCours", RegexOptions.IgnoreCase),
                                         "Path=" + Regex.Replace(dtblSelRes.Rows[0]["Path"].ToString(), "archives", "EnCours", RegexOptions.IgnoreCase)
                                         },
-                                        m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", Conditions)), Access.write);
+                                        m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", Conditions)), Access.Write);
 
                                     // Update Mfg linked to PCBA
                                     dtblSelRes = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectInTable("MFGorder", new string[] { "Offer link", "MFG Order" },
-                                                    m_Main.m_RequestCreator.CreateCondition("MFGorder", "PCBA", x_strPCB)), Access.read);
+                                                    m_Main.m_RequestCreator.CreateCondition("MFGorder", "PCBA", x_strPCB)), Access.Read);
 
                                     for (int i = 0; i < dtblSelRes.Rows.Count; i++)
                                     {
@@ -945,7 +946,7 @@ namespace EPDB_GalbelorPartDataBase
                                             new string[] {
                                             "Offer link=" + Regex.Replace(dtblSelRes.Rows[i]["Offer link"].ToString(), "archives", "EnCours", RegexOptions.IgnoreCase)
                                             },
-                                            m_Main.m_RequestCreator.CreateCondition("MFGorder", "MFG Order", dtblSelRes.Rows[i]["MFG Order"].ToString())), Access.write);
+                                            m_Main.m_RequestCreator.CreateCondition("MFGorder", "MFG Order", dtblSelRes.Rows[i]["MFG Order"].ToString())), Access.Write);
                                     }
                                 }
                                 bOut = true;

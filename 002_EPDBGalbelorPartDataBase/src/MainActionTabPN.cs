@@ -5,6 +5,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Tools;
+using CustomMessage = Tools.CustomMessage;
 
 namespace EPDB_GalbelorPartDataBase
 {
@@ -157,11 +158,11 @@ namespace EPDB_GalbelorPartDataBase
                                                     )));
 
 
-                // This sets status 2 wherever these void conditions hold. It runs after status 1
-                // and is sent with a different access level and an extra false flag.
+                // This sets status 2 wherever any of these void conditions holds (false joins them
+                // with OR), the complement of status 1. It runs after status 1.
                 m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.UpdateTable("PartNumber",
                                                     new string[] { "ECAD Status=2" },
-                                                    m_Main.m_RequestCreator.CreateCondition(
+                                                    m_Main.m_RequestCreator.CreateCondition(new Condition[] {
                                                         new Condition
                                                         {
                                                             Table = "PartNumber",
@@ -177,7 +178,7 @@ namespace EPDB_GalbelorPartDataBase
                                                             Table = "PartNumber",
                                                             Restriction = "PCB_Footprint=VOID"
                                                         }
-                                                    ), false), ManageDataBase.Access.None);
+                                                    }, false)), ManageDataBase.Access.Write);
 
                 // After the database updates, the main list and every open window that shows PN
                 // data are reloaded so none of them shows stale values.
@@ -372,7 +373,7 @@ namespace EPDB_GalbelorPartDataBase
                                                                      + m_Main.m_RequestCreator.CreateCondition(
                                                                          "PartNumberAssembly",
                                                                          "Mfr Part Number ID", straMPNIDUsedPNToCopy[i])
-                                                                     ), ManageDataBase.Access.Select).Rows.Count == 0)
+                                                                     ), ManageDataBase.Access.Read).Rows.Count == 0)
                             {
                                 strQtyPerPN = m_Main.m_RequestSimplifier.GetQuantity(straMPNIDUsedPNToCopy[i], x_strPNDest);
                                 m_Main.m_ActPNDetails.AttachMPNPN(x_strPNDest, straMPNIDUsedPNToCopy[i],
@@ -396,7 +397,7 @@ namespace EPDB_GalbelorPartDataBase
                         // When the source PN has no MPN, the list stays empty.
                         strInListID = strInListID.TrimEnd('|');
                         dtSelectedMPN = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectAllInTable("MfrPartNumber",
-                                                m_Main.m_RequestCreator.CreateCondition("MfrPartNumber", "ID", strInListID)), ManageDataBase.Access.Select);
+                                                m_Main.m_RequestCreator.CreateCondition("MfrPartNumber", "ID", strInListID)), ManageDataBase.Access.Read);
 
 
                         for (int i = 0; i < dtSelectedMPN.Rows.Count; i++)
@@ -406,7 +407,7 @@ namespace EPDB_GalbelorPartDataBase
                             // the next row gets the following value. For example, if the highest
                             // ID is 120, the first copied MPN is given 121 and the second 122.
                             dtSelectedMPN.Rows[i]["ID"] = Utils.StringToInt(m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.SelectInTable("MfrPartNumber",
-                                                                        new string[] { "ID" }).TrimEnd(';') + " ORDER BY `MfrPartNumber`.`ID` DESC;", ManageDataBase.Access.Select).Rows[0][0].ToString()) + 1;
+                                                                        new string[] { "ID" }).TrimEnd(';') + " ORDER BY `MfrPartNumber`.`ID` DESC;", ManageDataBase.Access.Read).Rows[0][0].ToString()) + 1;
                             // If an MPN with the computed ID already exists, this row is neither
                             // inserted nor attached. The user sees the row's column values, and
                             // the loop goes on with the next row.

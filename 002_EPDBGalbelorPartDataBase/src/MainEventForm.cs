@@ -99,9 +99,9 @@ namespace EPDB_GalbelorPartDataBase
         /// <summary>Close all form except from mainform</summary>
         public void CloseAllForm()
         {
-            // Closing a form removes it from OpenForms, so the next form slides into the current
-            // index and is skipped by this loop.
-            for (int l_iIndex = 0; l_iIndex < Application.OpenForms.Count; l_iIndex++)
+            // Closing a form removes it from OpenForms, so the loop walks backwards: only the forms
+            // already visited slide down.
+            for (int l_iIndex = Application.OpenForms.Count - 1; l_iIndex >= 0; l_iIndex--)
             {
                 if (Application.OpenForms[l_iIndex].GetType() != typeof(MainForm))
                 {
@@ -114,7 +114,7 @@ namespace EPDB_GalbelorPartDataBase
         public void ChangeUser()
         {
             bool l_bClosed = false;
-            LogIn.ConnectionStatus l_Login = LogIn.ConnectionStatus.NotConnected;
+            LogIn.ConnectionStatus l_Login = LogIn.ConnectionStatus.Failed;
 
             DialogResult result = MessageBox.Show($"{Global.UserAccess.Username},do you want to log off ?", "Log off", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (result == DialogResult.Yes)
@@ -127,17 +127,17 @@ namespace EPDB_GalbelorPartDataBase
             {
                 // The login dialog repeats until the user logs in or confirms leaving; answering
                 // "No" to the exit question resets the status so the loop runs again.
-                while (l_Login == LogIn.ConnectionStatus.NotConnected)
+                while (l_Login == LogIn.ConnectionStatus.Failed)
                 {
                     l_Login = LogIn.Show(m_Main.m_DVPELEC);
 
                     switch (l_Login)
                     {
-                        case LogIn.ConnectionStatus.Disconnected:
+                        case LogIn.ConnectionStatus.Abort:
                             result = MessageBox.Show("Do you want to exit the application ?", "Exit", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                             if (result != DialogResult.Yes)
                             {
-                                l_Login = LogIn.ConnectionStatus.NotConnected;
+                                l_Login = LogIn.ConnectionStatus.Failed;
                             }
                             break;
 
@@ -146,7 +146,7 @@ namespace EPDB_GalbelorPartDataBase
                     }
                 }
 
-                if (l_Login == LogIn.ConnectionStatus.Disconnected)
+                if (l_Login == LogIn.ConnectionStatus.Abort)
                 {
                     // The exit has already been confirmed, so the main form's close alert is
                     // turned off before closing.

@@ -239,13 +239,13 @@ namespace EPDB_GalbelorPartDataBase
 
                     // Ask for the log in until it is right or cancelled
                     LogIn.ConnectionStatus status = LogIn.Show(m_DVPELEC);
-                    // The login dialog is shown again until the status is no longer WrongLogIn.
-                    // After that, only Cancel counts as a failure.
-                    while (status == LogIn.ConnectionStatus.WrongLogIn)
+                    // The login dialog is shown again until the status is no longer Failed.
+                    // After that, only Abort (cancel) counts as a failure.
+                    while (status == LogIn.ConnectionStatus.Failed)
                     {
                         status = LogIn.Show(m_DVPELEC, "Wrong username or password");
                     }
-                    if (status == LogIn.ConnectionStatus.Cancel)
+                    if (status == LogIn.ConnectionStatus.Abort)
                     {
                         bError = true;
                     }

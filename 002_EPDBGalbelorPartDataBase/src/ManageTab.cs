@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using GUI;
 using Tools;
-using MainForm;
+using static EPDB_GalbelorPartDataBase.MainForm;
 
 
 

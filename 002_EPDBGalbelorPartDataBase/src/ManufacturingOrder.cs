@@ -5,6 +5,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Tools;
+using CustomMessage = Tools.CustomMessage;
 using GUI;
 
 namespace EPDB_GalbelorPartDataBase

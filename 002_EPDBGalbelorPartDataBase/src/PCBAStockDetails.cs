@@ -1,5 +1,6 @@
 using GUI;
 using Tools;
+using CustomMessage = Tools.CustomMessage;
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -244,7 +245,7 @@ namespace EPDB_GalbelorPartDataBase
             }
             
 
-            m_SqlListPCBA.m_CurrentDataTable = m_ConnectedDataBase.SendRequest(ManageSpecialChar(m_RequestCreator.SelectInMultitable(m_SqlListPCBA.m_Params)),ManageDataBase.Access.Public);
+            m_SqlListPCBA.m_CurrentDataTable = m_ConnectedDataBase.SendRequest(ManageSpecialChar(m_RequestCreator.SelectInMultitable(m_SqlListPCBA.m_Params)),ManageDataBase.Access.Read);
             ResizeComponents();
         }
 
@@ -288,13 +289,13 @@ namespace EPDB_GalbelorPartDataBase
             {
                 strRequest = m_RequestCreator.SelectInMultitable(m_SqlListPCBAStock.m_Params); 
                 strRequest = ManageSpecialChar(strRequest);
-                dt = m_ConnectedDataBase.SendRequest(strRequest, ManageDataBase.Access.Public);
+                dt = m_ConnectedDataBase.SendRequest(strRequest, ManageDataBase.Access.Read);
             }
             else 
             {
                 strRequest = m_RequestCreator.SelectInMultitable(m_ParamsSqlListDetailsDetails.SqlList);
                 strRequest = ManageSpecialChar(strRequest);
-                dt = m_ConnectedDataBase.SendRequest(strRequest, ManageDataBase.Access.Public);
+                dt = m_ConnectedDataBase.SendRequest(strRequest, ManageDataBase.Access.Read);
             }
 
             switch (m_CBQtyFilter.Text)
@@ -306,10 +307,10 @@ namespace EPDB_GalbelorPartDataBase
                     dt = m_DataTableManager.ComputeSubstract(dt, "Stock Sum", new string[] { "Required Qty" }, "Remaining Stock Qty");
                     break;
                 case "All":
-                    dtPrep = m_ConnectedDataBase.SendRequest(ManageSpecialChar(m_RequestCreator.SelectInMultitable(m_ParamsSqlListDetailsInPrep.SqlList)), ManageDataBase.Access.Public);
+                    dtPrep = m_ConnectedDataBase.SendRequest(ManageSpecialChar(m_RequestCreator.SelectInMultitable(m_ParamsSqlListDetailsInPrep.SqlList)), ManageDataBase.Access.Read);
                     dtPrep = m_DataTableManager.ConvertToInt64(dtPrep);
                     dt.Merge(dtPrep, false, MissingSchemaAction.Add);
-                    dtPrep = m_ConnectedDataBase.SendRequest(ManageSpecialChar(m_RequestCreator.SelectInMultitable(m_ParamsSqlListDetailsPotRet.SqlList)), ManageDataBase.Access.Public);
+                    dtPrep = m_ConnectedDataBase.SendRequest(ManageSpecialChar(m_RequestCreator.SelectInMultitable(m_ParamsSqlListDetailsPotRet.SqlList)), ManageDataBase.Access.Read);
                     dtPrep = m_DataTableManager.ConvertToInt64(dtPrep);
                     dt.Merge(dtPrep, false, MissingSchemaAction.Add);
                     dt = m_DataTableManager.SetDefaultValue(dt);
@@ -451,7 +452,7 @@ namespace EPDB_GalbelorPartDataBase
                     break;
             }
 
-            if (exp != null) ManageStock.ExportTable(dt, exp, m_RequestSimplifier.PathPCBA(m_PCBASelected) + "Stock\\", true, $"{m_PCBASelected}_Stock", true);
+            if (exp != null) ManageStock.ExportTable(dt, exp, m_RequestSimplifier.PathPCBA(m_PCBASelected) + "\\Stock\\", true, $"{m_PCBASelected}_Stock", true);
         }
 
         private Dictionary<string,string> IniDictionnaryWildChar()

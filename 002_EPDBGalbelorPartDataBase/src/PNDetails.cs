@@ -1,5 +1,5 @@
 using GUI;
-using MainForm;
+using static EPDB_GalbelorPartDataBase.MainForm;
 using Tools;
 using System;
 using System.Collections.Generic;

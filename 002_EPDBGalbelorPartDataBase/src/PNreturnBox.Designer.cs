@@ -196,10 +196,10 @@ namespace EPDB_GalbelorPartDataBase
         #endregion
 
         private System.Windows.Forms.Panel m_PanelBtnTextBox;
-        private SqlList m_SqlListStock;
+        private GUI.SqlList m_SqlListStock;
         private System.Windows.Forms.Label m_lbDescSqlList;
         private System.Windows.Forms.Label m_lbQtyExpected;
-        private IntTextBox m_TBReturned;
+        private GUI.IntTextBox m_TBReturned;
         private System.Windows.Forms.Label m_lbDescRet;
         private System.Windows.Forms.Label m_lbDescQtyExpected;
         private System.Windows.Forms.Panel m_PanelBtnBottom;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GUI;
-using MainForm;
+using static EPDB_GalbelorPartDataBase.MainForm;
 using Tools;
 
 

@@ -55,7 +55,7 @@ namespace EPDB_GalbelorPartDataBase
 
 		bool CheckUser()
 		{
-			bool bUserAlreadyExist = Utils.StringToInt(m_ConnectedDatabase.SendRequest(m_RequestCreator.GetRows("Users", m_RequestCreator.CreateCondition(new Condition[] { new Condition() { Table = "Users", Restriction = "Username=" + m_strUserName } })), ManageDataBase.Access.READ_WRITE).Rows[0][0].ToString()) == 1;
+			bool bUserAlreadyExist = Utils.StringToInt(m_ConnectedDatabase.SendRequest(m_RequestCreator.GetRows("Users", m_RequestCreator.CreateCondition(new Condition[] { new Condition() { Table = "Users", Restriction = "Username=" + m_strUserName } })), ManageDataBase.Access.Read).Rows[0][0].ToString()) == 1;
 			if (bUserAlreadyExist)
 				m_lbInfo.Text = "This username already exists";
 			else
@@ -78,7 +78,7 @@ namespace EPDB_GalbelorPartDataBase
 			if (!CheckUser())
 				if (CheckPassword())
 				{
-					m_ConnectedDatabase.SendRequest(m_RequestCreator.InsertInTable("Users", new string[] { "Username=" + m_strUserName, "Password=" + (m_strPassword == "VOID" ? "NULL" : CryptPassword(m_strPassword, m_strUserName)) }), ManageDataBase.Access.WRITE);
+					m_ConnectedDatabase.SendRequest(m_RequestCreator.InsertInTable("Users", new string[] { "Username=" + m_strUserName, "Password=" + (m_strPassword == "VOID" ? "NULL" : CryptPassword(m_strPassword, m_strUserName)) }), ManageDataBase.Access.Write);
 					m_bUserCreated = true;
 				}
 			DefaultUserName = m_TBUsername.Text;

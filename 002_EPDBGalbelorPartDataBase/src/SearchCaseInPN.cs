@@ -118,7 +118,7 @@ namespace EPDB_GalbelorPartDataBase
 						},
 						Conditions = new Condition[] { new Condition() { Table = "Case", Restriction = "Case=" + m_strCase} }
 					})
-				, ManageDataBase.Access.READ);
+				, ManageDataBase.Access.Read);
 			if (x_DT.Rows.Count > 0)
 			{
 				m_strCase = x_DT.Rows[0]["Case"].ToString();

@@ -286,13 +286,13 @@ namespace EPDB_GalbelorPartDataBase
             }
             else
             {
-                // Rows are merged over these four columns and only the table from the returned
-                // tuple is kept.
+                // "Part Reference" is merged over rows that share the other three columns, and only
+                // the table from the returned tuple is kept.
                 m_SmartSqlList.m_CurrentDataTable = m_TableManager.CondenseList(m_SmartSqlList.m_CurrentDataTable,
                                                                             new Tools.Column { Alias = "Part Reference" },
-                                                                            new Tools.Column { Alias = "Part Number" },
+                                                                            new Tools.Column[] { new Tools.Column { Alias = "Part Number" },
                                                                             new Tools.Column { Alias = "PCB" },
-                                                                            new Tools.Column { Alias = "Short Description" })
+                                                                            new Tools.Column { Alias = "Short Description" } })
                                                                             .Item1;
                 m_SmartSqlList.m_strDesc = " PCBA(s)";
                 // The header is refreshed without a new query, so the condensed table stays
