@@ -1,0 +1,47 @@
+using System;
+using System.Windows.Forms;
+
+namespace GUI
+{
+    /// <summary>
+    /// Text box for a whole number: only digits and the minus sign can be typed.
+    /// </summary>
+    public partial class IntTextBox : TextBox
+    {
+        /// <summary>
+        /// Gets or sets the value shown; a text that is not a number reads as 0.
+        /// </summary>
+        public int m_iValue
+        {
+            get { return Tools.Utils.StringToInt(Text); }
+            set { Text = value.ToString(); }
+        }
+
+        /// <summary>
+        /// Run when the value entered is below zero.
+        /// </summary>
+        public Action m_ActNegativeValue = () => { };
+
+        public IntTextBox()
+        {
+            InitializeComponent();
+            InitEvent();
+        }
+
+        public void InitEvent()
+        {
+            KeyPress += (sender, x_KeyPressed) =>
+            {
+                // Control keys (backspace, copy, paste...) pass, so a pasted text is not filtered.
+                x_KeyPressed.Handled = !char.IsDigit(x_KeyPressed.KeyChar) && x_KeyPressed.KeyChar != '-' && !char.IsControl(x_KeyPressed.KeyChar);
+            };
+            TextChanged += (sender, e) =>
+            {
+                if (m_iValue < 0)
+                {
+                    m_ActNegativeValue();
+                }
+            };
+        }
+    }
+}
