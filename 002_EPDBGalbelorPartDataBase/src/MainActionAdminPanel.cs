@@ -136,7 +136,7 @@ namespace EPDB_GalbelorPartDataBase
             DialogResult OkCancel = MessageBox.Show(string.Format("Do you want to delete the user {0} ?", x_strUserToDelete), "Delete user", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
             if (OkCancel != DialogResult.OK)
                 return;
-            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("Users", m_Main.m_RequestCreator.CreateCondition("Users", "Username", x_strUserToDelete)), ManageDataBase.Access.Write);
+            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("Users", "Username=" + x_strUserToDelete), ManageDataBase.Access.Write);
             // The box is reset to its placeholder text after the delete.
             m_Main.m_TBUsernameGBUser.Text = "Username";
 
