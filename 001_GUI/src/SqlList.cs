@@ -445,9 +445,9 @@ namespace GUI
             // When the requested width exceeds the visible columns plus the row headers, the
             // control shrinks to the content. For example, columns of 300 plus headers of 41
             // requested at 500 give a width of 343.
-            if (m_Size.Width > m_SqlListView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) + m_SqlListView.RowHeadersWidth)
+            if (m_Size.Width > m_SqlListView.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width) + m_SqlListView.RowHeadersWidth)
             {
-                m_Size.Width = m_SqlListView.Columns.GetColumnsWidth(DataGridViewElementStates.Visible) + m_SqlListView.RowHeadersWidth + 2;
+                m_Size.Width = m_SqlListView.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width) + m_SqlListView.RowHeadersWidth + 2;
 
                 // The height only shrinks when it exceeds the rows plus the column headers, and it
                 // never grows here.
