@@ -36,7 +36,9 @@ namespace Tools
         /// </summary>
         public void Open(string x_strPath)
         {
-            m_Application = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            try { m_Application = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"))); }
+            // No COM (Mono) or no Excel: the stand-in for Excel beside the program, loaded by name as it references Tools.
+            catch { m_Application = (Excel.Application)Activator.CreateInstance(Type.GetType("ExcelStandIn.Application, ExcelStandIn", true)); }
             m_Application.DisplayAlerts = false;
             m_Application.Visible = true;
             m_WorkBook = m_Application.Workbooks.Open(x_strPath);
@@ -53,6 +55,7 @@ namespace Tools
             m_Application.Visible = false;
             m_WorkBook.Close();
             m_Application.Quit();
+            if (!Marshal.IsComObject(m_Application)) return; // the stand-in holds no COM object
 
             Marshal.ReleaseComObject(m_WorkSheet);
             Marshal.ReleaseComObject(m_WorkBook);
@@ -77,7 +80,7 @@ namespace Tools
             // Value2 on a multi-cell range returns a 1-based object[,], so the preallocated array
             // is replaced and the loops below index from 1. Any empty cell comes back null and
             // makes ToString throw.
-            Data = m_WorkSheet.Range["A1", coordinates].Value2;
+            Data = m_WorkSheet.get_Range("A1", coordinates).Value2;
 
             for (int C = 1; C <= iColumn; C++)
             {
@@ -120,7 +123,7 @@ namespace Tools
                 cell.ChangeCell("A1", ((char)('A' + (x_strTitle.GetLength(1) - 1))).ToString() + (x_strTitle.GetLength(0) + (int)m_iTotRow).ToString());
                 // Assigning a 2D array to a range fills it cell by cell. The range must match the
                 // array size, or cells are left empty or filled with #N/A.
-                m_WorkSheet.Range[cell.Column, cell.Row].Value2 = x_strTitle;
+                m_WorkSheet.get_Range(cell.Column, cell.Row).Value2 = x_strTitle;
                 if (x_StyleTitle != null)
                 {
                     for (int i = 0; i < x_StyleTitle.Length; i++)
@@ -137,7 +140,7 @@ namespace Tools
                 cell.ChangeCell("A" + m_iTotRow.ToString(), ((char)('A' + (x_strHeader.Length - 1))).ToString() + m_iTotRow.ToString());
                 // The header goes on the last used row, m_iTotRow, so it lands on the final title
                 // row rather than on a new row below it.
-                m_WorkSheet.Range[cell.Column, cell.Row].Value2 = x_strHeader;
+                m_WorkSheet.get_Range(cell.Column, cell.Row).Value2 = x_strHeader;
                 if (x_StyleHeader != null)
                 {
                     ChangeStyle(cell.Column, cell.Row, x_StyleHeader);
@@ -165,7 +168,7 @@ namespace Tools
                     // m_iTotRow is evaluated once per argument before the assignment, so both
                     // corners refer to the same starting row. For example, with 3 used rows and 10
                     // data rows the range is A4 to the last column at row 13.
-                    m_WorkSheet.Range["A" + (m_iTotRow + 1).ToString(), ((char)('A' + x_DataToWrite[i].Columns.Count - 1)).ToString() + (m_iTotRow + x_DataToWrite[i].Rows.Count).ToString()].Value2 = StringData;
+                    m_WorkSheet.get_Range("A" + (m_iTotRow + 1).ToString(), ((char)('A' + x_DataToWrite[i].Columns.Count - 1)).ToString() + (m_iTotRow + x_DataToWrite[i].Rows.Count).ToString()).Value2 = StringData;
                     //Style du header
                     if (x_StyleHeaderTable != null)
                     {
@@ -188,8 +191,8 @@ namespace Tools
                 {
                     m_WorkSheet.PageSetup.Orientation = Excel.XlPageOrientation.xlLandscape;
                     m_WorkSheet.PageSetup.PaperSize = Excel.XlPaperSize.xlPaperA4;
-                    m_WorkSheet.Range[cell.Column, cell.Row].WrapText = true;
-                    m_WorkSheet.Range[cell.Column, cell.Row].Style.VerticalAlignment = Excel.XlHAlign.xlHAlignCenter;
+                    m_WorkSheet.get_Range(cell.Column, cell.Row).WrapText = true;
+                    m_WorkSheet.get_Range(cell.Column, cell.Row).Style.VerticalAlignment = Excel.XlHAlign.xlHAlignCenter;
                     m_WorkSheet.PageSetup.FooterMargin = 10;
                     m_WorkSheet.PageSetup.HeaderMargin = 10;
                     m_WorkSheet.PageSetup.BottomMargin = 40;
@@ -249,11 +252,24 @@ namespace Tools
         {
             if(x_Style != null)
             {
-                m_WorkSheet.Range[x_strCell1, x_strCell2].Font.Bold = x_Style.Bold;
-                m_WorkSheet.Range[x_strCell1, x_strCell2].Font.Italic = x_Style.Italic;
-                m_WorkSheet.Range[x_strCell1, x_strCell2].Font.Color = ColorTranslator.ToOle(x_Style.TextColor);
+                m_WorkSheet.get_Range(x_strCell1, x_strCell2).Font.Bold = x_Style.Bold;
+                m_WorkSheet.get_Range(x_strCell1, x_strCell2).Font.Italic = x_Style.Italic;
+                m_WorkSheet.get_Range(x_strCell1, x_strCell2).Font.Color = ColorTranslator.ToOle(x_Style.TextColor);
                 if (x_Style.UnderlineTextColor != Color.Transparent)
-                    m_WorkSheet.Range[x_strCell1, x_strCell2].Interior.Color = ColorTranslator.ToOle(x_Style.UnderlineTextColor);
+                    m_WorkSheet.get_Range(x_strCell1, x_strCell2).Interior.Color = ColorTranslator.ToOle(x_Style.UnderlineTextColor);
+            }
+        }
+
+        /// <summary>
+        /// Draws thin continuous lines on every member of XlBordersIndex: the four outer edges and
+        /// the inner lines of the range.
+        /// </summary>
+        private void SetBorder(string x_strCell1, string x_strCell2)
+        {
+            foreach (Excel.XlBordersIndex l_Index in Enum.GetValues(typeof(Excel.XlBordersIndex)))
+            {
+                m_WorkSheet.get_Range(x_strCell1, x_strCell2).Borders[l_Index].LineStyle = Excel.XlLineStyle.xlContinuous;
+                m_WorkSheet.get_Range(x_strCell1, x_strCell2).Borders[l_Index].Weight = Excel.XlBorderWeight.xlThin;
             }
         }
     }
