@@ -82,8 +82,8 @@ namespace Tools
         // This object is used to switch from an debug mode to an non-debug mode where the interface hide every debug related item
         public static bool DebugMode { get; set; } = false;
 
-        // This value store the user access to current database
-        private static TUserAccess PrivateUserAccess;
+        // This value store the user access to current database (before the log-in: the default access, which reads only)
+        private static TUserAccess PrivateUserAccess = new TUserAccess();
         public static TUserAccess UserAccess
         {
             get { return PrivateUserAccess; }
