@@ -703,7 +703,7 @@ namespace EPDB_GalbelorPartDataBase
                     string strPathD = dtbl.Rows[0]["Path"].ToString();
 
                     // Re-compose path if needed
-                    while (strPathD.Length > 1 && !strPathD.Split('\\')[strPathD.Split('\\').Length - 1].Contains("JALVEVIK"))
+                    while (strPathD.Length > 1 && !strPathD.Split('\\', '/')[strPathD.Split('\\', '/').Length - 1].Contains("JALVEVIK"))
                     {
                         strPathD = Directory.GetParent(strPathD).FullName;
                     }
@@ -713,7 +713,7 @@ namespace EPDB_GalbelorPartDataBase
 
                     // The path must exist and have at least two segments, so a bare drive letter
                     // is never protected.
-                    if (Directory.Exists(strPathD) && strPathD.Split('\\').Length > 1) // Contains at leat drive letter
+                    if (Directory.Exists(strPathD) && strPathD.Split('\\', '/').Length > 1) // Contains at leat drive letter
                     {
                         // With warnings off, as when called from ToggleArchive, there is no prompt
                         // and errors are silent.
@@ -817,7 +817,7 @@ namespace EPDB_GalbelorPartDataBase
                     string strPathDArchive = "";
 
                     // Re-compose path if needed
-                    while (strPathD.Length > 1 && !strPathD.Split('\\')[strPathD.Split('\\').Length - 1].Contains("JALVEVIK"))
+                    while (strPathD.Length > 1 && !strPathD.Split('\\', '/')[strPathD.Split('\\', '/').Length - 1].Contains("JALVEVIK"))
                     {
                         strPathD = Directory.GetParent(strPathD).FullName;
                     }
@@ -832,7 +832,7 @@ namespace EPDB_GalbelorPartDataBase
                         Regex.Replace(strPathD, "encours", "Archives", RegexOptions.IgnoreCase)
                         : Regex.Replace(strPathD, "archives", "EnCours", RegexOptions.IgnoreCase);
 
-                    if (Directory.Exists(strPathD) && strPathD.Split('\\').Length > 1) // Contains at leat drive letter
+                    if (Directory.Exists(strPathD) && strPathD.Split('\\', '/').Length > 1) // Contains at leat drive letter
                     {
                         DialogResult dialogResult = MessageBox.Show(string.Format("Do you want to {0} the file '{1}' with {2} attached BOM{3} to '{4}'"
                                     , bIsArchive ? "archive" : "unarchive"

@@ -111,7 +111,9 @@ namespace Tools
                         // the given application.
                         if (x_appPath == "" || x_appPath == null)
                         {
-                            Process.Start(x_strPath);
+                            // Mono's shell execute does not reach xdg-open on Linux, so it is called by name there.
+                            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "\"" + x_strPath + "\"");
+                            else Process.Start(x_strPath);
                         }
                         else
                         {
@@ -349,7 +351,7 @@ namespace Tools
 
                 #region "Remove Accel Eda file"
 
-                l_strFilePath = x_strPath + @"\a60";
+                l_strFilePath = x_strPath + @"\A60";
                 l_bCleanupFailed = l_bCleanupFailed | RemoveFile(l_strFilePath, CleanConditionA60());
 
                 // Every top-level subfolder whose name starts with "C60" is cleaned with the same
