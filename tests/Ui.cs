@@ -13,15 +13,14 @@ namespace Tests
     /// </summary>
     public static class Ui
     {
-        private static Control s_Marshal;
-
-        static Ui()
+        private static readonly Lazy<Control> s_Marshal = new Lazy<Control>(() =>
         {
+            Control l_Marshal = null;
             ManualResetEvent l_Ready = new ManualResetEvent(false);
             Thread l_Thread = new Thread(() =>
             {
-                s_Marshal = new Control();
-                IntPtr l_Handle = s_Marshal.Handle;
+                l_Marshal = new Control();
+                IntPtr l_Handle = l_Marshal.Handle;
                 l_Ready.Set();
                 Application.Run();
             });
@@ -29,14 +28,15 @@ namespace Tests
             l_Thread.IsBackground = true;
             l_Thread.Start();
             l_Ready.WaitOne();
-        }
+            return l_Marshal;
+        });
 
         /// <summary>Run on the window thread and give back the result (exceptions pass through)</summary>
         public static T Run<T>(Func<T> x_Func)
         {
             T l_Result = default(T);
             ExceptionDispatchInfo l_Error = null;
-            s_Marshal.Invoke((Action)(() =>
+            s_Marshal.Value.Invoke((Action)(() =>
             {
                 try { l_Result = x_Func(); }
                 catch (Exception l_ex) { l_Error = ExceptionDispatchInfo.Capture(l_ex); }
