@@ -1147,8 +1147,10 @@ namespace Tools
             DataTable dtMfgOrderData = m_ConnectedDataBase.SendRequest(m_RequestCreator.SelectInTable(BL.DataTableName,
                 new string[] { BL.MfgOrder },
                 m_RequestCreator.CreateCondition(BL.DataTableName, BL.DNNumber, x_strDN)), ManageDataBase.Access.Read);
+            string l_strMfgOrder = dtMfgOrderData.Rows.Count > 0 ? dtMfgOrderData.Rows[0][0].ToString() : "";
 
-            return dtMfgOrderData.Rows.Count > 0 ? dtMfgOrderData.Rows[0][0].ToString() : "";
+            // The other fields are read in the MFG Order table, on the order of the delivery note
+            return (l_strMfgOrder == "" || x_strMFGField == MFGorder.MfgOrder) ? l_strMfgOrder : DataMFGOrder(l_strMfgOrder, x_strMFGField) ?? "";
         }
 
         /// <summary>
