@@ -1,0 +1,404 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using EPDB_GalbelorPartDataBase;
+using GUI;
+using Tools;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Manufacturing order window: orders, delivery notes, preparations, manufacturer supply, and the stock rights</summary>
+    [Collection("Program")]
+    public class OrderTests
+    {
+        private readonly ProgramFixture m_Program;
+        public OrderTests(ProgramFixture x_Program) { m_Program = x_Program; }
+
+        private MainForm m_Main => m_Program.m_Main;
+
+        /// <summary>Close the windows a test opened (on the window thread)</summary>
+        private static void Close(params Form[] x_aForms)
+        {
+            Ui.Run(() => { foreach (Form l_Form in x_aForms.Where(f => f != null && !f.IsDisposed)) l_Form.Close(); });
+        }
+
+        private int Count(string x_strSql, params object[] x_Values) => m_Program.Sql(x_strSql, x_Values).Rows.Count;
+
+        /// <summary>"Delete Prepared PN" on a prepared row asks first, then deletes its BOMorder line (MO-15, #14)</summary>
+        [Fact]
+        public void DeletePreparedPNRemovesItsBOMorderRow()
+        {
+            StockData l_Data = new StockData(m_Program);
+            string l_strPrep = l_Data.AddPrep(l_Data.m_strPN, l_Data.m_strDN, 2, 4, l_Data.m_strStockID);
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                string l_strSeen = null;
+                string[] l_astrShown = Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder("In prep. only", l_Data.m_strPN);
+                    StockData.AnswerMessageBox("Yes", s => l_strSeen = s);
+                    Ui.Click(l_Order, "Delete Prepared PN");
+                    return l_Order.m_SqlListDelivery.GetColumn("Part Number");
+                });
+                Assert.Contains("manually check the stock", l_strSeen);
+                Assert.Equal(0, Count("SELECT * FROM BOMorder WHERE `N°`=@0", l_strPrep));
+                Assert.DoesNotContain(l_Data.m_strPN, l_astrShown);
+                Assert.Equal(20, l_Data.Stock(l_Data.m_strStockID));
+            }
+            finally { Close(l_Order); }
+        }
+
+        /// <summary>A user with only the stock rights (no Insert/Update/Delete) can add an order and a delivery note (#14, MO-04, MO-10)</summary>
+        [Fact]
+        public void StockRightsAloneCanWriteAnOrder()
+        {
+            StockData l_Data = new StockData(m_Program);
+            string l_strUser = Global.UserAccess.Username;
+            string l_strNew = ProgramFixture.Unique("MON");
+            ManufacturingOrder l_Order = null;
+            m_Program.Sql("UPDATE Users SET `Insert`=0, `Update`=0, `Delete`=0 WHERE Username=@0", l_strUser);
+            try
+            {
+                // a refused request shows "Access denied": closed here, so that the test fails instead of waiting
+                bool l_bWriting = true;
+                string l_strDenied = null;
+                Ui.Run(() => Ui.Answer<Tools.CustomMessage.MessageDetails>(f => { l_strDenied = f.Text; f.Close(); }, f => l_bWriting));
+                Ui.Run(() =>
+                {
+                    Global.ResetUserAccess(m_Main.m_DVPELEC);
+                    Assert.False(Global.UserAccess.Insert);
+                    l_Order = l_Data.OpenOrder(null, null);
+                    Ui.Click(l_Order, "New Order");
+                    AddInDataBase l_Form = m_Main.m_FormAdd;
+                    Assert.Equal(l_Data.m_strPCB, l_Form.GetValue("MFGorder", "PCBA"));
+                    l_Form.SetValue("MFGorder", "MFG Order", l_strNew);
+                    l_Form.SetValue("MFGorder", "Boards Qty", "5");
+                    l_Form.SetValue("Manufacturer", "MFG Name", l_Data.m_strMaker);
+                    l_Form.SetValue("TypeMFGOrder", "Type", l_Data.m_strType);
+                    Ui.AnswerMessageBox("OK");
+                    l_Form.SendToDataBase();
+                    l_Order.m_SqlListMfr().GoToRowWithValue("MFG Order", l_strNew);
+                    Ui.AnswerMessageBox("Yes");
+                    Ui.Click(l_Order, "Add Delivery Note");
+                });
+                l_bWriting = false;
+                Assert.Null(l_strDenied);
+                Assert.Equal(1, Count("SELECT * FROM MFGorder WHERE `MFG Order`=@0 AND PCBA=@1 AND `Boards Qty`=5", l_strNew, l_Data.m_strPCB));
+                Assert.Equal(1, Count("SELECT * FROM BL WHERE `MFG Order`=@0 AND Sent=0", l_strNew));
+            }
+            finally
+            {
+                m_Program.Sql("UPDATE Users SET `Insert`=1, `Update`=1, `Delete`=1 WHERE Username=@0", l_strUser);
+                Ui.Run(() => Global.ResetUserAccess(m_Main.m_DVPELEC));
+                Close(l_Order, Ui.Run(() => m_Main.m_FormAdd));
+            }
+            Assert.True(Global.UserAccess.Insert);
+        }
+
+        /// <summary>A boards quantity that is no whole number is refused and no order is written (MO-04 trip)</summary>
+        [Fact]
+        public void NewOrderWithBadBoardsQtyIsRefused()
+        {
+            StockData l_Data = new StockData(m_Program);
+            string l_strNew = ProgramFixture.Unique("MON");
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                string l_strSeen = null;
+                Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder(null, null);
+                    Ui.Click(l_Order, "New Order");
+                    AddInDataBase l_Form = m_Main.m_FormAdd;
+                    l_Form.SetValue("MFGorder", "MFG Order", l_strNew);
+                    l_Form.SetValue("MFGorder", "Boards Qty", "many");
+                    l_Form.SetValue("Manufacturer", "MFG Name", l_Data.m_strMaker);
+                    l_Form.SetValue("TypeMFGOrder", "Type", l_Data.m_strType);
+                    StockData.AnswerMessageBox("OK", s => l_strSeen = s);
+                    l_Form.SendToDataBase();
+                });
+                Assert.Contains("Boards qty must be an int value", l_strSeen);
+                Assert.Equal(0, Count("SELECT * FROM MFGorder WHERE `MFG Order`=@0", l_strNew));
+            }
+            finally { Close(Ui.Run(() => m_Main.m_FormAdd), l_Order); }
+        }
+
+        /// <summary>"Modify Order" opens the selected order in edit mode; sending it updates the order (MO-05)</summary>
+        [Fact]
+        public void ModifyOrderUpdatesIt()
+        {
+            StockData l_Data = new StockData(m_Program);
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder(null, null);
+                    Ui.Click(l_Order, "Modify Order");
+                    AddInDataBase l_Form = m_Main.m_FormAdd;
+                    Assert.Equal("3", l_Form.GetValue("MFGorder", "Boards Qty"));
+                    l_Form.SetValue("MFGorder", "Batch", "B7");
+                    Ui.AnswerMessageBox("OK");
+                    l_Form.SendToDataBase();
+                });
+                Assert.Equal("B7", m_Program.Sql("SELECT Batch FROM MFGorder WHERE `MFG Order`=@0", l_Data.m_strOrder).Rows[0][0].ToString());
+            }
+            finally { Close(Ui.Run(() => m_Main.m_FormAdd), l_Order); }
+        }
+
+        /// <summary>"Delete Order" refuses while a DN is attached, and once none is, asks and deletes the order (MO-06)</summary>
+        [Fact]
+        public void DeleteOrderOnlyWithoutDeliveryNote()
+        {
+            StockData l_Data = new StockData(m_Program);
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                string l_strSeen = null;
+                Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder(null, null);
+                    StockData.AnswerMessageBox("OK", s => l_strSeen = s);
+                    Ui.Click(l_Order, "Delete Order");
+                });
+                Assert.Contains("delete the DN first", l_strSeen);
+                Assert.Equal(1, Count("SELECT * FROM MFGorder WHERE `MFG Order`=@0", l_Data.m_strOrder));
+
+                m_Program.Sql("DELETE FROM BL WHERE `DN N°`=@0", l_Data.m_strDN);
+                Ui.Run(() =>
+                {
+                    l_Order.RefreshMfrList();
+                    l_Order.m_SqlListMfr().GoToRowWithValue("MFG Order", l_Data.m_strOrder);
+                    Ui.AnswerMessageBox("Yes");
+                    Ui.Click(l_Order, "Delete Order");
+                });
+                Assert.Equal(0, Count("SELECT * FROM MFGorder WHERE `MFG Order`=@0", l_Data.m_strOrder));
+            }
+            finally { Close(l_Order); }
+        }
+
+        /// <summary>"Delete Delivery Note" asks, then deletes the DN and its prepared lines; the stock is left as it is (MO-11)</summary>
+        [Fact]
+        public void DeleteDeliveryNoteRemovesItAndItsLines()
+        {
+            StockData l_Data = new StockData(m_Program);
+            l_Data.AddPrep(l_Data.m_strPN, l_Data.m_strDN, 2, 4, l_Data.m_strStockID);
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder(null, null);
+                    Ui.AnswerMessageBox("Yes");
+                    Ui.Click(l_Order, "Delete Delivery Note");
+                });
+                Assert.Equal(0, Count("SELECT * FROM BL WHERE `DN N°`=@0", l_Data.m_strDN));
+                Assert.Equal(0, Count("SELECT * FROM BOMorder WHERE `DN N°`=@0", l_Data.m_strDN));
+                Assert.Equal(20, l_Data.Stock(l_Data.m_strStockID));
+                Assert.Equal(1, Count("SELECT * FROM MFGorder WHERE `MFG Order`=@0", l_Data.m_strOrder));
+            }
+            finally { Close(l_Order); }
+        }
+
+        /// <summary>A sent DN: the button reads "Modify Delivery Note" and sets it back to not sent, unless PNs were already returned (MO-01, MO-09)</summary>
+        [Fact]
+        public void SentDeliveryNoteIsSetBackToNotSent()
+        {
+            StockData l_Data = new StockData(m_Program);
+            string l_strPrep = l_Data.AddPrep(l_Data.m_strPN, l_Data.m_strDN, 2, 6, l_Data.m_strStockID);
+            m_Program.Sql("UPDATE BL SET Sent=1, `Emission Date`=NOW() WHERE `DN N°`=@0", l_Data.m_strDN);
+            m_Program.Sql("UPDATE BOMorder SET Returned=1 WHERE `N°`=@0", l_strPrep);
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                string l_strSeen = null;
+                Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder(null, null);
+                    StockData.AnswerMessageBox("OK", s => l_strSeen = s);
+                    Ui.Click(l_Order, "Modify Delivery Note");
+                });
+                Assert.Contains("Impossible to change the DN status", l_strSeen);
+                Assert.Equal("True", m_Program.Sql("SELECT Sent FROM BL WHERE `DN N°`=@0", l_Data.m_strDN).Rows[0][0].ToString());
+
+                m_Program.Sql("UPDATE BOMorder SET Returned=0 WHERE `N°`=@0", l_strPrep);
+                string l_strText = Ui.Run(() =>
+                {
+                    Ui.AnswerMessageBox("Yes");
+                    Ui.Click(l_Order, "Modify Delivery Note");
+                    return Ui.Controls(l_Order).OfType<Button>().Select(b => b.Text).First(t => t.StartsWith("Send Delivery") || t.StartsWith("Modify Delivery"));
+                });
+                System.Data.DataTable l_DN = m_Program.Sql("SELECT Sent, `Emission Date` FROM BL WHERE `DN N°`=@0", l_Data.m_strDN);
+                Assert.Equal("False", l_DN.Rows[0]["Sent"].ToString());
+                Assert.Equal(DBNull.Value, l_DN.Rows[0]["Emission Date"]);
+                Assert.Equal("Send Delivery Note", l_strText);
+            }
+            finally { Close(l_Order); }
+        }
+
+        /// <summary>"Send Delivery Note" refuses a DN with no prepared PN, and one with a prepared quantity of 0 (MO-08 trips)</summary>
+        [Fact]
+        public void SendDeliveryNoteRefusesEmptyOrZeroPreparations()
+        {
+            StockData l_Data = new StockData(m_Program);
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                string l_strEmpty = null, l_strZero = null;
+                Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder(null, null);
+                    StockData.AnswerMessageBox("OK", s => l_strEmpty = s);
+                    Ui.Click(l_Order, "Send Delivery Note");
+                });
+                l_Data.AddPrep(l_Data.m_strPN, l_Data.m_strDN, 2, 0, l_Data.m_strStockID);
+                Ui.Run(() =>
+                {
+                    StockData.AnswerMessageBox("OK", s => l_strZero = s);
+                    Ui.Click(l_Order, "Send Delivery Note");
+                });
+                Assert.Contains("no associated PNs prepared", l_strEmpty);
+                Assert.Contains("delivered Qty = 0", l_strZero);
+                Assert.Equal("False", m_Program.Sql("SELECT Sent FROM BL WHERE `DN N°`=@0", l_Data.m_strDN).Rows[0][0].ToString());
+            }
+            finally { Close(l_Order); }
+        }
+
+        /// <summary>"Set MFR supply" (filter Remaining) records the quantity typed as supplied by the manufacturer; "Reset MFR supply" removes it (MO-17)</summary>
+        [Fact]
+        public void ManufacturerSupplySetAndReset()
+        {
+            StockData l_Data = new StockData(m_Program);
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder("Remaining", l_Data.m_strPN);
+                    Ui.Answer<Tools.CustomMessage.InputMessage>(f =>
+                    {
+                        Ui.Find<TextBox>(f, "m_TBValue").Text = "4";
+                        Ui.Click(f, "Ok");
+                    });
+                    Ui.Click(l_Order, "Set MFR supply");
+                });
+                System.Data.DataTable l_Supply = m_Program.Sql("SELECT `N°`, `Delivered Qty`, `Unitary Qty` FROM BOMorder WHERE PN=@0 AND `DN N°`=@1 AND SuppliedMFR=1", l_Data.m_strPN, l_Data.m_strDN);
+                Assert.Equal(1, l_Supply.Rows.Count);
+                Assert.Equal(4, Convert.ToInt32(l_Supply.Rows[0]["Delivered Qty"]));
+                Assert.Equal(2, Convert.ToInt32(l_Supply.Rows[0]["Unitary Qty"]));
+                Assert.Equal(20, l_Data.Stock(l_Data.m_strStockID));
+
+                Ui.Run(() =>
+                {
+                    l_Order.m_CBQtyFilter.Text = "Supplied by MFR";
+                    l_Order.m_SqlListDelivery.GoToRowWithValue("Part Number", l_Data.m_strPN);
+                    Ui.AnswerMessageBox("Yes");
+                    Ui.Click(l_Order, "Reset MFR supply");
+                });
+                Assert.Equal(0, Count("SELECT * FROM BOMorder WHERE PN=@0 AND SuppliedMFR=1", l_Data.m_strPN));
+            }
+            finally { Close(l_Order); }
+        }
+
+        /// <summary>The quantity filter chooses the rows: Synthesis the BOM with the required quantity, In prep. only the prepared lines (MO-02)</summary>
+        [Fact]
+        public void QuantityFilterChoosesTheRows()
+        {
+            StockData l_Data = new StockData(m_Program);
+            l_Data.AddPrep(l_Data.m_strPN2, l_Data.m_strDN, 1, 2, l_Data.m_strStockID2);
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder(null, null);
+                    SmartSqlList l_List = l_Order.m_SqlListDelivery;
+                    Assert.Equal(new[] { l_Data.m_strPN, l_Data.m_strPN2 }, l_List.GetColumn("Part Number").OrderBy(s => s));
+                    l_List.GoToRowWithValue("Part Number", l_Data.m_strPN);
+                    Assert.Equal("6", l_List.GetData("Required Qty"));
+                    Assert.Equal(6, l_Order.m_strRemainQuantity);
+                    l_Order.m_CBQtyFilter.Text = "In prep. only";
+                    Assert.Equal(new[] { l_Data.m_strPN2 }, l_List.GetColumn("Part Number"));
+                    Assert.Equal(new[] { "2" }, l_List.GetColumn("In prep/Sent Qty"));
+                    l_Order.m_CBQtyFilter.Text = "Remaining";
+                    Assert.Equal(new[] { l_Data.m_strPN, l_Data.m_strPN2 }, l_List.GetColumn("Part Number").OrderBy(s => s));
+                });
+            }
+            finally { Close(l_Order); }
+        }
+
+        /// <summary>"get PN" filters the list on the selected PN; the same button, now "Clear filter", shows every row again (MO-13, MO-03)</summary>
+        [Fact]
+        public void GetPNFiltersOnTheSelectedPN()
+        {
+            StockData l_Data = new StockData(m_Program);
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder(null, l_Data.m_strPN2);
+                    Ui.Click(l_Order, "get PN(shift + Dclic)");
+                    Assert.Equal(new[] { l_Data.m_strPN2 }, l_Order.m_SqlListDelivery.GetColumn("Part Number"));
+                    Ui.Click(l_Order, "Clear filter (shift + Dclic)");
+                    Assert.Equal(2, l_Order.m_SqlListDelivery.m_iTotRow);
+                });
+            }
+            finally { Close(l_Order); }
+        }
+
+        /// <summary>"Refresh" shows the orders and DNs written since the window opened (MO-12)</summary>
+        [Fact]
+        public void RefreshShowsNewDeliveryNotes()
+        {
+            StockData l_Data = new StockData(m_Program);
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                Ui.Run(() => { l_Order = l_Data.OpenOrder(null, null); });
+                string l_strDN2 = l_Data.AddDN(l_Data.m_strOrder);
+                string[] l_astrDN = Ui.Run(() =>
+                {
+                    Ui.Click(l_Order, "Refresh");
+                    return l_Order.m_SqlListMfr().GetColumn("DN N°");
+                });
+                Assert.Equal(new[] { l_Data.m_strDN, l_strDN2 }, l_astrDN.OrderBy(s => s));
+            }
+            finally { Close(l_Order); }
+        }
+
+        /// <summary>"View PN/MPNs" opens the PN details and "Stock" the PN stock view of the selected PN, whose "Next >" steps to the next PN of the order list (MO-19, PSV-05)</summary>
+        [Fact]
+        public void ViewPNAndStockOfTheSelectedPN()
+        {
+            StockData l_Data = new StockData(m_Program);
+            ManufacturingOrder l_Order = null;
+            PNDetails l_Details = null;
+            PNStockView l_View = null;
+            try
+            {
+                string[] l_astrPN = Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder(null, l_Data.m_strPN);
+                    Ui.Click(l_Order, "View PN/MPNs (Dclic)");
+                    l_Details = m_Main.m_FormPNDetails;
+                    Ui.Click(l_Order, "Stock (Crtl+DClic)");
+                    string l_strStock = m_Main.m_FormViewStockPN.m_strPartNumberSelected;
+                    Ui.Click(m_Main.m_FormViewStockPN, "Next >");
+                    l_View = m_Main.m_FormViewStockPN;
+                    return new[] { l_Details.m_strPNSelected, l_strStock, l_View.m_strPartNumberSelected };
+                });
+                Assert.Equal(new[] { l_Data.m_strPN, l_Data.m_strPN, l_Data.m_strPN2 }, l_astrPN);
+            }
+            finally { Close(l_View, l_Details, l_Order); }
+        }
+    }
+
+    /// <summary>Reach the private lists and panels of the manufacturing order window by their names</summary>
+    internal static class OrderWindow
+    {
+        public static SqlList m_SqlListMfr(this ManufacturingOrder x_Order) => Ui.Find<SqlList>(x_Order, "m_SqlListMfr");
+    }
+}
