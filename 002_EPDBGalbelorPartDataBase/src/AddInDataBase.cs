@@ -405,7 +405,7 @@ namespace EPDB_GalbelorPartDataBase
                             RequestSimplifier l_Request = new RequestSimplifier(m_ConnectedDataBase);
                             if (l_Request.FieldValueExists(m_strTable,
                                                            m_strPrimaryKeyField,
-                                                           m_lbTitleFirstTB.Text) == true)
+                                                           m_Insert.m_aInputTextBox[0].m_InputTextBox) == true)
                             {
                                 l_bSend = false;
                                 MessageBox.Show($"Duplicate primary key entry" +

@@ -41,9 +41,10 @@ namespace EPDB_GalbelorPartDataBase
                 m_Main.SetTabFocus("m_tabCase");
                 ((SqlList)m_Main.m_MTabCase.m_SmartSqlList).GoToRowWithValue("Case", m_Main.m_FormAdd.GetValue("Case","Case"));
             });
+            AddInDataBase l_FormAdd = m_Main.m_FormAdd;
             m_Main.m_FormAdd.m_ActClosed = () =>
             {
-                if(m_Main.m_FormAdd.m_bHasBeenSentToDB)
+                if(l_FormAdd.m_bHasBeenSentToDB)
                     this.ActionOnRefreshCase();
             };
         }
@@ -134,7 +135,7 @@ namespace EPDB_GalbelorPartDataBase
             if(bDelete)
             {
                 m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("Case",
-                    m_Main.m_RequestCreator.CreateCondition("Case", "Case", x_strCase)), ManageDataBase.Access.Write);
+                    "Case=" + x_strCase), ManageDataBase.Access.Write);
             }
             return bDelete;
         }

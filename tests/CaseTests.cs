@@ -1,0 +1,834 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using EPDB_GalbelorPartDataBase;
+using GUI;
+using Tools;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The main window's list tools, the Case tab, the add/modify/view form and the two search windows</summary>
+    [Collection("Program")]
+    public class CaseTests
+    {
+        private readonly ProgramFixture m_Program;
+        private MainForm m_Main => m_Program.m_Main;
+        public CaseTests(ProgramFixture x_Program) { m_Program = x_Program; }
+
+
+        #region §2 Main window: filter, first/last, refresh, tools
+        /// <summary>MW-01: a filter typed in a box narrows the list and its total</summary>
+        [Fact]
+        public void FilterNarrowsTheListAndItsTotal()
+        {
+            string l_strPrefix = ProgramFixture.Unique("FLT");
+            foreach (string l_strSuffix in new[] { "A", "B" })
+                m_Program.Sql("INSERT INTO `Case` (`Case`) VALUES (@0)", l_strPrefix + l_strSuffix);
+            NewCase();
+            var l_Shown = Ui.Run(() =>
+            {
+                m_Main.SetTabFocus("m_tabCase");
+                m_Main.m_MTabCase.m_Filter.SetValue("Case", "Case", l_strPrefix + "*");
+                var l_Result = (m_Main.m_MTabCase.m_SmartSqlList.GetColumn("Case"), Ui.Find<Label>(m_Main.m_MTabCase.m_SmartSqlList, "m_lbSearchRes").Text);
+                m_Main.m_MTabCase.m_Filter.SetValue("Case", "Case", "");
+                return l_Result;
+            });
+            Assert.Equal(new[] { l_strPrefix + "A", l_strPrefix + "B" }, l_Shown.Item1.OrderBy(c => c));
+            Assert.Equal("2", l_Shown.Item2);
+        }
+
+        /// <summary>MW-02: "First" and "Last" select the ends of the list</summary>
+        [Fact]
+        public void FirstAndLastSelectTheEndsOfTheList()
+        {
+            string l_strPrefix = ProgramFixture.Unique("FL");
+            foreach (string l_strSuffix in new[] { "A", "B", "C" })
+                m_Program.Sql("INSERT INTO `Case` (`Case`) VALUES (@0)", l_strPrefix + l_strSuffix);
+            var l_Selected = Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strPrefix + "*");
+                m_Main.m_MTabCase.m_SmartSqlList.GoToRowWithValue("Case", l_strPrefix + "B");
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Last");
+                string l_strLast = m_Main.m_MTabCase.GetSelectedValue("Case");
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "First");
+                return (l_strLast, m_Main.m_MTabCase.GetSelectedValue("Case"));
+            });
+            Assert.Equal(l_strPrefix + "C", l_Selected.Item1);
+            Assert.Equal(l_strPrefix + "A", l_Selected.Item2);
+        }
+
+        /// <summary>MW-03: "Refresh" reads the table again and selects the row added meanwhile</summary>
+        [Fact]
+        public void RefreshShowsAndSelectsTheNewRow()
+        {
+            string l_strPrefix = ProgramFixture.Unique("RF");
+            m_Program.Sql("INSERT INTO `Case` (`Case`) VALUES (@0)", l_strPrefix + "A");
+            var l_Shown = Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strPrefix + "*");
+                m_Program.Sql("INSERT INTO `Case` (`Case`) VALUES (@0)", l_strPrefix + "B");
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Refresh");
+                return (m_Main.m_MTabCase.m_SmartSqlList.m_iTotRow, m_Main.m_MTabCase.GetSelectedValue("Case"));
+            });
+            Assert.Equal(2, l_Shown.Item1);
+            Assert.Equal(l_strPrefix + "B", l_Shown.Item2);
+        }
+
+        /// <summary>MW-05, MW-06: "PCB Tools" and "User Guide" open the programs Parameters.JSON names</summary>
+        [Fact]
+        public void ToolButtonsOpenPcbToolsAndUserGuide()
+        {
+            int l_iFrom = StubLog().Length;
+            Ui.Run(() =>
+            {
+                m_Main.SetTabFocus("m_tabCase");
+                Ui.Click(m_Main.m_MTabCase.m_PanelBtnTools, "PCB Tools");
+                Ui.Click(m_Main.m_MTabCase.m_PanelBtnTools, "User Guide");
+            });
+            Assert.Contains(m_Main.m_Params.Applications.PCBtools, StubLogLine(l_iFrom, "pcbtools"));
+            Assert.Contains(m_Main.m_Params.Applications.UserGuide, StubLogLine(l_iFrom, "userguide"));
+        }
+        #endregion
+
+        #region §5 Case tab
+        /// <summary>CASE-01, FORM-01: "Add CASE" saves the typed case and tells so</summary>
+        [Fact]
+        public void AddCaseSavesTheRow()
+        {
+            string l_strCase = ProgramFixture.Unique("ADD");
+            string l_strSeen = null;
+            Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.AddCase();
+                AddInDataBase l_Form = FormAdd();
+                Box(l_Form, "Case").m_InputTextBox = l_strCase;
+                Box(l_Form, "Allegro_PCB_Footprint").m_InputTextBox = "fpAdd";
+                AnswerMessageBox("OK", t => l_strSeen = t);
+                Ui.Click(l_Form, "Add");
+            });
+            Assert.Contains("has been added successfully", l_strSeen);
+            Assert.Equal("fpAdd", CaseField(l_strCase, "Allegro_PCB_Footprint"));
+            Assert.Empty(Ui.Run(() => Application.OpenForms.OfType<AddInDataBase>().ToList()));
+        }
+
+        /// <summary>CASE-01 trip: a case without name is refused and the form stays open</summary>
+        [Fact]
+        public void AddCaseWithoutNameIsRefused()
+        {
+            string l_strFootprint = ProgramFixture.Unique("FPNONAME");
+            string l_strSeen = null;
+            bool l_bOpen = Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.AddCase();
+                AddInDataBase l_Form = FormAdd();
+                Box(l_Form, "Allegro_PCB_Footprint").m_InputTextBox = l_strFootprint;
+                AnswerMessageBox("OK", t => l_strSeen = t);
+                Ui.Click(l_Form, "Add");
+                bool l_bStillOpen = l_Form.Visible;
+                Ui.AnswerMessageBox("No");
+                l_Form.Close();
+                return l_bStillOpen;
+            });
+            Assert.Contains("The case field must be filled", l_strSeen);
+            Assert.True(l_bOpen);
+            Assert.Equal(0, m_Program.Sql("SELECT * FROM `Case` WHERE `Allegro_PCB_Footprint`=@0", l_strFootprint).Rows.Count);
+        }
+
+        /// <summary>CASE-02, G5: "Modify CASE" saves the case and copies its footprint into its part numbers</summary>
+        [Fact]
+        public void ModifyCaseUpdatesTheRowAndItsPartNumbers()
+        {
+            string l_strCase = NewCase("fpOld");
+            string l_strPN = NewPN(l_strCase);
+            Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.ModifyCase(l_strCase);
+                AddInDataBase l_Form = FormAdd();
+                Box(l_Form, "Allegro_PCB_Footprint").m_InputTextBox = "fpNew";
+                Ui.AnswerMessageBox("OK");
+                Ui.Click(l_Form, "Update");
+            });
+            Assert.Equal("fpNew", CaseField(l_strCase, "Allegro_PCB_Footprint"));
+            Assert.Equal("fpNew", m_Program.Sql("SELECT PCB_Footprint FROM PartNumber WHERE `Part Number`=@0", l_strPN).Rows[0][0].ToString());
+        }
+
+        /// <summary>CASE-03: "Delete CASE" deletes an unused case after Yes, and refuses a case a part number uses</summary>
+        [Fact]
+        public void DeleteCaseOnlyWhenNoPartNumberUsesIt()
+        {
+            string l_strFree = NewCase();
+            string l_strUsed = NewCase();
+            NewPN(l_strUsed);
+            string l_strSeen = null;
+            Ui.Run(() =>
+            {
+                Ui.AnswerMessageBox("Yes");
+                SelectInCaseTab(l_strFree);
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Delete CASE");
+                SelectInCaseTab(l_strUsed);
+                AnswerMessageBox("OK", t => l_strSeen = t);
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Delete CASE");
+            });
+            Assert.Equal(0, m_Program.Sql("SELECT * FROM `Case` WHERE `Case`=@0", l_strFree).Rows.Count);
+            Assert.Contains("This case is used by 1 PN", l_strSeen);
+            Assert.Equal(1, m_Program.Sql("SELECT * FROM `Case` WHERE `Case`=@0", l_strUsed).Rows.Count);
+        }
+
+        /// <summary>CASE-05, FORM-07: "Show Case" opens the case read-only, its main button closing it</summary>
+        [Fact]
+        public void ViewCaseShowsTheCaseReadOnly()
+        {
+            string l_strCase = NewCase("fpView");
+            var l_Shown = Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strCase);
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Show Case (Dclic)");
+                AddInDataBase l_Form = FormAdd();
+                var l_Result = (l_Form.m_TCurrentMode, Box(l_Form, "Allegro_PCB_Footprint").m_InputTextBox,
+                    Ui.Controls(l_Form).OfType<Button>().Where(b => b.Text == "...").All(b => !b.Enabled));
+                Ui.Click(l_Form, "Close");
+                return (l_Result, Application.OpenForms.OfType<AddInDataBase>().Count());
+            });
+            Assert.Equal(AddInDataBase.TMode.view, l_Shown.l_Result.m_TCurrentMode);
+            Assert.Equal("fpView", l_Shown.l_Result.Item2);
+            Assert.True(l_Shown.l_Result.Item3);
+            Assert.Equal(0, l_Shown.Item2);
+        }
+
+        /// <summary>CASE-06, CASE-07: "Datasheet" and "Image" open the case's stored files</summary>
+        [Fact]
+        public void DatasheetAndImageOpenTheStoredFiles()
+        {
+            string l_strCase = NewCase();
+            int l_iFrom = StubLog().Length;
+            Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strCase);
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Datasheet");
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Image");
+            });
+            Assert.Contains("sample_datasheet.pdf", StubLogLine(l_iFrom, "sample_datasheet.pdf"));
+            Assert.Contains("xdg-open", StubLogLine(l_iFrom, "soic8.gif"));
+        }
+
+        /// <summary>CASE-08: the clipboard buttons copy the selected case's name, image and comment</summary>
+        [Fact]
+        public void ClipboardButtonsCopyTheSelectedCase()
+        {
+            string l_strCase = NewCase(x_strComment: "clip comment");
+            var l_Copied = Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strCase);
+                return new[] { "Clipboard Case", "Clipboard Image", "Clipboard Comment" }.Select(b =>
+                {
+                    Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, b);
+                    return Clipboard.GetText();
+                }).ToList();
+            });
+            Assert.Equal(new[] { l_strCase, c_strImage, "clip comment" }, l_Copied);
+        }
+
+        /// <summary>CASE-09: "Copy CASE" fills a new case from the selected one, saved under its new name</summary>
+        [Fact]
+        public void CopyCaseSavesACopyUnderTheNewName()
+        {
+            string l_strSource = NewCase("fpCopy");
+            string l_strCopy = ProgramFixture.Unique("CPY");
+            string l_strPlaceholder = Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strSource);
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Copy CASE");
+                AddInDataBase l_Form = FormAdd();
+                string l_strName = Box(l_Form, "Case").m_InputTextBox;
+                Box(l_Form, "Case").m_InputTextBox = l_strCopy;
+                Ui.AnswerMessageBox("OK");
+                Ui.Click(l_Form, "Add");
+                return l_strName;
+            });
+            Assert.Equal("Case name there", l_strPlaceholder);
+            Assert.Equal("fpCopy", CaseField(l_strCopy, "Allegro_PCB_Footprint"));
+            Assert.Equal("fpCopy", CaseField(l_strSource, "Allegro_PCB_Footprint"));
+        }
+
+        /// <summary>CASE-10 (issue 13): "Allegro view..." starts the viewer on the case's footprint path</summary>
+        [Fact]
+        public void AllegroViewStartsTheViewerOnTheFootprint()
+        {
+            string l_strCase = NewCase(x_strPath: c_strFootprint);
+            int l_iFrom = StubLog().Length;
+            Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strCase);
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Allegro view...");
+            });
+            Assert.Contains("soic8.dra", StubLogLine(l_iFrom, "allegro_viewer"));
+        }
+
+        /// <summary>CASE-10 trip: a case without footprint path says "Unknow path" and starts nothing</summary>
+        [Fact]
+        public void AllegroViewWithoutPathSaysUnknownPath()
+        {
+            string l_strCase = NewCase();
+            string l_strSeen = null;
+            Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strCase);
+                AnswerMessageBox("OK", t => l_strSeen = t);
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Allegro view...");
+            });
+            Assert.Contains("Unknow path", l_strSeen);
+        }
+        #endregion
+
+        #region §6 Add / modify / view form
+        /// <summary>FORM-01: in a modify form the key can be renamed, but not to a key that exists</summary>
+        [Fact]
+        public void ModifyRenamesTheKeyButRefusesAnExistingOne()
+        {
+            string l_strCase = NewCase("fpRen");
+            string l_strOther = NewCase();
+            string l_strNew = ProgramFixture.Unique("REN");
+            string l_strSeen = null;
+            Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.ModifyCase(l_strCase);
+                AddInDataBase l_Form = FormAdd();
+                Box(l_Form, "Case").m_InputTextBox = l_strOther;
+                AnswerMessageBox("OK", t => l_strSeen = t);
+                Ui.Click(l_Form, "Update");
+                Box(l_Form, "Case").m_InputTextBox = l_strNew;
+                Ui.AnswerMessageBox("OK");
+                Ui.Click(l_Form, "Update");
+            });
+            Assert.Contains("Duplicate primary key entry", l_strSeen);
+            Assert.Equal("fpRen", CaseField(l_strNew, "Allegro_PCB_Footprint"));
+            Assert.Equal(0, m_Program.Sql("SELECT * FROM `Case` WHERE `Case`=@0", l_strCase).Rows.Count);
+            Assert.Equal("fp", CaseField(l_strOther, "Allegro_PCB_Footprint"));
+        }
+
+        /// <summary>FORM-02: typing an existing key switches the form to update and fills it; a new key switches back</summary>
+        [Fact]
+        public void TypingAnExistingKeySwitchesToUpdate()
+        {
+            string l_strCase = NewCase("fpKey");
+            var l_Seen = Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.AddCase();
+                AddInDataBase l_Form = FormAdd();
+                Box(l_Form, "Case").m_InputTextBox = l_strCase;
+                l_Form.ChangeMode();
+                var l_Existing = (l_Form.m_TCurrentMode, Box(l_Form, "Allegro_PCB_Footprint").m_InputTextBox, Ui.Find<Button>(l_Form, "m_BtnAddButton").Text);
+                Box(l_Form, "Case").m_InputTextBox = ProgramFixture.Unique("NEWKEY");
+                l_Form.ChangeMode();
+                var l_New = (l_Form.m_TCurrentMode, Box(l_Form, "Allegro_PCB_Footprint").m_InputTextBox, Ui.Find<Button>(l_Form, "m_BtnAddButton").Text);
+                Ui.AnswerMessageBox("No");
+                l_Form.Close();
+                return (l_Existing, l_New);
+            });
+            Assert.Equal((AddInDataBase.TMode.update, "fpKey", "Update"), l_Seen.l_Existing);
+            Assert.Equal((AddInDataBase.TMode.insert, "", "Add"), l_Seen.l_New);
+        }
+
+        /// <summary>FORM-03: "$Last" typed in a box becomes the column's highest value plus one</summary>
+        [Fact]
+        public void DollarLastBecomesTheNextValue()
+        {
+            m_Program.Sql("INSERT INTO `Case` (`Case`) VALUES (@0)", "ZZZZZ" + ProgramFixture.Unique("").Substring(4));
+            string l_strDigits = m_Program.Sql("SELECT MAX(`Case`) FROM `Case`").Rows[0][0].ToString().Substring(5);
+            string l_strNext = Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.AddCase();
+                AddInDataBase l_Form = FormAdd();
+                Box(l_Form, "Case").m_InputTextBox = "$Last";
+                string l_strValue = Box(l_Form, "Case").m_InputTextBox;
+                Ui.AnswerMessageBox("No");
+                l_Form.Close();
+                return l_strValue;
+            });
+            Assert.Equal("ZZZZZ" + (int.Parse(l_strDigits) + 1).ToString().PadLeft(l_strDigits.Length, '0'), l_strNext);
+        }
+
+        /// <summary>FORM-04 (G7): double-clicking a path box opens the file it names</summary>
+        [Fact]
+        public void DoubleClickOnAPathBoxOpensTheFile()
+        {
+            string l_strCase = NewCase(x_strPath: c_strFootprint);
+            int l_iFrom = StubLog().Length;
+            Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.ModifyCase(l_strCase);
+                AddInDataBase l_Form = FormAdd();
+                TextBox l_TextBox = Ui.Controls(Box(l_Form, "PDF")).OfType<TextBox>().First();
+                typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(l_TextBox, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0) });
+                l_Form.Close();
+            });
+            Assert.Contains("xdg-open", StubLogLine(l_iFrom, "sample_datasheet.pdf"));
+        }
+
+        /// <summary>FORM-06: closing with unsaved changes asks; Cancel keeps the form, Yes saves</summary>
+        [Fact]
+        public void ClosingWithChangesAsksToSave()
+        {
+            string l_strCase = NewCase();
+            string l_strSeen = null;
+            bool l_bKept = Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.ModifyCase(l_strCase);
+                AddInDataBase l_Form = FormAdd();
+                Box(l_Form, "Comment").m_InputTextBox = "saved on close";
+                AnswerMessageBox("Cancel", t => l_strSeen = t);
+                l_Form.Close();
+                bool l_bOpen = Application.OpenForms.OfType<AddInDataBase>().Contains(l_Form);
+                Ui.AnswerMessageBox("Yes");
+                Ui.Answer<Form>(f => Ui.Controls(f).OfType<Button>().First().PerformClick(),
+                    f => f.GetType().Name.Contains("MessageBox") && Ui.Controls(f).OfType<Button>().Count() == 1);
+                l_Form.Close();
+                return l_bOpen;
+            });
+            Assert.Contains("Save current Case ?", l_strSeen);
+            Assert.True(l_bKept);
+            Assert.Equal("saved on close", CaseField(l_strCase, "Comment"));
+        }
+        #endregion
+
+        #region §6b Case view form and the extras of the case forms
+        /// <summary>CV-02, CV-03: the view's datasheet, image and clipboard buttons use the case it shows</summary>
+        [Fact]
+        public void ViewButtonsUseTheShownCase()
+        {
+            string l_strCase = NewCase(x_strPath: c_strFootprint, x_strComment: "view comment");
+            int l_iFrom = StubLog().Length;
+            var l_Copied = Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.ViewCase(l_strCase, null);
+                AddInDataBase l_View = FormAdd();
+                Ui.Click(l_View, "Datasheet");
+                Ui.Click(l_View, "Image");
+                var l_Result = new[] { "Clipboard comment", "Clipboard Image", "Clipboard Path", "Clipboard Case" }.Select(b =>
+                {
+                    Ui.Click(l_View, b);
+                    return Clipboard.GetText();
+                }).ToList();
+                l_View.Close();
+                return l_Result;
+            });
+            Assert.Equal(new[] { "view comment", c_strImage, c_strFootprint, l_strCase }, l_Copied);
+            Assert.Contains("xdg-open", StubLogLine(l_iFrom, "sample_datasheet.pdf"));
+            Assert.Contains("xdg-open", StubLogLine(l_iFrom, "soic8.gif"));
+        }
+
+        /// <summary>CV-04: the view's Allegro buttons start the viewer and the editor on the footprint and its ALT_SYMBOLS file</summary>
+        [Fact]
+        public void ViewAllegroButtonsOpenTheFootprints()
+        {
+            string l_strCase = NewCase(x_strPath: c_strFootprint, x_strAlt: "soic8");
+            int l_iFrom = StubLog().Length;
+            Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.ViewCase(l_strCase, null);
+                AddInDataBase l_View = FormAdd();
+                foreach (string l_strButton in new[] { "Allegro view...", "Allegro ALT view...", "Allegro Edit...", "Allegro ALT Edit..." })
+                    Ui.Click(l_View, l_strButton);
+                l_View.Close();
+            });
+            Thread.Sleep(1000);
+            string[] l_astrStarted = StubLog().Skip(l_iFrom).ToArray();
+            Assert.Equal(2, l_astrStarted.Count(l => l.Contains(" allegro_viewer <") && l.Contains("soic8.dra")));
+            Assert.Equal(2, l_astrStarted.Count(l => l.Contains(" allegro <") && l.Contains("soic8.dra")));
+        }
+
+        /// <summary>CV-04 trip: a case without ALT_SYMBOLS says "Unknow path" for the ALT view</summary>
+        [Fact]
+        public void AltViewWithoutAltSymbolsSaysUnknownPath()
+        {
+            string l_strCase = NewCase(x_strPath: c_strFootprint);
+            string l_strSeen = null;
+            Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.ViewCase(l_strCase, null);
+                AddInDataBase l_View = FormAdd();
+                AnswerMessageBox("OK", t => l_strSeen = t);
+                Ui.Click(l_View, "Allegro ALT view...");
+                l_View.Close();
+            });
+            Assert.Contains("Unknow path", l_strSeen);
+        }
+
+        /// <summary>CV-05: "Next >" and "First" on the view show the neighbouring cases of the opener list</summary>
+        [Fact]
+        public void ViewStepsThroughTheOpenerList()
+        {
+            string l_strPrefix = ProgramFixture.Unique("NX");
+            foreach (string l_strSuffix in new[] { "A", "B", "C" })
+                m_Program.Sql("INSERT INTO `Case` (`Case`) VALUES (@0)", l_strPrefix + l_strSuffix);
+            var l_Shown = Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strPrefix + "*");
+                m_Main.m_MTabCase.m_SmartSqlList.GoToRowWithValue("Case", l_strPrefix + "B");
+                m_Main.m_ActTabCase.ViewCase(l_strPrefix + "B", m_Main.m_MTabCase.m_SmartSqlList);
+                Ui.Click(FormAdd(), "Next >");
+                string l_strNext = Box(FormAdd(), "Case").m_InputTextBox;
+                Ui.Click(FormAdd(), "First");
+                string l_strFirst = Box(FormAdd(), "Case").m_InputTextBox;
+                int l_iOpen = Application.OpenForms.OfType<AddInDataBase>().Count();
+                CloseAll<AddInDataBase>();
+                return (l_strNext, l_strFirst, l_iOpen);
+            });
+            Assert.Equal((l_strPrefix + "C", l_strPrefix + "A", 1), l_Shown);
+        }
+
+        /// <summary>FORM-12: "Show in case list ..." brings the Case tab forward on the form's case</summary>
+        [Fact]
+        public void ShowInCaseListSelectsTheCase()
+        {
+            string l_strPrefix = ProgramFixture.Unique("SL");
+            foreach (string l_strSuffix in new[] { "A", "B" })
+                m_Program.Sql("INSERT INTO `Case` (`Case`) VALUES (@0)", l_strPrefix + l_strSuffix);
+            var l_Shown = Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strPrefix + "*");
+                m_Main.SetTabFocus("m_tabPN");
+                m_Main.m_ActTabCase.ViewCase(l_strPrefix + "B", null);
+                Ui.Click(FormAdd(), "Show in case list ...");
+                CloseAll<AddInDataBase>();
+                return (m_Main.m_tabControl.SelectedTab.Name, m_Main.m_MTabCase.GetSelectedValue("Case"));
+            });
+            Assert.Equal(("m_tabCase", l_strPrefix + "B"), l_Shown);
+        }
+
+        /// <summary>FORM-13: "Guess image path" on the modify form fills Image from the footprint (not saved until Update)</summary>
+        [Fact]
+        public void GuessImagePathFillsTheImageFromTheFootprint()
+        {
+            string l_strCase = NewCase("soic8");
+            m_Program.Sql("UPDATE `Case` SET `Image`=NULL WHERE `Case`=@0", l_strCase);
+            string l_strGuessed = Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.ModifyCase(l_strCase);
+                AddInDataBase l_Form = FormAdd();
+                Ui.Click(l_Form, "Guess image path");
+                string l_strImage = Box(l_Form, "Image").m_InputTextBox;
+                l_Form.Close();
+                return l_strImage;
+            });
+            Assert.Equal(c_strImage, l_strGuessed);
+            Assert.Equal("", CaseField(l_strCase, "Image"));
+        }
+
+        /// <summary>FORM-14: double-clicking the case picture opens the image; a missing one says "Path not found"</summary>
+        [Fact]
+        public void DoubleClickOnThePictureOpensTheImage()
+        {
+            string l_strCase = NewCase();
+            string l_strMissing = NewCase();
+            m_Program.Sql("UPDATE `Case` SET `Image`='L:\\\\nowhere.gif' WHERE `Case`=@0", l_strMissing);
+            int l_iFrom = StubLog().Length;
+            string l_strSeen = null;
+            Ui.Run(() =>
+            {
+                MethodInfo l_DoubleClick = typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                m_Main.m_ActTabCase.ModifyCase(l_strCase);
+                l_DoubleClick.Invoke(Ui.Controls(FormAdd()).OfType<PictureBox>().First(), new object[] { EventArgs.Empty });
+                CloseAll<AddInDataBase>();
+                m_Main.m_ActTabCase.ModifyCase(l_strMissing);
+                AnswerMessageBox("OK", t => l_strSeen = t, 2);
+                l_DoubleClick.Invoke(Ui.Controls(FormAdd()).OfType<PictureBox>().First(), new object[] { EventArgs.Empty });
+                CloseAll<AddInDataBase>();
+            });
+            Assert.Contains("xdg-open", StubLogLine(l_iFrom, "soic8.gif"));
+            Assert.Contains("Path not found", l_strSeen);
+        }
+        #endregion
+
+        #region §10 Search PN in PCBAs window
+        /// <summary>A part number of a new case used on two new boards: R1, R2 on the first, R5 on the second</summary>
+        private (string Case, string PN, string PCB1, string PCB2) NewPNOnTwoBoards()
+        {
+            string l_strCase = NewCase("fpInfo", x_strComment: "info comment");
+            string l_strPN = NewPN(l_strCase);
+            string l_strPCB1 = ProgramFixture.Unique("PCBA"), l_strPCB2 = ProgramFixture.Unique("PCBB");
+            foreach (string l_strPCB in new[] { l_strPCB1, l_strPCB2 })
+                m_Program.Sql("INSERT INTO PCBAssembly (PCB, Description) VALUES (@0, 'board')", l_strPCB);
+            foreach (var l_Ref in new[] { (l_strPCB1, "R1"), (l_strPCB1, "R2"), (l_strPCB2, "R5") })
+                m_Program.Sql("INSERT INTO BOM (PCB, `Part Reference`, `Part Number`, `Short Description`, Value) VALUES (@0, @1, @2, 'desc', '1k')", l_Ref.Item1, l_Ref.Item2, l_strPN);
+            return (l_strCase, l_strPN, l_strPCB1, l_strPCB2);
+        }
+
+        /// <summary>PN-06, issue 7: the window lists the BOM rows of the part number and shows its case from the database</summary>
+        [Fact]
+        public void SearchPNinPCBAListsTheBomRowsAndTheCase()
+        {
+            var l_Data = NewPNOnTwoBoards();
+            var l_Shown = Ui.Run(() =>
+            {
+                m_Main.m_ActTabPN.SearchPNinPCBA(l_Data.PN, null);
+                SearchPNinPCBA l_Form = Application.OpenForms.OfType<SearchPNinPCBA>().Last();
+                var l_Result = (l_Form.m_SmartSqlList.GetColumn("PCB").OrderBy(p => p).ToArray(), l_Form.m_strCurrentCase,
+                    Ui.Find<Label>(l_Form, "m_lbPCBfpState").Text, Ui.Find<Label>(l_Form, "m_lbCommentState").Text);
+                l_Form.Close();
+                return l_Result;
+            });
+            Assert.Equal(new[] { l_Data.PCB1, l_Data.PCB1, l_Data.PCB2 }, l_Shown.Item1);
+            Assert.Equal((l_Data.Case, "fpInfo", "info comment"), (l_Shown.Item2, l_Shown.Item3, l_Shown.Item4));
+        }
+
+        /// <summary>SPP-02, SPP-03: the filter replaces the part-number restriction; "Condensed list" joins the references of a board</summary>
+        [Fact]
+        public void SearchPNinPCBAFiltersAndCondenses()
+        {
+            var l_Data = NewPNOnTwoBoards();
+            var l_Shown = Ui.Run(() =>
+            {
+                m_Main.m_ActTabPN.SearchPNinPCBA(l_Data.PN, null);
+                SearchPNinPCBA l_Form = Application.OpenForms.OfType<SearchPNinPCBA>().Last();
+                Ui.Find<ManageFilter>(l_Form, "m_FilterPCB").SetValue("BOM", "PCB", l_Data.PCB1);
+                string[] l_astrFiltered = l_Form.m_SmartSqlList.GetColumn("Part Reference");
+                Ui.Find<ManageFilter>(l_Form, "m_FilterPCB").SetValue("BOM", "PCB", "");
+                Ui.Click(l_Form, "Condensed list");
+                string[] l_astrCondensed = l_Form.m_SmartSqlList.GetColumn("Part Reference");
+                Ui.Click(l_Form, "View Detailled");
+                int l_iDetailed = l_Form.m_SmartSqlList.m_iTotRow;
+                l_Form.Close();
+                return (l_astrFiltered, l_astrCondensed, l_iDetailed);
+            });
+            Assert.Equal(new[] { "R1", "R2" }, l_Shown.l_astrFiltered.OrderBy(r => r));
+            Assert.Equal(2, l_Shown.l_astrCondensed.Length);
+            Assert.Contains(l_Shown.l_astrCondensed, r => r.Contains("R1") && r.Contains("R2"));
+            Assert.Equal(3, l_Shown.l_iDetailed);
+        }
+
+        /// <summary>SPP-07: "Search back PN" reloads the window for the part number selected in the PN tab</summary>
+        [Fact]
+        public void SearchBackTakesThePNOfThePNTab()
+        {
+            var l_Data = NewPNOnTwoBoards();
+            string l_strOther = NewPN(l_Data.Case);
+            m_Program.Sql("INSERT INTO BOM (PCB, `Part Reference`, `Part Number`) VALUES (@0, 'C9', @1)", l_Data.PCB2, l_strOther);
+            var l_Shown = Ui.Run(() =>
+            {
+                m_Main.m_ActTabPN.SearchPNinPCBA(l_Data.PN, null);
+                SearchPNinPCBA l_Form = Application.OpenForms.OfType<SearchPNinPCBA>().Last();
+                m_Main.m_MTabPN.m_Filter.SetValue("PartNumber", "Part Number", l_strOther);
+                m_Main.m_MTabPN.GoTo1stRow();
+                Ui.Click(l_Form, "Search back PN");
+                var l_Result = (l_Form.m_strPartNumberSelected, l_Form.m_SmartSqlList.GetColumn("Part Reference"));
+                m_Main.m_MTabPN.m_Filter.SetValue("PartNumber", "Part Number", "");
+                l_Form.Close();
+                return l_Result;
+            });
+            Assert.Equal(l_strOther, l_Shown.Item1);
+            Assert.Equal(new[] { "C9" }, l_Shown.Item2);
+        }
+
+        /// <summary>SPP-04, SPP-06: the bottom buttons open the PN details and the BOM of the selected row</summary>
+        [Fact]
+        public void SearchPNinPCBAOpensPNPcbaAndBom()
+        {
+            var l_Data = NewPNOnTwoBoards();
+            var l_Shown = Ui.Run(() =>
+            {
+                m_Main.m_ActTabPN.SearchPNinPCBA(l_Data.PN, null);
+                SearchPNinPCBA l_Form = Application.OpenForms.OfType<SearchPNinPCBA>().Last();
+                l_Form.m_SmartSqlList.GoToRowWithValue("Part Reference", "R5");
+                Ui.Click(l_Form, "View PN (crtl + Dclic)");
+                string l_strDetails = Application.OpenForms.OfType<PNDetails>().Last().m_strPNSelected;
+                Ui.Click(l_Form, "View BOM (shift + Dclic)");
+                string l_strBom = Application.OpenForms.OfType<PCBADetails>().Last().m_PCBASelected;
+                CloseAll<PNDetails>();
+                CloseAll<PCBADetails>();
+                l_Form.Close();
+                return (l_strDetails, l_strBom);
+            });
+            Assert.Equal(l_Data.PN, l_Shown.l_strDetails);
+            Assert.Equal(l_Data.PCB2, l_Shown.l_strBom);
+        }
+
+        /// <summary>SPP-01, SPP-08: "Next >" opens the window for the next PN of the opener list; the picture opens the case</summary>
+        [Fact]
+        public void SearchPNinPCBAStepsAndShowsTheCase()
+        {
+            var l_Data = NewPNOnTwoBoards();
+            string l_strPrefix = l_Data.PN;
+            string l_strNext = l_strPrefix + "Z";
+            m_Program.Sql("INSERT INTO PartNumber (`Part Number`, `Case`) VALUES (@0, @1)", l_strNext, l_Data.Case);
+            var l_Shown = Ui.Run(() =>
+            {
+                m_Main.SetTabFocus("m_tabPN");
+                m_Main.m_MTabPN.m_Filter.SetValue("PartNumber", "Part Number", l_strPrefix + "*");
+                m_Main.m_MTabPN.GoTo1stRow();
+                m_Main.m_ActTabPN.SearchPNinPCBA(l_strPrefix, m_Main.m_MTabPN.m_SmartSqlList);
+                Ui.Click(Application.OpenForms.OfType<SearchPNinPCBA>().Last(), "Next >");
+                SearchPNinPCBA l_Form = Application.OpenForms.OfType<SearchPNinPCBA>().Last();
+                string l_strShown = l_Form.m_strPartNumberSelected;
+                int l_iOpen = Application.OpenForms.OfType<SearchPNinPCBA>().Count();
+                typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(Ui.Find<PictureBox>(l_Form, "m_CasePicture"), new object[] { EventArgs.Empty });
+                string l_strCase = Box(FormAdd(), "Case").m_InputTextBox;
+                CloseAll<AddInDataBase>();
+                CloseAll<SearchPNinPCBA>();
+                m_Main.m_MTabPN.m_Filter.SetValue("PartNumber", "Part Number", "");
+                return (l_strShown, l_iOpen, l_strCase);
+            });
+            Assert.Equal((l_strNext, 1, l_Data.Case), l_Shown);
+        }
+        #endregion
+
+        #region §11 Search case in PNs window
+        /// <summary>CASE-04: "Search in PNs" shows the case's footprint and comment and the part numbers using it</summary>
+        [Fact]
+        public void SearchCaseInPNListsThePartNumbersOfTheCase()
+        {
+            string l_strCase = NewCase("fpSearch", x_strComment: "search comment");
+            string[] l_astrPN = { NewPN(l_strCase), NewPN(l_strCase) };
+            NewPN(NewCase());
+            var l_Shown = Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strCase);
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Search in PNs (shift+Dclic)");
+                SearchCaseInPN l_Form = Application.OpenForms.OfType<SearchCaseInPN>().Last();
+                var l_Result = (l_Form.m_strCase, l_Form.m_strPCBfp, l_Form.m_strComment, l_Form.m_SqlListCase.GetColumn("Part Number").OrderBy(p => p).ToArray());
+                l_Form.Close();
+                return l_Result;
+            });
+            Assert.Equal((l_strCase, "fpSearch", "search comment"), (l_Shown.Item1, l_Shown.Item2, l_Shown.Item3));
+            Assert.Equal(l_astrPN.OrderBy(p => p), l_Shown.Item4);
+        }
+
+        /// <summary>SCP-04, SCP-05, SCP-06: the buttons open the selected part number's details, copy it, and show the case</summary>
+        [Fact]
+        public void SearchCaseInPNButtonsActOnTheSelection()
+        {
+            string l_strCase = NewCase();
+            string l_strPN = NewPN(l_strCase);
+            var l_Shown = Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.SearchCaseInPN(l_strCase, null);
+                SearchCaseInPN l_Form = Application.OpenForms.OfType<SearchCaseInPN>().Last();
+                l_Form.m_SqlListCase.GoTo1stRow();
+                Ui.Click(l_Form, "View MPNS (Dclic)");
+                string l_strDetails = Application.OpenForms.OfType<PNDetails>().Last().m_strPNSelected;
+                CloseAll<PNDetails>();
+                Ui.Click(l_Form, "Clipboard PN");
+                string l_strClipPN = Clipboard.GetText();
+                Ui.Click(l_Form, "Clipboard Short Desc.");
+                string l_strClipDesc = Clipboard.GetText();
+                Ui.Click(l_Form, "Show Case (shift+Dclic)");
+                var l_Case = (FormAdd().m_TCurrentMode, Box(FormAdd(), "Case").m_InputTextBox);
+                CloseAll<AddInDataBase>();
+                l_Form.Close();
+                return (l_strDetails, l_strClipPN, l_strClipDesc, l_Case);
+            });
+            Assert.Equal((l_strPN, l_strPN, "desc"), (l_Shown.l_strDetails, l_Shown.l_strClipPN, l_Shown.l_strClipDesc));
+            Assert.Equal((AddInDataBase.TMode.view, l_strCase), l_Shown.l_Case);
+        }
+
+        /// <summary>SCP-01: "Next >" reopens the window for the next case of the opener list</summary>
+        [Fact]
+        public void SearchCaseInPNStepsThroughTheOpenerList()
+        {
+            string l_strPrefix = ProgramFixture.Unique("SC");
+            foreach (string l_strSuffix in new[] { "A", "B" })
+                m_Program.Sql("INSERT INTO `Case` (`Case`, `Allegro_PCB_Footprint`) VALUES (@0, @1)", l_strPrefix + l_strSuffix, "fp" + l_strSuffix);
+            var l_Shown = Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strPrefix + "*");
+                m_Main.m_MTabCase.GoTo1stRow();
+                m_Main.m_ActTabCase.SearchCaseInPN(l_strPrefix + "A", m_Main.m_MTabCase.m_SmartSqlList);
+                Ui.Click(Application.OpenForms.OfType<SearchCaseInPN>().Last(), "Next >");
+                SearchCaseInPN l_Form = Application.OpenForms.OfType<SearchCaseInPN>().Last();
+                var l_Result = (l_Form.m_strCase, l_Form.m_strPCBfp, Application.OpenForms.OfType<SearchCaseInPN>().Count());
+                CloseAll<SearchCaseInPN>();
+                return l_Result;
+            });
+            Assert.Equal((l_strPrefix + "B", "fpB", 1), l_Shown);
+        }
+        #endregion
+
+        #region Helpers
+        /// <summary>The footprint and picture the stand-in drive L: holds</summary>
+        private const string c_strFootprint = @"L:\PCB_lib\footprints\soic8.dra";
+        private const string c_strImage = @"L:\Datasheets\Packages\Images\soic8.gif";
+
+        /// <summary>A new case row, its name unique</summary>
+        private string NewCase(string x_strFootprint = "fp", string x_strPath = "", string x_strAlt = "", string x_strComment = "comment")
+        {
+            string l_strCase = ProgramFixture.Unique("CS");
+            m_Program.Sql("INSERT INTO `Case` (`Case`, `Allegro_PCB_Footprint`, `ALT_SYMBOLS`, `Comment`, `Path`, `Image`, `PDF`) VALUES (@0, @1, @2, @3, @4, @5, @6)",
+                l_strCase, x_strFootprint, x_strAlt, x_strComment, x_strPath, c_strImage, @"L:\Datasheets\sample_datasheet.pdf");
+            return l_strCase;
+        }
+
+        /// <summary>A new part number of that case</summary>
+        private string NewPN(string x_strCase)
+        {
+            string l_strPN = ProgramFixture.Unique("PN");
+            m_Program.Sql("INSERT INTO PartType (`Part Type`) VALUES (@0)", l_strPN);
+            m_Program.Sql("INSERT INTO PartNumber (`Part Number`, `Short Description`, `Case`, `Value`, `Part Type`) VALUES (@0, 'desc', @1, '1k', LAST_INSERT_ID())", l_strPN, x_strCase);
+            return l_strPN;
+        }
+
+        private string CaseField(string x_strCase, string x_strField)
+            => m_Program.Sql("SELECT `" + x_strField + "` FROM `Case` WHERE `Case`=@0", x_strCase).Rows[0][0].ToString();
+
+        /// <summary>The box of that field in a form</summary>
+        private static SmartTextBox Box(Control x_Form, string x_strField)
+            => Ui.Controls(x_Form).OfType<SmartTextBox>().First(b => b.m_Params.Field == x_strField);
+
+        /// <summary>The open add/modify/view form</summary>
+        private static AddInDataBase FormAdd() => Application.OpenForms.OfType<AddInDataBase>().Last();
+
+        /// <summary>Close every window of that type (on the window thread)</summary>
+        private static void CloseAll<T>() where T : Form
+        {
+            foreach (T l_Form in Application.OpenForms.OfType<T>().ToList()) l_Form.Close();
+        }
+
+        /// <summary>Show only that case in the Case tab and select it</summary>
+        private void SelectInCaseTab(string x_strCase)
+        {
+            m_Main.SetTabFocus("m_tabCase");
+            m_Main.m_MTabCase.m_Filter.SetValue("Case", "Case", x_strCase);
+            m_Main.m_MTabCase.m_SmartSqlList.GoToRowWithValue("Case", x_strCase);
+        }
+
+        /// <summary>
+        /// Answer the next x_iCount message boxes by their button; each one's caption and text go to x_Seen (Mono's message
+        /// box draws its text itself, so the text is read from the window's own string fields, not from a control)
+        /// </summary>
+        private static void AnswerMessageBox(string x_strButton, Action<string> x_Seen, int x_iCount = 1, Form x_Answered = null)
+        {
+            Ui.Answer<Form>(f =>
+            {
+                x_Seen(f.Text + "\n" + string.Join("\n", f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Where(i => i.FieldType == typeof(string)).Select(i => i.GetValue(f))));
+                if (x_iCount > 1) AnswerMessageBox(x_strButton, x_Seen, x_iCount - 1, f);
+                Ui.Controls(f).OfType<Button>().First(b => b.Text.Replace("&", "") == x_strButton).PerformClick();
+            }, f => f != x_Answered && f.GetType().Name.Contains("MessageBox") && Ui.Controls(f).OfType<Button>().Any(b => b.Text.Replace("&", "") == x_strButton));
+        }
+
+        /// <summary>The lines the stand-ins recorded so far</summary>
+        private static string[] StubLog()
+        {
+            string l_strLog = Environment.GetEnvironmentVariable("EPDB_STUB_LOG");
+            return File.Exists(l_strLog) ? File.ReadAllLines(l_strLog) : new string[0];
+        }
+
+        /// <summary>The first line recorded after line x_iFrom that holds x_strWhat, waiting a little for the started program</summary>
+        private static string StubLogLine(int x_iFrom, string x_strWhat)
+        {
+            for (int i = 0; i < 50; i++)
+            {
+                string l_strLine = StubLog().Skip(x_iFrom).FirstOrDefault(l => l.Contains(x_strWhat));
+                if (l_strLine != null) return l_strLine;
+                Thread.Sleep(100);
+            }
+            return "";
+        }
+        #endregion
+    }
+}
