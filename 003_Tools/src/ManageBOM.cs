@@ -249,7 +249,7 @@ namespace Tools
                         m_ConnectedDataBase.SendRequest(
                             m_RequestCreator.UpdateTable(
                                 "PCBAssembly",
-                                new string[] { "Import OK=0", "Date Import=" },
+                                new string[] { "Import OK=0", "Date Import=NULL" },
                                 m_RequestCreator.CreateCondition(
                                     "PCBAssembly",
                                     "PCB",

@@ -111,8 +111,9 @@ namespace Tools
                         // the given application.
                         if (x_appPath == "" || x_appPath == null)
                         {
-                            // Mono's shell execute does not reach xdg-open on Linux, so it is called by name there.
-                            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "\"" + x_strPath + "\"");
+                            // Mono's shell execute does not reach xdg-open on Linux, so it is called by name there;
+                            // Mono splits the arguments as a shell does, so backslashes are doubled inside the quotes.
+                            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "\"" + x_strPath.Replace("\\", "\\\\") + "\"");
                             else Process.Start(x_strPath);
                         }
                         else

@@ -24,9 +24,9 @@ namespace Tools.CustomMessage
                 string[] l_strAr = value.Split('_');
                 if (l_strAr.Length > 1)
                 {
-                    // TrimStart removes every leading C, N, P or D in any order and any count. For
-                    // example, "JALVEVIK0042" becomes "0042".
-                    PCBNumber = l_strAr[0].TrimStart(new char[] { 'C', 'N', 'P', 'D' });
+                    // TrimStart removes the leading letters of the "JALVEVIK" prefix. For example,
+                    // "JALVEVIK0042" becomes "0042".
+                    PCBNumber = l_strAr[0].TrimStart("JALVEVIK".ToCharArray());
                     PCBMajRev = l_strAr[1];
                     if (l_strAr.Length > 2)
                     {
