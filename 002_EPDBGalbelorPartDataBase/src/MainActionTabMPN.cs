@@ -146,12 +146,12 @@ namespace EPDB_GalbelorPartDataBase
             {
                 AddMPN();
                 m_Main.m_FormAdd.FillWithPK(x_strMPN);
-                // The ID is reset so the copy is stored as a new row instead of overwriting the
-                // source MPN.
-                m_Main.m_FormAdd.SetValue("MfrPartNumber", "ID", "$Last");
                 // Turned off so the values copied from the source MPN are not refilled when the
                 // mode changes.
                 m_Main.m_FormAdd.m_bAutoFillOnChangeMode = false;
+                // The ID is reset so the copy is stored as a new row instead of overwriting the
+                // source MPN.
+                m_Main.m_FormAdd.SetValue("MfrPartNumber", "ID", "$Last");
             }
             else
             {
@@ -173,9 +173,8 @@ namespace EPDB_GalbelorPartDataBase
             // bReturn is true.
             bool bReturn = ((iAttached > ((x_strPartNumber == null) ? 0 : 1)) ? false : true);
 
-            // Without x_bWarning this branch is never entered, so a silent call deletes nothing
-            // and only returns the precomputed bReturn.
-            if (m_Main.m_RequestSimplifier.MPNExists(x_strMPNID) & x_bWarning)
+            // Without x_bWarning no question is asked and the precomputed bReturn decides.
+            if (m_Main.m_RequestSimplifier.MPNExists(x_strMPNID))
             {
                 if (x_bWarning)
                 {

@@ -237,9 +237,9 @@ namespace EPDB_GalbelorPartDataBase
                 // The form is prefilled from the source PN, and then the key is replaced with
                 // "$Last". That way saving creates a new PN instead of overwriting the source.
                 m_Main.m_FormAdd.FillWithPK(x_strPartNumber);
-                m_Main.m_FormAdd.SetValue("PartNumber", "Part Number", "$Last");
                 // Auto-fill is turned off so the copied field values are kept and not reloaded.
                 m_Main.m_FormAdd.m_bAutoFillOnChangeMode = false;
+                m_Main.m_FormAdd.SetValue("PartNumber", "Part Number", "$Last");
 
                 // This replaces the closed handler set by AddPartNumber, so the refresh runs once,
                 // with the copy mode.
@@ -375,7 +375,7 @@ namespace EPDB_GalbelorPartDataBase
                                                                          "Mfr Part Number ID", straMPNIDUsedPNToCopy[i])
                                                                      ), ManageDataBase.Access.Read).Rows.Count == 0)
                             {
-                                strQtyPerPN = m_Main.m_RequestSimplifier.GetQuantity(straMPNIDUsedPNToCopy[i], x_strPNDest);
+                                strQtyPerPN = m_Main.m_RequestSimplifier.GetQuantity(straMPNIDUsedPNToCopy[i], x_strPNToCopy);
                                 m_Main.m_ActPNDetails.AttachMPNPN(x_strPNDest, straMPNIDUsedPNToCopy[i],
                                     (strQtyPerPN == "") ? "NULL" : strQtyPerPN, false);
                             }
@@ -386,7 +386,7 @@ namespace EPDB_GalbelorPartDataBase
                             // gathered for one select of the source MPN rows, and the quantities
                             // are kept by index for use after those rows are copied.
                             strInListID += straMPNIDUsedPNToCopy[i] + "|";
-                            straQty[i] = m_Main.m_RequestSimplifier.GetQuantity(straMPNIDUsedPNToCopy[i], x_strPNDest);
+                            straQty[i] = m_Main.m_RequestSimplifier.GetQuantity(straMPNIDUsedPNToCopy[i], x_strPNToCopy);
                         }
                     }
 
