@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using EPDB_GalbelorPartDataBase;
@@ -19,6 +21,119 @@ namespace Tests
             Assert.Equal("admin", Global.UserAccess.Username);
             Assert.True(Global.UserAccess.AdminPanel);
             Assert.Contains(Ui.Run(() => m_Program.m_Main.m_tabControl.TabPages.Cast<TabPage>().Select(p => p.Name).ToList()), n => n == "m_tabPN");
+        }
+
+        /// <summary>ST-03: cancelling the sign-in closes the starting program without the exit question</summary>
+        [Fact]
+        public void CancelSignInClosesTheStartingProgram()
+        {
+            Action l_Reset = Global.ActionOnUserAccessReset;
+            try
+            {
+                MainForm l_Second = Ui.Run(() =>
+                {
+                    Ui.Answer<LogIn>(l =>
+                    {
+                        Ui.Find<TextBox>(l, "m_TBUsername").Text = "admin";
+                        Ui.Click(l, "Cancel");
+                    });
+                    MainForm l_Main = new MainForm();
+                    l_Main.Show();
+                    Application.DoEvents();
+                    return l_Main;
+                });
+                Assert.True(Ui.Run(() => l_Second.IsDisposed || !Application.OpenForms.Cast<Form>().Contains(l_Second)));
+            }
+            finally
+            {
+                Ui.Run(() =>
+                {
+                    Global.ActionOnUserAccessReset = l_Reset;
+                    ManageLog.InitDataBase(m_Program.m_Main.m_DVPELEC);
+                    Global.InitGlobalObject(m_Program.m_Main.m_DVPELEC);
+                });
+            }
+            Assert.Contains(Ui.Run(() => Application.OpenForms.Cast<Form>().ToList()), f => f == m_Program.m_Main);
+        }
+
+        /// <summary>ST-02: the user name is pre-filled from the Windows login, and Enter in the password box signs in</summary>
+        [Fact]
+        public void UserNameFromWindowsLoginAndEnterSignsIn()
+        {
+            string l_strUser = ProgramFixture.Unique("t5w");
+            m_Program.Sql("INSERT INTO Users (Username, Password, WindowsName) VALUES (@0, @1, @2)", l_strUser, LogIn.CryptPassword("pw", l_strUser), Environment.UserName);
+            try
+            {
+                string l_strShown = null;
+                LogIn.ConnectionStatus l_Status = Ui.Run(() =>
+                {
+                    Ui.Answer<LogIn>(l =>
+                    {
+                        l_strShown = Ui.Find<TextBox>(l, "m_TBUsername").Text;
+                        Ui.Find<TextBox>(l, "m_TBPassword").Text = "pw";
+                        l.OnKeysDown(Keys.Return);
+                    });
+                    return LogIn.Show(m_Program.m_Main.m_DVPELEC);
+                });
+                Assert.Equal(l_strUser, l_strShown);
+                Assert.Equal(LogIn.ConnectionStatus.Success, l_Status);
+            }
+            finally
+            {
+                m_Program.Sql("DELETE FROM Users WHERE Username=@0", l_strUser);
+                TestUsers.LogAs(m_Program, "admin", "admin");
+            }
+        }
+
+        /// <summary>ST-04 (issue 14): log off closes every window of the previous user; the next user gets his own rights</summary>
+        [Fact]
+        public void LogOffClosesEveryWindowAndChangesTheRights()
+        {
+            string l_strUser = TestUsers.Create(m_Program, "Select");
+            List<string> l_Seen = new List<string>();
+            try
+            {
+                Ui.Run(() =>
+                {
+                    m_Program.m_Main.m_ActAdminPanel.ShowTable("Log");
+                    m_Program.m_Main.m_ActAdminPanel.ShowTable("LogStock");
+                    m_Program.m_Main.m_ActAdminPanel.ShowTable("Users");
+                    Assert.Equal(3, Application.OpenForms.OfType<TableViewer>().Count());
+                    Dialogs.Answer(Dialogs.Box("Yes", l_Seen), Dialogs.Of<LogIn>(l => ProgramFixture.LogInAs(l, l_strUser, "pw")));
+                    m_Program.m_Main.m_InitEvent.ChangeUser();
+                });
+                Assert.Equal("admin,do you want to log off ?", l_Seen[0]);
+                Assert.Empty(Ui.Run(() => Application.OpenForms.OfType<TableViewer>().ToList()));
+                Assert.DoesNotContain(Ui.Run(() => m_Program.m_Main.m_tabControl.TabPages.Cast<TabPage>().ToList()), p => p == m_Program.m_Main.m_TabPageAdmin);
+                Assert.Contains(Ui.Run(() => Ui.Controls(m_Program.m_Main).OfType<Label>().Select(l => l.Text).ToList()), t => t == "Log as : " + l_strUser);
+            }
+            finally
+            {
+                // Back to admin, through the cancel branch: Cancel, "No" to the exit question, then the sign-in
+                Ui.Run(() =>
+                {
+                    Dialogs.Answer(Dialogs.Box("Yes"), Dialogs.Of<LogIn>(l => Ui.Click(l, "Cancel")), Dialogs.Box("No", l_Seen),
+                        Dialogs.Of<LogIn>(l => ProgramFixture.LogInAs(l, "admin", "admin")));
+                    m_Program.m_Main.m_InitEvent.ChangeUser();
+                });
+                m_Program.Sql("DELETE FROM Users WHERE Username=@0", l_strUser);
+            }
+            Assert.Equal("Do you want to exit the application ?", l_Seen[1]);
+            Assert.Contains(Ui.Run(() => m_Program.m_Main.m_tabControl.TabPages.Cast<TabPage>().ToList()), p => p == m_Program.m_Main.m_TabPageAdmin);
+        }
+
+        /// <summary>ST-05: closing the main window asks first; Cancel keeps it open</summary>
+        [Fact]
+        public void QuitAsksFirst()
+        {
+            List<string> l_Seen = new List<string>();
+            Ui.Run(() =>
+            {
+                Dialogs.Answer(Dialogs.Box("Cancel", l_Seen));
+                m_Program.m_Main.Close();
+            });
+            Assert.Equal("Do you want to close the application ?", Assert.Single(l_Seen));
+            Assert.True(Ui.Run(() => m_Program.m_Main.Visible && !m_Program.m_Main.IsDisposed));
         }
 
         [Fact]

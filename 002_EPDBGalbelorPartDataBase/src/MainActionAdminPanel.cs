@@ -527,7 +527,7 @@ namespace EPDB_GalbelorPartDataBase
             if (Utils.CheckTable(x_strTable))
             {
                 string strField = Utils.GetField(x_strTable, m_Main.m_DVPELEC);
-                if (strField != "")
+                if (strField != null)
                 {
                     DialogResult AIField = MessageBox.Show(string.Format("Do you want to set the field '{0}' in the table {1} as AUTO INCREMENT ?", strField, x_strTable), "AI Field", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                     if (AIField != DialogResult.Yes)

@@ -271,11 +271,8 @@ namespace EPDB_GalbelorPartDataBase
                 return;
             }
 
-            //Quote and escape the key value before putting it in the request
-            string l_strKeyValue = l_strPrimaryKeySelected == null ? null : "'" + l_strPrimaryKeySelected.Replace("\\", "\\\\").Replace("'", "''") + "'";
-            // Backslashes are doubled and single quotes doubled; for example O'Neil becomes
-            // 'O''Neil'.
-            m_ConnectedDataBase.SendRequest(m_RequestCreator.DeleteFromTable(m_strCurrentTable, string.Format("{0}={1}", m_strFieldID, l_strKeyValue)), ManageDataBase.Access.Write);
+            // The condition builder quotes and escapes the key value itself
+            m_ConnectedDataBase.SendRequest(m_RequestCreator.DeleteFromTable(m_strCurrentTable, string.Format("{0}={1}", m_strFieldID, l_strPrimaryKeySelected)), ManageDataBase.Access.Write);
             //Refresh the data with row deleted
             RefreshData();
         }

@@ -79,7 +79,7 @@ namespace Tools
             // Initializr the current state
             m_lbInfo.Hide();
 
-            DataTable dt = m_ConnectedDatabase.SendRequest(m_RequestCreator.SelectInTable("Users", new string[] { "UserName" }, m_RequestCreator.CreateCondition("Users", "WindowsName", Environment.UserName)), ManageDataBase.Access.Read);
+            DataTable dt = m_ConnectedDatabase.SendRequest(m_RequestCreator.SelectInTable("Users", new string[] { "UserName" }, m_RequestCreator.CreateCondition("Users", "WindowsName", Environment.UserName)), ManageDataBase.Access.ForceRead);
             m_TBUsername.Text = (dt.Rows.Count > 0) ? dt.Rows[0]["UserName"].ToString() : DefaultUserName;
         }
 

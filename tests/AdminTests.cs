@@ -1,0 +1,741 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EPDB_GalbelorPartDataBase;
+using Tools;
+using Tools.CustomMessage;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Answers for the windows that a job opens one after the other: each step waits for its own window
+    /// (never the one the step before answered) and acts on it.
+    /// </summary>
+    internal static class Dialogs
+    {
+        public class Step
+        {
+            public Func<Form, bool> m_Which;
+            public Action<Form> m_Act;
+        }
+
+        /// <summary>Answer the windows in this order</summary>
+        public static void Answer(params Step[] x_Steps) => Next(x_Steps, 0, null);
+
+        private static void Next(Step[] x_Steps, int x_iStep, Form x_Previous)
+        {
+            if (x_iStep >= x_Steps.Length) return;
+            Ui.Answer<Form>(f => { Next(x_Steps, x_iStep + 1, f); x_Steps[x_iStep].m_Act(f); },
+                f => f != x_Previous && x_Steps[x_iStep].m_Which(f));
+        }
+
+        /// <summary>The window of type T</summary>
+        public static Step Of<T>(Action<T> x_Act) where T : Form
+            => new Step { m_Which = f => f is T, m_Act = f => x_Act((T)f) };
+
+        /// <summary>A message box answered by its button; its text goes to x_Seen</summary>
+        public static Step Box(string x_strButton, List<string> x_Seen = null) => new Step
+        {
+            m_Which = f => f.GetType().Name.Contains("MessageBox") && Ui.Controls(f).OfType<Button>().Any(b => b.Text.Replace("&", "") == x_strButton),
+            m_Act = f =>
+            {
+                x_Seen?.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string);
+                Ui.Controls(f).OfType<Button>().First(b => b.Text.Replace("&", "") == x_strButton).PerformClick();
+            }
+        };
+
+        /// <summary>A MessageDetails closed by "Ok"; its title, text and details go to x_Seen</summary>
+        public static Step Details(List<string> x_Seen) => Of<MessageDetails>(f =>
+        {
+            x_Seen.Add(f.Text + "\n" + string.Join("\n", Ui.Controls(f).Select(c => c.Text)));
+            Ui.Click(f, "Ok");
+        });
+
+        /// <summary>A ListMessage: choose the item (null = Cancel)</summary>
+        public static Step List(string x_strItem) => Of<ListMessage>(f =>
+        {
+            ListBox l_List = Ui.Find<ListBox>(f, "m_LBItems");
+            if (x_strItem == null) { Ui.Click(f, "Cancel"); return; }
+            l_List.SelectedIndex = l_List.Items.IndexOf(x_strItem);
+            Ui.Click(f, "Ok");
+        });
+
+        /// <summary>An InputMessage: type the value (null = Cancel)</summary>
+        public static Step Input(string x_strValue) => Of<InputMessage>(f =>
+        {
+            if (x_strValue == null) { Ui.Click(f, "Cancel"); return; }
+            Ui.Find<TextBox>(f, "m_TBValue").Text = x_strValue;
+            Ui.Click(f, "Ok");
+        });
+
+        /// <summary>A CheckListMessage: tick exactly these items (null = Cancel)</summary>
+        public static Step CheckList(params string[] x_strItems) => Of<CheckListMessage>(f =>
+        {
+            if (x_strItems == null) { Ui.Click(f, "Cancel"); return; }
+            CheckedListBox l_List = Ui.Find<CheckedListBox>(f, "m_CLBItems");
+            for (int i = 0; i < l_List.Items.Count; i++) l_List.SetItemChecked(i, x_strItems.Contains(l_List.Items[i].ToString()));
+            Ui.Click(f, "Ok");
+        });
+
+        /// <summary>The folder dialog of Mono (a Form that holds its FolderBrowserDialog as "owner"): choose the folder</summary>
+        public static Step Folder(string x_strPath) => new Step
+        {
+            m_Which = f => Owner(f) is FolderBrowserDialog,
+            m_Act = f => { ((FolderBrowserDialog)Owner(f)).SelectedPath = x_strPath; f.DialogResult = DialogResult.OK; }
+        };
+
+        /// <summary>The file dialog of Mono: type the file name and press its Open button</summary>
+        public static Step File(string x_strPath) => new Step
+        {
+            m_Which = f => Owner(f) is FileDialog,
+            m_Act = f =>
+            {
+                ((ComboBox)Field(Owner(f), "fileNameComboBox")).Text = x_strPath;
+                ((Button)Field(Owner(f), "openSaveButton")).PerformClick();
+            }
+        };
+
+        private static object Owner(Form x_Form)
+            => x_Form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(x_Form);
+
+        private static object Field(object x_Dialog, string x_strName)
+            => typeof(FileDialog).GetField(x_strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(x_Dialog);
+    }
+
+    /// <summary>Admin tab (§18), its Register dialog and the table viewer (§19)</summary>
+    [Collection("Program")]
+    public class AdminTests : IDisposable
+    {
+        private readonly ProgramFixture m_Program;
+        private MainForm m_Main => m_Program.m_Main;
+        /// <summary>This test's own table: ID (primary key), Name</summary>
+        private readonly string m_strTable = ProgramFixture.Unique("T5Adm");
+        private readonly List<string> m_strOwnTables = new List<string>();
+        private readonly List<string> m_strOwnUsers = new List<string>();
+        private readonly List<string> m_strOwnFolders = new List<string>();
+
+        public AdminTests(ProgramFixture x_Program)
+        {
+            m_Program = x_Program;
+            m_strOwnTables.Add(m_strTable);
+            m_Program.Sql($"CREATE TABLE `{m_strTable}` (`ID` INT NOT NULL, `Name` VARCHAR(100) NULL, PRIMARY KEY (`ID`)) ENGINE=InnoDB");
+            m_Program.Sql($"INSERT INTO `{m_strTable}` VALUES (1, 'one'), (2, 'two')");
+            Ui.Run(() => Global.InitGlobalObject(m_Main.m_DVPELEC));
+        }
+
+        public void Dispose()
+        {
+            Ui.Run(() =>
+            {
+                foreach (Form l_Form in Application.OpenForms.Cast<Form>().Where(f => !(f is MainForm)).ToList()) l_Form.Close();
+            });
+            foreach (string l_strTable in Enumerable.Reverse(m_strOwnTables)) m_Program.Sql($"DROP TABLE IF EXISTS `{l_strTable}`");
+            foreach (string l_strUser in m_strOwnUsers) m_Program.Sql("DELETE FROM Users WHERE Username=@0", l_strUser);
+            foreach (string l_strFolder in m_strOwnFolders) Directory.Delete(l_strFolder, true);
+            Ui.Run(() =>
+            {
+                Global.InitGlobalObject(m_Main.m_DVPELEC);
+                m_Main.m_TBTableGBTable.Text = "Table";
+                m_Main.m_TBUsernameGBUser.Text = "Username";
+                m_Main.m_tabControl.SelectedTab = m_Main.m_tabControl.TabPages["m_tabPN"];
+            });
+        }
+
+        /// <summary>Click a button of the admin tab (the tab must be shown for its buttons to take clicks)</summary>
+        private void Click(Control x_Parent, string x_strButton)
+        {
+            m_Main.m_tabControl.SelectedTab = m_Main.m_TabPageAdmin;
+            Ui.Click(x_Parent, x_strButton);
+        }
+
+        private string NewUser()
+        {
+            string l_strUser = ProgramFixture.Unique("t5u");
+            m_strOwnUsers.Add(l_strUser);
+            m_Program.Sql("INSERT INTO Users (Username, Password) VALUES (@0, @1)", l_strUser, LogIn.CryptPassword("pw", l_strUser));
+            return l_strUser;
+        }
+
+        /// <summary>Type in a box of the Register dialog as the user does: the box takes the focus, so the box left is checked</summary>
+        private static void Type(Register x_Register, string x_strBox, string x_strText)
+        {
+            x_Register.ActiveControl = Ui.Find<TextBox>(x_Register, x_strBox);
+            x_Register.ActiveControl.Text = x_strText;
+        }
+
+        /// <summary>Click "Sign up" as the mouse does: the button takes the focus first, so the box left is checked</summary>
+        private static void SignUp(Register x_Register)
+        {
+            x_Register.ActiveControl = Ui.Find<Button>(x_Register, "m_btnSignIn");
+            Ui.Click(x_Register, "Sign up");
+        }
+
+        private List<string> Column(string x_strSql, params object[] x_Values)
+            => m_Program.Sql(x_strSql, x_Values).Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToList();
+
+        private List<string> Fields(string x_strTable)
+            => Column("SELECT COLUMN_NAME FROM information_schema.COLUMNS WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0", x_strTable);
+
+        private bool TableExists(string x_strTable)
+            => Column("SELECT TABLE_NAME FROM information_schema.TABLES WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0", x_strTable).Count == 1;
+
+        private static List<string> Rows(TableViewer x_Viewer, string x_strColumn)
+        {
+            DataGridView l_Grid = Ui.Controls(x_Viewer).OfType<DataGridView>().First();
+            return l_Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[x_strColumn].Value?.ToString()).ToList();
+        }
+
+        private static GUI.SmartSqlList List(TableViewer x_Viewer) => Ui.Controls(x_Viewer).OfType<GUI.SmartSqlList>().First();
+
+        private TableViewer OpenViewer()
+        {
+            m_Main.m_TBTableGBTable.Text = m_strTable;
+            Click(m_Main.m_GroupBoxManageTable, "Table View");
+            return Application.OpenForms.OfType<TableViewer>().Last();
+        }
+
+        // +#==============================================
+        // |                   Top panel
+        // +==============================================
+
+        /// <summary>ADM-04: "Update PCB_FootPrint [table : PN]" copies the case footprint into its part numbers</summary>
+        [Fact]
+        public void UpdateFootprintCopiesTheCaseFootprintIntoItsPartNumbers()
+        {
+            string l_strCase = ProgramFixture.Unique("C5"), l_strPN = ProgramFixture.Unique("P5");
+            m_Program.Sql("INSERT INTO `Case` (`Case`, Allegro_PCB_Footprint, ALT_SYMBOLS) VALUES (@0, 'FP_T5', 'ALT_T5')", l_strCase);
+            m_Program.Sql("INSERT INTO PartNumber (`Part Number`, `Case`) VALUES (@0, @1)", l_strPN, l_strCase);
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Dialogs.Answer(Dialogs.Box("OK"));
+                    Click(m_Main.m_PanelBtnAdmin, "Update PCB_FootPrint [table : PN]");
+                });
+                DataRow l_Row = m_Program.Sql("SELECT PCB_Footprint, ALT_SYMBOLS FROM PartNumber WHERE `Part Number`=@0", l_strPN).Rows[0];
+                Assert.Equal("FP_T5", l_Row[0]);
+                Assert.Equal("ALT_T5", l_Row[1]);
+            }
+            finally
+            {
+                m_Program.Sql("DELETE FROM PartNumber WHERE `Part Number`=@0", l_strPN);
+                m_Program.Sql("DELETE FROM `Case` WHERE `Case`=@0", l_strCase);
+            }
+        }
+
+        /// <summary>ADM-06: "Log" shows the Log table in a table viewer</summary>
+        [Fact]
+        public void LogButtonShowsTheLogTable()
+        {
+            m_Program.Sql("INSERT INTO Log (DateLog, `User`, Action) VALUES (NOW(), 'admin', 'T5 log row')");
+            TableViewer l_Viewer = Ui.Run(() =>
+            {
+                Click(m_Main.m_PanelBtnAdmin, "Log");
+                return Application.OpenForms.OfType<TableViewer>().Last();
+            });
+            Assert.Contains("T5 log row", Ui.Run(() => Rows(l_Viewer, "Action")));
+        }
+
+        /// <summary>ADM-08: "Debug Mode" switches the debug traces of the requests on and off</summary>
+        [Fact]
+        public void DebugModeShowsEachRequest()
+        {
+            List<string> l_Seen = new List<string>();
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                    Click(m_Main.m_PanelBtnAdmin, "Debug Mode : [False]");
+                    m_Main.m_DVPELEC.SendRequest("SELECT 1", ManageDataBase.Access.Read);
+                });
+                Assert.Contains("Debug mode : On", l_Seen[0]);
+                Assert.Contains(Ui.Run(() => Application.OpenForms.OfType<MessageDetails>().Select(f => f.Text).ToList()), t => t == "Debug mode");
+                Assert.NotNull(Ui.Run(() => Ui.Controls(m_Main.m_PanelBtnAdmin).OfType<Button>().FirstOrDefault(b => b.Text == "Debug Mode : [True]")));
+            }
+            finally
+            {
+                Ui.Run(() =>
+                {
+                    Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                    Click(m_Main.m_PanelBtnAdmin, "Debug Mode : [True]");
+                });
+            }
+            Assert.Contains("Debug mode : Off", l_Seen[1]);
+        }
+
+        /// <summary>ADM-09: "Auto refresh" switches the refresh of the status columns off and on</summary>
+        [Fact]
+        public void AutoRefreshOffStopsTheStatusUpdates()
+        {
+            string l_strCase = ProgramFixture.Unique("C5"), l_strPN = ProgramFixture.Unique("P5");
+            m_Program.Sql("INSERT INTO `Case` (`Case`, Allegro_PCB_Footprint) VALUES (@0, 'FP_T5')", l_strCase);
+            m_Program.Sql("INSERT INTO PartNumber (`Part Number`, `Case`) VALUES (@0, @1)", l_strPN, l_strCase);
+            List<string> l_Seen = new List<string>();
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Dialogs.Answer(Dialogs.Box("OK", l_Seen), Dialogs.Box("OK"));
+                    Click(m_Main.m_PanelBtnAdmin, "Auto refresh : [True]");
+                    Click(m_Main.m_PanelBtnAdmin, "Update PCB_FootPrint [table : PN]");
+                });
+                Assert.Contains("Auto refresh mode : Off", l_Seen[0]);
+                Assert.Equal(DBNull.Value, m_Program.Sql("SELECT PCB_Footprint FROM PartNumber WHERE `Part Number`=@0", l_strPN).Rows[0][0]);
+            }
+            finally
+            {
+                Ui.Run(() =>
+                {
+                    Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                    Click(m_Main.m_PanelBtnAdmin, "Auto refresh : [False]");
+                });
+                m_Program.Sql("DELETE FROM PartNumber WHERE `Part Number`=@0", l_strPN);
+                m_Program.Sql("DELETE FROM `Case` WHERE `Case`=@0", l_strCase);
+            }
+            Assert.Contains("Auto refresh mode : On", l_Seen[1]);
+        }
+
+        /// <summary>ADM-11: "Refresh params+Global" reloads the table list, so a new table can be viewed</summary>
+        [Fact]
+        public void RefreshGlobalFindsNewTables()
+        {
+            string l_strNew = ProgramFixture.Unique("T5New");
+            m_strOwnTables.Add(l_strNew);
+            m_Program.Sql($"CREATE TABLE `{l_strNew}` (`ID` INT NOT NULL, PRIMARY KEY (`ID`))");
+            List<string> l_Seen = new List<string>();
+            int l_iViewers = Ui.Run(() =>
+            {
+                m_Main.m_TBTableGBTable.Text = l_strNew;
+                Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                Click(m_Main.m_GroupBoxManageTable, "Table View");
+                Click(m_Main.m_PanelBtnAdmin, "Refresh params+Global");
+                Click(m_Main.m_GroupBoxManageTable, "Table View");
+                return Application.OpenForms.OfType<TableViewer>().Count();
+            });
+            Assert.Contains("doesn't exist in the database", Assert.Single(l_Seen));
+            Assert.Equal(1, l_iViewers);
+        }
+
+        // +#==============================================
+        // |                   Users
+        // +==============================================
+
+        /// <summary>ADM-12, REG-01: "Add user" signs a new user up with the hash of the password</summary>
+        [Fact]
+        public void AddUserSignsUpANewUser()
+        {
+            string l_strUser = ProgramFixture.Unique("t5r");
+            m_strOwnUsers.Add(l_strUser);
+            List<string> l_Seen = new List<string>();
+            Ui.Run(() =>
+            {
+                Dialogs.Answer(Dialogs.Of<Register>(r =>
+                {
+                    Type(r, "m_TBUsername", l_strUser);
+                    Type(r, "m_TBPassword", "secret");
+                    Type(r, "m_TBPasswordConfirm", "secret");
+                    SignUp(r);
+                }), Dialogs.Box("No", l_Seen));
+                Click(m_Main.m_GroupBoxUser, "Add user");
+            });
+            Assert.Contains("has been added successfully", l_Seen[0]);
+            Assert.Equal(LogIn.CryptPassword("secret", l_strUser), Assert.Single(Column("SELECT Password FROM Users WHERE Username=@0", l_strUser)));
+            Assert.Equal(l_strUser, Ui.Run(() => m_Main.m_TBUsernameGBUser.Text));
+        }
+
+        /// <summary>REG-01: different passwords or a taken username give the dialog again with the reason; "Cancel" creates nothing</summary>
+        [Fact]
+        public void RegisterRefusesDifferentPasswordsAndTakenNames()
+        {
+            string l_strUser = ProgramFixture.Unique("t5r");
+            m_strOwnUsers.Add(l_strUser);
+            List<string> l_Info = new List<string>();
+            Ui.Run(() =>
+            {
+                Dialogs.Answer(Dialogs.Of<Register>(r =>
+                {
+                    Type(r, "m_TBUsername", l_strUser);
+                    Type(r, "m_TBPassword", "secret");
+                    Type(r, "m_TBPasswordConfirm", "other");
+                    SignUp(r);
+                }), Dialogs.Of<Register>(r =>
+                {
+                    l_Info.Add(Ui.Find<Label>(r, "m_lbInfo").Text);
+                    Type(r, "m_TBPassword", "secret");
+                    Type(r, "m_TBPasswordConfirm", "secret");
+                    Type(r, "m_TBUsername", "admin");
+                    SignUp(r);
+                }), Dialogs.Of<Register>(r =>
+                {
+                    l_Info.Add(Ui.Find<Label>(r, "m_lbInfo").Text);
+                    Ui.Click(r, "Cancel");
+                }));
+                Click(m_Main.m_GroupBoxUser, "Add user");
+            });
+            Assert.Equal(new[] { "The passwords are not the same", "This username already exists" }, l_Info);
+            Assert.Empty(Column("SELECT Username FROM Users WHERE Username=@0", l_strUser));
+        }
+
+        /// <summary>ADM-13: "View users", then a double click on a user puts the name in the box and closes the viewer</summary>
+        [Fact]
+        public void ViewUsersPicksAUser()
+        {
+            string l_strUser = NewUser();
+            Ui.Run(() =>
+            {
+                Click(m_Main.m_GroupBoxUser, "View users");
+                TableViewer l_Viewer = Application.OpenForms.OfType<TableViewer>().Last();
+                List(l_Viewer).GoToRowWithValue("Username", l_strUser);
+                List(l_Viewer).m_ActionOnList.m_ActDClickSqlList();
+            });
+            Assert.Equal(l_strUser, Ui.Run(() => m_Main.m_TBUsernameGBUser.Text));
+            Assert.Empty(Ui.Run(() => Application.OpenForms.OfType<TableViewer>().ToList()));
+        }
+
+        /// <summary>ADM-14: "Delete users" deletes the user of the box once confirmed</summary>
+        [Fact]
+        public void DeleteUserDeletesTheUser()
+        {
+            string l_strKept = NewUser(), l_strDeleted = NewUser();
+            Ui.Run(() =>
+            {
+                m_Main.m_TBUsernameGBUser.Text = l_strKept;
+                Dialogs.Answer(Dialogs.Box("Cancel"));
+                Click(m_Main.m_GroupBoxUser, "Delete users");
+                m_Main.m_TBUsernameGBUser.Text = l_strDeleted;
+                Dialogs.Answer(Dialogs.Box("OK"));
+                Click(m_Main.m_GroupBoxUser, "Delete users");
+            });
+            Assert.Single(Column("SELECT Username FROM Users WHERE Username=@0", l_strKept));
+            Assert.Empty(Column("SELECT Username FROM Users WHERE Username=@0", l_strDeleted));
+        }
+
+        /// <summary>ADM-15: "Modify user" opens the user's row, or says the user is not found</summary>
+        [Fact]
+        public void ModifyUserOpensTheUserRow()
+        {
+            string l_strUser = NewUser();
+            List<string> l_Seen = new List<string>();
+            List<string> l_Texts = Ui.Run(() =>
+            {
+                m_Main.m_TBUsernameGBUser.Text = l_strUser + "x";
+                Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                Click(m_Main.m_GroupBoxUser, "Modify user");
+                m_Main.m_TBUsernameGBUser.Text = l_strUser;
+                Click(m_Main.m_GroupBoxUser, "Modify user");
+                return Ui.Controls(Application.OpenForms.OfType<AddInDataBase>().Last()).OfType<TextBox>().Select(t => t.Text).ToList();
+            });
+            Assert.Contains($"Username '{l_strUser}x' not found", Assert.Single(l_Seen));
+            Assert.Contains(l_strUser, l_Texts);
+        }
+
+        /// <summary>ADM-16: "Permission user" writes the ticked rights; Cancel writes nothing</summary>
+        [Fact]
+        public void PermissionUserWritesTheTickedRights()
+        {
+            string l_strUser = NewUser();
+            List<string> l_Seen = new List<string>();
+            Ui.Run(() =>
+            {
+                m_Main.m_TBUsernameGBUser.Text = l_strUser;
+                Dialogs.Answer(Dialogs.CheckList(null));
+                Click(m_Main.m_GroupBoxUser, "Permission user");
+            });
+            Assert.Equal(new object[] { true, false }, m_Program.Sql("SELECT `Select`, `Insert` FROM Users WHERE Username=@0", l_strUser).Rows[0].ItemArray.Select(v => (object)Convert.ToBoolean(v)));
+            Ui.Run(() =>
+            {
+                Dialogs.Answer(Dialogs.CheckList("Insert", "InsertStock"), Dialogs.Box("OK", l_Seen));
+                Click(m_Main.m_GroupBoxUser, "Permission user");
+            });
+            Assert.Contains("rights has been successfully updated", Assert.Single(l_Seen));
+            Assert.Equal(new object[] { false, true, true, false }, m_Program.Sql("SELECT `Select`, `Insert`, InsertStock, `Delete` FROM Users WHERE Username=@0", l_strUser).Rows[0].ItemArray.Select(v => (object)Convert.ToBoolean(v)));
+        }
+
+        // +#==============================================
+        // |                   Tables
+        // +==============================================
+
+        /// <summary>ADM-17: "Table View" shows the rows of the table named in the box; a wrong name is refused</summary>
+        [Fact]
+        public void TableViewShowsTheRows()
+        {
+            List<string> l_Seen = new List<string>();
+            List<string> l_Names = Ui.Run(() =>
+            {
+                m_Main.m_TBTableGBTable.Text = m_strTable.ToLower();
+                Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                Click(m_Main.m_GroupBoxManageTable, "Table View");
+                return Rows(OpenViewer(), "Name");
+            });
+            Assert.Contains("Check for capital letter", Assert.Single(l_Seen));
+            Assert.Equal(new[] { "one", "two" }, l_Names.OrderBy(n => n));
+        }
+
+        /// <summary>ADM-19: "New field" adds a column of the chosen type; a cancelled question adds nothing</summary>
+        [Fact]
+        public void NewFieldAddsAColumn()
+        {
+            Ui.Run(() =>
+            {
+                m_Main.m_TBTableGBTable.Text = m_strTable;
+                Dialogs.Answer(Dialogs.List("INT"), Dialogs.Input(null));
+                Click(m_Main.m_GroupBoxManageTable, "New field");
+                Dialogs.Answer(Dialogs.List(null));
+                Click(m_Main.m_GroupBoxManageTable, "New field");
+            });
+            Assert.Equal(new[] { "ID", "Name" }, Fields(m_strTable));
+            List<string> l_Seen = new List<string>();
+            Ui.Run(() =>
+            {
+                Dialogs.Answer(Dialogs.List("VARCHAR"), Dialogs.Input("20"), Dialogs.Input("Extra"), Dialogs.Input("dflt"),
+                    Dialogs.Box("Yes"), Dialogs.Box("Yes", l_Seen), Dialogs.Box("OK", l_Seen));
+                Click(m_Main.m_GroupBoxManageTable, "New field");
+            });
+            Assert.Contains("'VARCHAR(20)' with default value = 'dflt'", l_Seen[0]);
+            DataRow l_Column = m_Program.Sql("SELECT COLUMN_TYPE, COLUMN_DEFAULT, IS_NULLABLE FROM information_schema.COLUMNS WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0 AND COLUMN_NAME='Extra'", m_strTable).Rows[0];
+            Assert.Equal("varchar(20)", l_Column[0]);
+            Assert.Contains("dflt", l_Column[1].ToString());
+            Assert.Equal("YES", l_Column[2]);
+        }
+
+        /// <summary>ADM-20: "PhpMyAdmin" opens the database admin page and shows how to log in</summary>
+        [Fact]
+        public void PhpMyAdminOpensThePage()
+        {
+            List<string> l_Seen = new List<string>();
+            Ui.Run(() =>
+            {
+                Dialogs.Answer(Dialogs.Details(l_Seen));
+                Click(m_Main.m_GroupBoxManageTable, "PhpMyAdmin");
+            });
+            Assert.StartsWith("LogIn", Assert.Single(l_Seen));
+            System.Threading.Thread.Sleep(500);
+            Assert.Contains("http://dbhost.example/phpMyAdmin/index.php", File.ReadAllText(Environment.GetEnvironmentVariable("EPDB_STUB_LOG")));
+        }
+
+        /// <summary>ADM-21: "Get table" puts the chosen table in the box; Cancel keeps the box</summary>
+        [Fact]
+        public void GetTablePutsTheChosenTableInTheBox()
+        {
+            Ui.Run(() =>
+            {
+                Dialogs.Answer(Dialogs.List(m_strTable));
+                Click(m_Main.m_GroupBoxManageTable, "Get table");
+            });
+            Assert.Equal(m_strTable, Ui.Run(() => m_Main.m_TBTableGBTable.Text));
+            Ui.Run(() =>
+            {
+                Dialogs.Answer(Dialogs.List(null));
+                Click(m_Main.m_GroupBoxManageTable, "Get table");
+            });
+            Assert.Equal(m_strTable, Ui.Run(() => m_Main.m_TBTableGBTable.Text));
+        }
+
+        /// <summary>ADM-22: "Get columns info" lists the columns; a double click deletes the column once confirmed</summary>
+        [Fact]
+        public void ColumnsInfoDeletesAColumn()
+        {
+            List<string> l_Fields = Ui.Run(() =>
+            {
+                m_Main.m_TBTableGBTable.Text = m_strTable;
+                Click(m_Main.m_GroupBoxManageTable, "Get columns info");
+                TableViewer l_Viewer = Application.OpenForms.OfType<TableViewer>().Last();
+                List<string> l_Shown = Rows(l_Viewer, "Field");
+                List(l_Viewer).GoToRowWithValue("Field", "Name");
+                Dialogs.Answer(Dialogs.Box("Yes"), Dialogs.Box("OK"));
+                List(l_Viewer).m_ActionOnList.m_ActDClickSqlList();
+                return l_Shown;
+            });
+            Assert.Equal(new[] { "ID", "Name" }, l_Fields);
+            Assert.Equal(new[] { "ID" }, Fields(m_strTable));
+            Assert.Equal(new[] { "ID" }, Ui.Run(() => Rows(Application.OpenForms.OfType<TableViewer>().Last(), "Field")));
+        }
+
+        /// <summary>ADM-24, ADM-23: "Create relation" adds a foreign key; Shift+double click on it in "Get columns relations" drops it</summary>
+        [Fact]
+        public void CreateRelationAndDeleteIt()
+        {
+            string l_strChild = ProgramFixture.Unique("T5Ch");
+            m_strOwnTables.Add(l_strChild);
+            m_Program.Sql($"CREATE TABLE `{l_strChild}` (`N` INT NOT NULL, `RefID` INT NULL, PRIMARY KEY (`N`)) ENGINE=InnoDB");
+            string l_strKey = $"fk_{m_strTable}{l_strChild}";
+            Ui.Run(() =>
+            {
+                Global.InitGlobalObject(m_Main.m_DVPELEC);
+                m_Main.m_TBTableGBTable.Text = l_strChild;
+                Dialogs.Answer(Dialogs.List("RefID"), Dialogs.List(m_strTable), Dialogs.List("ID"), Dialogs.Box("Yes"), Dialogs.Box("OK"));
+                Click(m_Main.m_GroupBoxManageTable, "Create relation");
+            });
+            Assert.Equal(new[] { m_strTable }, Column("SELECT REFERENCED_TABLE_NAME FROM information_schema.KEY_COLUMN_USAGE WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0 AND CONSTRAINT_NAME=@1", l_strChild, l_strKey));
+            Ui.Run(() =>
+            {
+                Click(m_Main.m_GroupBoxManageTable, "Get columns relations");
+                TableViewer l_Viewer = Application.OpenForms.OfType<TableViewer>().Last();
+                List(l_Viewer).GoToRowWithValue("Key_name", l_strKey);
+                Dialogs.Answer(Dialogs.Box("Yes"));
+                List(l_Viewer).m_ActionOnList.m_ActDClickShiftSqlList();
+            });
+            Assert.Empty(Column("SELECT CONSTRAINT_NAME FROM information_schema.KEY_COLUMN_USAGE WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0 AND CONSTRAINT_NAME=@1", l_strChild, l_strKey));
+        }
+
+        /// <summary>ADM-25: "Add table" creates a table with its first field; an existing name is refused</summary>
+        [Fact]
+        public void AddTableCreatesATable()
+        {
+            string l_strNew = ProgramFixture.Unique("T5Add");
+            m_strOwnTables.Add(l_strNew);
+            List<string> l_Seen = new List<string>();
+            Ui.Run(() =>
+            {
+                Dialogs.Answer(Dialogs.Input(m_strTable), Dialogs.Box("OK", l_Seen));
+                Click(m_Main.m_GroupBoxManageTable, "Add table");
+                Dialogs.Answer(Dialogs.Input(null));
+                Click(m_Main.m_GroupBoxManageTable, "Add table");
+                Dialogs.Answer(Dialogs.Input(l_strNew), Dialogs.List("INT"), Dialogs.Input("Num"), Dialogs.Input("NULL"),
+                    Dialogs.Box("Yes"), Dialogs.Box("Yes"), Dialogs.Box("OK", l_Seen));
+                Click(m_Main.m_GroupBoxManageTable, "Add table");
+            });
+            Assert.Contains("This table already exists", l_Seen[0]);
+            Assert.Contains($"Table '{l_strNew}' successfully added", l_Seen[1]);
+            Assert.Equal(new[] { "Num" }, Fields(l_strNew));
+            Assert.Equal(l_strNew, Ui.Run(() => m_Main.m_TBTableGBTable.Text));
+        }
+
+        /// <summary>ADM-26: "Delete table": No empties the table, Yes drops it</summary>
+        [Fact]
+        public void DeleteTableEmptiesOrDrops()
+        {
+            Ui.Run(() =>
+            {
+                m_Main.m_TBTableGBTable.Text = m_strTable;
+                Dialogs.Answer(Dialogs.Box("No"), Dialogs.Box("OK"));
+                Click(m_Main.m_GroupBoxManageTable, "Delete table");
+            });
+            Assert.True(TableExists(m_strTable));
+            Assert.Empty(Column($"SELECT ID FROM `{m_strTable}`"));
+            Ui.Run(() =>
+            {
+                Dialogs.Answer(Dialogs.Box("Yes"), Dialogs.Box("OK"));
+                Click(m_Main.m_GroupBoxManageTable, "Delete table");
+            });
+            Assert.False(TableExists(m_strTable));
+        }
+
+        /// <summary>ADM-27: "Set Auto Increment" makes the chosen column auto-increment</summary>
+        [Fact]
+        public void SetAutoIncrementOnTheChosenField()
+        {
+            Ui.Run(() =>
+            {
+                m_Main.m_TBTableGBTable.Text = m_strTable;
+                Dialogs.Answer(Dialogs.List(null));
+                Click(m_Main.m_GroupBoxManageTable, "Set Auto Increment");
+                Dialogs.Answer(Dialogs.List("ID"), Dialogs.Box("Yes"));
+                Click(m_Main.m_GroupBoxManageTable, "Set Auto Increment");
+            });
+            Assert.Equal("auto_increment", Assert.Single(Column("SELECT EXTRA FROM information_schema.COLUMNS WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0 AND COLUMN_NAME='ID'", m_strTable)));
+        }
+
+        /// <summary>ADM-29, ADM-30 (issue 11): "Export tables" then "Import table" bring back the rows, quotes and commas included</summary>
+        [Fact]
+        public void ExportThenImportRoundTripsTheRows()
+        {
+            string l_strFolder = Path.Combine(Path.GetTempPath(), ProgramFixture.Unique("t5exp"));
+            Directory.CreateDirectory(l_strFolder);
+            m_strOwnFolders.Add(l_strFolder);
+            string[] l_strNames = { "it's, \"quoted\"", "x),(y /* z */", "back\\slash; VALUES" };
+            m_Program.Sql($"INSERT INTO `{m_strTable}` VALUES (3, @0), (4, @1), (5, @2)", l_strNames[0], l_strNames[1], l_strNames[2]);
+            string l_strFile = Path.Combine(l_strFolder, m_Main.m_Params.LogInInformation.Database + ".sql");
+            List<string> l_Seen = new List<string>();
+            Ui.Run(() =>
+            {
+                Dialogs.Answer(Dialogs.CheckList(m_strTable), Dialogs.Folder(l_strFolder), Dialogs.Box("OK", l_Seen));
+                Click(m_Main.m_GroupBoxManageTable, "Export tables");
+            });
+            Assert.Contains("File has been exported to", Assert.Single(l_Seen));
+            Assert.True(File.Exists(l_strFile));
+            m_Program.Sql($"DROP TABLE `{m_strTable}`");
+            Ui.Run(() =>
+            {
+                Dialogs.Answer(Dialogs.File(l_strFile), Dialogs.Box("Yes"), Dialogs.Box("OK", l_Seen));
+                Click(m_Main.m_GroupBoxManageTable, "Import table");
+            });
+            Assert.Contains("File has been import from", l_Seen[1]);
+            Assert.Equal(new[] { "one", "two" }.Concat(l_strNames), Column($"SELECT Name FROM `{m_strTable}` ORDER BY ID"));
+        }
+
+        /// <summary>ADM-31: the crypt box shows the hash that the Users table holds for that user and password</summary>
+        [Fact]
+        public void CryptBoxShowsThePasswordHash()
+        {
+            string l_strUser = NewUser();
+            string l_strCrypted = Ui.Run(() =>
+            {
+                m_Main.m_TBUsernameGBCrypt.Text = l_strUser;
+                m_Main.m_TBPasswordGBCrypt.Text = "pw";
+                m_Main.m_CBHidePwd.Checked = !m_Main.m_CBHidePwd.Checked;
+                m_Main.m_CBHidePwd.Checked = true;
+                return m_Main.m_TBPasswordCryptedGBCrypt.Text;
+            });
+            Assert.Equal(Column("SELECT Password FROM Users WHERE Username=@0", l_strUser)[0], l_strCrypted);
+            Assert.Equal('*', Ui.Run(() => m_Main.m_TBPasswordGBCrypt.PasswordChar));
+        }
+
+        // +#==============================================
+        // |                   Table viewer
+        // +==============================================
+
+        /// <summary>TV-01: a filter box narrows the rows</summary>
+        [Fact]
+        public void ViewerFilterNarrowsTheRows()
+        {
+            List<string> l_Names = Ui.Run(() =>
+            {
+                TableViewer l_Viewer = OpenViewer();
+                Ui.Controls(l_Viewer).OfType<GUI.ManageFilter>().First().SetValue(m_strTable, "Name", "tw*");
+                return Rows(l_Viewer, "Name");
+            });
+            Assert.Equal(new[] { "two" }, l_Names);
+        }
+
+        /// <summary>TV-02: a double click deletes the selected row once confirmed</summary>
+        [Fact]
+        public void ViewerDoubleClickDeletesTheRow()
+        {
+            List<string> l_Seen = new List<string>();
+            List<string> l_Names = Ui.Run(() =>
+            {
+                TableViewer l_Viewer = OpenViewer();
+                List(l_Viewer).GoToRowWithValue("ID", "2");
+                Dialogs.Answer(Dialogs.Box("No"));
+                List(l_Viewer).m_ActionOnList.m_ActDClickSqlList();
+                Dialogs.Answer(Dialogs.Box("Yes", l_Seen));
+                List(l_Viewer).m_ActionOnList.m_ActDClickSqlList();
+                return Rows(l_Viewer, "Name");
+            });
+            Assert.Contains("primary key : '2'", l_Seen[0]);
+            Assert.Equal(new[] { "1" }, Column($"SELECT ID FROM `{m_strTable}`"));
+            Assert.Equal(new[] { "one" }, l_Names);
+        }
+
+        /// <summary>TV-03: Shift+double click shows the rows added since</summary>
+        [Fact]
+        public void ViewerShiftDoubleClickRefreshes()
+        {
+            List<string> l_Names = Ui.Run(() =>
+            {
+                TableViewer l_Viewer = OpenViewer();
+                m_Program.Sql($"INSERT INTO `{m_strTable}` VALUES (3, 'three')");
+                List(l_Viewer).m_ActionOnList.m_ActDClickShiftSqlList();
+                return Rows(l_Viewer, "Name");
+            });
+            Assert.Equal(new[] { "one", "three", "two" }, l_Names.OrderBy(n => n));
+        }
+    }
+}
