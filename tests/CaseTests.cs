@@ -107,7 +107,7 @@ namespace Tests
                 AddInDataBase l_Form = FormAdd();
                 Box(l_Form, "Case").m_InputTextBox = l_strCase;
                 Box(l_Form, "Allegro_PCB_Footprint").m_InputTextBox = "fpAdd";
-                AnswerMessageBox("OK", t => l_strSeen = t);
+                Ui.AnswerMessageBox("OK", t => l_strSeen = t);
                 Ui.Click(l_Form, "Add");
             });
             Assert.Contains("has been added successfully", l_strSeen);
@@ -126,7 +126,7 @@ namespace Tests
                 m_Main.m_ActTabCase.AddCase();
                 AddInDataBase l_Form = FormAdd();
                 Box(l_Form, "Allegro_PCB_Footprint").m_InputTextBox = l_strFootprint;
-                AnswerMessageBox("OK", t => l_strSeen = t);
+                Ui.AnswerMessageBox("OK", t => l_strSeen = t);
                 Ui.Click(l_Form, "Add");
                 bool l_bStillOpen = l_Form.Visible;
                 Ui.AnswerMessageBox("No");
@@ -170,7 +170,7 @@ namespace Tests
                 SelectInCaseTab(l_strFree);
                 Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Delete CASE");
                 SelectInCaseTab(l_strUsed);
-                AnswerMessageBox("OK", t => l_strSeen = t);
+                Ui.AnswerMessageBox("OK", t => l_strSeen = t);
                 Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Delete CASE");
             });
             Assert.Equal(0, m_Program.Sql("SELECT * FROM `Case` WHERE `Case`=@0", l_strFree).Rows.Count);
@@ -277,7 +277,7 @@ namespace Tests
             Ui.Run(() =>
             {
                 SelectInCaseTab(l_strCase);
-                AnswerMessageBox("OK", t => l_strSeen = t);
+                Ui.AnswerMessageBox("OK", t => l_strSeen = t);
                 Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Allegro view...");
             });
             Assert.Contains("Unknow path", l_strSeen);
@@ -298,7 +298,7 @@ namespace Tests
                 m_Main.m_ActTabCase.ModifyCase(l_strCase);
                 AddInDataBase l_Form = FormAdd();
                 Box(l_Form, "Case").m_InputTextBox = l_strOther;
-                AnswerMessageBox("OK", t => l_strSeen = t);
+                Ui.AnswerMessageBox("OK", t => l_strSeen = t);
                 Ui.Click(l_Form, "Update");
                 Box(l_Form, "Case").m_InputTextBox = l_strNew;
                 Ui.AnswerMessageBox("OK");
@@ -381,7 +381,7 @@ namespace Tests
                 m_Main.m_ActTabCase.ModifyCase(l_strCase);
                 AddInDataBase l_Form = FormAdd();
                 Box(l_Form, "Comment").m_InputTextBox = "saved on close";
-                AnswerMessageBox("Cancel", t => l_strSeen = t);
+                Ui.AnswerMessageBox("Cancel", t => l_strSeen = t);
                 l_Form.Close();
                 bool l_bOpen = Application.OpenForms.OfType<AddInDataBase>().Contains(l_Form);
                 Ui.AnswerMessageBox("Yes");
@@ -452,7 +452,7 @@ namespace Tests
             {
                 m_Main.m_ActTabCase.ViewCase(l_strCase, null);
                 AddInDataBase l_View = FormAdd();
-                AnswerMessageBox("OK", t => l_strSeen = t);
+                Ui.AnswerMessageBox("OK", t => l_strSeen = t);
                 Ui.Click(l_View, "Allegro ALT view...");
                 l_View.Close();
             });
@@ -536,7 +536,7 @@ namespace Tests
                 l_DoubleClick.Invoke(Ui.Controls(FormAdd()).OfType<PictureBox>().First(), new object[] { EventArgs.Empty });
                 CloseAll<AddInDataBase>();
                 m_Main.m_ActTabCase.ModifyCase(l_strMissing);
-                AnswerMessageBox("OK", t => l_strSeen = t, 2);
+                Ui.AnswerMessageBox("OK", t => l_strSeen = t, 2);
                 l_DoubleClick.Invoke(Ui.Controls(FormAdd()).OfType<PictureBox>().First(), new object[] { EventArgs.Empty });
                 CloseAll<AddInDataBase>();
             });
@@ -794,21 +794,6 @@ namespace Tests
             m_Main.SetTabFocus("m_tabCase");
             m_Main.m_MTabCase.m_Filter.SetValue("Case", "Case", x_strCase);
             m_Main.m_MTabCase.m_SmartSqlList.GoToRowWithValue("Case", x_strCase);
-        }
-
-        /// <summary>
-        /// Answer the next x_iCount message boxes by their button; each one's caption and text go to x_Seen (Mono's message
-        /// box draws its text itself, so the text is read from the window's own string fields, not from a control)
-        /// </summary>
-        private static void AnswerMessageBox(string x_strButton, Action<string> x_Seen, int x_iCount = 1, Form x_Answered = null)
-        {
-            Ui.Answer<Form>(f =>
-            {
-                x_Seen(f.Text + "\n" + string.Join("\n", f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Where(i => i.FieldType == typeof(string)).Select(i => i.GetValue(f))));
-                if (x_iCount > 1) AnswerMessageBox(x_strButton, x_Seen, x_iCount - 1, f);
-                Ui.Controls(f).OfType<Button>().First(b => b.Text.Replace("&", "") == x_strButton).PerformClick();
-            }, f => f != x_Answered && f.GetType().Name.Contains("MessageBox") && Ui.Controls(f).OfType<Button>().Any(b => b.Text.Replace("&", "") == x_strButton));
         }
 
         /// <summary>The lines the stand-ins recorded so far</summary>

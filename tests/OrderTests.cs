@@ -38,7 +38,7 @@ namespace Tests
                 string[] l_astrShown = Ui.Run(() =>
                 {
                     l_Order = l_Data.OpenOrder("In prep. only", l_Data.m_strPN);
-                    StockData.AnswerMessageBox("Yes", s => l_strSeen = s);
+                    Ui.AnswerMessageBox("Yes", s => l_strSeen = s);
                     Ui.Click(l_Order, "Delete Prepared PN");
                     return l_Order.m_SqlListDelivery.GetColumn("Part Number");
                 });
@@ -116,7 +116,7 @@ namespace Tests
                     l_Form.SetValue("MFGorder", "Boards Qty", "many");
                     l_Form.SetValue("Manufacturer", "MFG Name", l_Data.m_strMaker);
                     l_Form.SetValue("TypeMFGOrder", "Type", l_Data.m_strType);
-                    StockData.AnswerMessageBox("OK", s => l_strSeen = s);
+                    Ui.AnswerMessageBox("OK", s => l_strSeen = s);
                     l_Form.SendToDataBase();
                 });
                 Assert.Contains("Boards qty must be an int value", l_strSeen);
@@ -160,7 +160,7 @@ namespace Tests
                 Ui.Run(() =>
                 {
                     l_Order = l_Data.OpenOrder(null, null);
-                    StockData.AnswerMessageBox("OK", s => l_strSeen = s);
+                    Ui.AnswerMessageBox("OK", s => l_strSeen = s);
                     Ui.Click(l_Order, "Delete Order");
                 });
                 Assert.Contains("delete the DN first", l_strSeen);
@@ -217,7 +217,7 @@ namespace Tests
                 Ui.Run(() =>
                 {
                     l_Order = l_Data.OpenOrder(null, null);
-                    StockData.AnswerMessageBox("OK", s => l_strSeen = s);
+                    Ui.AnswerMessageBox("OK", s => l_strSeen = s);
                     Ui.Click(l_Order, "Modify Delivery Note");
                 });
                 Assert.Contains("Impossible to change the DN status", l_strSeen);
@@ -250,13 +250,13 @@ namespace Tests
                 Ui.Run(() =>
                 {
                     l_Order = l_Data.OpenOrder(null, null);
-                    StockData.AnswerMessageBox("OK", s => l_strEmpty = s);
+                    Ui.AnswerMessageBox("OK", s => l_strEmpty = s);
                     Ui.Click(l_Order, "Send Delivery Note");
                 });
                 l_Data.AddPrep(l_Data.m_strPN, l_Data.m_strDN, 2, 0, l_Data.m_strStockID);
                 Ui.Run(() =>
                 {
-                    StockData.AnswerMessageBox("OK", s => l_strZero = s);
+                    Ui.AnswerMessageBox("OK", s => l_strZero = s);
                     Ui.Click(l_Order, "Send Delivery Note");
                 });
                 Assert.Contains("no associated PNs prepared", l_strEmpty);

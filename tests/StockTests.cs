@@ -64,20 +64,6 @@ namespace Tests
             return m_Program.Sql("SELECT MAX(`N°`) FROM BOMorder WHERE PN=@0", x_strPN).Rows[0][0].ToString();
         }
 
-        /// <summary>
-        /// Answer the next message box by its button; x_Seen gets its caption and text (the text is no control under Mono,
-        /// so it is read from the fields of the box)
-        /// </summary>
-        public static void AnswerMessageBox(string x_strButton, Action<string> x_Seen)
-        {
-            Ui.Answer<Form>(f =>
-            {
-                x_Seen(f.Text + "\n" + string.Join("\n", f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
-                                                              .Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f) as string)));
-                Ui.Controls(f).OfType<Button>().First(b => b.Text.Replace("&", "") == x_strButton).PerformClick();
-            }, f => f.GetType().Name.Contains("MessageBox"));
-        }
-
         public int Stock(string x_strStockID) => Convert.ToInt32(m_Program.Sql("SELECT Stock FROM Stock WHERE ID=@0", x_strStockID).Rows[0][0]);
 
         /// <summary>
@@ -160,7 +146,7 @@ namespace Tests
                 string l_strSeen = null;
                 Ui.Run(() =>
                 {
-                    StockData.AnswerMessageBox("No", s => l_strSeen = s);
+                    Ui.AnswerMessageBox("No", s => l_strSeen = s);
                     Ui.Click(l_View, "Delete stock location");
                 });
                 Assert.Contains("'Shelf A' with 20parts", l_strSeen);
@@ -190,7 +176,7 @@ namespace Tests
                 string l_strSeen = null;
                 Ui.Run(() =>
                 {
-                    StockData.AnswerMessageBox("OK", s => l_strSeen = s);
+                    Ui.AnswerMessageBox("OK", s => l_strSeen = s);
                     Ui.Click(l_View, "Delete stock location");
                 });
                 Assert.Contains("Stock not found", l_strSeen);
@@ -262,7 +248,7 @@ namespace Tests
                 string l_strSeen = null;
                 Ui.Run(() =>
                 {
-                    StockData.AnswerMessageBox("OK", s => l_strSeen = s);
+                    Ui.AnswerMessageBox("OK", s => l_strSeen = s);
                     Ui.Click(l_View, "Edit stock");
                 });
                 Assert.Contains("Please select a PN in the list", l_strSeen);
@@ -360,7 +346,7 @@ namespace Tests
                     l_Order = l_Data.OpenOrder(null, l_Data.m_strPN);
                     l_Check = OpenCheckBox(l_Order);
                     Ui.Find<IntTextBox>(l_Check, "m_TBQty").m_iValue = 21;
-                    StockData.AnswerMessageBox("OK", s => l_strSeen = s);
+                    Ui.AnswerMessageBox("OK", s => l_strSeen = s);
                     Ui.Click(l_Check, "Ok");
                 });
                 Assert.Contains("above the stock", l_strSeen);

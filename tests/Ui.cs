@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -65,14 +66,19 @@ namespace Tests
             l_Timer.Start();
         }
 
-        /// <summary>Answer the next message box by its button (e.g. "Yes", "OK"); its text goes to x_Seen</summary>
-        public static void AnswerMessageBox(string x_strButton, Action<string> x_Seen = null)
+        /// <summary>
+        /// Answer the next x_iCount message boxes by their button (e.g. "Yes", "OK"); each one's caption and text go to
+        /// x_Seen (Mono's message box draws its text itself, so the text is read from the window's own string fields)
+        /// </summary>
+        public static void AnswerMessageBox(string x_strButton, Action<string> x_Seen = null, int x_iCount = 1, Form x_Answered = null)
         {
             Answer<Form>(f =>
             {
-                x_Seen?.Invoke(string.Join("\n", Controls(f).Select(c => c.Text)));
+                x_Seen?.Invoke(f.Text + "\n" + string.Join("\n", f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Where(i => i.FieldType == typeof(string)).Select(i => i.GetValue(f))));
+                if (x_iCount > 1) AnswerMessageBox(x_strButton, x_Seen, x_iCount - 1, f);
                 Controls(f).OfType<Button>().First(b => b.Text.Replace("&", "") == x_strButton).PerformClick();
-            }, f => f.GetType().Name.Contains("MessageBox"));
+            }, f => f != x_Answered && f.GetType().Name.Contains("MessageBox") && Controls(f).OfType<Button>().Any(b => b.Text.Replace("&", "") == x_strButton));
         }
 
         /// <summary>Click the button of that text in the window</summary>
