@@ -619,6 +619,72 @@ namespace Tests
             Assert.EndsWith("board.opj", l_strCapture.Trim());
             Assert.Contains("board.brd", l_strLog.Substring(l_strLog.IndexOf("allegro <")));
         }
+
+        /// <summary>Select the PCBA in the PCBA tab (any designer), run x_Act, then put the tab's filter and page back</summary>
+        private void OnPcbaTab(string x_strPCB, Action x_Act, params string[] x_astrRules)
+            => WithBoxes(() =>
+            {
+                TabPage l_Page = m_Main.m_tabControl.SelectedTab;
+                m_Main.SetTabFocus("m_tabPCBA");
+                m_Main.m_MTabPCBA.m_Filter.SetValue("PCBAssembly", "Designer", "");
+                m_Main.m_MTabPCBA.m_Filter.SetValue("PCBAssembly", "PCB", x_strPCB);
+                try
+                {
+                    m_Main.m_MTabPCBA.m_SmartSqlList.GoToRowWithValue("PCB", x_strPCB);
+                    x_Act();
+                }
+                finally
+                {
+                    m_Main.m_MTabPCBA.m_Filter.SetValue("PCBAssembly", "PCB", "");
+                    m_Main.m_MTabPCBA.m_Filter.SetValue("PCBAssembly", "Designer", Global.UserAccess.Username);
+                    m_Main.m_tabControl.SelectedTab = l_Page;
+                }
+            }, x_astrRules);
+
+        /// <summary>PCBA-14: "Schematic PDF" opens the selected PCBA's stored schematic PDF</summary>
+        [Fact]
+        public void SchematicPdfButtonOpensTheStoredPdf()
+        {
+            string l_strPCB = NewPcba();
+            string l_strPdf = Path.Combine(NewFolder(), "schematic.pdf");
+            File.WriteAllText(l_strPdf, "pdf");
+            m_Program.Sql("UPDATE PCBAssembly SET `Schematic PDF` = @0 WHERE PCB = @1", l_strPdf, l_strPCB);
+            long l_lLog = StubLogLength();
+            OnPcbaTab(l_strPCB, () => Ui.Click(m_Main.m_MTabPCBA.m_GBButtonArea, "Schematic PDF"));
+            Assert.Contains("xdg-open <" + l_strPdf + ">", StubLog(l_lLog, l_strPdf));
+        }
+
+        /// <summary>PCBA-16: "Tech. file" opens the stored tech-file PDF; with several boards, Yes and a choice open that board's technical specification</summary>
+        [Fact]
+        public void TechFileButtonOpensTheStoredOrTheChosenBoardsPdf()
+        {
+            string l_strPCB = NewPcba();
+            string l_strBoard = l_strPCB.Substring(0, l_strPCB.LastIndexOf('_'));
+            string l_strAllegro = Path.Combine(Environment.CurrentDirectory, "V:", "EnCours", l_strBoard, "allegro");
+            Directory.CreateDirectory(Path.Combine(l_strAllegro, "b2"));
+            File.WriteAllText(Path.Combine(l_strAllegro, "b1.brd"), "brd");
+            File.WriteAllText(Path.Combine(l_strAllegro, "b2.brd"), "brd");
+            File.WriteAllText(Path.Combine(l_strAllegro, "b2", "b2-A56-PCB technical specification.pdf"), "pdf");
+            string l_strStored = Path.Combine(NewFolder(), "tech.pdf");
+            File.WriteAllText(l_strStored, "pdf");
+            m_Program.Sql("UPDATE PCBAssembly SET Path = @0, `PCB tech file` = @1 WHERE PCB = @2",
+                Path.Combine(Environment.CurrentDirectory, "V:", "EnCours") + @"\" + l_strBoard + @"\a60\", l_strStored, l_strPCB);
+            long l_lLog = StubLogLength();
+            OnPcbaTab(l_strPCB, () => Ui.Click(m_Main.m_MTabPCBA.m_GBButtonArea, "Tech. file"), "More than 1 brd files", "No");
+            OnPcbaTab(l_strPCB, () =>
+            {
+                Ui.Answer<ListMessage>(f =>
+                {
+                    ListBox l_List = Ui.Find<ListBox>(f, "m_LBItems");
+                    l_List.SelectedIndex = l_List.Items.IndexOf("b2");
+                    Ui.Click(f, "Ok");
+                });
+                Ui.Click(m_Main.m_MTabPCBA.m_GBButtonArea, "Tech. file");
+            }, "More than 1 brd files", "Yes");
+            string l_strLog = StubLog(l_lLog, "tech.pdf", "b2-A56-PCB technical specification.pdf");
+            Assert.Contains("xdg-open <" + l_strStored + ">", l_strLog);
+            Assert.Contains("b2-A56-PCB technical specification.pdf>", l_strLog);
+        }
         #endregion
 
         #region §13 PCBA details / BOM window
@@ -659,6 +725,88 @@ namespace Tests
             Assert.Equal(3, l_Detailed.Count);
             Assert.Equal(new[] { "R3" }, l_Added);
             Assert.Equal(3, l_All.Count);
+        }
+
+        /// <summary>PAD-04: "Schem. PDF", "Layout PDF" and "Tech. file PDF" open the PCBA's stored PDFs</summary>
+        [Fact]
+        public void BomWindowPdfButtonsOpenTheStoredPdfs()
+        {
+            string l_strPCB = NewPcba();
+            string l_strDir = NewFolder();
+            string[] l_astrPdf = new[] { "sch.pdf", "layout.pdf", "tech.pdf" }.Select(n => Path.Combine(l_strDir, n)).ToArray();
+            foreach (string l_strPdf in l_astrPdf) File.WriteAllText(l_strPdf, "pdf");
+            m_Program.Sql("UPDATE PCBAssembly SET `Schematic PDF` = @0, `Layout PDF` = @1, `PCB tech file` = @2 WHERE PCB = @3",
+                l_astrPdf[0], l_astrPdf[1], l_astrPdf[2], l_strPCB);
+            long l_lLog = StubLogLength();
+            OnBomWindow(l_strPCB, f =>
+            {
+                foreach (string l_strButton in new[] { "Schem. PDF", "Layout PDF", "Tech. file PDF" }) Ui.Click(f, l_strButton);
+            });
+            string l_strLog = StubLog(l_lLog, l_astrPdf);
+            foreach (string l_strPdf in l_astrPdf) Assert.Contains("xdg-open <" + l_strPdf + ">", l_strLog);
+        }
+
+        /// <summary>PAD-06: a BOM filter box narrows the BOM list, and emptying it shows every reference again</summary>
+        [Fact]
+        public void BomFilterNarrowsTheList()
+        {
+            string l_strPCB = NewPcba();
+            NewRef(l_strPCB, NewPn(), "R1");
+            NewRef(l_strPCB, NewPn("1u", "C0603"), "C1");
+            List<string> l_Filtered = null, l_All = null;
+            OnBomWindow(l_strPCB, f =>
+            {
+                GUI.ManageFilter l_Filter = Ui.Find<GUI.ManageFilter>(f, "m_FilterBOM");
+                l_Filter.SetValue("BOM", "Value", "1u");
+                l_Filtered = Shown(f, "Part Reference");
+                l_Filter.SetValue("BOM", "Value", "");
+                l_All = Shown(f, "Part Reference");
+            });
+            Assert.Equal(new[] { "C1" }, l_Filtered);
+            Assert.Equal(new[] { "C1", "R1" }, l_All.OrderBy(r => r));
+        }
+
+        /// <summary>PAD-12: "View MPNs (Dclic)" opens the PN details of the selected BOM row</summary>
+        [Fact]
+        public void ViewMpnsOpensThePnDetailsOfTheSelectedRow()
+        {
+            string l_strPCB = NewPcba();
+            string l_strPN = NewPn();
+            NewRef(l_strPCB, NewPn(), "R1");
+            NewRef(l_strPCB, l_strPN, "R2");
+            string l_strShown = null;
+            OnBomWindow(l_strPCB, f =>
+            {
+                PNDetails l_Before = m_Main.m_FormPNDetails;
+                f.m_SqlListBOM.GoToRowWithValue("Part Number", l_strPN);
+                Ui.Click(f, "View MPNs (Dclic)");
+                if (m_Main.m_FormPNDetails == l_Before) return;
+                l_strShown = m_Main.m_FormPNDetails.m_strPNSelected;
+                m_Main.m_FormPNDetails.Close();
+            });
+            Assert.Equal(l_strPN, l_strShown);
+        }
+
+        /// <summary>PAD-13: "Search PN in PCBAs" lists the PCBAs using the selected row's PN</summary>
+        [Fact]
+        public void SearchPnInPcbasListsThePcbasOfThePn()
+        {
+            string l_strPCB = NewPcba(), l_strOther = NewPcba();
+            string l_strPN = NewPn();
+            NewRef(l_strPCB, NewPn(), "R1");
+            NewRef(l_strPCB, l_strPN, "R2");
+            NewRef(l_strOther, l_strPN, "R5");
+            List<string> l_PCBs = null;
+            OnBomWindow(l_strPCB, f =>
+            {
+                SearchPNinPCBA l_Before = m_Main.m_FormSearchPNinPCBA;
+                f.m_SqlListBOM.GoToRowWithValue("Part Number", l_strPN);
+                Ui.Click(f, "Search PN in PCBAs");
+                if (m_Main.m_FormSearchPNinPCBA == l_Before) return;
+                l_PCBs = m_Main.m_FormSearchPNinPCBA.m_SmartSqlList.m_CurrentDataTable.AsEnumerable().Select(r => r["PCB"].ToString()).ToList();
+                m_Main.m_FormSearchPNinPCBA.Close();
+            });
+            Assert.Equal(new[] { l_strPCB, l_strOther }.OrderBy(p => p), l_PCBs.OrderBy(p => p));
         }
 
         /// <summary>PAD-16: Add Ref. adds a manual reference (Added, Modified) with the PN's values; a malformed or existing reference is refused</summary>
@@ -857,6 +1005,57 @@ namespace Tests
             Assert.Equal(new[] { l_strShort }, l_KO);
             Assert.Equal(new[] { l_strEnough }, l_Selected);
             Assert.Equal(2, l_iCleared);
+        }
+
+        /// <summary>PSD-04: "Color mode" colours a row green when the stock covers the need, red when short, and white again when unticked</summary>
+        [Fact]
+        public void ColorModeColoursTheShortagesRed()
+        {
+            string l_strPCB = NewStockedPcba(out string l_strEnough, out string l_strShort);
+            System.Drawing.Color l_Enough = System.Drawing.Color.Empty, l_Short = System.Drawing.Color.Empty, l_Off = System.Drawing.Color.Empty;
+            OnStockWindow(l_strPCB, f =>
+            {
+                DataGridView l_Grid = Ui.Controls(f.m_SqlListPCBAStock).OfType<DataGridView>().First();
+                Func<string, System.Drawing.Color> l_RowColor = pn => l_Grid.Rows.Cast<DataGridViewRow>()
+                    .First(r => r.Cells["Part Number"].Value.ToString() == pn).DefaultCellStyle.BackColor;
+                CheckBox l_Mode = Ui.Find<CheckBox>(f, "m_CheckBoxColor");
+                l_Mode.Checked = true;
+                l_Enough = l_RowColor(l_strEnough);
+                l_Short = l_RowColor(l_strShort);
+                l_Mode.Checked = false;
+                l_Off = l_RowColor(l_strShort);
+            });
+            Assert.Equal(System.Drawing.Color.ForestGreen, l_Enough);
+            Assert.Equal(System.Drawing.Color.IndianRed, l_Short);
+            Assert.Equal(System.Drawing.Color.White, l_Off);
+        }
+
+        /// <summary>PSD-09: "View PN\MPNs (Dclic)" opens the PN details and "Stock (Crtl + Dclic)" the PN stock view of the selected row</summary>
+        [Fact]
+        public void StockViewOpensThePnDetailsAndStockOfTheSelectedRow()
+        {
+            string l_strPCB = NewStockedPcba(out string l_strEnough, out string l_strShort);
+            string l_strDetails = null, l_strStock = null;
+            OnStockWindow(l_strPCB, f =>
+            {
+                PNDetails l_Details = m_Main.m_FormPNDetails;
+                PNStockView l_Stock = m_Main.m_FormViewStockPN;
+                f.m_SqlListPCBAStock.GoToRowWithValue("Part Number", l_strShort);
+                Ui.Click(f, "View PN\\MPNs (Dclic)");
+                if (m_Main.m_FormPNDetails != l_Details)
+                {
+                    l_strDetails = m_Main.m_FormPNDetails.m_strPNSelected;
+                    m_Main.m_FormPNDetails.Close();
+                }
+                Ui.Click(f, "Stock (Crtl + Dclic)");
+                if (m_Main.m_FormViewStockPN != l_Stock)
+                {
+                    l_strStock = m_Main.m_FormViewStockPN.m_strPartNumberSelected;
+                    m_Main.m_FormViewStockPN.Close();
+                }
+            });
+            Assert.Equal(l_strShort, l_strDetails);
+            Assert.Equal(l_strShort, l_strStock);
         }
 
         /// <summary>PSD-08: Print writes the current stock view into a workbook and opens it</summary>

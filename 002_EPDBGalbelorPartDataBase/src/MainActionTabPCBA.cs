@@ -979,11 +979,10 @@ namespace EPDB_GalbelorPartDataBase
             {
                 strOut = m_Main.m_RequestSimplifier.DataPCBA(x_strPCB, "PCB tech file");
 
-                // TrimEnd strips any trailing run of the characters '0', '6', 'a' and '\', not the
-                // literal suffix "a60", so any folder name ending in those letters loses them as
-                // well. With "V:\EnCours\X\A60\" it gives "V:\EnCours\X" because the match is
-                // case-sensitive and only the lowercase 'a' is listed; the uppercase 'A' stays.
-                strFolderPCB = m_Main.m_RequestSimplifier.DataPCBA(x_strPCB, "Path").TrimEnd('0', '6', 'a', '\\') + @"\allegro";
+                // TrimEnd strips any trailing run of the characters '0', '6', 'a', 'A' and '\', not the
+                // literal suffix "A60", so any folder name ending in those letters loses them as
+                // well. With "V:\EnCours\X\A60\" it gives "V:\EnCours\X".
+                strFolderPCB = m_Main.m_RequestSimplifier.DataPCBA(x_strPCB, "Path").TrimEnd('0', '6', 'a', 'A', '\\') + @"\allegro";
 
                 if (Directory.Exists(strFolderPCB))
                 {
@@ -1051,10 +1050,10 @@ namespace EPDB_GalbelorPartDataBase
             {
                 strOut = m_Main.m_RequestSimplifier.DataPCBA(x_strPCB, "Layout PDF");
 
-                // The same character-set trim as in OpenPCBTechFile: trailing '0', '6', 'a' and
+                // The same character-set trim as in OpenPCBTechFile: trailing '0', '6', 'a', 'A' and
                 // '\' are removed one by one, not as a single suffix, before "\allegro" is
                 // appended.
-                strFolderPCB = m_Main.m_RequestSimplifier.DataPCBA(x_strPCB, "Path").TrimEnd('0', '6', 'a', '\\') + @"\allegro";
+                strFolderPCB = m_Main.m_RequestSimplifier.DataPCBA(x_strPCB, "Path").TrimEnd('0', '6', 'a', 'A', '\\') + @"\allegro";
 
                 if (Directory.Exists(strFolderPCB))
                 {
