@@ -568,7 +568,7 @@ namespace Tools
         {
             // This increments the trailing run of digits while keeping its width, and grows the
             // width when the digits roll over. For example, "AB12" becomes "AB13" and "A9" becomes
-            // "A10". A string that ends in a non-digit, or is empty, is returned unchanged.
+            // "A10". A string that ends in a non-digit is returned unchanged.
             string l_strResult = x_strCurrentValue;
             int l_iNumberIndex = 0;
 
@@ -586,11 +586,13 @@ namespace Tools
             {
                 // This branch handles all-digit strings. A leading "1" keeps the leading zeros
                 // through the integer conversion, and is cut off afterwards. For example, "0042"
-                // gives 10042, then 10043, then "0043".
+                // gives 10042, then 10043, then "0043"; on a roll over "99" gives 199, then 200,
+                // then "100", and "" gives "1".
                 l_strResult = "1" + l_strResult;
                 int l_iCalculNumberTmp = Convert.ToInt32(l_strResult.Substring(l_iNumberIndex, l_strResult.Length - l_iNumberIndex));
                 l_iCalculNumberTmp++;
-                l_strResult = (l_iCalculNumberTmp).ToString().Substring(1, l_strResult.Length - 1);
+                string l_strNumber = l_iCalculNumberTmp.ToString();
+                l_strResult = l_strNumber[0] == '1' ? l_strNumber.Substring(1) : "1" + l_strNumber.Substring(1);
             }
             //Si on a un chiffre ou plus à la fin
             else if (l_iNumberIndex != l_strResult.Length)
