@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using EPDB_GalbelorPartDataBase;
 using GUI;
 using Tools;
 using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
 {
@@ -24,6 +27,54 @@ namespace Tests
         }
 
         private int Count(string x_strSql, params object[] x_Values) => m_Program.Sql(x_strSql, x_Values).Rows.Count;
+
+        /// <summary>Answer the next save file dialog with that file; the name it proposed goes to x_Proposed (call inside Ui.Run, before the action)</summary>
+        private static void AnswerFileDialog(string x_strFile, Action<string> x_Proposed)
+        {
+            Ui.Answer<Form>(f =>
+            {
+                ComboBox l_Name = Ui.Controls(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList);
+                x_Proposed(l_Name.Text);
+                l_Name.Text = x_strFile;
+                Ui.Controls(f).OfType<Button>().First(b => b.Text == "Save").PerformClick();
+            }, f => f.GetType().Name == "DialogForm");
+        }
+
+        /// <summary>Every cell text of the first sheet of a workbook (read through the Excel stand-in)</summary>
+        private static List<string> ReadSheet(string x_strFile)
+        {
+            Excel.Workbook l_Book = new ExcelStandIn.Application().Workbooks.Open(x_strFile);
+            object[,] l_Data = l_Book.Sheets[1].UsedRange.Value2;
+            l_Book.Close();
+            return l_Data.Cast<object>().Where(o => o != null).Select(o => o.ToString()).ToList();
+        }
+
+        /// <summary>A fresh folder set as the PCB's folder</summary>
+        private string PcbFolder(StockData x_Data)
+        {
+            string l_strDir = Path.Combine(Path.GetTempPath(), ProgramFixture.Unique("mo"));
+            Directory.CreateDirectory(l_strDir);
+            m_Program.Sql("UPDATE PCBAssembly SET Path=@0 WHERE PCB=@1", l_strDir, x_Data.m_strPCB);
+            return l_strDir;
+        }
+
+        private static long LogLength()
+        {
+            string l_strLog = Environment.GetEnvironmentVariable("EPDB_STUB_LOG");
+            return File.Exists(l_strLog) ? new FileInfo(l_strLog).Length : 0;
+        }
+
+        /// <summary>What the outside-program stand-ins recorded since x_iStart, once it holds x_strText (waits up to 5 s)</summary>
+        private static string StubLog(long x_iStart, string x_strText)
+        {
+            string l_strLog = Environment.GetEnvironmentVariable("EPDB_STUB_LOG"), l_strNew = "";
+            for (int i = 0; i < 50 && !l_strNew.Contains(x_strText); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                l_strNew = File.Exists(l_strLog) ? File.ReadAllText(l_strLog).Substring((int)x_iStart) : "";
+            }
+            return l_strNew;
+        }
 
         /// <summary>"Delete Prepared PN" on a prepared row asks first, then deletes its BOMorder line (MO-15, #14)</summary>
         [Fact]
@@ -393,6 +444,107 @@ namespace Tests
                 Assert.Equal(new[] { l_Data.m_strPN, l_Data.m_strPN, l_Data.m_strPN2 }, l_astrPN);
             }
             finally { Close(l_View, l_Details, l_Order); }
+        }
+
+        /// <summary>"View Offer" opens the order's offer link with the default program (MO-07)</summary>
+        [Fact]
+        public void ViewOfferOpensTheOfferLink()
+        {
+            StockData l_Data = new StockData(m_Program);
+            string l_strLink = "http://offers.example/" + l_Data.m_strOrder;
+            m_Program.Sql("UPDATE MFGorder SET `Offer link`=@0 WHERE `MFG Order`=@1", l_strLink, l_Data.m_strOrder);
+            long l_iStart = LogLength();
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder(null, null);
+                    Ui.Click(l_Order, "View Offer");
+                });
+                Assert.Contains("xdg-open <" + l_strLink + ">", StubLog(l_iStart, l_strLink));
+            }
+            finally { Close(l_Order); }
+        }
+
+        /// <summary>"Send Delivery Note" writes the DN's prepared PNs into the workbook chosen (proposed as &lt;PCB&gt;_ODR&lt;order&gt;_DN&lt;dn&gt; in the PCB's Delivery_Notes folder) and marks the DN sent (MO-08)</summary>
+        [Fact]
+        public void SendDeliveryNoteWritesItAndMarksItSent()
+        {
+            StockData l_Data = new StockData(m_Program);
+            l_Data.AddPrep(l_Data.m_strPN, l_Data.m_strDN, 2, 6, l_Data.m_strStockID);
+            string l_strDir = PcbFolder(l_Data), l_strFile = Path.Combine(l_strDir, "dn.xlsx"), l_strProposed = null;
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder(null, null);
+                    AnswerFileDialog(l_strFile, s => l_strProposed = s);
+                    Ui.Click(l_Order, "Send Delivery Note");
+                });
+                Assert.Equal($"{l_Data.m_strPCB}_ODR{l_Data.m_strOrder}_DN{l_Data.m_strDN}", l_strProposed);
+                Assert.True(Directory.Exists(Path.Combine(l_strDir, "Delivery_Notes")));
+                List<string> l_Cells = ReadSheet(l_strFile);
+                Assert.Contains(l_Data.m_strPN, l_Cells);
+                Assert.Contains("Shelf A", l_Cells);
+                Assert.DoesNotContain(l_Data.m_strPN2, l_Cells);
+                Assert.Equal("True", m_Program.Sql("SELECT Sent FROM BL WHERE `DN N°`=@0", l_Data.m_strDN).Rows[0][0].ToString());
+            }
+            finally { Close(l_Order); }
+        }
+
+        /// <summary>"Print..." writes the current list into the workbook chosen (proposed as &lt;PCB&gt;_Stock_Synth_ODR&lt;order&gt; in the PCB's Stock folder) and opens it (MO-14)</summary>
+        [Fact]
+        public void PrintWritesTheCurrentList()
+        {
+            StockData l_Data = new StockData(m_Program);
+            string l_strDir = PcbFolder(l_Data), l_strFile = Path.Combine(l_strDir, "print.xlsx"), l_strProposed = null;
+            long l_iStart = LogLength();
+            ManufacturingOrder l_Order = null;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder(null, null);
+                    AnswerFileDialog(l_strFile, s => l_strProposed = s);
+                    Ui.Click(l_Order, "Print...");
+                });
+                Assert.Equal($"{l_Data.m_strPCB}_Stock_Synth_ODR{l_Data.m_strOrder}", l_strProposed);
+                Assert.True(Directory.Exists(Path.Combine(l_strDir, "Stock")));
+                List<string> l_Cells = ReadSheet(l_strFile);
+                Assert.Contains(l_Data.m_strPN, l_Cells);
+                Assert.Contains(l_Data.m_strPN2, l_Cells);
+                Assert.Contains("xdg-open <" + l_strFile + ">", StubLog(l_iStart, l_strFile));
+            }
+            finally { Close(l_Order); }
+        }
+
+        /// <summary>The DN chosen in "Selected DN (pot. return re-affect)" is the one the return box proposes (MO-20)</summary>
+        [Fact]
+        public void ChosenReaffectDNIsProposedInTheReturnBox()
+        {
+            StockData l_Data = new StockData(m_Program);
+            l_Data.AddPrep(l_Data.m_strPN, l_Data.m_strDN, 2, 9, l_Data.m_strStockID);
+            m_Program.Sql("UPDATE BL SET Sent=1 WHERE `DN N°`=@0", l_Data.m_strDN);
+            string l_strOrder2 = l_Data.m_strOrder + "B";
+            m_Program.Sql("INSERT INTO MFGorder (`MFG Order`, PCBA, `Boards Qty`) VALUES (@0, @1, 1)", l_strOrder2, l_Data.m_strPCB);
+            string l_strDN2 = l_Data.AddDN(l_strOrder2);
+            ManufacturingOrder l_Order = null;
+            PNreturnBox l_Return = null;
+            try
+            {
+                string l_strProposed = Ui.Run(() =>
+                {
+                    l_Order = l_Data.OpenOrder("To return", l_Data.m_strPN);
+                    Ui.Find<ComboBox>(l_Order, "m_CBDNPotReturn").SelectedItem = l_strDN2;
+                    Ui.Click(l_Order, "PNs return");
+                    l_Return = m_Main.m_FormPNReturnBox;
+                    return Ui.Find<ComboBox>(l_Return, "m_CBDN").Text;
+                });
+                Assert.Equal(l_strDN2, l_strProposed);
+            }
+            finally { Close(l_Return, l_Order); }
         }
     }
 

@@ -657,6 +657,30 @@ namespace Tests
             Assert.Contains(l_Seen, s => s.Contains("This MPN is already attached"));
         }
 
+        /// <summary>PND-11: "Attach New MPN" saves the new MPN and attaches it to the PN with the quantity typed</summary>
+        [Fact]
+        public void AttachNewMPNSavesAndAttachesIt()
+        {
+            string l_strPN = NewPN(), l_strItem = ProgramFixture.Unique("ITEM");
+            string l_strMfr = Scalar("SELECT `Manufacturer Name` FROM `MfrName` WHERE `ID`=@0", NewMfrName());
+            // the new ID is guessed from the highest one, which GuessNextValue cannot step from when it is all 9s (or none)
+            if (NewMPN().All(c => c == '9')) NewMPN();
+            PNDetails l_Details = OpenPNDetails(l_strPN);
+            Dialogs(() =>
+            {
+                Ui.Click(l_Details, "Attach New MPN");
+                AddInDataBase l_Form = m_Main.m_FormAdd;
+                l_Form.SetValue("MfrPartNumber", "Mfr Item No", l_strItem);
+                l_Form.SetValue("MfrName", "Manufacturer Name", l_strMfr);
+                Ui.Controls(l_Form).OfType<TextBox>().Last(t => t.Text == "1").Text = "4";
+                Ui.Click(l_Form, "Add");
+            }, "OK");
+
+            string l_strID = Scalar("SELECT `ID` FROM `MfrPartNumber` WHERE `Mfr Item No`=@0", l_strItem);
+            Assert.NotNull(l_strID);
+            Assert.Equal("4", Scalar("SELECT `Quantity` FROM `PartNumberAssembly` WHERE `Part Number`=@0 AND `Mfr Part Number ID`=@1", l_strPN, l_strID));
+        }
+
         /// <summary>PND-12, PND-13: "Delete MPNs" deletes the MPN and its link; "Delete Attached" only detaches a shared MPN</summary>
         [Fact]
         public void PNDetailsDeletesOrDetachesTheSelectedMPN()
