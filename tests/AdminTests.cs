@@ -203,6 +203,77 @@ namespace Tests
         // |                   Top panel
         // +==============================================
 
+        /// <summary>ADM-01: "Update ECAD status" sets status 1 on a complete part number and 2 on one without schematic part</summary>
+        [Fact]
+        public void UpdateEcadStatusRecomputesEveryPartNumber()
+        {
+            string l_strCase = ProgramFixture.Unique("C5"), l_strFull = ProgramFixture.Unique("P5"), l_strBare = ProgramFixture.Unique("P5");
+            m_Program.Sql("INSERT INTO `Case` (`Case`) VALUES (@0)", l_strCase);
+            m_Program.Sql("INSERT INTO PartNumber (`Part Number`, `Case`, `Schematic Part`, PCB_Footprint) VALUES (@0, @1, 'lib\\part', 'FP_T5'), (@2, @1, NULL, 'FP_T5')", l_strFull, l_strCase, l_strBare);
+            List<string> l_Seen = new List<string>();
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                    Click(m_Main.m_PanelBtnAdmin, "Update ECAD status");
+                });
+                Assert.Equal("Done", Assert.Single(l_Seen));
+                Assert.Equal(new[] { "1", "2" }, new[] { l_strFull, l_strBare }.Select(p => Column("SELECT `ECAD Status` FROM PartNumber WHERE `Part Number`=@0", p)[0]));
+            }
+            finally
+            {
+                m_Program.Sql("DELETE FROM PartNumber WHERE `Part Number` IN (@0, @1)", l_strFull, l_strBare);
+                m_Program.Sql("DELETE FROM `Case` WHERE `Case`=@0", l_strCase);
+            }
+        }
+
+        /// <summary>ADM-02: "Update purch&qual status" sets the purchasing and quality status of the MPNs from their two statuses</summary>
+        [Fact]
+        public void UpdatePurchAndQualStatusRecomputesTheMPNs()
+        {
+            string l_strMPN = ProgramFixture.Unique("M5");
+            m_Program.Sql("INSERT INTO MfrPartNumber (`Mfr Item No`, `Quality Status 1`, `Purchasing Status`) VALUES (@0, 1, 5), (@0, 4, 1), (@0, 2, 1)", l_strMPN);
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Dialogs.Answer(Dialogs.Box("OK"));
+                    Click(m_Main.m_PanelBtnAdmin, "Update purch&qual status");
+                });
+                Assert.Equal(new[] { "1", "3", "2" }, Column("SELECT `Purchasing & Quality Status` FROM MfrPartNumber WHERE `Mfr Item No`=@0 ORDER BY ID", l_strMPN));
+            }
+            finally
+            {
+                m_Program.Sql("DELETE FROM MfrPartNumber WHERE `Mfr Item No`=@0", l_strMPN);
+            }
+        }
+
+        /// <summary>ADM-03: "Update Multi-source status" sets a part number of two approved MPNs to "Approved multi-source"</summary>
+        [Fact]
+        public void UpdateMultiSourceStatusCountsTheApprovedMPNs()
+        {
+            string l_strPN = ProgramFixture.Unique("P5"), l_strMPN = ProgramFixture.Unique("M5");
+            m_Program.Sql("INSERT INTO PartNumber (`Part Number`) VALUES (@0)", l_strPN);
+            m_Program.Sql("INSERT INTO MfrPartNumber (`Mfr Item No`, `Purchasing & Quality Status`) VALUES (@0, 1), (@0, 1)", l_strMPN);
+            m_Program.Sql("INSERT INTO PartNumberAssembly (`Part Number`, `Mfr Part Number ID`) SELECT @0, ID FROM MfrPartNumber WHERE `Mfr Item No`=@1", l_strPN, l_strMPN);
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Dialogs.Answer(Dialogs.Box("OK"));
+                    Click(m_Main.m_PanelBtnAdmin, "Update Multi-source status");
+                });
+                Assert.Equal("2", Column("SELECT `Multi-Source Status` FROM PartNumber WHERE `Part Number`=@0", l_strPN)[0]);
+            }
+            finally
+            {
+                m_Program.Sql("DELETE FROM PartNumberAssembly WHERE `Part Number`=@0", l_strPN);
+                m_Program.Sql("DELETE FROM MfrPartNumber WHERE `Mfr Item No`=@0", l_strMPN);
+                m_Program.Sql("DELETE FROM PartNumber WHERE `Part Number`=@0", l_strPN);
+            }
+        }
+
         /// <summary>ADM-04: "Update PCB_FootPrint [table : PN]" copies the case footprint into its part numbers</summary>
         [Fact]
         public void UpdateFootprintCopiesTheCaseFootprintIntoItsPartNumbers()
@@ -225,6 +296,32 @@ namespace Tests
             {
                 m_Program.Sql("DELETE FROM PartNumber WHERE `Part Number`=@0", l_strPN);
                 m_Program.Sql("DELETE FROM `Case` WHERE `Case`=@0", l_strCase);
+            }
+        }
+
+        /// <summary>ADM-05: "Show Arch. and unprot. PCBA" lists the archived boards left unprotected</summary>
+        [Fact]
+        public void ShowArchivedUnprotectedListsTheBoards()
+        {
+            string[] l_astrPCB = { ProgramFixture.Unique("B5"), ProgramFixture.Unique("B5"), ProgramFixture.Unique("B5") };
+            m_Program.Sql("INSERT INTO PCBAssembly (PCB, Archived, Protected) VALUES (@0, 1, 0), (@1, 1, 0), (@2, 1, 1)", l_astrPCB[0], l_astrPCB[1], l_astrPCB[2]);
+            List<string> l_Seen = new List<string>();
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Dialogs.Answer(Dialogs.Details(l_Seen), Dialogs.Box("OK", l_Seen));
+                    Click(m_Main.m_PanelBtnAdmin, "Show Arch. and unprot. PCBA");
+                });
+                Assert.Contains("archived\nand left unprotected", l_Seen[0]);
+                Assert.Contains($"The PCBA '{l_astrPCB[0]}' is archived but not protected", l_Seen[0]);
+                Assert.Contains($"The PCBA '{l_astrPCB[1]}' is archived but not protected", l_Seen[0]);
+                Assert.DoesNotContain(l_astrPCB[2], l_Seen[0]);
+                Assert.Equal("Done", l_Seen[1]);
+            }
+            finally
+            {
+                m_Program.Sql("DELETE FROM PCBAssembly WHERE PCB IN (@0, @1, @2)", l_astrPCB[0], l_astrPCB[1], l_astrPCB[2]);
             }
         }
 
@@ -299,6 +396,39 @@ namespace Tests
                 m_Program.Sql("DELETE FROM `Case` WHERE `Case`=@0", l_strCase);
             }
             Assert.Contains("Auto refresh mode : On", l_Seen[1]);
+        }
+
+        /// <summary>ADM-10: "Deplace case path" moves the folder and rewrites the paths of the cases in it</summary>
+        [Fact]
+        public void DeplaceCaseMovesTheFolderAndItsCasePaths()
+        {
+            string l_strRoot = Path.Combine(Path.GetTempPath(), ProgramFixture.Unique("t5mv"));
+            string l_strSource = Path.Combine(l_strRoot, "src"), l_strDest = Path.Combine(l_strRoot, "dest");
+            m_strOwnFolders.Add(l_strRoot);
+            Directory.CreateDirectory(l_strSource);
+            Directory.CreateDirectory(l_strDest);
+            File.WriteAllText(Path.Combine(l_strSource, "fp.dra"), "");
+            string l_strCase = ProgramFixture.Unique("C5");
+            m_Program.Sql("INSERT INTO `Case` (`Case`, Path) VALUES (@0, @1)", l_strCase, l_strSource + "\\fp.dra");
+            List<string> l_Seen = new List<string>();
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Dialogs.Answer(Dialogs.Box("Yes"), Dialogs.Box("OK"), Dialogs.Folder(l_strSource), Dialogs.Box("Yes"),
+                        Dialogs.Box("OK"), Dialogs.Folder(l_strDest), Dialogs.Box("Yes"), Dialogs.Box("Yes"), Dialogs.Box("OK", l_Seen));
+                    Click(m_Main.m_PanelBtnAdmin, "Deplace case path");
+                });
+                Assert.Contains("1 case updated", Assert.Single(l_Seen));
+                Assert.True(File.Exists(Path.Combine(l_strDest, "fp.dra")));
+                string l_strPath = Column("SELECT Path FROM `Case` WHERE `Case`=@0", l_strCase)[0];
+                Assert.StartsWith(l_strDest + "\\", l_strPath);
+                Assert.EndsWith("fp.dra", l_strPath);
+            }
+            finally
+            {
+                m_Program.Sql("DELETE FROM `Case` WHERE `Case`=@0", l_strCase);
+            }
         }
 
         /// <summary>ADM-11: "Refresh params+Global" reloads the table list, so a new table can be viewed</summary>
@@ -475,6 +605,25 @@ namespace Tests
             });
             Assert.Contains("Check for capital letter", Assert.Single(l_Seen));
             Assert.Equal(new[] { "one", "two" }, l_Names.OrderBy(n => n));
+        }
+
+        /// <summary>ADM-18: "Add in table" opens the generic form of the named table, which adds the typed row</summary>
+        [Fact]
+        public void AddInTableAddsTheTypedRow()
+        {
+            List<string> l_Seen = new List<string>();
+            Ui.Run(() =>
+            {
+                m_Main.m_TBTableGBTable.Text = m_strTable;
+                Click(m_Main.m_GroupBoxManageTable, "Add in table");
+                AddInDataBase l_Form = Application.OpenForms.OfType<AddInDataBase>().Last();
+                Ui.Controls(l_Form).OfType<GUI.SmartTextBox>().First(b => b.m_Params.Field == "ID").m_InputTextBox = "3";
+                Ui.Controls(l_Form).OfType<GUI.SmartTextBox>().First(b => b.m_Params.Field == "Name").m_InputTextBox = "three";
+                Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                Ui.Click(l_Form, "Add");
+            });
+            Assert.Contains("has been added successfully", Assert.Single(l_Seen));
+            Assert.Equal(new[] { "three" }, Column($"SELECT Name FROM `{m_strTable}` WHERE ID=3"));
         }
 
         /// <summary>ADM-19: "New field" adds a column of the chosen type; a cancelled question adds nothing</summary>

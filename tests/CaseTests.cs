@@ -78,6 +78,80 @@ namespace Tests
             Assert.Equal(l_strPrefix + "B", l_Shown.Item2);
         }
 
+        /// <summary>MW-04: the PN tab's "stock" and "design" options switch the columns of the list</summary>
+        [Fact]
+        public void ViewModeSwitchesThePNColumns()
+        {
+            var l_Shown = Ui.Run(() =>
+            {
+                m_Main.SetTabFocus("m_tabPN");
+                Func<string, string[]> l_Columns = x_strMode =>
+                {
+                    m_Main.m_MTabPN.m_aRadioButtonOpt.First(r => r.Text == x_strMode).Checked = true;
+                    return Ui.Controls(m_Main.m_MTabPN.m_SmartSqlList).OfType<DataGridView>().First().Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToArray();
+                };
+                return (l_Columns("stock"), l_Columns("design"));
+            });
+            Assert.Equal(new[] { "Part Number", "Short Description", "Case", "Value", "Stock Qty" }, l_Shown.Item1);
+            Assert.Equal(new[] { "Part Number", "Short Description", "Case", "Value", "Schematic Part", "PCB_Footprint", "ALT_SYMBOLS", "ECAD status" }, l_Shown.Item2);
+        }
+
+        /// <summary>MW-07: double-clicking the "?" cell shows the list help; a click on it sets single-row selection</summary>
+        [Fact]
+        public void QuestionMarkCellShowsHelpAndSelectsOneRow()
+        {
+            string l_strSeen = null;
+            var l_Multi = Ui.Run(() =>
+            {
+                m_Main.SetTabFocus("m_tabCase");
+                DataGridView l_Grid = Ui.Controls(m_Main.m_MTabCase.m_SmartSqlList).OfType<DataGridView>().First();
+                GridEvent(l_Grid, "CellMouseDown", 0, 0);
+                bool l_bOnCell = l_Grid.MultiSelect;
+                GridEvent(l_Grid, "CellMouseDown", -1, -1);
+                bool l_bOnQuestionMark = l_Grid.MultiSelect;
+                Ui.AnswerMessageBox("OK", t => l_strSeen = t);
+                GridEvent(l_Grid, "CellMouseDoubleClick", -1, -1);
+                return (l_bOnCell, l_bOnQuestionMark);
+            });
+            Assert.Equal((true, false), l_Multi);
+            Assert.Contains("In this list, you can order by column by clicking on it", l_strSeen);
+        }
+
+        /// <summary>MW-08: double-clicking a row header switches the list to cell selection, a click on it back to rows</summary>
+        [Fact]
+        public void RowHeaderSwitchesRowAndCellSelection()
+        {
+            string l_strPrefix = ProgramFixture.Unique("RH");
+            foreach (string l_strSuffix in new[] { "A", "B" })
+                m_Program.Sql("INSERT INTO `Case` (`Case`) VALUES (@0)", l_strPrefix + l_strSuffix);
+            var l_Modes = Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strPrefix + "*");
+                DataGridView l_Grid = Ui.Controls(m_Main.m_MTabCase.m_SmartSqlList).OfType<DataGridView>().First();
+                Grid(l_Grid, "OnRowHeaderMouseDoubleClick", -1, 1);
+                var l_Cell = (l_Grid.SelectionMode, m_Main.m_MTabCase.GetSelectedValue("Case"));
+                Grid(l_Grid, "OnRowHeaderMouseClick", -1, 0);
+                var l_Row = (l_Grid.SelectionMode, m_Main.m_MTabCase.GetSelectedValue("Case"));
+                m_Main.m_MTabCase.m_Filter.SetValue("Case", "Case", "");
+                return (l_Cell, l_Row);
+            });
+            Assert.Equal((DataGridViewSelectionMode.CellSelect, l_strPrefix + "B"), l_Modes.l_Cell);
+            Assert.Equal((DataGridViewSelectionMode.FullRowSelect, l_strPrefix + "A"), l_Modes.l_Row);
+        }
+
+        /// <summary>Raise a mouse event of the list's grid on that cell, as the mouse does (-1 = header)</summary>
+        private static void Grid(DataGridView x_Grid, string x_strEvent, int x_iColumn, int x_iRow)
+            => typeof(DataGridView).GetMethod(x_strEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(x_Grid,
+                new object[] { new DataGridViewCellMouseEventArgs(x_iColumn, x_iRow, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+
+        /// <summary>Call the list's own handlers of a grid event on that cell (Mono's grid throws on the top-left cell before raising it)</summary>
+        private static void GridEvent(DataGridView x_Grid, string x_strEvent, int x_iColumn, int x_iRow)
+        {
+            object l_Key = typeof(DataGridView).GetField(x_strEvent + "Event", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var l_Handlers = (System.ComponentModel.EventHandlerList)typeof(System.ComponentModel.Component).GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(x_Grid);
+            l_Handlers[l_Key].DynamicInvoke(x_Grid, new DataGridViewCellMouseEventArgs(x_iColumn, x_iRow, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)));
+        }
+
         /// <summary>MW-05, MW-06: "PCB Tools" and "User Guide" open the programs Parameters.JSON names</summary>
         [Fact]
         public void ToolButtonsOpenPcbToolsAndUserGuide()
@@ -370,6 +444,39 @@ namespace Tests
             Assert.Contains("xdg-open", StubLogLine(l_iFrom, "sample_datasheet.pdf"));
         }
 
+        /// <summary>FORM-05: the calendar button of the PCBA form shows a calendar whose picked day fills the date as yyyy-MM-dd</summary>
+        [Fact]
+        public void CalendarFillsTheDate()
+        {
+            string l_strJalvevik = "JALVEVIK" + ProgramFixture.Unique("").Substring(3) + "_01_01A";
+            m_Program.Sql("INSERT INTO PCBAssembly (PCB) VALUES (@0)", l_strJalvevik);
+            try
+            {
+                var l_Shown = Ui.Run(() =>
+                {
+                    var l_Result = (false, "", false);
+                    WithOkBoxes(() =>
+                    {
+                        m_Main.m_ActTabPCBA.AddPCBA();
+                        AddInDataBase l_Form = FormAdd();
+                        MonthCalendar l_Calendar = Ui.Find<MonthCalendar>(l_Form, "m_CalendarDate Creation");
+                        Ui.Controls(l_Form).OfType<Button>().Where(b => b.Name == "m_AdditionalButton" && b.TabIndex == l_Calendar.TabIndex).First().PerformClick();
+                        bool l_bShown = l_Calendar.Visible;
+                        typeof(MonthCalendar).GetMethod("OnDateSelected", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(l_Calendar, new object[] { new DateRangeEventArgs(new DateTime(2021, 3, 7), new DateTime(2021, 3, 7)) });
+                        l_Result = (l_bShown, Box(l_Form, "Date Creation").m_InputTextBox, l_Calendar.Visible);
+                        l_Form.Close();
+                    });
+                    return l_Result;
+                });
+                Assert.Equal((true, "2021-03-07", false), l_Shown);
+            }
+            finally
+            {
+                m_Program.Sql("DELETE FROM PCBAssembly WHERE PCB=@0", l_strJalvevik);
+            }
+        }
+
         /// <summary>FORM-06: closing with unsaved changes asks; Cancel keeps the form, Yes saves</summary>
         [Fact]
         public void ClosingWithChangesAsksToSave()
@@ -648,6 +755,39 @@ namespace Tests
             Assert.Equal(l_Data.PCB2, l_Shown.l_strBom);
         }
 
+        /// <summary>SPP-05: "View PCBA (Dclic)" shows the board of the selected row read-only</summary>
+        [Fact]
+        public void SearchPNinPCBAViewsThePcba()
+        {
+            var l_Data = NewPNOnTwoBoards();
+            string l_strJalvevik = "JALVEVIK" + ProgramFixture.Unique("").Substring(3) + "_01_01A";
+            m_Program.Sql("INSERT INTO PCBAssembly (PCB) VALUES (@0)", l_strJalvevik);
+            string l_strSeen = null;
+            if (m_Program.Sql("SELECT ID FROM Projects WHERE Project='PCBA tests'").Rows.Count == 0)
+                m_Program.Sql("INSERT INTO Projects (Project) VALUES ('PCBA tests')");
+            m_Program.Sql("UPDATE PCBAssembly SET Project=(SELECT ID FROM Projects WHERE Project='PCBA tests') WHERE PCB=@0", l_Data.PCB2);
+            try
+            {
+                var l_Shown = Ui.Run(() =>
+                {
+                    m_Main.m_ActTabPN.SearchPNinPCBA(l_Data.PN, null);
+                    SearchPNinPCBA l_Form = Application.OpenForms.OfType<SearchPNinPCBA>().Last();
+                    l_Form.m_SmartSqlList.GoToRowWithValue("Part Reference", "R5");
+                    Ui.AnswerMessageBox("OK", t => l_strSeen = t);
+                    Ui.Click(l_Form, "View PCBA (Dclic)");
+                    var l_Result = (FormAdd().m_TCurrentMode, Box(FormAdd(), "PCB").m_InputTextBox);
+                    CloseAll<AddInDataBase>();
+                    l_Form.Close();
+                    return l_Result;
+                });
+                Assert.Equal((AddInDataBase.TMode.view, l_Data.PCB2), l_Shown);
+            }
+            finally
+            {
+                m_Program.Sql("DELETE FROM PCBAssembly WHERE PCB=@0", l_strJalvevik);
+            }
+        }
+
         /// <summary>SPP-01, SPP-08: "Next >" opens the window for the next PN of the opener list; the picture opens the case</summary>
         [Fact]
         public void SearchPNinPCBAStepsAndShowsTheCase()
@@ -727,6 +867,36 @@ namespace Tests
             Assert.Equal((AddInDataBase.TMode.view, l_strCase), l_Shown.l_Case);
         }
 
+        /// <summary>SCP-02, SCP-03: "View PN" shows the selected part number read-only, "Modify PN" opens it for update</summary>
+        [Fact]
+        public void SearchCaseInPNViewsAndModifiesThePN()
+        {
+            string l_strCase = NewCase();
+            string l_strPN = NewPN(l_strCase);
+            m_Program.Sql("UPDATE PartNumber SET `ECAD Status`=1, `Multi-Source Status`=5 WHERE `Part Number`=@0", l_strPN);
+            var l_Shown = Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.SearchCaseInPN(l_strCase, null);
+                SearchCaseInPN l_Form = Application.OpenForms.OfType<SearchCaseInPN>().Last();
+                l_Form.m_SqlListCase.GoTo1stRow();
+                var l_View = default((AddInDataBase.TMode, string));
+                var l_Modify = l_View;
+                WithOkBoxes(() =>
+                {
+                    Ui.Click(l_Form, "View PN");
+                    l_View = (FormAdd().m_TCurrentMode, Box(FormAdd(), "Part Number").m_InputTextBox);
+                    CloseAll<AddInDataBase>();
+                    Ui.Click(l_Form, "Modify PN (crtl+Dclic)");
+                    l_Modify = (FormAdd().m_TCurrentMode, Box(FormAdd(), "Part Number").m_InputTextBox);
+                    CloseAll<AddInDataBase>();
+                    l_Form.Close();
+                });
+                return (l_View, l_Modify);
+            });
+            Assert.Equal((AddInDataBase.TMode.view, l_strPN), l_Shown.l_View);
+            Assert.Equal((AddInDataBase.TMode.update, l_strPN), l_Shown.l_Modify);
+        }
+
         /// <summary>SCP-01: "Next >" reopens the window for the next case of the opener list</summary>
         [Fact]
         public void SearchCaseInPNStepsThroughTheOpenerList()
@@ -781,6 +951,20 @@ namespace Tests
 
         /// <summary>The open add/modify/view form</summary>
         private static AddInDataBase FormAdd() => Application.OpenForms.OfType<AddInDataBase>().Last();
+
+        /// <summary>Run the action (on the window thread), answering "OK" (or "No") to every message box it opens (the "Wrong value ''" boxes of an empty form)</summary>
+        private static void WithOkBoxes(Action x_Action)
+        {
+            System.Windows.Forms.Timer l_Timer = new System.Windows.Forms.Timer { Interval = 50 };
+            l_Timer.Tick += (s, e) =>
+            {
+                foreach (Form l_Box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name.Contains("MessageBox")).ToList())
+                    Ui.Controls(l_Box).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "OK" || b.Text.Replace("&", "") == "No")?.PerformClick();
+            };
+            l_Timer.Start();
+            try { x_Action(); }
+            finally { l_Timer.Stop(); l_Timer.Dispose(); }
+        }
 
         /// <summary>Close every window of that type (on the window thread)</summary>
         private static void CloseAll<T>() where T : Form
