@@ -164,22 +164,28 @@ namespace Tests
             finally { Close(l_View); }
         }
 
-        /// <summary>Deleting with no stock location in the list says "Stock not found" and deletes nothing (PSV-02 trip)</summary>
+        /// <summary>
+        /// With no stock location in the list, deleting says "Stock not found" and editing asks to select one (PSV-02,
+        /// PSV-04 trips); nothing is deleted
+        /// </summary>
         [Fact]
-        public void DeleteStockLocationWithoutRowSaysNotFound()
+        public void ButtonsWithoutStockRowAreRefused()
         {
             StockData l_Data = new StockData(m_Program);
             m_Program.Sql("DELETE FROM Stock WHERE ID=@0", l_Data.m_strStockID);
             PNStockView l_View = OpenStockView(l_Data.m_strPN);
             try
             {
-                string l_strSeen = null;
+                string l_strDelete = null, l_strEdit = null;
                 Ui.Run(() =>
                 {
-                    Ui.AnswerMessageBox("OK", s => l_strSeen = s);
+                    Ui.AnswerMessageBox("OK", s => l_strDelete = s);
                     Ui.Click(l_View, "Delete stock location");
+                    Ui.AnswerMessageBox("OK", s => l_strEdit = s);
+                    Ui.Click(l_View, "Edit stock");
                 });
-                Assert.Contains("Stock not found", l_strSeen);
+                Assert.Contains("Stock not found", l_strDelete);
+                Assert.Contains("Please select a PN in the list", l_strEdit);
             }
             finally { Close(l_View); }
         }
@@ -234,26 +240,6 @@ namespace Tests
                 Assert.Equal(11, l_Data.Stock(l_Data.m_strStockID));
             }
             finally { Close(l_View, Ui.Run(() => m_Main.m_FormAdd)); }
-        }
-
-        /// <summary>"Edit stock" with no location in the list asks to select one or add a location (PSV-04 trip)</summary>
-        [Fact]
-        public void EditStockWithoutRowIsRefused()
-        {
-            StockData l_Data = new StockData(m_Program);
-            m_Program.Sql("DELETE FROM Stock WHERE ID=@0", l_Data.m_strStockID);
-            PNStockView l_View = OpenStockView(l_Data.m_strPN);
-            try
-            {
-                string l_strSeen = null;
-                Ui.Run(() =>
-                {
-                    Ui.AnswerMessageBox("OK", s => l_strSeen = s);
-                    Ui.Click(l_View, "Edit stock");
-                });
-                Assert.Contains("Please select a PN in the list", l_strSeen);
-            }
-            finally { Close(l_View); }
         }
 
         /// <summary>"View PN" opens the details of the part shown (PSV-01)</summary>
