@@ -339,7 +339,7 @@ namespace Tests
                 SelectInCaseTab(l_strCase);
                 Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Allegro view...");
             });
-            Assert.Contains("soic8.dra", StubLogLine(l_iFrom, "allegro_viewer"));
+            Assert.Contains("<" + c_strFootprint + ">", StubLogLine(l_iFrom, "allegro_viewer"));
         }
 
         /// <summary>CASE-10 trip: a case without footprint path says "Unknow path" and starts nothing</summary>

@@ -637,7 +637,7 @@ namespace Tests
             string l_strRun = File.ReadAllText(l_strLog).Substring((int)l_iStart);
 
             Assert.Empty(l_Seen);
-            Assert.Contains("allegro_viewer <L:PCB_libfootprintssoic8.dra>", l_strRun);
+            Assert.Contains(@"allegro_viewer <L:\PCB_lib\footprints\soic8.dra>", l_strRun);
             Assert.Contains("capture|", l_strRun);
             Assert.Contains("sym_1", l_strRun);
         }

@@ -282,6 +282,28 @@ namespace Tests
             Assert.Equal("/tmp/schematic.pdf", Pcba(l_strPCB, "Schematic PDF"));
         }
 
+        /// <summary>PCBA-02 (issue 20): "Get PDF ..." of the schematic and of the tech file find the files named as the program names them (_A60, -A56-)</summary>
+        [Fact]
+        public void GetPdfFindsTheA60SchematicAndTheA56TechFile()
+        {
+            string l_strPCB = NewPcba(), l_strTech = l_strPCB.Replace("_01_", "_");
+            m_Program.Sql("UPDATE PCBAssembly SET Path = @0 WHERE PCB = @1", NewBoardFolder(l_strPCB), l_strPCB);
+            File.WriteAllText(BoardFile(l_strPCB, "EnCours", "A60", l_strPCB + "_A60.pdf"), "pdf");
+            Directory.CreateDirectory(BoardFile(l_strPCB, "EnCours", "allegro", l_strTech));
+            File.WriteAllText(Path.Combine(BoardFile(l_strPCB, "EnCours", "allegro", l_strTech), l_strTech + "-A56-PCB technical specification.pdf"), "pdf");
+            string[] l_astrFound = null;
+            WithBoxes(() =>
+            {
+                m_Main.m_ActTabPCBA.ModifyPCBA(l_strPCB);
+                List<Button> l_Get = Ui.Controls(m_Main.m_FormAdd).OfType<Button>().Where(b => b.Text == "Get PDF ...").ToList();
+                l_Get[0].PerformClick();
+                l_Get[2].PerformClick();
+                l_astrFound = new[] { m_Main.m_FormAdd.GetValue("PCBAssembly", "Schematic PDF"), m_Main.m_FormAdd.GetValue("PCBAssembly", "PCB tech file") };
+            }, "Get the file", "OK");
+            Assert.EndsWith(l_strPCB + "_A60.pdf", l_astrFound[0]);
+            Assert.EndsWith(l_strTech + "-A56-PCB technical specification.pdf", l_astrFound[1]);
+        }
+
         /// <summary>PCBA-13: View PCBA shows the PCBA's values read-only, and its button only closes</summary>
         [Fact]
         public void ViewPcbaShowsTheValuesAndSavesNothing()
@@ -450,11 +472,12 @@ namespace Tests
                 { "3", "1", "U1", "PN_UNKNOWN_X", "MCU", "mcu", "QFN", "U" },
             });
             ErrorType l_Result = ErrorType.KO;
+            long l_lLog = StubLogLength();
             List<string> l_Seen = WithBoxes(() =>
             {
                 AnswerFileDialog(l_strFile);
                 l_Result = m_Main.m_ActPCBADetails.ImportBom(l_strPCB);
-            });
+            }, "Open the report", "Yes");
 
             Assert.Equal(ErrorType.Warning, l_Result);
             Assert.Equal(new[] { "R1", "R2" }, Refs(l_strPCB));
@@ -463,6 +486,7 @@ namespace Tests
             Assert.Contains("PN_UNKNOWN_X", l_strReport);
             Assert.Contains("Import OK", l_strReport);
             Assert.Contains(l_Seen, t => t.Contains("Import OK with 1 Warning"));
+            Assert.Contains("xdg-open <" + Path.GetDirectoryName(l_strFile) + @"\BOM_IMPORT.txt>", StubLog(l_lLog, "BOM_IMPORT.txt"));
         }
 
         /// <summary>PCBA-07 rules: a footprint differing from the PN's is an error, and a column unknown to the BOM table stops the import: nothing is inserted</summary>
@@ -527,11 +551,12 @@ namespace Tests
             NewRef(l_strPCB, l_strPN, "R1");
             NewRef(l_strPCB, l_strPN, "R2");
             string l_strFile = Path.Combine(NewFolder(), l_strPCB + "_C70.xlsx");
+            long l_lLog = StubLogLength();
             List<string> l_Seen = WithBoxes(() =>
             {
                 AnswerFileDialog(l_strFile);
                 m_Main.m_ActPCBADetails.ExportBom(l_strPCB);
-            }, "dash condensed", "No");
+            }, "dash condensed", "No", "report at the path", "Yes");
 
             List<string> l_Cells = ReadSheet(l_strFile);
             Assert.Contains(l_strPN, l_Cells);
@@ -539,6 +564,7 @@ namespace Tests
             Assert.Contains(l_strPCB, l_Cells);
             Assert.Contains(l_strPN, ReadSheet(Path.Combine(Path.GetDirectoryName(l_strFile), l_strPCB + "_ASSEMBLY.xlsx")));
             Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(l_strFile), "BOM_Export.txt")), string.Join("\n", l_Seen));
+            Assert.Contains("xdg-open <" + Path.GetDirectoryName(l_strFile) + @"\BOM_Export.txt>", StubLog(l_lLog, "BOM_Export.txt"));
         }
 
         /// <summary>PCBA-08 trip: a protected PCBA is not exported (no file asked)</summary>
@@ -602,14 +628,15 @@ namespace Tests
             File.WriteAllText(BoardFile(l_strPCB, "EnCours", "A60", "sch.pdf"), "pdf");
             m_Program.Sql("UPDATE PCBAssembly SET Path = @0, `Layout PDF` = @1 WHERE PCB = @2", l_strPath, l_strPath + "sch.pdf", l_strPCB);
             long l_lLog = StubLogLength();
+            string l_strBoard = null;
             WithBoxes(() =>
             {
                 Utils.OpenFile(m_Main.m_RequestSimplifier.DataPCBA(l_strPCB, "Path"));
                 m_Main.m_ActTabPCBA.OpenPCBLayout(l_strPCB);
                 Utils.OpenCaptureProject(m_Main.m_RequestSimplifier.CapturePathPCBA(l_strPCB),
                     m_Main.m_Params.Applications.CadenceInstallDir + m_Main.m_Params.Applications.Capture, m_Main.m_Params.Applications.TempPath);
-                Utils.OpenFileWithApp(m_Main.m_RequestSimplifier.AllegroBoardPathPCBA(l_strPCB),
-                    m_Main.m_Params.Applications.CadenceInstallDir + m_Main.m_Params.Applications.Allegro);
+                l_strBoard = m_Main.m_RequestSimplifier.AllegroBoardPathPCBA(l_strPCB);
+                Utils.OpenFileWithApp(l_strBoard, m_Main.m_Params.Applications.CadenceInstallDir + m_Main.m_Params.Applications.Allegro);
             });
             string l_strLog = StubLog(l_lLog, "allegro <", "capture| Open", "sch.pdf");
             Assert.Contains("xdg-open <" + l_strPath + ">", l_strLog);
@@ -617,7 +644,7 @@ namespace Tests
             string l_strCapture = l_strLog.Split('\n').First(l => l.StartsWith("capture| Open "));
             Assert.Contains(l_strPCB.Substring(0, l_strPCB.LastIndexOf('_')), l_strCapture);
             Assert.EndsWith("board.opj", l_strCapture.Trim());
-            Assert.Contains("board.brd", l_strLog.Substring(l_strLog.IndexOf("allegro <")));
+            Assert.Contains("allegro <" + l_strBoard + ">", l_strLog);
         }
 
         /// <summary>Select the PCBA in the PCBA tab (any designer), run x_Act, then put the tab's filter and page back</summary>

@@ -399,14 +399,14 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     // The A60 schematics are searched first; C60 files are used only when no A60
                     // PDF exists.
-                    string[] strPDF = Directory.GetFiles(strPath, "*a60*.pdf");
+                    string[] strPDF = Directory.GetFiles(strPath, "*A60*.pdf");
                     string strOut = "";
                     int iIndParam = -1;
                     Dictionary<int, string> strTable = new Dictionary<int, string>();
 
                     if (strPDF.Length == 0)
                     {
-                        strPDF = Directory.GetFiles(strPath, "*c60*.pdf");
+                        strPDF = Directory.GetFiles(strPath, "*C60*.pdf");
 
                         if (strPDF.Length == 0)
                         {
@@ -547,7 +547,7 @@ namespace EPDB_GalbelorPartDataBase
 
                 if (Directory.Exists(strPath))
                 {
-                    string[] strPDF = Directory.GetFiles(strPath, "*a56*.pdf");
+                    string[] strPDF = Directory.GetFiles(strPath, "*A56*.pdf");
                     string strOut = "";
                     int iIndParam = -1;
                     Dictionary<int, string> strTable = new Dictionary<int, string>();

@@ -365,8 +365,7 @@ namespace Tools
                     {
                         try
                         {
-                            Process.Start(
-                                m_strFilePath);
+                            Utils.OpenFile(m_strFilePath);
                         }
                         catch (FileNotFoundException)
                         {
@@ -392,8 +391,7 @@ namespace Tools
                     {
                         try
                         {
-                            Process.Start(
-                                m_strFilePath);
+                            Utils.OpenFile(m_strFilePath);
                         }
                         catch (FileNotFoundException)
                         {
@@ -419,8 +417,7 @@ namespace Tools
                     {
                         try
                         {
-                            Process.Start(
-                                m_strFilePath);
+                            Utils.OpenFile(m_strFilePath);
                         }
                         catch (FileNotFoundException)
                         {
@@ -733,8 +730,7 @@ namespace Tools
                         {
                             try
                             {
-                                Process.Start(
-                                    m_strFilePath);
+                                Utils.OpenFile(m_strFilePath);
                             }
                             catch (FileNotFoundException)
                             {
@@ -761,8 +757,7 @@ namespace Tools
                         {
                             try
                             {
-                                Process.Start(
-                                    m_strFilePath);
+                                Utils.OpenFile(m_strFilePath);
                             }
                             catch (FileNotFoundException)
                             {

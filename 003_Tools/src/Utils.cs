@@ -109,18 +109,30 @@ namespace Tools
                         // With no application path, the shell opens the target with its associated
                         // program. Otherwise the target path becomes the whole argument string of
                         // the given application.
+                        // Mono splits the arguments as a shell does, so on Linux the path is quoted with its
+                        // backslashes doubled.
+                        string l_strArgument = x_strPath;
+                        if (Environment.OSVersion.Platform == PlatformID.Unix)
+                        {
+                            l_strArgument = "\"" + x_strPath.Replace("\\", "\\\\") + "\"";
+                        }
                         if (x_appPath == "" || x_appPath == null)
                         {
-                            // Mono's shell execute does not reach xdg-open on Linux, so it is called by name there;
-                            // Mono splits the arguments as a shell does, so backslashes are doubled inside the quotes.
-                            if (Environment.OSVersion.Platform == PlatformID.Unix) Process.Start("xdg-open", "\"" + x_strPath.Replace("\\", "\\\\") + "\"");
-                            else Process.Start(x_strPath);
+                            // Mono's shell execute does not reach xdg-open on Linux, so it is called by name there.
+                            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                            {
+                                Process.Start("xdg-open", l_strArgument);
+                            }
+                            else
+                            {
+                                Process.Start(x_strPath);
+                            }
                         }
                         else
                         {
                             Process l_app = new Process();
                             l_app.StartInfo.FileName = x_appPath;
-                            l_app.StartInfo.Arguments = x_strPath;
+                            l_app.StartInfo.Arguments = l_strArgument;
                             l_app.Start();
                         }
                         // This only means the process was started. It does not mean the file
