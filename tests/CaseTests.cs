@@ -21,11 +21,11 @@ namespace Tests
 
 
         #region §2 Main window: filter, first/last, refresh, tools
-        /// <summary>MW-01: a filter typed in a box narrows the list and its total</summary>
+        /// <summary>MW-01 (issue 18): a filter typed in a box narrows the list and its total, a pattern with a backslash too</summary>
         [Fact]
         public void FilterNarrowsTheListAndItsTotal()
         {
-            string l_strPrefix = ProgramFixture.Unique("FLT");
+            string l_strPrefix = ProgramFixture.Unique("FLT") + "\\";
             foreach (string l_strSuffix in new[] { "A", "B" })
                 m_Program.Sql("INSERT INTO `Case` (`Case`) VALUES (@0)", l_strPrefix + l_strSuffix);
             NewCase();

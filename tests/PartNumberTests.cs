@@ -192,6 +192,7 @@ namespace Tests
             Assert.Equal("alt1", l_Row[1]);
             Assert.Equal("1", l_Row[2].ToString());
             Assert.Equal(l_strType, l_Row[3]);
+            Assert.Equal("mylib\\sym_1", Scalar("SELECT `Schematic Part` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
         }
 
         /// <summary>PN-01 trip: a PN without part number is refused and the form stays open</summary>
@@ -212,7 +213,7 @@ namespace Tests
             Assert.NotNull(Open<AddInDataBase>());
         }
 
-        /// <summary>PN-02: "Modify the selected PN" updates the selected PN, its key locked and the statuses read-only</summary>
+        /// <summary>PN-02 (issue 18): "Modify the selected PN" updates the selected PN, its key locked and the statuses read-only; values are stored as typed, the untouched ones kept</summary>
         [Fact]
         public void ModifyPNUpdatesTheSelectedPN()
         {
@@ -225,12 +226,13 @@ namespace Tests
                 Assert.Equal(AddInDataBase.TMode.update, l_Form.m_TCurrentMode);
                 Assert.True(l_Form.m_bLockModify);
                 Assert.Equal("desc " + l_strPN, l_Form.GetValue("PartNumber", "Short Description"));
-                l_Form.SetValue("PartNumber", "Short Description", "changed");
+                l_Form.SetValue("PartNumber", "Short Description", "Don't fit");
                 Ui.Click(l_Form, "Update");
             }, "OK");
 
             Assert.Contains(l_Seen, s => s.Contains("PartNumber " + l_strPN + " has been updated"));
-            Assert.Equal("changed", Scalar("SELECT `Short Description` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
+            Assert.Equal("Don't fit", Scalar("SELECT `Short Description` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
+            Assert.Equal("mylib\\sym_1", Scalar("SELECT `Schematic Part` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
         }
 
         /// <summary>PN-02 trip (G6): modifying a PN that does not exist says so and opens no form</summary>

@@ -258,7 +258,7 @@ namespace EPDB_GalbelorPartDataBase
                 else
                 {
                     strReq = m_Main.m_RequestCreator.SelectInMultitable(m_Main.m_Params.ExportBOM.BOMTable);
-                    strReq = strReq.Replace("$CurrentPCB", x_strPCB);
+                    strReq = strReq.Replace("$CurrentPCB", MySql.Data.MySqlClient.MySqlHelper.EscapeString(x_strPCB));
                     dt = m_Main.m_DVPELEC.SendRequest(strReq, ManageDataBase.Access.Read);
 
                     string[] strErrorsSCPN = m_Main.m_RequestSimplifier.GetAllWrongSC_PN(x_strPCB, true);

@@ -387,7 +387,7 @@ namespace EPDB_GalbelorPartDataBase
             // do not move lines below
             string l_strRequestSqlListMFG = m_RequestCreator.SelectInMultitable(m_SqlListMfr.m_Params);
 
-            l_strRequestSqlListMFG = l_strRequestSqlListMFG.Replace("$CurrentPCB", m_strPCBASelected);
+            l_strRequestSqlListMFG = l_strRequestSqlListMFG.Replace("$CurrentPCB", MySql.Data.MySqlClient.MySqlHelper.EscapeString(m_strPCBASelected));
             m_SqlListMfr.m_CurrentDataTable = m_ConnectedDataBase.SendRequest(l_strRequestSqlListMFG);
 
             if (l_bSameIndex == true)
@@ -787,7 +787,7 @@ namespace EPDB_GalbelorPartDataBase
 
             l_strReturn = l_strReturn.Replace("`$CurrentPCBQty", l_iPCBQty.ToString()+"*");                      // Must be before $CurrentPCB
             l_strReturn = l_strReturn.Replace("$CurrentPCBQty", l_iPCBQty.ToString() + "*");                     // Must be before $CurrentPCB
-            l_strReturn = l_strReturn.Replace("$CurrentPCB", m_strPCBASelected);
+            l_strReturn = l_strReturn.Replace("$CurrentPCB", MySql.Data.MySqlClient.MySqlHelper.EscapeString(m_strPCBASelected));
             l_strReturn = l_strReturn.Replace("$SelectedMFGOrder", m_SqlListMfr.GetData("MFG Order"));          // Set MFGOrder
             l_strReturn = l_strReturn.Contains("$AllMFGOrder") ? SetConditionAllMFGorder(l_strReturn) : l_strReturn; // Set All MFGOrder
             l_strReturn = l_strReturn.Contains("$AllDNSent") ? SetConditionAllDN(l_strReturn, m_RequestCreator.CreateCondition("BL", "Sent", "1")) : l_strReturn;
@@ -809,7 +809,7 @@ namespace EPDB_GalbelorPartDataBase
             l_strCondition += l_astrColumn == null ? "'[Error no MFG Order Selected]'" : "";
             for (int i = 0; i < l_astrColumn.Length; i++)
             {
-                l_strCondition += $"'{l_astrColumn[i]}'";
+                l_strCondition += $"'{MySql.Data.MySqlClient.MySqlHelper.EscapeString(l_astrColumn[i])}'";
                 if (i != l_astrColumn.Length - 1)
                 {
                     l_strCondition += ",";
@@ -834,7 +834,7 @@ namespace EPDB_GalbelorPartDataBase
             l_strCondition += l_astrColumn.Length == 0 ? "'[Error no DN Selected]'" : "";
             for (int i = 0; i <l_astrColumn.Length; i++)
             {
-                l_strCondition += $"'{l_astrColumn[i]}'";
+                l_strCondition += $"'{MySql.Data.MySqlClient.MySqlHelper.EscapeString(l_astrColumn[i])}'";
                 if (i != l_astrColumn.Length - 1)
                 {
                     l_strCondition += ",";

@@ -351,7 +351,7 @@ namespace EPDB_GalbelorPartDataBase
             string strTest = x_strRequest;
             strTest = strTest.Replace("`$CurrentPCBQty`", m_iQty.ToString());
             strTest = strTest.Replace("$CurrentPCBQty", m_iQty.ToString() + "*");
-            strTest = strTest.Replace("$CurrentPCB", m_PCBASelected);
+            strTest = strTest.Replace("$CurrentPCB", MySql.Data.MySqlClient.MySqlHelper.EscapeString(m_PCBASelected));
 
             return strTest;
         }

@@ -836,8 +836,7 @@ namespace Tools
                             Table = x_Params.TableToExport.Conditions[j].Table,
                             Restriction = x_Params.TableToExport.Conditions[j].Restriction.Replace(
                                 @"$CurrentPN",
-                                MySql.Data.MySqlClient.MySqlHelper.EscapeString(
-                                    x_FullDataTable.Rows[i]["Part Number"].ToString()))
+                                x_FullDataTable.Rows[i]["Part Number"].ToString())
                         });
                     else
                         m_lsCondition.Add(

@@ -144,9 +144,7 @@ namespace Tools
         public DataTable SendRequest(string x_strRequest, Access x_TAccess)
         {
             DataTable dtResult = new DataTable();
-            // Doubling is applied before classification and execution, but the rights check below
-            // still receives the caller's original text.
-            string strRequest = Utils.DoubleSlash(x_strRequest);
+            string strRequest = x_strRequest;
             RequestType TType = GetRequestType(strRequest);
             bool bAcceptConnection = true;
 

@@ -687,6 +687,8 @@ namespace Tools
         {
             if (x_strConditionWithParam.Contains('*'))
             {
+                // LIKE reads a backslash as its own escape, so each escaped backslash is doubled again
+                x_strConditionWithParam = x_strConditionWithParam.Replace("\\\\", "\\\\\\\\");
                 x_strConditionWithParam = x_strConditionWithParam.Replace("*", "%");
                 if (x_strConditionWithParam.Contains('!'))
                 {
