@@ -398,7 +398,7 @@ namespace Tests
             Assert.Contains("Auto refresh mode : On", l_Seen[1]);
         }
 
-        /// <summary>ADM-10: "Deplace case path" moves the folder and rewrites the paths of the cases in it</summary>
+        /// <summary>ADM-10 (issue 18): "Deplace case path" moves the folder and rewrites the paths of the cases in it, as typed</summary>
         [Fact]
         public void DeplaceCaseMovesTheFolderAndItsCasePaths()
         {
@@ -421,9 +421,7 @@ namespace Tests
                 });
                 Assert.Contains("1 case updated", Assert.Single(l_Seen));
                 Assert.True(File.Exists(Path.Combine(l_strDest, "fp.dra")));
-                string l_strPath = Column("SELECT Path FROM `Case` WHERE `Case`=@0", l_strCase)[0];
-                Assert.StartsWith(l_strDest + "\\", l_strPath);
-                Assert.EndsWith("fp.dra", l_strPath);
+                Assert.Equal(l_strDest + "\\fp.dra", Column("SELECT Path FROM `Case` WHERE `Case`=@0", l_strCase)[0]);
             }
             finally
             {
