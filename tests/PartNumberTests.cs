@@ -213,7 +213,7 @@ namespace Tests
             Assert.NotNull(Open<AddInDataBase>());
         }
 
-        /// <summary>PN-02 (issue 18): "Modify the selected PN" updates the selected PN, its key locked and the statuses read-only; values are stored as typed, the untouched ones kept</summary>
+        /// <summary>PN-02 (issue 18): "Modify the selected PN" updates the selected PN, its key locked and the statuses read-only; values are stored and logged as typed, the untouched ones kept</summary>
         [Fact]
         public void ModifyPNUpdatesTheSelectedPN()
         {
@@ -233,6 +233,8 @@ namespace Tests
             Assert.Contains(l_Seen, s => s.Contains("PartNumber " + l_strPN + " has been updated"));
             Assert.Equal("Don't fit", Scalar("SELECT `Short Description` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
             Assert.Equal("mylib\\sym_1", Scalar("SELECT `Schematic Part` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
+            DataRow l_Log = m_Program.Sql("SELECT `Comment1`, `Comment2` FROM `Log` WHERE `Action`=@0", "PN Modify [" + l_strPN + "]").Rows[0];
+            Assert.Equal(new object[] { "Short Description: Don't fit", DBNull.Value }, l_Log.ItemArray);
         }
 
         /// <summary>PN-02 trip (G6): modifying a PN that does not exist says so and opens no form</summary>

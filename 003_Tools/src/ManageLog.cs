@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace Tools
@@ -340,7 +341,7 @@ namespace Tools
                             }
                             else
                             {
-                                l_strSplitted = l_strSplitted[1].Split('\'');
+                                l_strSplitted = Regex.Split(l_strSplitted[1], @"'((?:\\.|[^'\\])*)'");
                                 if (l_strSplitted.Length > 1)
                                 {
                                     l_strResult = l_strSplitted[1];
@@ -358,7 +359,7 @@ namespace Tools
                             l_strSplitted = l_strSplitted[1].Split('`');
                             if (l_strSplitted.Length > 4)
                             {
-                                l_strSplitted = l_strSplitted[4].Split('\'');
+                                l_strSplitted = Regex.Split(l_strSplitted[4], @"'((?:\\.|[^'\\])*)'");
                                 if (l_strSplitted.Length > 1)
                                 {
                                     l_strResult = l_strSplitted[1];
@@ -375,7 +376,8 @@ namespace Tools
 
                     break;
             }
-            return l_strResult;
+            // The value is read from the escaped request text, so its escapes are undone once
+            return Regex.Replace(l_strResult, @"\\(.)", "$1");
         }
 
         #endregion
