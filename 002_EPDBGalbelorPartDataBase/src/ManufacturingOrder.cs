@@ -788,7 +788,7 @@ namespace EPDB_GalbelorPartDataBase
             l_strReturn = l_strReturn.Replace("`$CurrentPCBQty", l_iPCBQty.ToString()+"*");                      // Must be before $CurrentPCB
             l_strReturn = l_strReturn.Replace("$CurrentPCBQty", l_iPCBQty.ToString() + "*");                     // Must be before $CurrentPCB
             l_strReturn = l_strReturn.Replace("$CurrentPCB", MySql.Data.MySqlClient.MySqlHelper.EscapeString(m_strPCBASelected));
-            l_strReturn = l_strReturn.Replace("$SelectedMFGOrder", m_SqlListMfr.GetData("MFG Order"));          // Set MFGOrder
+            l_strReturn = l_strReturn.Replace("$SelectedMFGOrder", MySql.Data.MySqlClient.MySqlHelper.EscapeString(m_SqlListMfr.GetData("MFG Order") ?? ""));          // Set MFGOrder
             l_strReturn = l_strReturn.Contains("$AllMFGOrder") ? SetConditionAllMFGorder(l_strReturn) : l_strReturn; // Set All MFGOrder
             l_strReturn = l_strReturn.Contains("$AllDNSent") ? SetConditionAllDN(l_strReturn, m_RequestCreator.CreateCondition("BL", "Sent", "1")) : l_strReturn;
             l_strReturn = l_strReturn.Contains("$AllDN") ? SetConditionAllDN(l_strReturn, "") : l_strReturn;         // Set all DN
