@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace GUI
 {
     /// <summary>
-    /// Text box for a whole number: only digits and the minus sign can be typed.
+    /// Text box for a whole number.
     /// </summary>
     public partial class IntTextBox : TextBox
     {
@@ -30,11 +30,6 @@ namespace GUI
 
         public void InitEvent()
         {
-            KeyPress += (sender, x_KeyPressed) =>
-            {
-                // Control keys (backspace, copy, paste...) pass, so a pasted text is not filtered.
-                x_KeyPressed.Handled = !char.IsDigit(x_KeyPressed.KeyChar) && x_KeyPressed.KeyChar != '-' && !char.IsControl(x_KeyPressed.KeyChar);
-            };
             TextChanged += (sender, e) =>
             {
                 if (m_iValue < 0)

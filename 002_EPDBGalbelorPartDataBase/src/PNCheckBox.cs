@@ -32,11 +32,6 @@ namespace EPDB_GalbelorPartDataBase
         int m_iPrepQty;
         string m_strPrepStockID = "";
 
-        public PNCheckBox() : base()
-        {
-            InitializeComponent();
-        }
-
         public PNCheckBox(ManageDataBase x_DataBase, string x_strPartNumber, string x_strMFGorder, string x_strDN, SqlListParameters x_ParamsListStock, int x_iRequiredQty,
                           List<MainForm.STParamsButton> x_ParamsBtnTextBox, List<MainForm.STParamsButton> x_ParamsBtnRight, int x_iBOMorderID)
         {
@@ -232,7 +227,7 @@ namespace EPDB_GalbelorPartDataBase
             {
                 MessageBox.Show("Please select a stock location", "CheckPN", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
-            else if (iQty < 0 || iQty > m_StockManagement.GetStock(strStockID) + iPrepSameStock)
+            else if (iQty > m_StockManagement.GetStock(strStockID) + iPrepSameStock)
             {
                 MessageBox.Show(string.Format("The quantity {0} is above the stock of the location (ID {1})", iQty, strStockID), "CheckPN", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }

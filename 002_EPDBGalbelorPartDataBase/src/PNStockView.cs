@@ -53,14 +53,6 @@ namespace EPDB_GalbelorPartDataBase
         /// <summary>
         /// Initializes a new instance of the <see cref="PNStockView"/> class.
         /// </summary>
-        public PNStockView()
-        {
-            InitializeComponent();
-            Show();
-        }
-        /// <summary>
-        /// Initializes a new instance of the <see cref="PNStockView"/> class.
-        /// </summary>
         /// <param name="x_DataBase">The data base.</param>
         /// <param name="x_strPartNumber">The part number shown.</param>
         /// <param name="x_ParamsStock">The list of the stock locations ($CurrentPN).</param>

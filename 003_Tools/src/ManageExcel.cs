@@ -36,9 +36,15 @@ namespace Tools
         /// </summary>
         public void Open(string x_strPath)
         {
-            try { m_Application = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"))); }
-            // No COM (Mono) or no Excel: the stand-in for Excel beside the program, loaded by name as it references Tools.
-            catch { m_Application = (Excel.Application)Activator.CreateInstance(Type.GetType("ExcelStandIn.Application, ExcelStandIn", true)); }
+            try
+            {
+                m_Application = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            }
+            catch
+            {
+                // No COM (Mono) or no Excel: the stand-in for Excel beside the program, loaded by name as it references Tools.
+                m_Application = (Excel.Application)Activator.CreateInstance(Type.GetType("ExcelStandIn.Application, ExcelStandIn", true));
+            }
             m_Application.DisplayAlerts = false;
             m_Application.Visible = true;
             m_WorkBook = m_Application.Workbooks.Open(x_strPath);
@@ -55,7 +61,11 @@ namespace Tools
             m_Application.Visible = false;
             m_WorkBook.Close();
             m_Application.Quit();
-            if (!Marshal.IsComObject(m_Application)) return; // the stand-in holds no COM object
+            // The stand-in holds no COM object
+            if (!Marshal.IsComObject(m_Application))
+            {
+                return;
+            }
 
             Marshal.ReleaseComObject(m_WorkSheet);
             Marshal.ReleaseComObject(m_WorkBook);

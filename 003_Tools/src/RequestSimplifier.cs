@@ -1141,7 +1141,7 @@ namespace Tools
         /// </summary>
         /// <param name="x_strDN">The Delivery note number</param>
         /// <param name="x_strMFGField">The name of the field to get the data from</param>
-        /// <returns>Return the MFG Order corresponding to the delivery note</returns>
+        /// <returns>Return the field x_strMFGField of the MFG Order of the delivery note</returns>
         public string GetMFGDataDN(string x_strDN, string x_strMFGField)
         {
             DataTable dtMfgOrderData = m_ConnectedDataBase.SendRequest(m_RequestCreator.SelectInTable(BL.DataTableName,
@@ -1150,7 +1150,7 @@ namespace Tools
             string l_strMfgOrder = dtMfgOrderData.Rows.Count > 0 ? dtMfgOrderData.Rows[0][0].ToString() : "";
 
             // The other fields are read in the MFG Order table, on the order of the delivery note
-            return (l_strMfgOrder == "" || x_strMFGField == MFGorder.MfgOrder) ? l_strMfgOrder : DataMFGOrder(l_strMfgOrder, x_strMFGField) ?? "";
+            return (l_strMfgOrder == "" || x_strMFGField == MFGorder.MfgOrder) ? l_strMfgOrder : DataMFGOrder(l_strMfgOrder, x_strMFGField);
         }
 
         /// <summary>

@@ -121,7 +121,12 @@ namespace ExcelStandIn
 
         public Range(ExcelWorksheet x_Sheet, int x_iRow1, int x_iCol1, int x_iRow2, int x_iCol2, char x_cSet = ' ')
         {
-            m_Sheet = x_Sheet; m_iRow1 = x_iRow1; m_iCol1 = x_iCol1; m_iRow2 = x_iRow2; m_iCol2 = x_iCol2; m_cSet = x_cSet;
+            m_Sheet = x_Sheet;
+            m_iRow1 = x_iRow1;
+            m_iCol1 = x_iCol1;
+            m_iRow2 = x_iRow2;
+            m_iCol2 = x_iCol2;
+            m_cSet = x_cSet;
         }
 
         private ExcelRange Cells { get { return m_Sheet.Cells[m_iRow1, m_iCol1, m_iRow2, m_iCol2]; } }
@@ -277,7 +282,11 @@ namespace ExcelStandIn
 
         public Borders(ExcelWorksheet x_Sheet, int x_iRow1, int x_iCol1, int x_iRow2, int x_iCol2)
         {
-            m_Sheet = x_Sheet; m_iRow1 = x_iRow1; m_iCol1 = x_iCol1; m_iRow2 = x_iRow2; m_iCol2 = x_iCol2;
+            m_Sheet = x_Sheet;
+            m_iRow1 = x_iRow1;
+            m_iCol1 = x_iCol1;
+            m_iRow2 = x_iRow2;
+            m_iCol2 = x_iCol2;
         }
 
         public Excel.Border this[Excel.XlBordersIndex Index] { get { return new Border(this, Index); } }
@@ -308,13 +317,14 @@ namespace ExcelStandIn
 
     /// <summary>
     /// A line is drawn again each time LineStyle or Weight is set: xlLineStyleNone (-4142) removes
-    /// it, any other style draws it solid, in the weight's thickness (thin when none is set).
+    /// it, any other style draws it thin and solid (the only weight the program asks for).
     /// </summary>
     class Border : Excel.Border
     {
         private readonly Borders m_Borders;
         private readonly Excel.XlBordersIndex m_Index;
-        private object m_LineStyle, m_Weight;
+        private object m_LineStyle;
+        private object m_Weight;
 
         public Border(Borders x_Borders, Excel.XlBordersIndex x_Index) { m_Borders = x_Borders; m_Index = x_Index; }
 
@@ -323,9 +333,8 @@ namespace ExcelStandIn
 
         private void Draw()
         {
-            int l_iWeight = (m_Weight == null) ? 2 : Convert.ToInt32(m_Weight);
-            m_Borders.Draw(m_Index, (m_LineStyle != null && Convert.ToInt32(m_LineStyle) == -4142) ? ExcelBorderStyle.None
-                : (l_iWeight == 1) ? ExcelBorderStyle.Hair : (l_iWeight == -4138) ? ExcelBorderStyle.Medium : (l_iWeight == 4) ? ExcelBorderStyle.Thick : ExcelBorderStyle.Thin);
+            bool l_bNone = m_LineStyle != null && Convert.ToInt32(m_LineStyle) == -4142;
+            m_Borders.Draw(m_Index, l_bNone ? ExcelBorderStyle.None : ExcelBorderStyle.Thin);
         }
     }
 

@@ -201,7 +201,7 @@ namespace MySql.Data.MySqlClient
         /// <summary>
         /// Run the statements of x_strSql, each ended by ';' at the end of a line. Text after the
         /// last ';' is not run (ImportFile appends "),"
-        /// after its last packet of rows). Foreign-key checks are off while they run.
+        /// after its last packet of rows).
         /// </summary>
         public void ImportFromString(string x_strSql)
         {
@@ -209,33 +209,21 @@ namespace MySql.Data.MySqlClient
             if (ImportInfo.TargetDatabase != "")
                 m_Command.Connection.ChangeDatabase(ImportInfo.TargetDatabase);
 
-            m_Command.CommandText = "SELECT @@FOREIGN_KEY_CHECKS";
-            string l_strForeignKeyChecks = Convert.ToString(m_Command.ExecuteScalar());
-            m_Command.CommandText = "SET FOREIGN_KEY_CHECKS=0";
-            m_Command.ExecuteNonQuery();
-            try
+            StringBuilder l_Statement = new StringBuilder();
+            foreach (string l_strLine in x_strSql.Split('\n'))
             {
-                StringBuilder l_Statement = new StringBuilder();
-                foreach (string l_strLine in x_strSql.Split('\n'))
-                {
-                    string l_strTrim = l_strLine.Trim();
-                    if (l_Statement.Length == 0 && (l_strTrim == "" || l_strTrim.StartsWith("--")))
-                        continue;
-                    l_Statement.AppendLine(l_strLine.TrimEnd('\r'));
-                    if (!l_strTrim.EndsWith(";"))
-                        continue;
+                string l_strTrim = l_strLine.Trim();
+                if (l_Statement.Length == 0 && (l_strTrim == "" || l_strTrim.StartsWith("--")))
+                    continue;
+                l_Statement.AppendLine(l_strLine.TrimEnd('\r'));
+                if (!l_strTrim.EndsWith(";"))
+                    continue;
 
-                    string l_strStatement = l_Statement.ToString().Trim();
-                    l_Statement.Clear();
-                    if (ImportInfo.TargetDatabase != "" && (l_strStatement.StartsWith("CREATE DATABASE ") || l_strStatement.StartsWith("USE ")))
-                        continue;
-                    m_Command.CommandText = l_strStatement;
-                    m_Command.ExecuteNonQuery();
-                }
-            }
-            finally
-            {
-                m_Command.CommandText = "SET FOREIGN_KEY_CHECKS=" + l_strForeignKeyChecks;
+                string l_strStatement = l_Statement.ToString().Trim();
+                l_Statement.Clear();
+                if (ImportInfo.TargetDatabase != "" && (l_strStatement.StartsWith("CREATE DATABASE ") || l_strStatement.StartsWith("USE ")))
+                    continue;
+                m_Command.CommandText = l_strStatement;
                 m_Command.ExecuteNonQuery();
             }
         }

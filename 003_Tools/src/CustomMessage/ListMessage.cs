@@ -55,13 +55,6 @@ namespace Tools.CustomMessage
             m_btnCancel.Location = new Point(m_LBItems.Right - m_btnCancel.Width, m_LBItems.Bottom + 12);
             m_btnOk.Location = new Point(m_btnCancel.Left - m_btnOk.Width - 6, m_LBItems.Bottom + 12);
             ClientSize = new Size(ClientSize.Width, m_btnOk.Bottom + 12);
-
-            // A double click on an item chooses it.
-            m_LBItems.DoubleClick += ( sender, e ) =>
-            {
-                if (m_LBItems.SelectedIndex >= 0)
-                    DialogResult = DialogResult.OK;
-            };
         }
 
         /// <summary>
