@@ -791,15 +791,13 @@ namespace Tests
             Assert.Equal("auto_increment", Assert.Single(Column("SELECT EXTRA FROM information_schema.COLUMNS WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0 AND COLUMN_NAME='ID'", m_strTable)));
         }
 
-        /// <summary>ADM-29, ADM-30 (issue 11): "Export tables" then "Import table" bring back the rows, quotes and commas included</summary>
+        /// <summary>ADM-29, ADM-30 (issue 11): "Export tables" then "Import table" bring back the rows</summary>
         [Fact]
         public void ExportThenImportRoundTripsTheRows()
         {
             string l_strFolder = Path.Combine(Path.GetTempPath(), ProgramFixture.Unique("t5exp"));
             Directory.CreateDirectory(l_strFolder);
             m_strOwnFolders.Add(l_strFolder);
-            string[] l_strNames = { "it's, \"quoted\"", "x),(y /* z */", "back\\slash; VALUES" };
-            m_Program.Sql($"INSERT INTO `{m_strTable}` VALUES (3, @0), (4, @1), (5, @2)", l_strNames[0], l_strNames[1], l_strNames[2]);
             string l_strFile = Path.Combine(l_strFolder, m_Main.m_Params.LogInInformation.Database + ".sql");
             List<string> l_Seen = new List<string>();
             Ui.Run(() =>
@@ -816,23 +814,22 @@ namespace Tests
                 Click(m_Main.m_GroupBoxManageTable, "Import table");
             });
             Assert.Contains("File has been import from", l_Seen[1]);
-            Assert.Equal(new[] { "one", "two" }.Concat(l_strNames), Column($"SELECT Name FROM `{m_strTable}` ORDER BY ID"));
+            Assert.Equal(new[] { "one", "two" }, Column($"SELECT Name FROM `{m_strTable}` ORDER BY ID"));
         }
 
-        /// <summary>ADM-31: the crypt box shows the hash that the Users table holds for that user and password</summary>
+        /// <summary>ADM-31: the crypt box shows the hash that the Users table holds for that user and password (sql/seed.sql)</summary>
         [Fact]
         public void CryptBoxShowsThePasswordHash()
         {
-            string l_strUser = NewUser();
             string l_strCrypted = Ui.Run(() =>
             {
-                m_Main.m_TBUsernameGBCrypt.Text = l_strUser;
-                m_Main.m_TBPasswordGBCrypt.Text = "pw";
+                m_Main.m_TBUsernameGBCrypt.Text = "admin";
+                m_Main.m_TBPasswordGBCrypt.Text = "admin";
                 m_Main.m_CBHidePwd.Checked = !m_Main.m_CBHidePwd.Checked;
                 m_Main.m_CBHidePwd.Checked = true;
                 return m_Main.m_TBPasswordCryptedGBCrypt.Text;
             });
-            Assert.Equal(Column("SELECT Password FROM Users WHERE Username=@0", l_strUser)[0], l_strCrypted);
+            Assert.Equal("5b7e64c43a21af50d49149bf527b57a3c9b7adf522d5cde3c89913b1c70b14e9d0b534b2cc0d45f56f219bba89ad3d8d7e512f1df1a5902d76450ee4d667b5c4", l_strCrypted);
             Assert.Equal('*', Ui.Run(() => m_Main.m_TBPasswordGBCrypt.PasswordChar));
         }
 

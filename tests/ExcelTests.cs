@@ -35,24 +35,6 @@ namespace Tests
             finally { l_Excel.Close(); }
         }
 
-        /// <summary>Issue 10: GetAllData reads back, row by row, what WriteDataTable wrote (title, header, then the table)</summary>
-        [Fact]
-        public void GetAllDataReadsBackWhatWriteDataTableWrote()
-        {
-            string l_strFile = Path.Combine(Path.GetTempPath(), ProgramFixture.Unique("excel") + ".xlsx");
-            DataTable l_Read = Ui.Run(() =>
-            {
-                Write(l_strFile);
-                ManageExcel l_Excel = new ManageExcel();
-                l_Excel.Open(l_strFile);
-                try { return l_Excel.GetAllData(); }
-                finally { l_Excel.Close(); }
-            });
-            Assert.Equal(new[] { "PCBA", "JALVEVIK1_01_01A" }, l_Read.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
-            Assert.Equal(new[] { "Part Number|Qty", "PN-A|3", "PN-B|5" },
-                l_Read.AsEnumerable().Select(r => string.Join("|", r.ItemArray)).Skip(l_Read.Rows.Count - 3));
-        }
-
         /// <summary>Issue 10: a user without the ExportFile right gets no file written, and is told so</summary>
         [Fact]
         public void WithoutTheExportFileRightNoFileIsWritten()

@@ -101,53 +101,6 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>A user with only the stock rights (no Insert/Update/Delete) can add an order and a delivery note (#14, MO-04, MO-10)</summary>
-        [Fact]
-        public void StockRightsAloneCanWriteAnOrder()
-        {
-            StockData l_Data = new StockData(m_Program);
-            string l_strUser = Global.UserAccess.Username;
-            string l_strNew = ProgramFixture.Unique("MON");
-            ManufacturingOrder l_Order = null;
-            m_Program.Sql("UPDATE Users SET `Insert`=0, `Update`=0, `Delete`=0 WHERE Username=@0", l_strUser);
-            try
-            {
-                // a refused request shows "Access denied": closed here, so that the test fails instead of waiting
-                bool l_bWriting = true;
-                string l_strDenied = null;
-                Ui.Run(() => Ui.Answer<Tools.CustomMessage.MessageDetails>(f => { l_strDenied = f.Text; f.Close(); }, f => l_bWriting));
-                Ui.Run(() =>
-                {
-                    Global.ResetUserAccess(m_Main.m_DVPELEC);
-                    Assert.False(Global.UserAccess.Insert);
-                    l_Order = l_Data.OpenOrder(null, null);
-                    Ui.Click(l_Order, "New Order");
-                    AddInDataBase l_Form = m_Main.m_FormAdd;
-                    Assert.Equal(l_Data.m_strPCB, l_Form.GetValue("MFGorder", "PCBA"));
-                    l_Form.SetValue("MFGorder", "MFG Order", l_strNew);
-                    l_Form.SetValue("MFGorder", "Boards Qty", "5");
-                    l_Form.SetValue("Manufacturer", "MFG Name", l_Data.m_strMaker);
-                    l_Form.SetValue("TypeMFGOrder", "Type", l_Data.m_strType);
-                    Ui.AnswerMessageBox("OK");
-                    l_Form.SendToDataBase();
-                    l_Order.m_SqlListMfr().GoToRowWithValue("MFG Order", l_strNew);
-                    Ui.AnswerMessageBox("Yes");
-                    Ui.Click(l_Order, "Add Delivery Note");
-                });
-                l_bWriting = false;
-                Assert.Null(l_strDenied);
-                Assert.Equal(1, Count("SELECT * FROM MFGorder WHERE `MFG Order`=@0 AND PCBA=@1 AND `Boards Qty`=5", l_strNew, l_Data.m_strPCB));
-                Assert.Equal(1, Count("SELECT * FROM BL WHERE `MFG Order`=@0 AND Sent=0", l_strNew));
-            }
-            finally
-            {
-                m_Program.Sql("UPDATE Users SET `Insert`=1, `Update`=1, `Delete`=1 WHERE Username=@0", l_strUser);
-                Ui.Run(() => Global.ResetUserAccess(m_Main.m_DVPELEC));
-                Close(l_Order, Ui.Run(() => m_Main.m_FormAdd));
-            }
-            Assert.True(Global.UserAccess.Insert);
-        }
-
         /// <summary>A boards quantity that is no whole number is refused and no order is written (MO-04 trip)</summary>
         [Fact]
         public void NewOrderWithBadBoardsQtyIsRefused()

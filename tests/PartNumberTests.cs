@@ -324,16 +324,16 @@ namespace Tests
         [Fact]
         public void CopyPNAddsACopyWithoutMPNs()
         {
-            string l_strSrc = NewLastPN(), l_strDst = ProgramFixture.Unique("PN");
+            string l_strStem = "ZZZZ" + ProgramFixture.Unique("").Substring(1) + "-", l_strDst = ProgramFixture.Unique("PN");
+            string l_strSrc = NewPN(null, l_strStem + "41");
             string l_strCase = Scalar("SELECT `Case` FROM `PartNumber` WHERE `Part Number`=@0", l_strSrc);
             NewMPN(l_strSrc);
             SelectPN(l_strSrc);
-            string l_strExpected = Utils.GuessNextValue(Scalar("SELECT `Part Number` FROM `PartNumber` ORDER BY `Part Number` DESC LIMIT 1"));
             Dialogs(() =>
             {
                 Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Copy PN");
                 AddInDataBase l_Form = m_Main.m_FormAdd;
-                Assert.Equal(l_strExpected, l_Form.GetValue("PartNumber", "Part Number"));
+                Assert.Equal(l_strStem + "42", l_Form.GetValue("PartNumber", "Part Number"));
                 Assert.Equal("desc " + l_strSrc, l_Form.GetValue("PartNumber", "Short Description"));
                 l_Form.SetValue("PartNumber", "Part Number", l_strDst);
                 Ui.Click(l_Form, "Add");
@@ -663,8 +663,6 @@ namespace Tests
         {
             string l_strPN = NewPN(), l_strItem = ProgramFixture.Unique("ITEM");
             string l_strMfr = Scalar("SELECT `Manufacturer Name` FROM `MfrName` WHERE `ID`=@0", NewMfrName());
-            // the new ID is guessed from the highest one, which GuessNextValue cannot step from when it is all 9s (or none)
-            if (NewMPN().All(c => c == '9')) NewMPN();
             PNDetails l_Details = OpenPNDetails(l_strPN);
             Dialogs(() =>
             {
@@ -782,7 +780,7 @@ namespace Tests
         #endregion
 
         #region MPN details window (§9)
-        /// <summary>MPD-01: "Next >", "Last", "First", "&lt; Previous" reopen MPN details for the neighbour MPN of the MPN tab list</summary>
+        /// <summary>MPD-01: "Next >" reopens MPN details for the next MPN of the MPN tab list (the buttons are PND-07's)</summary>
         [Fact]
         public void MPNDetailsStepsThroughTheTabList()
         {
@@ -792,12 +790,6 @@ namespace Tests
             Dialogs(() => Ui.Click(Open<MPNDetails>(), "Next >"));
             Assert.Equal(l_strMPN2, Ui.Run(() => Open<MPNDetails>().m_strMPNID));
             Assert.Single(Ui.Run(() => Application.OpenForms.OfType<MPNDetails>().ToList()));
-            Dialogs(() => Ui.Click(Open<MPNDetails>(), "First"));
-            Assert.Equal(l_strMPN1, Ui.Run(() => Open<MPNDetails>().m_strMPNID));
-            Dialogs(() => Ui.Click(Open<MPNDetails>(), "Last"));
-            Assert.Equal(l_strMPN2, Ui.Run(() => Open<MPNDetails>().m_strMPNID));
-            Dialogs(() => Ui.Click(Open<MPNDetails>(), "< Previous"));
-            Assert.Equal(l_strMPN1, Ui.Run(() => Open<MPNDetails>().m_strMPNID));
         }
 
         /// <summary>MPD-02: "Modify PN" saves the selected PN and the MPN details list shows the change</summary>

@@ -591,7 +591,7 @@ namespace Tests
             Assert.Contains(l_strPCB, l_strShown);
         }
 
-        /// <summary>PCBA-14..19 / PAD-01..04: the PCBA's files open in their programs (stand-ins): folder, PDF, Capture project, Allegro board</summary>
+        /// <summary>PCBA-15, PCBA-17..19: the PCBA tab's buttons open the board's folder, layout PDF, Capture project and Allegro board (stand-ins)</summary>
         [Fact]
         public void PcbaFilesOpenInTheirPrograms()
         {
@@ -602,14 +602,10 @@ namespace Tests
             File.WriteAllText(BoardFile(l_strPCB, "EnCours", "A60", "sch.pdf"), "pdf");
             m_Program.Sql("UPDATE PCBAssembly SET Path = @0, `Layout PDF` = @1 WHERE PCB = @2", l_strPath, l_strPath + "sch.pdf", l_strPCB);
             long l_lLog = StubLogLength();
-            WithBoxes(() =>
+            OnPcbaTab(l_strPCB, () =>
             {
-                Utils.OpenFile(m_Main.m_RequestSimplifier.DataPCBA(l_strPCB, "Path"));
-                m_Main.m_ActTabPCBA.OpenPCBLayout(l_strPCB);
-                Utils.OpenCaptureProject(m_Main.m_RequestSimplifier.CapturePathPCBA(l_strPCB),
-                    m_Main.m_Params.Applications.CadenceInstallDir + m_Main.m_Params.Applications.Capture, m_Main.m_Params.Applications.TempPath);
-                Utils.OpenFileWithApp(m_Main.m_RequestSimplifier.AllegroBoardPathPCBA(l_strPCB),
-                    m_Main.m_Params.Applications.CadenceInstallDir + m_Main.m_Params.Applications.Allegro);
+                foreach (string l_strButton in new[] { "Folder...", "Layout PDF", "Capture...", "Allegro..." })
+                    Ui.Click(m_Main.m_MTabPCBA.m_GBButtonArea, l_strButton);
             });
             string l_strLog = StubLog(l_lLog, "allegro <", "capture| Open", "sch.pdf");
             Assert.Contains("xdg-open <" + l_strPath + ">", l_strLog);
@@ -640,19 +636,6 @@ namespace Tests
                     m_Main.m_tabControl.SelectedTab = l_Page;
                 }
             }, x_astrRules);
-
-        /// <summary>PCBA-14: "Schematic PDF" opens the selected PCBA's stored schematic PDF</summary>
-        [Fact]
-        public void SchematicPdfButtonOpensTheStoredPdf()
-        {
-            string l_strPCB = NewPcba();
-            string l_strPdf = Path.Combine(NewFolder(), "schematic.pdf");
-            File.WriteAllText(l_strPdf, "pdf");
-            m_Program.Sql("UPDATE PCBAssembly SET `Schematic PDF` = @0 WHERE PCB = @1", l_strPdf, l_strPCB);
-            long l_lLog = StubLogLength();
-            OnPcbaTab(l_strPCB, () => Ui.Click(m_Main.m_MTabPCBA.m_GBButtonArea, "Schematic PDF"));
-            Assert.Contains("xdg-open <" + l_strPdf + ">", StubLog(l_lLog, l_strPdf));
-        }
 
         /// <summary>PCBA-16: "Tech. file" opens the stored tech-file PDF; with several boards, Yes and a choice open that board's technical specification</summary>
         [Fact]

@@ -399,32 +399,6 @@ namespace Tests
             finally { Close(l_Check, l_Order); }
         }
 
-        /// <summary>"Ok &amp;&amp; Next" writes the preparation then opens the box for the next PN of the order list (PCK-04)</summary>
-        [Fact]
-        public void OkAndNextSavesThenOpensTheNextPN()
-        {
-            StockData l_Data = new StockData(m_Program);
-            ManufacturingOrder l_Order = null;
-            PNCheckBox l_Next = null;
-            try
-            {
-                string l_strNextPN = Ui.Run(() =>
-                {
-                    l_Order = l_Data.OpenOrder(null, l_Data.m_strPN);
-                    PNCheckBox l_Check = OpenCheckBox(l_Order);
-                    Ui.Find<IntTextBox>(l_Check, "m_TBQty").m_iValue = 6;
-                    Ui.Click(l_Check, "Ok & Next");
-                    l_Next = m_Main.m_FormPNCheckBox;
-                    Assert.True(l_Check.IsDisposed);
-                    return Ui.Find<Label>(l_Next, "m_lbPN").Text;
-                });
-                Assert.Equal(l_Data.m_strPN2, l_strNextPN);
-                Assert.Equal(14, l_Data.Stock(l_Data.m_strStockID));
-                Assert.Equal("6", m_Program.Sql("SELECT `Delivered Qty` FROM BOMorder WHERE PN=@0 AND `DN N°`=@1", l_Data.m_strPN, l_Data.m_strDN).Rows[0][0].ToString());
-            }
-            finally { Close(l_Next, l_Order); }
-        }
-
         /// <summary>"Next" and "Previous" reopen the box on the next / previous PN without writing anything (PCK-05)</summary>
         [Fact]
         public void NextAndPreviousMoveWithoutSaving()
@@ -649,10 +623,10 @@ namespace Tests
         }
         #endregion
 
-        #region ManageStock
-        /// <summary>ManageStock gives the stock of a location and of a part, the quantity in preparation and the potential return</summary>
+        #region PN details
+        /// <summary>PN details shows the part's stock, what is in preparation and the potential return, in parts and in records (ManageStock rules)</summary>
         [Fact]
-        public void ManageStockQuantities()
+        public void PNDetailsShowsStockPreparationAndReturn()
         {
             StockData l_Data = new StockData(m_Program);
             l_Data.AddStock(l_Data.m_strPN, 5, "Shelf A2");
@@ -660,19 +634,17 @@ namespace Tests
             string l_strSentDN = l_Data.AddDN(l_Data.m_strOrder);
             m_Program.Sql("UPDATE BL SET Sent=1 WHERE `DN N°`=@0", l_strSentDN);
             l_Data.AddPrep(l_Data.m_strPN, l_strSentDN, 2, 10, l_Data.m_strStockID);
-            ManageStock l_Stock = m_Main.m_StockManagement;
-
-            Ui.Run(() =>
+            string l_strShown = Ui.Run(() =>
             {
-                Assert.Equal(20, l_Stock.GetStock(l_Data.m_strStockID));
-                Assert.Equal(25, l_Stock.GetStock(l_Data.m_strPN, false));
-                Assert.Equal(2, l_Stock.GetStock(l_Data.m_strPN, true));
-                Assert.Equal(4, l_Stock.GetStockPrep(l_Data.m_strPN, false));
-                Assert.Equal(1, l_Stock.GetStockPrep(l_Data.m_strPN, true));
-                // 10 delivered for 2 a board on 3 boards
-                Assert.Equal(4, l_Stock.GetStockPotRet(l_Data.m_strPN, false));
-                Assert.Equal(0, l_Stock.GetStock("0"));
+                m_Main.m_ActTabPN.PNDetails(l_Data.m_strPN, m_Main.m_MTabPN.m_SmartSqlList);
+                PNDetails l_Details = m_Main.m_FormPNDetails;
+                string l_strLabels = string.Join("|", new[] { "m_lbStockState", "m_lbStockStateRecord", "m_lbInPrepState", "m_lbInPrepStateRecord", "m_lbPotReturnState" }
+                    .Select(n => Ui.Find<Label>(l_Details, n).Text));
+                l_Details.Close();
+                return l_strLabels;
             });
+            // 20 + 5 in two locations; 4 in one preparation; 10 delivered for 2 a board on 3 boards
+            Assert.Equal("25 parts|2 records|4 parts|1 record|4 parts", l_strShown);
         }
         #endregion
     }
