@@ -12,101 +12,6 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>
-    /// Answers for the windows that a job opens one after the other: each step waits for its own window
-    /// (never the one the step before answered) and acts on it.
-    /// </summary>
-    internal static class Dialogs
-    {
-        public class Step
-        {
-            public Func<Form, bool> m_Which;
-            public Action<Form> m_Act;
-        }
-
-        /// <summary>Answer the windows in this order</summary>
-        public static void Answer(params Step[] x_Steps) => Next(x_Steps, 0, null);
-
-        private static void Next(Step[] x_Steps, int x_iStep, Form x_Previous)
-        {
-            if (x_iStep >= x_Steps.Length) return;
-            Ui.Answer<Form>(f => { Next(x_Steps, x_iStep + 1, f); x_Steps[x_iStep].m_Act(f); },
-                f => f != x_Previous && x_Steps[x_iStep].m_Which(f));
-        }
-
-        /// <summary>The window of type T</summary>
-        public static Step Of<T>(Action<T> x_Act) where T : Form
-            => new Step { m_Which = f => f is T, m_Act = f => x_Act((T)f) };
-
-        /// <summary>A message box answered by its button; its text goes to x_Seen</summary>
-        public static Step Box(string x_strButton, List<string> x_Seen = null) => new Step
-        {
-            m_Which = f => f.GetType().Name.Contains("MessageBox") && Ui.Controls(f).OfType<Button>().Any(b => b.Text.Replace("&", "") == x_strButton),
-            m_Act = f =>
-            {
-                x_Seen?.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string);
-                Ui.Controls(f).OfType<Button>().First(b => b.Text.Replace("&", "") == x_strButton).PerformClick();
-            }
-        };
-
-        /// <summary>A MessageDetails closed by "Ok"; its title, text and details go to x_Seen</summary>
-        public static Step Details(List<string> x_Seen) => Of<MessageDetails>(f =>
-        {
-            x_Seen.Add(f.Text + "\n" + string.Join("\n", Ui.Controls(f).Select(c => c.Text)));
-            Ui.Click(f, "Ok");
-        });
-
-        /// <summary>A ListMessage: choose the item (null = Cancel)</summary>
-        public static Step List(string x_strItem) => Of<ListMessage>(f =>
-        {
-            ListBox l_List = Ui.Find<ListBox>(f, "m_LBItems");
-            if (x_strItem == null) { Ui.Click(f, "Cancel"); return; }
-            l_List.SelectedIndex = l_List.Items.IndexOf(x_strItem);
-            Ui.Click(f, "Ok");
-        });
-
-        /// <summary>An InputMessage: type the value (null = Cancel)</summary>
-        public static Step Input(string x_strValue) => Of<InputMessage>(f =>
-        {
-            if (x_strValue == null) { Ui.Click(f, "Cancel"); return; }
-            Ui.Find<TextBox>(f, "m_TBValue").Text = x_strValue;
-            Ui.Click(f, "Ok");
-        });
-
-        /// <summary>A CheckListMessage: tick exactly these items (null = Cancel)</summary>
-        public static Step CheckList(params string[] x_strItems) => Of<CheckListMessage>(f =>
-        {
-            if (x_strItems == null) { Ui.Click(f, "Cancel"); return; }
-            CheckedListBox l_List = Ui.Find<CheckedListBox>(f, "m_CLBItems");
-            for (int i = 0; i < l_List.Items.Count; i++) l_List.SetItemChecked(i, x_strItems.Contains(l_List.Items[i].ToString()));
-            Ui.Click(f, "Ok");
-        });
-
-        /// <summary>The folder dialog of Mono (a Form that holds its FolderBrowserDialog as "owner"): choose the folder</summary>
-        public static Step Folder(string x_strPath) => new Step
-        {
-            m_Which = f => Owner(f) is FolderBrowserDialog,
-            m_Act = f => { ((FolderBrowserDialog)Owner(f)).SelectedPath = x_strPath; f.DialogResult = DialogResult.OK; }
-        };
-
-        /// <summary>The file dialog of Mono: type the file name and press its Open button</summary>
-        public static Step File(string x_strPath) => new Step
-        {
-            m_Which = f => Owner(f) is FileDialog,
-            m_Act = f =>
-            {
-                ((ComboBox)Field(Owner(f), "fileNameComboBox")).Text = x_strPath;
-                ((Button)Field(Owner(f), "openSaveButton")).PerformClick();
-            }
-        };
-
-        private static object Owner(Form x_Form)
-            => x_Form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(x_Form);
-
-        private static object Field(object x_Dialog, string x_strName)
-            => typeof(FileDialog).GetField(x_strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(x_Dialog);
-    }
-
     /// <summary>Admin tab (§18), its Register dialog and the table viewer (§19)</summary>
     [Collection("Program")]
     public class AdminTests : IDisposable
@@ -215,10 +120,10 @@ namespace Tests
             {
                 Ui.Run(() =>
                 {
-                    Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                    Ui.Answer(null, null, Ui.Box("OK", l_Seen));
                     Click(m_Main.m_PanelBtnAdmin, "Update ECAD status");
                 });
-                Assert.Equal("Done", Assert.Single(l_Seen));
+                Assert.Contains("Done", Assert.Single(l_Seen));
                 Assert.Equal(new[] { "1", "2" }, new[] { l_strFull, l_strBare }.Select(p => Column("SELECT `ECAD Status` FROM PartNumber WHERE `Part Number`=@0", p)[0]));
             }
             finally
@@ -238,7 +143,7 @@ namespace Tests
             {
                 Ui.Run(() =>
                 {
-                    Dialogs.Answer(Dialogs.Box("OK"));
+                    Ui.Answer(null, null, Ui.Box("OK"));
                     Click(m_Main.m_PanelBtnAdmin, "Update purch&qual status");
                 });
                 Assert.Equal(new[] { "1", "3", "2" }, Column("SELECT `Purchasing & Quality Status` FROM MfrPartNumber WHERE `Mfr Item No`=@0 ORDER BY ID", l_strMPN));
@@ -261,7 +166,7 @@ namespace Tests
             {
                 Ui.Run(() =>
                 {
-                    Dialogs.Answer(Dialogs.Box("OK"));
+                    Ui.Answer(null, null, Ui.Box("OK"));
                     Click(m_Main.m_PanelBtnAdmin, "Update Multi-source status");
                 });
                 Assert.Equal("2", Column("SELECT `Multi-Source Status` FROM PartNumber WHERE `Part Number`=@0", l_strPN)[0]);
@@ -285,7 +190,7 @@ namespace Tests
             {
                 Ui.Run(() =>
                 {
-                    Dialogs.Answer(Dialogs.Box("OK"));
+                    Ui.Answer(null, null, Ui.Box("OK"));
                     Click(m_Main.m_PanelBtnAdmin, "Update PCB_FootPrint [table : PN]");
                 });
                 DataRow l_Row = m_Program.Sql("SELECT PCB_Footprint, ALT_SYMBOLS FROM PartNumber WHERE `Part Number`=@0", l_strPN).Rows[0];
@@ -310,14 +215,14 @@ namespace Tests
             {
                 Ui.Run(() =>
                 {
-                    Dialogs.Answer(Dialogs.Details(l_Seen), Dialogs.Box("OK", l_Seen));
+                    Ui.Answer(null, null, Ui.Details(l_Seen), Ui.Box("OK", l_Seen));
                     Click(m_Main.m_PanelBtnAdmin, "Show Arch. and unprot. PCBA");
                 });
                 Assert.Contains("archived\nand left unprotected", l_Seen[0]);
                 Assert.Contains($"The PCBA '{l_astrPCB[0]}' is archived but not protected", l_Seen[0]);
                 Assert.Contains($"The PCBA '{l_astrPCB[1]}' is archived but not protected", l_Seen[0]);
                 Assert.DoesNotContain(l_astrPCB[2], l_Seen[0]);
-                Assert.Equal("Done", l_Seen[1]);
+                Assert.Contains("Done", l_Seen[1]);
             }
             finally
             {
@@ -347,7 +252,7 @@ namespace Tests
             {
                 Ui.Run(() =>
                 {
-                    Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                    Ui.Answer(null, null, Ui.Box("OK", l_Seen));
                     Click(m_Main.m_PanelBtnAdmin, "Debug Mode : [False]");
                     m_Main.m_DVPELEC.SendRequest("SELECT 1", ManageDataBase.Access.Read);
                 });
@@ -359,7 +264,7 @@ namespace Tests
             {
                 Ui.Run(() =>
                 {
-                    Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                    Ui.Answer(null, null, Ui.Box("OK", l_Seen));
                     Click(m_Main.m_PanelBtnAdmin, "Debug Mode : [True]");
                 });
             }
@@ -378,7 +283,7 @@ namespace Tests
             {
                 Ui.Run(() =>
                 {
-                    Dialogs.Answer(Dialogs.Box("OK", l_Seen), Dialogs.Box("OK"));
+                    Ui.Answer(null, null, Ui.Box("OK", l_Seen), Ui.Box("OK"));
                     Click(m_Main.m_PanelBtnAdmin, "Auto refresh : [True]");
                     Click(m_Main.m_PanelBtnAdmin, "Update PCB_FootPrint [table : PN]");
                 });
@@ -389,7 +294,7 @@ namespace Tests
             {
                 Ui.Run(() =>
                 {
-                    Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                    Ui.Answer(null, null, Ui.Box("OK", l_Seen));
                     Click(m_Main.m_PanelBtnAdmin, "Auto refresh : [False]");
                 });
                 m_Program.Sql("DELETE FROM PartNumber WHERE `Part Number`=@0", l_strPN);
@@ -415,8 +320,8 @@ namespace Tests
             {
                 Ui.Run(() =>
                 {
-                    Dialogs.Answer(Dialogs.Box("Yes"), Dialogs.Box("OK"), Dialogs.Folder(l_strSource), Dialogs.Box("Yes"),
-                        Dialogs.Box("OK"), Dialogs.Folder(l_strDest), Dialogs.Box("Yes"), Dialogs.Box("Yes"), Dialogs.Box("OK", l_Seen));
+                    Ui.Answer(null, null, Ui.Box("Yes"), Ui.Box("OK"), Ui.Folder(l_strSource), Ui.Box("Yes"),
+                        Ui.Box("OK"), Ui.Folder(l_strDest), Ui.Box("Yes"), Ui.Box("Yes"), Ui.Box("OK", l_Seen));
                     Click(m_Main.m_PanelBtnAdmin, "Deplace case path");
                 });
                 Assert.Contains("1 case updated", Assert.Single(l_Seen));
@@ -442,7 +347,7 @@ namespace Tests
             int l_iViewers = Ui.Run(() =>
             {
                 m_Main.m_TBTableGBTable.Text = l_strNew;
-                Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                Ui.Answer(null, null, Ui.Box("OK", l_Seen));
                 Click(m_Main.m_GroupBoxManageTable, "Table View");
                 Click(m_Main.m_PanelBtnAdmin, "Refresh params+Global");
                 Click(m_Main.m_GroupBoxManageTable, "Table View");
@@ -465,13 +370,13 @@ namespace Tests
             List<string> l_Seen = new List<string>();
             Ui.Run(() =>
             {
-                Dialogs.Answer(Dialogs.Of<Register>(r =>
+                Ui.Answer(null, null, Ui.Of<Register>(r =>
                 {
                     Type(r, "m_TBUsername", l_strUser);
                     Type(r, "m_TBPassword", "secret");
                     Type(r, "m_TBPasswordConfirm", "secret");
                     SignUp(r);
-                }), Dialogs.Box("No", l_Seen));
+                }), Ui.Box("No", l_Seen));
                 Click(m_Main.m_GroupBoxUser, "Add user");
             });
             Assert.Contains("has been added successfully", l_Seen[0]);
@@ -488,20 +393,20 @@ namespace Tests
             List<string> l_Info = new List<string>();
             Ui.Run(() =>
             {
-                Dialogs.Answer(Dialogs.Of<Register>(r =>
+                Ui.Answer(null, null, Ui.Of<Register>(r =>
                 {
                     Type(r, "m_TBUsername", l_strUser);
                     Type(r, "m_TBPassword", "secret");
                     Type(r, "m_TBPasswordConfirm", "other");
                     SignUp(r);
-                }), Dialogs.Of<Register>(r =>
+                }), Ui.Of<Register>(r =>
                 {
                     l_Info.Add(Ui.Find<Label>(r, "m_lbInfo").Text);
                     Type(r, "m_TBPassword", "secret");
                     Type(r, "m_TBPasswordConfirm", "secret");
                     Type(r, "m_TBUsername", "admin");
                     SignUp(r);
-                }), Dialogs.Of<Register>(r =>
+                }), Ui.Of<Register>(r =>
                 {
                     l_Info.Add(Ui.Find<Label>(r, "m_lbInfo").Text);
                     Ui.Click(r, "Cancel");
@@ -536,10 +441,10 @@ namespace Tests
             Ui.Run(() =>
             {
                 m_Main.m_TBUsernameGBUser.Text = l_strKept;
-                Dialogs.Answer(Dialogs.Box("Cancel"));
+                Ui.Answer(null, null, Ui.Box("Cancel"));
                 Click(m_Main.m_GroupBoxUser, "Delete users");
                 m_Main.m_TBUsernameGBUser.Text = l_strDeleted;
-                Dialogs.Answer(Dialogs.Box("OK"));
+                Ui.Answer(null, null, Ui.Box("OK"));
                 Click(m_Main.m_GroupBoxUser, "Delete users");
             });
             Assert.Single(Column("SELECT Username FROM Users WHERE Username=@0", l_strKept));
@@ -555,7 +460,7 @@ namespace Tests
             List<string> l_Texts = Ui.Run(() =>
             {
                 m_Main.m_TBUsernameGBUser.Text = l_strUser + "x";
-                Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                Ui.Answer(null, null, Ui.Box("OK", l_Seen));
                 Click(m_Main.m_GroupBoxUser, "Modify user");
                 m_Main.m_TBUsernameGBUser.Text = l_strUser;
                 Click(m_Main.m_GroupBoxUser, "Modify user");
@@ -574,13 +479,13 @@ namespace Tests
             Ui.Run(() =>
             {
                 m_Main.m_TBUsernameGBUser.Text = l_strUser;
-                Dialogs.Answer(Dialogs.CheckList(null));
+                Ui.Answer(null, null, Ui.CheckList(null));
                 Click(m_Main.m_GroupBoxUser, "Permission user");
             });
             Assert.Equal(new object[] { true, false }, m_Program.Sql("SELECT `Select`, `Insert` FROM Users WHERE Username=@0", l_strUser).Rows[0].ItemArray.Select(v => (object)Convert.ToBoolean(v)));
             Ui.Run(() =>
             {
-                Dialogs.Answer(Dialogs.CheckList("Insert", "InsertStock"), Dialogs.Box("OK", l_Seen));
+                Ui.Answer(null, null, Ui.CheckList("Insert", "InsertStock"), Ui.Box("OK", l_Seen));
                 Click(m_Main.m_GroupBoxUser, "Permission user");
             });
             Assert.Contains("rights has been successfully updated", Assert.Single(l_Seen));
@@ -599,7 +504,7 @@ namespace Tests
             List<string> l_Names = Ui.Run(() =>
             {
                 m_Main.m_TBTableGBTable.Text = m_strTable.ToLower();
-                Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                Ui.Answer(null, null, Ui.Box("OK", l_Seen));
                 Click(m_Main.m_GroupBoxManageTable, "Table View");
                 return Rows(OpenViewer(), "Name");
             });
@@ -619,7 +524,7 @@ namespace Tests
                 AddInDataBase l_Form = Application.OpenForms.OfType<AddInDataBase>().Last();
                 Ui.Controls(l_Form).OfType<GUI.SmartTextBox>().First(b => b.m_Params.Field == "ID").m_InputTextBox = "3";
                 Ui.Controls(l_Form).OfType<GUI.SmartTextBox>().First(b => b.m_Params.Field == "Name").m_InputTextBox = "three";
-                Dialogs.Answer(Dialogs.Box("OK", l_Seen));
+                Ui.Answer(null, null, Ui.Box("OK", l_Seen));
                 Ui.Click(l_Form, "Add");
             });
             Assert.Contains("has been added successfully", Assert.Single(l_Seen));
@@ -633,17 +538,17 @@ namespace Tests
             Ui.Run(() =>
             {
                 m_Main.m_TBTableGBTable.Text = m_strTable;
-                Dialogs.Answer(Dialogs.List("INT"), Dialogs.Input(null));
+                Ui.Answer(null, null, Ui.List("INT"), Ui.Input(null));
                 Click(m_Main.m_GroupBoxManageTable, "New field");
-                Dialogs.Answer(Dialogs.List(null));
+                Ui.Answer(null, null, Ui.List(null));
                 Click(m_Main.m_GroupBoxManageTable, "New field");
             });
             Assert.Equal(new[] { "ID", "Name" }, Fields(m_strTable));
             List<string> l_Seen = new List<string>();
             Ui.Run(() =>
             {
-                Dialogs.Answer(Dialogs.List("VARCHAR"), Dialogs.Input("20"), Dialogs.Input("Extra"), Dialogs.Input("dflt"),
-                    Dialogs.Box("Yes"), Dialogs.Box("Yes", l_Seen), Dialogs.Box("OK", l_Seen));
+                Ui.Answer(null, null, Ui.List("VARCHAR"), Ui.Input("20"), Ui.Input("Extra"), Ui.Input("dflt"),
+                    Ui.Box("Yes"), Ui.Box("Yes", l_Seen), Ui.Box("OK", l_Seen));
                 Click(m_Main.m_GroupBoxManageTable, "New field");
             });
             Assert.Contains("'VARCHAR(20)' with default value = 'dflt'", l_Seen[0]);
@@ -660,7 +565,7 @@ namespace Tests
             List<string> l_Seen = new List<string>();
             Ui.Run(() =>
             {
-                Dialogs.Answer(Dialogs.Details(l_Seen));
+                Ui.Answer(null, null, Ui.Details(l_Seen));
                 Click(m_Main.m_GroupBoxManageTable, "PhpMyAdmin");
             });
             Assert.StartsWith("LogIn", Assert.Single(l_Seen));
@@ -674,13 +579,13 @@ namespace Tests
         {
             Ui.Run(() =>
             {
-                Dialogs.Answer(Dialogs.List(m_strTable));
+                Ui.Answer(null, null, Ui.List(m_strTable));
                 Click(m_Main.m_GroupBoxManageTable, "Get table");
             });
             Assert.Equal(m_strTable, Ui.Run(() => m_Main.m_TBTableGBTable.Text));
             Ui.Run(() =>
             {
-                Dialogs.Answer(Dialogs.List(null));
+                Ui.Answer(null, null, Ui.List(null));
                 Click(m_Main.m_GroupBoxManageTable, "Get table");
             });
             Assert.Equal(m_strTable, Ui.Run(() => m_Main.m_TBTableGBTable.Text));
@@ -697,7 +602,7 @@ namespace Tests
                 TableViewer l_Viewer = Application.OpenForms.OfType<TableViewer>().Last();
                 List<string> l_Shown = Rows(l_Viewer, "Field");
                 List(l_Viewer).GoToRowWithValue("Field", "Name");
-                Dialogs.Answer(Dialogs.Box("Yes"), Dialogs.Box("OK"));
+                Ui.Answer(null, null, Ui.Box("Yes"), Ui.Box("OK"));
                 List(l_Viewer).m_ActionOnList.m_ActDClickSqlList();
                 return l_Shown;
             });
@@ -718,7 +623,7 @@ namespace Tests
             {
                 Global.InitGlobalObject(m_Main.m_DVPELEC);
                 m_Main.m_TBTableGBTable.Text = l_strChild;
-                Dialogs.Answer(Dialogs.List("RefID"), Dialogs.List(m_strTable), Dialogs.List("ID"), Dialogs.Box("Yes"), Dialogs.Box("OK"));
+                Ui.Answer(null, null, Ui.List("RefID"), Ui.List(m_strTable), Ui.List("ID"), Ui.Box("Yes"), Ui.Box("OK"));
                 Click(m_Main.m_GroupBoxManageTable, "Create relation");
             });
             Assert.Equal(new[] { m_strTable }, Column("SELECT REFERENCED_TABLE_NAME FROM information_schema.KEY_COLUMN_USAGE WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0 AND CONSTRAINT_NAME=@1", l_strChild, l_strKey));
@@ -727,7 +632,7 @@ namespace Tests
                 Click(m_Main.m_GroupBoxManageTable, "Get columns relations");
                 TableViewer l_Viewer = Application.OpenForms.OfType<TableViewer>().Last();
                 List(l_Viewer).GoToRowWithValue("Key_name", l_strKey);
-                Dialogs.Answer(Dialogs.Box("Yes"));
+                Ui.Answer(null, null, Ui.Box("Yes"));
                 List(l_Viewer).m_ActionOnList.m_ActDClickShiftSqlList();
             });
             Assert.Empty(Column("SELECT CONSTRAINT_NAME FROM information_schema.KEY_COLUMN_USAGE WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0 AND CONSTRAINT_NAME=@1", l_strChild, l_strKey));
@@ -742,12 +647,12 @@ namespace Tests
             List<string> l_Seen = new List<string>();
             Ui.Run(() =>
             {
-                Dialogs.Answer(Dialogs.Input(m_strTable), Dialogs.Box("OK", l_Seen));
+                Ui.Answer(null, null, Ui.Input(m_strTable), Ui.Box("OK", l_Seen));
                 Click(m_Main.m_GroupBoxManageTable, "Add table");
-                Dialogs.Answer(Dialogs.Input(null));
+                Ui.Answer(null, null, Ui.Input(null));
                 Click(m_Main.m_GroupBoxManageTable, "Add table");
-                Dialogs.Answer(Dialogs.Input(l_strNew), Dialogs.List("INT"), Dialogs.Input("Num"), Dialogs.Input("NULL"),
-                    Dialogs.Box("Yes"), Dialogs.Box("Yes"), Dialogs.Box("OK", l_Seen));
+                Ui.Answer(null, null, Ui.Input(l_strNew), Ui.List("INT"), Ui.Input("Num"), Ui.Input("NULL"),
+                    Ui.Box("Yes"), Ui.Box("Yes"), Ui.Box("OK", l_Seen));
                 Click(m_Main.m_GroupBoxManageTable, "Add table");
             });
             Assert.Contains("This table already exists", l_Seen[0]);
@@ -763,14 +668,14 @@ namespace Tests
             Ui.Run(() =>
             {
                 m_Main.m_TBTableGBTable.Text = m_strTable;
-                Dialogs.Answer(Dialogs.Box("No"), Dialogs.Box("OK"));
+                Ui.Answer(null, null, Ui.Box("No"), Ui.Box("OK"));
                 Click(m_Main.m_GroupBoxManageTable, "Delete table");
             });
             Assert.True(TableExists(m_strTable));
             Assert.Empty(Column($"SELECT ID FROM `{m_strTable}`"));
             Ui.Run(() =>
             {
-                Dialogs.Answer(Dialogs.Box("Yes"), Dialogs.Box("OK"));
+                Ui.Answer(null, null, Ui.Box("Yes"), Ui.Box("OK"));
                 Click(m_Main.m_GroupBoxManageTable, "Delete table");
             });
             Assert.False(TableExists(m_strTable));
@@ -783,9 +688,9 @@ namespace Tests
             Ui.Run(() =>
             {
                 m_Main.m_TBTableGBTable.Text = m_strTable;
-                Dialogs.Answer(Dialogs.List(null));
+                Ui.Answer(null, null, Ui.List(null));
                 Click(m_Main.m_GroupBoxManageTable, "Set Auto Increment");
-                Dialogs.Answer(Dialogs.List("ID"), Dialogs.Box("Yes"));
+                Ui.Answer(null, null, Ui.List("ID"), Ui.Box("Yes"));
                 Click(m_Main.m_GroupBoxManageTable, "Set Auto Increment");
             });
             Assert.Equal("auto_increment", Assert.Single(Column("SELECT EXTRA FROM information_schema.COLUMNS WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0 AND COLUMN_NAME='ID'", m_strTable)));
@@ -802,7 +707,7 @@ namespace Tests
             List<string> l_Seen = new List<string>();
             Ui.Run(() =>
             {
-                Dialogs.Answer(Dialogs.CheckList(m_strTable), Dialogs.Folder(l_strFolder), Dialogs.Box("OK", l_Seen));
+                Ui.Answer(null, null, Ui.CheckList(m_strTable), Ui.Folder(l_strFolder), Ui.Box("OK", l_Seen));
                 Click(m_Main.m_GroupBoxManageTable, "Export tables");
             });
             Assert.Contains("File has been exported to", Assert.Single(l_Seen));
@@ -810,7 +715,7 @@ namespace Tests
             m_Program.Sql($"DROP TABLE `{m_strTable}`");
             Ui.Run(() =>
             {
-                Dialogs.Answer(Dialogs.File(l_strFile), Dialogs.Box("Yes"), Dialogs.Box("OK", l_Seen));
+                Ui.Answer(null, null, Ui.File(l_strFile), Ui.Box("Yes"), Ui.Box("OK", l_Seen));
                 Click(m_Main.m_GroupBoxManageTable, "Import table");
             });
             Assert.Contains("File has been import from", l_Seen[1]);
@@ -859,9 +764,9 @@ namespace Tests
             {
                 TableViewer l_Viewer = OpenViewer();
                 List(l_Viewer).GoToRowWithValue("ID", "2");
-                Dialogs.Answer(Dialogs.Box("No"));
+                Ui.Answer(null, null, Ui.Box("No"));
                 List(l_Viewer).m_ActionOnList.m_ActDClickSqlList();
-                Dialogs.Answer(Dialogs.Box("Yes", l_Seen));
+                Ui.Answer(null, null, Ui.Box("Yes", l_Seen));
                 List(l_Viewer).m_ActionOnList.m_ActDClickSqlList();
                 return Rows(l_Viewer, "Name");
             });

@@ -455,7 +455,7 @@ namespace Tests
                 var l_Shown = Ui.Run(() =>
                 {
                     var l_Result = (false, "", false);
-                    WithOkBoxes(() =>
+                    Ui.Dialogs(() =>
                     {
                         m_Main.m_ActTabPCBA.AddPCBA();
                         AddInDataBase l_Form = FormAdd();
@@ -864,7 +864,7 @@ namespace Tests
                 l_Form.m_SqlListCase.GoTo1stRow();
                 var l_View = default((AddInDataBase.TMode, string));
                 var l_Modify = l_View;
-                WithOkBoxes(() =>
+                Ui.Dialogs(() =>
                 {
                     Ui.Click(l_Form, "View PN");
                     l_View = (FormAdd().m_TCurrentMode, Box(FormAdd(), "Part Number").m_InputTextBox);
@@ -934,20 +934,6 @@ namespace Tests
 
         /// <summary>The open add/modify/view form</summary>
         private static AddInDataBase FormAdd() => Application.OpenForms.OfType<AddInDataBase>().Last();
-
-        /// <summary>Run the action (on the window thread), answering "OK" (or "No") to every message box it opens (the "Wrong value ''" boxes of an empty form)</summary>
-        private static void WithOkBoxes(Action x_Action)
-        {
-            System.Windows.Forms.Timer l_Timer = new System.Windows.Forms.Timer { Interval = 50 };
-            l_Timer.Tick += (s, e) =>
-            {
-                foreach (Form l_Box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name.Contains("MessageBox")).ToList())
-                    Ui.Controls(l_Box).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "OK" || b.Text.Replace("&", "") == "No")?.PerformClick();
-            };
-            l_Timer.Start();
-            try { x_Action(); }
-            finally { l_Timer.Stop(); l_Timer.Dispose(); }
-        }
 
         /// <summary>Close every window of that type (on the window thread)</summary>
         private static void CloseAll<T>() where T : Form

@@ -24,7 +24,7 @@ namespace Tests
         /// <summary>Close the windows a test left open and clear the tab filters it set</summary>
         public void Dispose()
         {
-            Dialogs(() =>
+            Ui.Dialogs(() =>
             {
                 foreach (Form l_Form in Application.OpenForms.Cast<Form>().Where(f => f != m_Main).ToList())
                 {
@@ -37,49 +37,6 @@ namespace Tests
         }
 
         #region Helpers
-        /// <summary>
-        /// Run x_Action on the window thread and answer each modal window it opens (message boxes, Tools.CustomMessage
-        /// dialogs), in turn: a string clicks the button of that text, an Action&lt;Form&gt; acts on the window; windows
-        /// beyond the answers get "OK" (or are closed). Gives back the texts each window showed.
-        /// </summary>
-        private List<string> Dialogs(Action x_Action, params object[] x_aAnswers)
-        {
-            List<string> l_Seen = new List<string>();
-            Ui.Run(() =>
-            {
-                Queue<object> l_Answers = new Queue<object>(x_aAnswers);
-                HashSet<Form> l_Done = new HashSet<Form>();
-                Timer l_Timer = new Timer { Interval = 50 };
-                l_Timer.Tick += (s, e) =>
-                {
-                    foreach (Form l_Form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && !l_Done.Contains(f)).ToList())
-                    {
-                        l_Done.Add(l_Form);
-                        l_Seen.Add(string.Join("\n", new[] { l_Form.Text }.Concat(l_Form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly)
-                            .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(l_Form))).Concat(Ui.Controls(l_Form).Select(c => c.Text))));
-                        object l_Answer = l_Answers.Count > 0 ? l_Answers.Dequeue() : "OK";
-                        l_Form.BeginInvoke((Action)(() =>
-                        {
-                            if (l_Answer is Action<Form> l_Act) { l_Act(l_Form); return; }
-                            Button l_Button = Ui.Controls(l_Form).OfType<Button>().FirstOrDefault(b => string.Equals(b.Text.Replace("&", ""), (string)l_Answer, StringComparison.OrdinalIgnoreCase));
-                            if (l_Button != null) l_Button.PerformClick(); else l_Form.Close();
-                        }));
-                    }
-                };
-                l_Timer.Start();
-                try { x_Action(); }
-                finally { l_Timer.Stop(); l_Timer.Dispose(); }
-            });
-            return l_Seen;
-        }
-
-        /// <summary>Type a value in an input box and press Ok</summary>
-        private static Action<Form> Input(string x_strValue) => f =>
-        {
-            Ui.Find<TextBox>(f, "m_TBValue").Text = x_strValue;
-            Ui.Find<Button>(f, "m_btnOk").PerformClick();
-        };
-
         private string Scalar(string x_strSql, params object[] x_Values)
         {
             DataTable l_Table = m_Program.Sql(x_strSql, x_Values);
@@ -156,7 +113,7 @@ namespace Tests
         private PNDetails OpenPNDetails(string x_strPN, bool x_bSelect = true)
         {
             if (x_bSelect) SelectPN(x_strPN);
-            Dialogs(() => m_Main.m_ActTabPN.PNDetails(x_strPN, m_Main.m_MTabPN.m_SmartSqlList));
+            Ui.Dialogs(() => m_Main.m_ActTabPN.PNDetails(x_strPN, m_Main.m_MTabPN.m_SmartSqlList));
             return Open<PNDetails>();
         }
 
@@ -164,7 +121,7 @@ namespace Tests
         private MPNDetails OpenMPNDetails(string x_strID, bool x_bSelect = true)
         {
             if (x_bSelect) SelectMPN(x_strID);
-            Dialogs(() => m_Main.m_ActTabMPN.MPNDetails(x_strID, m_Main.m_MTabMPN.m_SmartSqlList));
+            Ui.Dialogs(() => m_Main.m_ActTabMPN.MPNDetails(x_strID, m_Main.m_MTabMPN.m_SmartSqlList));
             return Open<MPNDetails>();
         }
         #endregion
@@ -175,7 +132,7 @@ namespace Tests
         public void AddPNSavesItWithItsCaseFootprint()
         {
             string l_strPN = ProgramFixture.Unique("PN"), l_strType = NewPartType(), l_strCase = NewCase();
-            List<string> l_Seen = Dialogs(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Add PN");
                 AddInDataBase l_Form = m_Main.m_FormAdd;
@@ -199,7 +156,7 @@ namespace Tests
         public void AddPNWithoutPartNumberIsRefused()
         {
             string l_strType = NewPartType(), l_strCase = NewCase();
-            List<string> l_Seen = Dialogs(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 m_Main.m_ActTabPN.AddPartNumber();
                 m_Main.m_FormAdd.SetValue("PartType", "Part Type", l_strType);
@@ -218,7 +175,7 @@ namespace Tests
         {
             string l_strPN = NewPN();
             SelectPN(l_strPN);
-            List<string> l_Seen = Dialogs(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Modify the selected PN");
                 AddInDataBase l_Form = m_Main.m_FormAdd;
@@ -237,7 +194,7 @@ namespace Tests
         [Fact]
         public void ModifyUnknownPNSaysNotFound()
         {
-            List<string> l_Seen = Dialogs(() => m_Main.m_ActTabPN.ModifyPartNumber(ProgramFixture.Unique("NOPN")), "OK");
+            List<string> l_Seen = Ui.Dialogs(() => m_Main.m_ActTabPN.ModifyPartNumber(ProgramFixture.Unique("NOPN")), "OK");
             Assert.Contains(l_Seen, s => s.Contains("not found"));
             Assert.Null(Open<AddInDataBase>());
         }
@@ -248,10 +205,10 @@ namespace Tests
         {
             string l_strPN = NewPN();
             SelectPN(l_strPN);
-            Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Delete PN"), "No");
+            Ui.Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Delete PN"), "No");
             Assert.Equal(1, Count("SELECT COUNT(*) FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
 
-            List<string> l_Seen = Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Delete PN"), "Yes");
+            List<string> l_Seen = Ui.Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Delete PN"), "Yes");
             Assert.Contains(l_Seen, s => s.Contains("Do you want to delete the PN " + l_strPN));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
         }
@@ -262,7 +219,7 @@ namespace Tests
         {
             string l_strPN = NewPN();
             NewMPN(l_strPN);
-            List<string> l_Seen = Dialogs(() => m_Main.m_ActTabPN.DeletePN(l_strPN), "Ok");
+            List<string> l_Seen = Ui.Dialogs(() => m_Main.m_ActTabPN.DeletePN(l_strPN), "Ok");
             Assert.Contains(l_Seen, s => s.Contains("You can't delete this PN because it has\n1 attached MPN"));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
         }
@@ -273,7 +230,7 @@ namespace Tests
         {
             string l_strPN = NewPN();
             SelectPN(l_strPN);
-            Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "View PN"));
+            Ui.Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "View PN"));
             AddInDataBase l_Form = Open<AddInDataBase>();
             Ui.Run(() =>
             {
@@ -291,7 +248,7 @@ namespace Tests
             string l_strMPN = NewMPN(l_strPN);
             m_Program.Sql("UPDATE `PartNumber` SET `Multi-Source Status`=1, `ECAD Status`=1 WHERE `Part Number`=@0", l_strPN);
             SelectPN(l_strPN);
-            Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "View MPNs (Dclic)"));
+            Ui.Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "View MPNs (Dclic)"));
             PNDetails l_Form = Open<PNDetails>();
             Ui.Run(() =>
             {
@@ -311,7 +268,7 @@ namespace Tests
             m_Program.Sql("INSERT INTO `PCBAssembly` (`PCB`) VALUES (@0)", l_strPCB);
             m_Program.Sql("INSERT INTO `BOM` (`PCB`, `Part Reference`, `Part Number`, `Quantity`) VALUES (@0, 'R1', @1, 1)", l_strPCB, l_strPN);
             SelectPN(l_strPN);
-            Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Search in PCBA"));
+            Ui.Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Search in PCBA"));
             SearchPNinPCBA l_Form = Open<SearchPNinPCBA>();
             Ui.Run(() =>
             {
@@ -329,7 +286,7 @@ namespace Tests
             string l_strCase = Scalar("SELECT `Case` FROM `PartNumber` WHERE `Part Number`=@0", l_strSrc);
             NewMPN(l_strSrc);
             SelectPN(l_strSrc);
-            Dialogs(() =>
+            Ui.Dialogs(() =>
             {
                 Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Copy PN");
                 AddInDataBase l_Form = m_Main.m_FormAdd;
@@ -350,7 +307,7 @@ namespace Tests
             string l_strSrc = NewLastPN(), l_strDst = ProgramFixture.Unique("PN");
             string l_strMPN1 = NewMPN(l_strSrc), l_strMPN2 = NewMPN(l_strSrc);
             SelectPN(l_strSrc);
-            Dialogs(() =>
+            Ui.Dialogs(() =>
             {
                 Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Copy PN + MPNs");
                 m_Main.m_FormAdd.SetValue("PartNumber", "Part Number", l_strDst);
@@ -372,7 +329,7 @@ namespace Tests
             string l_strMPN = NewMPN(l_strSrc);
             string l_strItem = Scalar("SELECT `Mfr Item No` FROM `MfrPartNumber` WHERE `ID`=@0", l_strMPN);
             SelectPN(l_strSrc);
-            Dialogs(() =>
+            Ui.Dialogs(() =>
             {
                 Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Copy PN + new MPNs");
                 m_Main.m_FormAdd.SetValue("PartNumber", "Part Number", l_strDst);
@@ -406,7 +363,7 @@ namespace Tests
         {
             string l_strCase = NewCase(), l_strPN = NewPN(l_strCase);
             SelectPN(l_strPN);
-            Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Show Case (shift + Dclic)"));
+            Ui.Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Show Case (shift + Dclic)"));
             AddInDataBase l_Form = Open<AddInDataBase>();
             Ui.Run(() =>
             {
@@ -414,7 +371,7 @@ namespace Tests
                 Assert.Equal("fp_" + l_strCase, l_Form.GetValue("Case", "Allegro_PCB_Footprint"));
             });
 
-            List<string> l_Seen = Dialogs(() => m_Main.m_ActTabCase.ViewCase(ProgramFixture.Unique("NOCASE"), null), "OK");
+            List<string> l_Seen = Ui.Dialogs(() => m_Main.m_ActTabCase.ViewCase(ProgramFixture.Unique("NOCASE"), null), "OK");
             Assert.Contains(l_Seen, s => s.Contains("not found"));
         }
 
@@ -425,7 +382,7 @@ namespace Tests
             string l_strPN = NewPN(NewCase());
             m_Program.Sql("INSERT INTO `Stock` (`Part Number`, `Stock`, `Cabinet/Shelf`) VALUES (@0, 7, 'C1')", l_strPN);
             SelectPN(l_strPN);
-            Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Show stock"));
+            Ui.Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Show stock"));
             PNStockView l_Form = Open<PNStockView>();
             Ui.Run(() =>
             {
@@ -444,7 +401,7 @@ namespace Tests
             string l_strOther = NewMPN();
             m_Program.Sql("UPDATE `MfrPartNumber` SET `Quality Status 1`=1, `Purchasing Status`=1, `Purchasing & Quality Status`=NULL WHERE `ID`=@0", l_strOther);
             string l_strMfr = Scalar("SELECT n.`Manufacturer Name` FROM `MfrName` n JOIN `MfrPartNumber` m ON m.`Manufacturer Name`=n.`ID` WHERE m.`ID`=@0", l_strOther);
-            List<string> l_Seen = Dialogs(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 m_Main.SetTabFocus("m_tabMPN");
                 Ui.Click(m_Main.m_MTabMPN.m_GBButtonArea, "Add MPN");
@@ -465,7 +422,7 @@ namespace Tests
         {
             int l_iBefore = Count("SELECT COUNT(*) FROM `MfrPartNumber`");
             string l_strMfr = Scalar("SELECT `Manufacturer Name` FROM `MfrName` WHERE `ID`=@0", NewMfrName());
-            List<string> l_Seen = Dialogs(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 m_Main.m_ActTabMPN.AddMPN();
                 m_Main.m_FormAdd.SetValue("MfrName", "Manufacturer Name", l_strMfr);
@@ -482,11 +439,11 @@ namespace Tests
         {
             string l_strMPN = NewMPN(NewPN(), NewPN());
             SelectMPN(l_strMPN);
-            List<string> l_Seen = Dialogs(() => Ui.Click(m_Main.m_MTabMPN.m_GBButtonArea, "Modify MPN(crtl + Dclic)"), "Cancel");
+            List<string> l_Seen = Ui.Dialogs(() => Ui.Click(m_Main.m_MTabMPN.m_GBButtonArea, "Modify MPN(crtl + Dclic)"), "Cancel");
             Assert.Contains(l_Seen, s => s.Contains("There are 2 PNs attached to this MPN"));
             Assert.Null(Open<AddInDataBase>());
 
-            l_Seen = Dialogs(() =>
+            l_Seen = Ui.Dialogs(() =>
             {
                 Ui.Click(m_Main.m_MTabMPN.m_GBButtonArea, "Modify MPN(crtl + Dclic)");
                 AddInDataBase l_Form = m_Main.m_FormAdd;
@@ -502,12 +459,12 @@ namespace Tests
         public void DeleteMPNRemovesAFreeMPN()
         {
             string l_strPN = NewPN(), l_strAttached = NewMPN(l_strPN), l_strFree = NewMPN();
-            List<string> l_Seen = Dialogs(() => m_Main.m_ActTabMPN.DeleteMPN(l_strAttached, null, true), "OK");
+            List<string> l_Seen = Ui.Dialogs(() => m_Main.m_ActTabMPN.DeleteMPN(l_strAttached, null, true), "OK");
             Assert.Contains(l_Seen, s => s.Contains("You can't delete this MPN is already attached to 1PN"));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID`=@0", l_strAttached));
 
             SelectMPN(l_strFree);
-            Dialogs(() => Ui.Click(m_Main.m_MTabMPN.m_GBButtonArea, "Delete MPN"), "Yes");
+            Ui.Dialogs(() => Ui.Click(m_Main.m_MTabMPN.m_GBButtonArea, "Delete MPN"), "Yes");
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID`=@0", l_strFree));
         }
 
@@ -518,7 +475,7 @@ namespace Tests
             string l_strPN = NewPN(NewCase()), l_strMPN = NewMPN(l_strPN);
             m_Program.Sql("UPDATE `MfrPartNumber` SET `Purchasing & Quality Status`=4 WHERE `ID`=@0", l_strMPN);
             SelectMPN(l_strMPN);
-            Dialogs(() => Ui.Click(m_Main.m_MTabMPN.m_GBButtonArea, "View PNs (Dclic)"));
+            Ui.Dialogs(() => Ui.Click(m_Main.m_MTabMPN.m_GBButtonArea, "View PNs (Dclic)"));
             MPNDetails l_Form = Open<MPNDetails>();
             Ui.Run(() =>
             {
@@ -537,7 +494,7 @@ namespace Tests
             string l_strItem = Scalar("SELECT `Mfr Item No` FROM `MfrPartNumber` WHERE `ID`=@0", l_strMPN);
             SelectMPN(l_strMPN);
             string l_strNext = null;
-            Dialogs(() =>
+            Ui.Dialogs(() =>
             {
                 Ui.Click(m_Main.m_MTabMPN.m_GBButtonArea, "Copy MPN");
                 AddInDataBase l_Form = m_Main.m_FormAdd;
@@ -556,7 +513,7 @@ namespace Tests
         {
             string l_strMPN = NewMPN();
             SelectMPN(l_strMPN);
-            List<string> l_Seen = Dialogs(() => Ui.Click(m_Main.m_MTabMPN.m_GBButtonArea, "Datasheet (shift+Dclic)"), "OK");
+            List<string> l_Seen = Ui.Dialogs(() => Ui.Click(m_Main.m_MTabMPN.m_GBButtonArea, "Datasheet (shift+Dclic)"), "OK");
             Assert.Contains(l_Seen, s => s.Contains("missing/datasheet.pdf"));
         }
         #endregion
@@ -569,21 +526,21 @@ namespace Tests
             string l_strCase = NewCase(), l_strPN = NewPN(l_strCase);
             PNDetails l_Details = OpenPNDetails(l_strPN);
 
-            Dialogs(() => Ui.Click(l_Details, "Stock..."));
+            Ui.Dialogs(() => Ui.Click(l_Details, "Stock..."));
             Assert.Equal(l_strPN, Ui.Run(() => Open<PNStockView>().m_strPartNumberSelected));
-            Dialogs(() => Ui.Click(l_Details, "Search in PCBA"));
+            Ui.Dialogs(() => Ui.Click(l_Details, "Search in PCBA"));
             Assert.Equal(l_strPN, Ui.Run(() => Open<SearchPNinPCBA>().m_strPartNumberSelected));
 
-            Dialogs(() => Ui.Click(l_Details, "View PN"));
+            Ui.Dialogs(() => Ui.Click(l_Details, "View PN"));
             Ui.Run(() => Assert.Equal(AddInDataBase.TMode.view, Open<AddInDataBase>().m_TCurrentMode));
             Ui.Run(() => Assert.Equal(l_strPN, Open<AddInDataBase>().GetValue("PartNumber", "Part Number")));
-            Dialogs(() => Open<AddInDataBase>().Close());
+            Ui.Dialogs(() => Open<AddInDataBase>().Close());
 
-            Dialogs(() => Ui.Click(l_Details, "Modify PN (crtl + Dclic)"));
+            Ui.Dialogs(() => Ui.Click(l_Details, "Modify PN (crtl + Dclic)"));
             Ui.Run(() => Assert.Equal(AddInDataBase.TMode.update, Open<AddInDataBase>().m_TCurrentMode));
-            Dialogs(() => Open<AddInDataBase>().Close(), "No");
+            Ui.Dialogs(() => Open<AddInDataBase>().Close(), "No");
 
-            Dialogs(() => Ui.Click(l_Details, "Show Case (Dclic)"));
+            Ui.Dialogs(() => Ui.Click(l_Details, "Show Case (Dclic)"));
             Ui.Run(() => Assert.Equal(l_strCase, Open<AddInDataBase>().GetValue("Case", "Case")));
         }
 
@@ -611,14 +568,14 @@ namespace Tests
             string l_strPN1 = NewPN(null, l_strPrefix + "A"), l_strPN2 = NewPN(null, l_strPrefix + "B");
             SelectPN(l_strPrefix + "*");
             OpenPNDetails(l_strPN1, false);
-            Dialogs(() => Ui.Click(Open<PNDetails>(), "Next >"));
+            Ui.Dialogs(() => Ui.Click(Open<PNDetails>(), "Next >"));
             Assert.Equal(l_strPN2, Ui.Run(() => Open<PNDetails>().m_strPNSelected));
             Assert.Single(Ui.Run(() => Application.OpenForms.OfType<PNDetails>().ToList()));
-            Dialogs(() => Ui.Click(Open<PNDetails>(), "First"));
+            Ui.Dialogs(() => Ui.Click(Open<PNDetails>(), "First"));
             Assert.Equal(l_strPN1, Ui.Run(() => Open<PNDetails>().m_strPNSelected));
-            Dialogs(() => Ui.Click(Open<PNDetails>(), "Last"));
+            Ui.Dialogs(() => Ui.Click(Open<PNDetails>(), "Last"));
             Assert.Equal(l_strPN2, Ui.Run(() => Open<PNDetails>().m_strPNSelected));
-            Dialogs(() => Ui.Click(Open<PNDetails>(), "< Previous"));
+            Ui.Dialogs(() => Ui.Click(Open<PNDetails>(), "< Previous"));
             Assert.Equal(l_strPN1, Ui.Run(() => Open<PNDetails>().m_strPNSelected));
         }
 
@@ -630,8 +587,8 @@ namespace Tests
             string l_strLog = Environment.GetEnvironmentVariable("EPDB_STUB_LOG");
             long l_iStart = File.Exists(l_strLog) ? new FileInfo(l_strLog).Length : 0;
             PNDetails l_Details = OpenPNDetails(l_strPN);
-            List<string> l_Seen = Dialogs(() => Ui.Click(l_Details, "Allegro..."));
-            l_Seen.AddRange(Dialogs(() => Ui.Click(l_Details, "Capture")));
+            List<string> l_Seen = Ui.Dialogs(() => Ui.Click(l_Details, "Allegro..."));
+            l_Seen.AddRange(Ui.Dialogs(() => Ui.Click(l_Details, "Capture")));
             System.Threading.Thread.Sleep(1000);
             Assert.Empty(l_Seen);
             string l_strRun = File.ReadAllText(l_strLog).Substring((int)l_iStart);
@@ -649,11 +606,11 @@ namespace Tests
             string l_strPN = NewPN(), l_strMPN = NewMPN();
             PNDetails l_Details = OpenPNDetails(l_strPN);
             SelectMPN(l_strMPN);
-            List<string> l_Seen = Dialogs(() => Ui.Click(l_Details, "Attach MPN"), "OK", Input("3"));
+            List<string> l_Seen = Ui.Dialogs(() => Ui.Click(l_Details, "Attach MPN"), "OK", Ui.Input("3"));
             Assert.Contains(l_Seen, s => s.Contains("Attach the MPN : ID=" + l_strMPN));
             Assert.Equal("3", Scalar("SELECT `Quantity` FROM `PartNumberAssembly` WHERE `Part Number`=@0 AND `Mfr Part Number ID`=@1", l_strPN, l_strMPN));
 
-            l_Seen = Dialogs(() => Ui.Click(Open<PNDetails>(), "Attach MPN"), "OK", "OK");
+            l_Seen = Ui.Dialogs(() => Ui.Click(Open<PNDetails>(), "Attach MPN"), "OK", "OK");
             Assert.Contains(l_Seen, s => s.Contains("This MPN is already attached"));
         }
 
@@ -664,7 +621,7 @@ namespace Tests
             string l_strPN = NewPN(), l_strItem = ProgramFixture.Unique("ITEM");
             string l_strMfr = Scalar("SELECT `Manufacturer Name` FROM `MfrName` WHERE `ID`=@0", NewMfrName());
             PNDetails l_Details = OpenPNDetails(l_strPN);
-            Dialogs(() =>
+            Ui.Dialogs(() =>
             {
                 Ui.Click(l_Details, "Attach New MPN");
                 AddInDataBase l_Form = m_Main.m_FormAdd;
@@ -685,12 +642,12 @@ namespace Tests
         {
             string l_strPN = NewPN(), l_strOther = NewPN(), l_strMPN = NewMPN(l_strPN);
             PNDetails l_Details = OpenPNDetails(l_strPN);
-            Dialogs(() => Ui.Click(l_Details, "Delete MPNs"), "Yes");
+            Ui.Dialogs(() => Ui.Click(l_Details, "Delete MPNs"), "Yes");
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID`=@0", l_strMPN));
 
             string l_strShared = NewMPN(l_strPN, l_strOther);
-            Dialogs(() => Open<PNDetails>().InitData());
-            List<string> l_Seen = Dialogs(() => Ui.Click(Open<PNDetails>(), "Delete Attached"), "OK");
+            Ui.Dialogs(() => Open<PNDetails>().InitData());
+            List<string> l_Seen = Ui.Dialogs(() => Ui.Click(Open<PNDetails>(), "Delete Attached"), "OK");
             Assert.Contains(l_Seen, s => s.Contains("Delete the attachment of the MPN"));
             Assert.False(Linked(l_strPN, l_strShared));
             Assert.True(Linked(l_strOther, l_strShared));
@@ -701,7 +658,7 @@ namespace Tests
         public void DetachingTheLastPNDeletesTheMPNOnYes()
         {
             string l_strPN = NewPN(), l_strMPN = NewMPN(l_strPN);
-            List<string> l_Seen = Dialogs(() => m_Main.m_ActPNDetails.DetachPNMPN(l_strMPN, l_strPN, true), "Yes");
+            List<string> l_Seen = Ui.Dialogs(() => m_Main.m_ActPNDetails.DetachPNMPN(l_strMPN, l_strPN, true), "Yes");
             Assert.Contains(l_Seen, s => s.Contains("will not be attached to any PN"));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID`=@0", l_strMPN));
         }
@@ -713,7 +670,7 @@ namespace Tests
             string l_strPN = NewPN(), l_strOther = NewPN();
             string l_strOwn = NewMPN(l_strPN), l_strShared = NewMPN(l_strPN, l_strOther);
             SelectPN(l_strPN);
-            List<string> l_Seen = Dialogs(() => m_Main.m_ActPNDetails.DeleteAllMPN(l_strPN), "Yes", "Ok");
+            List<string> l_Seen = Ui.Dialogs(() => m_Main.m_ActPNDetails.DeleteAllMPN(l_strPN), "Yes", "Ok");
             Assert.Contains(l_Seen, s => s.Contains("not been deleted"));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `PartNumberAssembly` WHERE `Part Number`=@0", l_strPN));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID`=@0", l_strOwn));
@@ -726,7 +683,7 @@ namespace Tests
         {
             string l_strPN = NewPN(), l_strMPN1 = NewMPN(l_strPN), l_strMPN2 = NewMPN(l_strPN);
             SelectPN(l_strPN);
-            Dialogs(() => m_Main.m_ActPNDetails.DetachAllMPN(l_strPN, true), "Yes");
+            Ui.Dialogs(() => m_Main.m_ActPNDetails.DetachAllMPN(l_strPN, true), "Yes");
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `PartNumberAssembly` WHERE `Part Number`=@0", l_strPN));
             Assert.Equal(2, Count("SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID` IN (@0, @1)", l_strMPN1, l_strMPN2));
         }
@@ -737,7 +694,7 @@ namespace Tests
         {
             string l_strPN = NewPN(), l_strMPN = NewMPN(l_strPN);
             PNDetails l_Details = OpenPNDetails(l_strPN);
-            Dialogs(() =>
+            Ui.Dialogs(() =>
             {
                 Ui.Click(l_Details, "Modify MPN (crtl + Dclic)");
                 AddInDataBase l_Form = Open<AddInDataBase>();
@@ -759,7 +716,7 @@ namespace Tests
             string l_strLog = Environment.GetEnvironmentVariable("EPDB_STUB_LOG");
             long l_iStart = File.Exists(l_strLog) ? new FileInfo(l_strLog).Length : 0;
             PNDetails l_Details = OpenPNDetails(l_strPN);
-            Assert.Empty(Dialogs(() => Ui.Click(l_Details, "Datasheet MPN Folder")));
+            Assert.Empty(Ui.Dialogs(() => Ui.Click(l_Details, "Datasheet MPN Folder")));
             System.Threading.Thread.Sleep(1000);
             Assert.Contains("L:/Datasheets>", File.ReadAllText(l_strLog).Substring((int)l_iStart));
         }
@@ -770,11 +727,11 @@ namespace Tests
         {
             string l_strCase = NewCase(), l_strPN = NewPN(l_strCase), l_strMPN = NewMPN(l_strPN);
             PNDetails l_Details = OpenPNDetails(l_strPN);
-            List<string> l_Seen = Dialogs(() => Ui.Click(l_Details, "Copy Datasheet to Case"), "OK");
+            List<string> l_Seen = Ui.Dialogs(() => Ui.Click(l_Details, "Copy Datasheet to Case"), "OK");
             Assert.Contains(l_Seen, s => s.Contains("No Datasheet found"));
 
             m_Program.Sql("UPDATE `MfrPartNumber` SET `PDF`='L:/Datasheets/sample_datasheet.pdf' WHERE `ID`=@0", l_strMPN);
-            Dialogs(() => Ui.Click(Open<PNDetails>(), "Copy Datasheet to Case"), "Ok");
+            Ui.Dialogs(() => Ui.Click(Open<PNDetails>(), "Copy Datasheet to Case"), "Ok");
             Assert.Equal("L:/Datasheets/sample_datasheet.pdf", Scalar("SELECT `PDF` FROM `Case` WHERE `Case`=@0", l_strCase));
         }
         #endregion
@@ -787,7 +744,7 @@ namespace Tests
             string l_strMPN1 = NewMPN(NewPN()), l_strMPN2 = NewMPN(NewPN());
             SelectMPN(l_strMPN1 + "|" + l_strMPN2);
             OpenMPNDetails(l_strMPN1, false);
-            Dialogs(() => Ui.Click(Open<MPNDetails>(), "Next >"));
+            Ui.Dialogs(() => Ui.Click(Open<MPNDetails>(), "Next >"));
             Assert.Equal(l_strMPN2, Ui.Run(() => Open<MPNDetails>().m_strMPNID));
             Assert.Single(Ui.Run(() => Application.OpenForms.OfType<MPNDetails>().ToList()));
         }
@@ -798,7 +755,7 @@ namespace Tests
         {
             string l_strPN = NewPN(), l_strMPN = NewMPN(l_strPN);
             MPNDetails l_Details = OpenMPNDetails(l_strMPN);
-            Dialogs(() =>
+            Ui.Dialogs(() =>
             {
                 Ui.Click(l_Details, "Modify PN (crtl + Dclic)");
                 AddInDataBase l_Form = Open<AddInDataBase>();
@@ -816,11 +773,11 @@ namespace Tests
         {
             string l_strCase = NewCase(), l_strPN = NewPN(l_strCase), l_strMPN = NewMPN(l_strPN);
             MPNDetails l_Details = OpenMPNDetails(l_strMPN);
-            Dialogs(() => Ui.Click(l_Details, "View PNs (Dclic)"));
+            Ui.Dialogs(() => Ui.Click(l_Details, "View PNs (Dclic)"));
             Assert.Equal(l_strPN, Ui.Run(() => Open<PNDetails>().m_strPNSelected));
-            Dialogs(() => Ui.Click(l_Details, "Show Case (shift+Dclic)"));
+            Ui.Dialogs(() => Ui.Click(l_Details, "Show Case (shift+Dclic)"));
             Assert.Equal(l_strCase, Ui.Run(() => Open<AddInDataBase>().GetValue("Case", "Case")));
-            Dialogs(() => Ui.Click(l_Details, "Search in PCBA"));
+            Ui.Dialogs(() => Ui.Click(l_Details, "Search in PCBA"));
             Assert.Equal(l_strPN, Ui.Run(() => Open<SearchPNinPCBA>().m_strPartNumberSelected));
         }
 

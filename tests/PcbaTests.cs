@@ -16,11 +16,21 @@ namespace Tests
 {
     /// <summary>PCBA tab (jobs §7), PCBA details / BOM window (§13), PCBA stock details window (§14)</summary>
     [Collection("Program")]
-    public class PcbaTests
+    public class PcbaTests : IDisposable
     {
         private readonly ProgramFixture m_Program;
         private MainForm m_Main => m_Program.m_Main;
         public PcbaTests(ProgramFixture x_Program) { m_Program = x_Program; }
+
+        /// <summary>An add / modify form a test left open (a refused send) is closed unsaved</summary>
+        public void Dispose() => Ui.Run(() =>
+        {
+            foreach (AddInDataBase l_Left in Application.OpenForms.OfType<AddInDataBase>().ToList())
+            {
+                l_Left.m_bDataChanged = false;
+                l_Left.Close();
+            }
+        });
 
         #region Setup
         /// <summary>A new PCBA row "JALVEVIK<n>_01_01A" (7 digits, so that GuessNextPCB can count on from it)</summary>
@@ -115,57 +125,7 @@ namespace Tests
             return File.Exists(l_strLog) ? new FileInfo(l_strLog).Length : 0;
         }
 
-        /// <summary>
-        /// Run x_Action on the window thread and answer every message box and details box it opens: the box whose text holds
-        /// x_astrRules[2k] gets the button x_astrRules[2k+1], any other the safest button (Cancel, No, OK). An add / modify form
-        /// it leaves open is closed unsaved. Gives the texts seen.
-        /// </summary>
-        private static List<string> WithBoxes(Action x_Action, params string[] x_astrRules)
-        {
-            List<string> l_Seen = new List<string>();
-            Ui.Run(() =>
-            {
-                HashSet<Form> l_Done = new HashSet<Form>();
-                System.Windows.Forms.Timer l_Timer = new System.Windows.Forms.Timer { Interval = 50 };
-                l_Timer.Tick += (s, e) =>
-                {
-                    foreach (Form l_Form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !l_Done.Contains(f)).ToList())
-                    {
-                        string l_strText;
-                        if (l_Form.GetType().Name == "MessageBoxForm")
-                            l_strText = (string)l_Form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(l_Form);
-                        else if (l_Form is MessageDetails)
-                            l_strText = Ui.Find<Label>(l_Form, "m_lbText").Text;
-                        else continue;
-                        l_Done.Add(l_Form);
-                        l_Seen.Add(l_Form.Text + ": " + l_strText);
-                        List<Button> l_Buttons = Ui.Controls(l_Form).OfType<Button>().ToList();
-                        string l_strButton = null;
-                        for (int i = 0; i + 1 < x_astrRules.Length && l_strButton == null; i += 2)
-                            if (l_strText.Contains(x_astrRules[i])) l_strButton = x_astrRules[i + 1];
-                        Button l_Button = l_Buttons.FirstOrDefault(b => b.Text.Replace("&", "") == l_strButton)
-                            ?? new[] { "Cancel", "No", "OK", "Ok" }.Select(t => l_Buttons.FirstOrDefault(b => b.Text.Replace("&", "") == t)).First(b => b != null);
-                        l_Button.PerformClick();
-                    }
-                };
-                l_Timer.Start();
-                List<Form> l_Before = Application.OpenForms.Cast<Form>().ToList();
-                try { x_Action(); }
-                finally
-                {
-                    // An add / modify form the action left open (a refused send) is closed unsaved.
-                    foreach (AddInDataBase l_Left in Application.OpenForms.OfType<AddInDataBase>().Except(l_Before.OfType<AddInDataBase>()).ToList())
-                    {
-                        l_Left.m_bDataChanged = false;
-                        l_Left.Close();
-                    }
-                    l_Timer.Dispose();
-                }
-            });
-            return l_Seen;
-        }
-
-        /// <summary>Answer the next open / save file dialog with that file (call inside Ui.Run or WithBoxes, before the action)</summary>
+        /// <summary>Answer the next open / save file dialog with that file (call inside Ui.Run or Ui.Dialogs, before the action)</summary>
         private static void AnswerFileDialog(string x_strFile)
         {
             Ui.Answer<Form>(f =>
@@ -229,14 +189,14 @@ namespace Tests
             string l_strPCB = NewPcbaName();
             string l_strBoard = l_strPCB.Substring(0, l_strPCB.LastIndexOf('_'));
             string l_strDesigner = null;
-            List<string> l_Seen = WithBoxes(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 m_Main.m_ActTabPCBA.AddPCBA();
                 l_strDesigner = m_Main.m_FormAdd.GetValue("PCBAssembly", "Designer");
                 m_Main.m_FormAdd.SetValue("PCBAssembly", "PCB", l_strPCB);
                 m_Main.m_FormAdd.SetValue("Projects", "Project", c_strProject);
                 m_Main.m_FormAdd.SendToDataBase();
-            }, "create the folder", "Yes", "Capture source project", "Yes");
+            }, Ui.When("create the folder", "Yes"), Ui.When("Capture source project", "Yes"));
 
             Assert.Equal("admin", l_strDesigner);
             Assert.Equal(1, m_Program.Sql("SELECT * FROM PCBAssembly WHERE PCB = @0", l_strPCB).Rows.Count);
@@ -255,7 +215,7 @@ namespace Tests
         {
             NewPcba();
             int l_iBefore = Convert.ToInt32(m_Program.Sql("SELECT COUNT(*) FROM PCBAssembly").Rows[0][0]);
-            List<string> l_Seen = WithBoxes(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 m_Main.m_ActTabPCBA.AddPCBA();
                 m_Main.m_FormAdd.SetValue("PCBAssembly", "PCB", "");
@@ -271,7 +231,7 @@ namespace Tests
         public void ModifyPcbaUpdatesTheRow()
         {
             string l_strPCB = NewPcba();
-            WithBoxes(() =>
+            Ui.Dialogs(() =>
             {
                 m_Main.m_ActTabPCBA.ModifyPCBA(l_strPCB);
                 m_Main.m_FormAdd.SetValue("PCBAssembly", "Description", "modified board");
@@ -288,7 +248,7 @@ namespace Tests
         {
             string l_strPCB = NewPcba();
             string l_strShown = null;
-            WithBoxes(() =>
+            Ui.Dialogs(() =>
             {
                 m_Main.m_ActTabPCBA.ViewPCBA(l_strPCB);
                 l_strShown = m_Main.m_FormAdd.GetValue("PCBAssembly", "Description");
@@ -305,7 +265,7 @@ namespace Tests
         {
             string l_strPCB = NewPcba();
             string l_strCopy = null;
-            WithBoxes(() =>
+            Ui.Dialogs(() =>
             {
                 m_Main.m_ActTabPCBA.CopyPCBA(l_strPCB);
                 l_strCopy = m_Main.m_FormAdd.GetValue("PCBAssembly", "PCB");
@@ -324,11 +284,11 @@ namespace Tests
             string l_strArchived = NewPcba("", 1, 1);
 
             bool l_bDeleted = false, l_bArchivedDeleted = true;
-            List<string> l_Seen = WithBoxes(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 l_bDeleted = m_Main.m_ActTabPCBA.DeletePCBA(l_strPCB);
                 l_bArchivedDeleted = m_Main.m_ActTabPCBA.DeletePCBA(l_strArchived);
-            }, "It will also delete its attached BOM", "Yes");
+            }, Ui.When("It will also delete its attached BOM", "Yes"));
 
             Assert.True(l_bDeleted);
             Assert.Equal(0, m_Program.Sql("SELECT * FROM PCBAssembly WHERE PCB = @0", l_strPCB).Rows.Count);
@@ -348,7 +308,7 @@ namespace Tests
             bool l_bDone = false;
             try
             {
-                AsWindowsUser(() => WithBoxes(() => l_bDone = m_Main.m_ActTabPCBA.ToggleProtect(l_strPCB, true), "unprotect the path", "Yes"));
+                AsWindowsUser(() => Ui.Dialogs(() => l_bDone = m_Main.m_ActTabPCBA.ToggleProtect(l_strPCB, true), Ui.When("unprotect the path", "Yes")));
                 Assert.True(l_bDone);
                 Assert.Equal("False", Pcba(l_strPCB, "Protected"));
                 string l_strLog = StubLog(l_lLog, "chmod");
@@ -367,7 +327,7 @@ namespace Tests
             m_Program.Sql("UPDATE Users SET ArchiveProtect = 0 WHERE Username = 'admin'");
             Ui.Run(() => Global.ResetUserAccess(m_Main.m_DVPELEC));
             List<string> l_Seen;
-            try { l_Seen = WithBoxes(() => m_Main.m_ActTabPCBA.ToggleProtect(l_strPCB, true)); }
+            try { l_Seen = Ui.Dialogs(() => m_Main.m_ActTabPCBA.ToggleProtect(l_strPCB, true)); }
             finally
             {
                 m_Program.Sql("UPDATE Users SET ArchiveProtect = 1 WHERE Username = 'admin'");
@@ -390,8 +350,8 @@ namespace Tests
             long l_lLog = StubLogLength();
             bool l_bDone = false;
 
-            AsWindowsUser(() => WithBoxes(() => l_bDone = m_Main.m_ActTabPCBA.ToggleArchive(l_strPCB),
-                "Do you want to archive", "Yes", "clean up the", "Yes"));
+            AsWindowsUser(() => Ui.Dialogs(() => l_bDone = m_Main.m_ActTabPCBA.ToggleArchive(l_strPCB),
+                Ui.When("Do you want to archive", "Yes"), Ui.When("clean up the", "Yes")));
 
             Assert.True(l_bDone);
             Assert.False(Directory.Exists(Path.Combine(Environment.CurrentDirectory, "V:", "EnCours", l_strBoard)));
@@ -411,7 +371,7 @@ namespace Tests
         {
             string l_strPCB = NewPcba(Path.Combine(Environment.CurrentDirectory, "V:", "EnCours", "JALVEVIK_missing", "A60") + "/");
             bool l_bDone = true;
-            List<string> l_Seen = WithBoxes(() => l_bDone = m_Main.m_ActTabPCBA.ToggleArchive(l_strPCB));
+            List<string> l_Seen = Ui.Dialogs(() => l_bDone = m_Main.m_ActTabPCBA.ToggleArchive(l_strPCB));
             Assert.False(l_bDone);
             Assert.Contains(l_Seen, t => t.Contains("PCBA path not found"));
             Assert.Equal("False", Pcba(l_strPCB, "Archived"));
@@ -450,7 +410,7 @@ namespace Tests
                 { "3", "1", "U1", "PN_UNKNOWN_X", "MCU", "mcu", "QFN", "U" },
             });
             ErrorType l_Result = ErrorType.KO;
-            List<string> l_Seen = WithBoxes(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 AnswerFileDialog(l_strFile);
                 l_Result = m_Main.m_ActPCBADetails.ImportBom(l_strPCB);
@@ -483,7 +443,7 @@ namespace Tests
                 { "R1", l_strPN, "10k", "blue" },
             });
             ErrorType l_Footprint = ErrorType.OK, l_Column = ErrorType.OK;
-            WithBoxes(() =>
+            Ui.Dialogs(() =>
             {
                 AnswerFileDialog(Path.Combine(l_strDir, "footprint.xlsx"));
                 l_Footprint = m_Main.m_ActPCBADetails.ImportBom(l_strFootprint);
@@ -507,7 +467,7 @@ namespace Tests
             string l_strAttached = NewPcba();
             NewRef(l_strAttached, NewPn(), "R1");
             ErrorType l_Archived = ErrorType.OK;
-            List<string> l_Seen = WithBoxes(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 l_Archived = m_Main.m_ActPCBADetails.ImportBom(l_strArchived);
                 m_Main.m_ActPCBADetails.ImportBom(l_strAttached);
@@ -527,11 +487,11 @@ namespace Tests
             NewRef(l_strPCB, l_strPN, "R1");
             NewRef(l_strPCB, l_strPN, "R2");
             string l_strFile = Path.Combine(NewFolder(), l_strPCB + "_C70.xlsx");
-            List<string> l_Seen = WithBoxes(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 AnswerFileDialog(l_strFile);
                 m_Main.m_ActPCBADetails.ExportBom(l_strPCB);
-            }, "dash condensed", "No");
+            }, Ui.When("dash condensed", "No"));
 
             List<string> l_Cells = ReadSheet(l_strFile);
             Assert.Contains(l_strPN, l_Cells);
@@ -546,7 +506,7 @@ namespace Tests
         public void ExportBomOfAProtectedPcbaIsRefused()
         {
             string l_strPCB = NewPcba("", 1, 1);
-            List<string> l_Seen = WithBoxes(() => m_Main.m_ActPCBADetails.ExportBom(l_strPCB));
+            List<string> l_Seen = Ui.Dialogs(() => m_Main.m_ActPCBADetails.ExportBom(l_strPCB));
             Assert.Contains(l_Seen, t => t.Contains("export aborted"));
         }
 
@@ -559,8 +519,8 @@ namespace Tests
             NewRef(l_strPCB, l_strPN, "R1");
             NewRef(l_strPCB, l_strPN, "R9", 1, 1);
             m_Program.Sql("UPDATE PCBAssembly SET `Import OK` = 1 WHERE PCB = @0", l_strPCB);
-            WithBoxes(() => m_Main.m_ActPCBADetails.DeleteBom(l_strPCB, true),
-                "Do you want to delete the BOM", "Yes", "remove them also", "No");
+            Ui.Dialogs(() => m_Main.m_ActPCBADetails.DeleteBom(l_strPCB, true),
+                Ui.When("Do you want to delete the BOM", "Yes"), Ui.When("remove them also", "No"));
             Assert.Equal(new[] { "R9" }, Refs(l_strPCB));
             Assert.Equal("False", Pcba(l_strPCB, "Import OK"));
         }
@@ -571,7 +531,7 @@ namespace Tests
         {
             string l_strPCB = NewPcba("", 1, 1);
             NewRef(l_strPCB, NewPn(), "R1");
-            List<string> l_Seen = WithBoxes(() => m_Main.m_ActPCBADetails.DeleteBom(l_strPCB, true));
+            List<string> l_Seen = Ui.Dialogs(() => m_Main.m_ActPCBADetails.DeleteBom(l_strPCB, true));
             Assert.Contains(l_Seen, t => t.Contains("is archived : can not delete BOM"));
             Assert.Equal(new[] { "R1" }, Refs(l_strPCB));
         }
@@ -582,7 +542,7 @@ namespace Tests
         {
             string l_strPCB = NewPcba();
             string l_strShown = null;
-            WithBoxes(() =>
+            Ui.Dialogs(() =>
             {
                 m_Main.m_ActPCBAStockDetails.MfrOrderPCBA(l_strPCB);
                 l_strShown = string.Join("|", Ui.Controls(m_Main.m_FormManufacturingOrder).Select(c => c.Text));
@@ -617,8 +577,8 @@ namespace Tests
         }
 
         /// <summary>Select the PCBA in the PCBA tab (any designer), run x_Act, then put the tab's filter and page back</summary>
-        private void OnPcbaTab(string x_strPCB, Action x_Act, params string[] x_astrRules)
-            => WithBoxes(() =>
+        private void OnPcbaTab(string x_strPCB, Action x_Act, params Ui.Step[] x_Rules)
+            => Ui.Dialogs(() =>
             {
                 TabPage l_Page = m_Main.m_tabControl.SelectedTab;
                 m_Main.SetTabFocus("m_tabPCBA");
@@ -635,7 +595,7 @@ namespace Tests
                     m_Main.m_MTabPCBA.m_Filter.SetValue("PCBAssembly", "Designer", Global.UserAccess.Username);
                     m_Main.m_tabControl.SelectedTab = l_Page;
                 }
-            }, x_astrRules);
+            }, x_Rules);
 
         /// <summary>PCBA-16: "Tech. file" opens the stored tech-file PDF; with several boards, Yes and a choice open that board's technical specification</summary>
         [Fact]
@@ -653,7 +613,7 @@ namespace Tests
             m_Program.Sql("UPDATE PCBAssembly SET Path = @0, `PCB tech file` = @1 WHERE PCB = @2",
                 Path.Combine(Environment.CurrentDirectory, "V:", "EnCours") + @"\" + l_strBoard + @"\a60\", l_strStored, l_strPCB);
             long l_lLog = StubLogLength();
-            OnPcbaTab(l_strPCB, () => Ui.Click(m_Main.m_MTabPCBA.m_GBButtonArea, "Tech. file"), "More than 1 brd files", "No");
+            OnPcbaTab(l_strPCB, () => Ui.Click(m_Main.m_MTabPCBA.m_GBButtonArea, "Tech. file"), Ui.When("More than 1 brd files", "No"));
             OnPcbaTab(l_strPCB, () =>
             {
                 Ui.Answer<ListMessage>(f =>
@@ -663,7 +623,7 @@ namespace Tests
                     Ui.Click(f, "Ok");
                 });
                 Ui.Click(m_Main.m_MTabPCBA.m_GBButtonArea, "Tech. file");
-            }, "More than 1 brd files", "Yes");
+            }, Ui.When("More than 1 brd files", "Yes"));
             string l_strLog = StubLog(l_lLog, "tech.pdf", "b2-A56-PCB technical specification.pdf");
             Assert.Contains("xdg-open <" + l_strStored + ">", l_strLog);
             Assert.Contains("b2-A56-PCB technical specification.pdf>", l_strLog);
@@ -672,14 +632,14 @@ namespace Tests
 
         #region §13 PCBA details / BOM window
         /// <summary>Open the BOM window of the PCBA, run x_Act on it, close it</summary>
-        private List<string> OnBomWindow(string x_strPCB, Action<PCBADetails> x_Act, params string[] x_astrRules)
-            => WithBoxes(() =>
+        private List<string> OnBomWindow(string x_strPCB, Action<PCBADetails> x_Act, params Ui.Step[] x_Rules)
+            => Ui.Dialogs(() =>
             {
                 m_Main.m_ActSearchPNinPCBA.PCBADetails(x_strPCB);
                 PCBADetails l_Form = m_Main.m_FormPCBADetails;
                 try { x_Act(l_Form); }
                 finally { l_Form.Close(); }
-            }, x_astrRules);
+            }, x_Rules);
 
         /// <summary>The values of that column in the rows the BOM list shows</summary>
         private static List<string> Shown(PCBADetails x_Form, string x_strColumn)
@@ -808,7 +768,7 @@ namespace Tests
                 l_bMalformed = f.AddReference(l_strPN);
                 Ui.Answer<InputMessage>(i => { Ui.Find<TextBox>(i, "m_TBValue").Text = "R1"; Ui.Click(i, "Ok"); });
                 l_bExisting = f.AddReference(l_strPN);
-            }, "Do you want to add this ref", "Yes");
+            }, Ui.When("Do you want to add this ref", "Yes"));
             Assert.True(l_bAdded);
             DataRow l_Row = m_Program.Sql("SELECT * FROM BOM WHERE PCB = @0 AND `Part Reference` = 'R7'", l_strPCB).Rows[0];
             Assert.Equal("22k", l_Row["Value"].ToString());
@@ -828,7 +788,7 @@ namespace Tests
         {
             string l_strPCB = NewPcba();
             string l_strBomId = NewRef(l_strPCB, NewPn(), "R1");
-            WithBoxes(() =>
+            Ui.Dialogs(() =>
             {
                 m_Main.m_ActBOMReference.ModifyReference(l_strBomId);
                 m_Main.m_FormAdd.SetValue("BOM", "Comment", "hand fitted");
@@ -847,7 +807,7 @@ namespace Tests
         {
             string l_strPCB = NewPcba();
             string l_strBomId = NewRef(l_strPCB, NewPn(), "R1");
-            List<string> l_Seen = WithBoxes(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 m_Main.m_ActBOMReference.ModifyReference(l_strBomId);
                 m_Main.m_FormAdd.SetValue("BOM", "Value", "SC");
@@ -866,12 +826,12 @@ namespace Tests
             string l_strPN = NewPn();
             string l_strBomId = NewRef(l_strPCB, l_strPN, "R1");
             NewRef(l_strPCB, l_strPN, "R2");
-            List<string> l_Seen = WithBoxes(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 m_Main.m_ActBOMReference.ModifyReference(l_strBomId);
                 m_Main.m_FormAdd.SetValue("BOM", "Comment", "all of them");
                 Ui.Click(m_Main.m_FormAdd, "Update all References");
-            }, "Do you want to update", "Yes");
+            }, Ui.When("Do you want to update", "Yes"));
             Assert.Contains(l_Seen, t => t.Contains("Do you want to update 2 rows"));
             Assert.Equal(new[] { "all of them", "all of them" },
                 m_Program.Sql("SELECT Comment FROM BOM WHERE PCB = @0", l_strPCB).AsEnumerable().Select(r => r[0].ToString()));
@@ -885,7 +845,7 @@ namespace Tests
             string l_strPN = NewPn("47k", "R0805");
             string l_strBomId = NewRef(l_strPCB, l_strPN, "R1", 0, 1);
             m_Program.Sql("UPDATE BOM SET Value = 'NC', Comment = 'old' WHERE `BOM ID` = @0", l_strBomId);
-            WithBoxes(() =>
+            Ui.Dialogs(() =>
             {
                 m_Main.m_ActBOMReference.ModifyReference(l_strBomId);
                 Ui.Click(m_Main.m_FormAdd, "Back to current PN prop.");
@@ -905,11 +865,11 @@ namespace Tests
             string l_strImported = NewRef(l_strPCB, l_strPN, "R1");
             string l_strManual = NewRef(l_strPCB, l_strPN, "R9", 1, 1);
             bool l_bManual = false, l_bImported = true;
-            List<string> l_Seen = WithBoxes(() =>
+            List<string> l_Seen = Ui.Dialogs(() =>
             {
                 l_bManual = m_Main.m_ActPCBADetails.DeleteSelectedRef(l_strManual);
                 l_bImported = m_Main.m_ActPCBADetails.DeleteSelectedRef(l_strImported);
-            }, "Do you want to delete the reference", "Yes");
+            }, Ui.When("Do you want to delete the reference", "Yes"));
             Assert.True(l_bManual);
             Assert.False(l_bImported);
             Assert.Contains(l_Seen, t => t.Contains("Not a manual added reference"));
@@ -919,14 +879,14 @@ namespace Tests
 
         #region §14 PCBA stock details window
         /// <summary>Open the stock window of the PCBA, run x_Act on it, close it</summary>
-        private List<string> OnStockWindow(string x_strPCB, Action<PCBAStockDetails> x_Act, params string[] x_astrRules)
-            => WithBoxes(() =>
+        private List<string> OnStockWindow(string x_strPCB, Action<PCBAStockDetails> x_Act, params Ui.Step[] x_Rules)
+            => Ui.Dialogs(() =>
             {
                 m_Main.m_ActPCBADetails.PCBAStockView(x_strPCB);
                 PCBAStockDetails l_Form = m_Main.m_FormPCBAStockDetails;
                 try { x_Act(l_Form); }
                 finally { l_Form.Close(); }
-            }, x_astrRules);
+            }, x_Rules);
 
         private static string Cell(PCBAStockDetails x_Form, string x_strPN, string x_strColumn)
             => x_Form.m_SqlListPCBAStock.m_CurrentDataTable.AsEnumerable().First(r => r["Part Number"].ToString() == x_strPN)[x_strColumn].ToString();

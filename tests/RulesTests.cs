@@ -73,7 +73,7 @@ namespace Tests
             List<string> l_Seen = new List<string>();
             Ui.Run(() =>
             {
-                Dialogs.Answer(Enumerable.Range(0, x_iDetails).Select(i => Dialogs.Details(l_Seen)).ToArray());
+                Ui.Answer(null, null, Enumerable.Range(0, x_iDetails).Select(i => Ui.Details(l_Seen)).ToArray());
                 m_DVPELEC.SendRequest(x_strRequest, x_Access);
             });
             return l_Seen;

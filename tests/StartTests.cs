@@ -99,10 +99,10 @@ namespace Tests
                     m_Program.m_Main.m_ActAdminPanel.ShowTable("LogStock");
                     m_Program.m_Main.m_ActAdminPanel.ShowTable("Users");
                     Assert.Equal(3, Application.OpenForms.OfType<TableViewer>().Count());
-                    Dialogs.Answer(Dialogs.Box("Yes", l_Seen), Dialogs.Of<LogIn>(l => ProgramFixture.LogInAs(l, l_strUser, "pw")));
+                    Ui.Answer(null, null, Ui.Box("Yes", l_Seen), Ui.Of<LogIn>(l => ProgramFixture.LogInAs(l, l_strUser, "pw")));
                     m_Program.m_Main.m_InitEvent.ChangeUser();
                 });
-                Assert.Equal("admin,do you want to log off ?", l_Seen[0]);
+                Assert.Contains("admin,do you want to log off ?", l_Seen[0]);
                 Assert.Empty(Ui.Run(() => Application.OpenForms.OfType<TableViewer>().ToList()));
                 Assert.DoesNotContain(Ui.Run(() => m_Program.m_Main.m_tabControl.TabPages.Cast<TabPage>().ToList()), p => p == m_Program.m_Main.m_TabPageAdmin);
                 Assert.Contains(Ui.Run(() => Ui.Controls(m_Program.m_Main).OfType<Label>().Select(l => l.Text).ToList()), t => t == "Log as : " + l_strUser);
@@ -112,13 +112,13 @@ namespace Tests
                 // Back to admin, through the cancel branch: Cancel, "No" to the exit question, then the sign-in
                 Ui.Run(() =>
                 {
-                    Dialogs.Answer(Dialogs.Box("Yes"), Dialogs.Of<LogIn>(l => Ui.Click(l, "Cancel")), Dialogs.Box("No", l_Seen),
-                        Dialogs.Of<LogIn>(l => ProgramFixture.LogInAs(l, "admin", "admin")));
+                    Ui.Answer(null, null, Ui.Box("Yes"), Ui.Of<LogIn>(l => Ui.Click(l, "Cancel")), Ui.Box("No", l_Seen),
+                        Ui.Of<LogIn>(l => ProgramFixture.LogInAs(l, "admin", "admin")));
                     m_Program.m_Main.m_InitEvent.ChangeUser();
                 });
                 m_Program.Sql("DELETE FROM Users WHERE Username=@0", l_strUser);
             }
-            Assert.Equal("Do you want to exit the application ?", l_Seen[1]);
+            Assert.Contains("Do you want to exit the application ?", l_Seen[1]);
             Assert.Contains(Ui.Run(() => m_Program.m_Main.m_tabControl.TabPages.Cast<TabPage>().ToList()), p => p == m_Program.m_Main.m_TabPageAdmin);
         }
 
@@ -129,10 +129,10 @@ namespace Tests
             List<string> l_Seen = new List<string>();
             Ui.Run(() =>
             {
-                Dialogs.Answer(Dialogs.Box("Cancel", l_Seen));
+                Ui.Answer(null, null, Ui.Box("Cancel", l_Seen));
                 m_Program.m_Main.Close();
             });
-            Assert.Equal("Do you want to close the application ?", Assert.Single(l_Seen));
+            Assert.Contains("Do you want to close the application ?", Assert.Single(l_Seen));
             Assert.True(Ui.Run(() => m_Program.m_Main.Visible && !m_Program.m_Main.IsDisposed));
         }
 
