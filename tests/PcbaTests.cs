@@ -259,7 +259,7 @@ namespace Tests
                 l_Get[0].PerformClick();
                 l_Get[2].PerformClick();
                 l_astrFound = new[] { m_Main.m_FormAdd.GetValue("PCBAssembly", "Schematic PDF"), m_Main.m_FormAdd.GetValue("PCBAssembly", "PCB tech file") };
-            }, Ui.When("Get the file", "OK"));
+            }, Ui.When("Get the file", "OK"), Ui.When("Get the file", "OK"));
             Assert.EndsWith(l_strPCB + "_A60.pdf", l_astrFound[0]);
             Assert.EndsWith(l_strTech + "-A56-PCB technical specification.pdf", l_astrFound[1]);
         }
@@ -599,7 +599,8 @@ namespace Tests
             string l_strCapture = l_strLog.Split('\n').First(l => l.StartsWith("capture| Open "));
             Assert.Contains(l_strPCB.Substring(0, l_strPCB.LastIndexOf('_')), l_strCapture);
             Assert.EndsWith("board.opj", l_strCapture.Trim());
-            Assert.Contains("allegro <XXX>", l_strLog);
+            // the folder's parent as Directory.GetParent gives it, then the program's "\allegro" and the file found
+            Assert.Contains("allegro <" + Path.GetDirectoryName(BoardFile(l_strPCB, "EnCours", "A60", "")) + @"\allegro/board.brd>", l_strLog);
         }
 
         /// <summary>Select the PCBA in the PCBA tab (any designer), run x_Act, then put the tab's filter and page back</summary>
