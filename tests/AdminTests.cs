@@ -325,6 +325,31 @@ namespace Tests
             }
         }
 
+        /// <summary>ADM-05 with one board archived and left unprotected: it is reported, in the singular</summary>
+        [Fact]
+        public void ShowArchivedUnprotectedReportsASingleBoard()
+        {
+            string l_strPCB = ProgramFixture.Unique("B5");
+            m_Program.Sql("UPDATE PCBAssembly SET Protected = 2 WHERE Archived = 1 AND Protected = 0");
+            m_Program.Sql("INSERT INTO PCBAssembly (PCB, Archived, Protected) VALUES (@0, 1, 0)", l_strPCB);
+            string l_strSeen = null;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Ui.Answer<MessageDetails>(f => { l_strSeen = Ui.Find<Label>(f, "m_lbText").Text; Ui.Click(f, "Ok"); });
+                    Ui.AnswerMessageBox("OK");
+                    Click(m_Main.m_PanelBtnAdmin, "Show Arch. and unprot. PCBA");
+                });
+            }
+            finally
+            {
+                m_Program.Sql("DELETE FROM PCBAssembly WHERE PCB = @0", l_strPCB);
+                m_Program.Sql("UPDATE PCBAssembly SET Protected = 0 WHERE Protected = 2");
+            }
+            Assert.StartsWith("There is 1PCBA which is archived", l_strSeen);
+        }
+
         /// <summary>ADM-06: "Log" shows the Log table in a table viewer</summary>
         [Fact]
         public void LogButtonShowsTheLogTable()
@@ -651,6 +676,14 @@ namespace Tests
             Assert.Equal("varchar(20)", l_Column[0]);
             Assert.Contains("dflt", l_Column[1].ToString());
             Assert.Equal("YES", l_Column[2]);
+            // the type list is offered again as it was
+            List<string> l_Types = null;
+            Ui.Run(() =>
+            {
+                Ui.Answer<ListMessage>(f => { l_Types = Ui.Find<ListBox>(f, "m_LBItems").Items.Cast<object>().Select(o => o.ToString()).ToList(); Ui.Click(f, "Cancel"); });
+                Click(m_Main.m_GroupBoxManageTable, "New field");
+            });
+            Assert.Contains("VARCHAR", l_Types);
         }
 
         /// <summary>ADM-20: "PhpMyAdmin" opens the database admin page and shows how to log in</summary>

@@ -709,12 +709,15 @@ namespace Tests
             Assert.Equal(3, l_Shown.l_iDetailed);
         }
 
-        /// <summary>SPP-07: "Search back PN" reloads the window for the part number selected in the PN tab</summary>
+        /// <summary>SPP-07: "Search back PN" reloads the window (list and case) for the part number selected in the PN tab</summary>
         [Fact]
         public void SearchBackTakesThePNOfThePNTab()
         {
             var l_Data = NewPNOnTwoBoards();
-            string l_strOther = NewPN(l_Data.Case);
+            string l_strOtherCase = NewCase();
+            // no picture: Mono's picture box cannot start a load while the first one runs
+            m_Program.Sql("UPDATE `Case` SET Image = '' WHERE `Case`=@0", l_strOtherCase);
+            string l_strOther = NewPN(l_strOtherCase);
             m_Program.Sql("INSERT INTO BOM (PCB, `Part Reference`, `Part Number`) VALUES (@0, 'C9', @1)", l_Data.PCB2, l_strOther);
             var l_Shown = Ui.Run(() =>
             {
@@ -723,13 +726,14 @@ namespace Tests
                 m_Main.m_MTabPN.m_Filter.SetValue("PartNumber", "Part Number", l_strOther);
                 m_Main.m_MTabPN.GoTo1stRow();
                 Ui.Click(l_Form, "Search back PN");
-                var l_Result = (l_Form.m_strPartNumberSelected, l_Form.m_SmartSqlList.GetColumn("Part Reference"));
+                var l_Result = (l_Form.m_strPartNumberSelected, l_Form.m_SmartSqlList.GetColumn("Part Reference"), l_Form.m_strCurrentCase);
                 m_Main.m_MTabPN.m_Filter.SetValue("PartNumber", "Part Number", "");
                 l_Form.Close();
                 return l_Result;
             });
             Assert.Equal(l_strOther, l_Shown.Item1);
             Assert.Equal(new[] { "C9" }, l_Shown.Item2);
+            Assert.Equal(l_strOtherCase, l_Shown.Item3);
         }
 
         /// <summary>SPP-04, SPP-06: the bottom buttons open the PN details and the BOM of the selected row</summary>

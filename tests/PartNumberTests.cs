@@ -457,6 +457,16 @@ namespace Tests
             Assert.Contains(l_Seen, s => s.Contains("has been added successfully"));
             Assert.Equal(l_strMfr, Scalar("SELECT n.`Manufacturer Name` FROM `MfrName` n JOIN `MfrPartNumber` m ON m.`Manufacturer Name`=n.`ID` WHERE m.`Mfr Item No`=@0", l_strItem));
             Assert.Equal("1", Scalar("SELECT `Purchasing & Quality Status` FROM `MfrPartNumber` WHERE `ID`=@0", l_strOther));
+            // the new MPN opens in "Modify MPN"
+            string l_strNew = Scalar("SELECT `ID` FROM `MfrPartNumber` WHERE `Mfr Item No`=@0", l_strItem);
+            Assert.Equal(AddInDataBase.TMode.update, Ui.Run(() =>
+            {
+                Ui.AnswerMessageBox("OK");
+                m_Main.m_ActTabMPN.ModifyMPN(l_strNew, null);
+                AddInDataBase.TMode l_Mode = m_Main.m_FormAdd.m_TCurrentMode;
+                m_Main.m_FormAdd.Close();
+                return l_Mode;
+            }));
         }
 
         /// <summary>MPN-01 trip: an MPN without "Mfr Item No" is refused</summary>

@@ -249,6 +249,28 @@ namespace Tests
             Assert.Contains("A60", Pcba(l_strPCB, "Path"));
         }
 
+        /// <summary>PCBA-01 on a database with no board yet: the form opens with the first board name</summary>
+        [Fact]
+        public void AddPcbaWithNoBoardGuessesTheFirstName()
+        {
+            m_Program.Sql("UPDATE PCBAssembly SET PCB = CONCAT('x', PCB) WHERE PCB LIKE 'JALVEVIK%'");
+            string l_strPCB = null;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    m_Main.m_ActTabPCBA.AddPCBA();
+                    l_strPCB = m_Main.m_FormAdd.GetValue("PCBAssembly", "PCB");
+                    // closing with no project chosen: its list says "Wrong value ''"
+                    Ui.AnswerMessageBox("OK");
+                    m_Main.m_FormAdd.m_bDataChanged = false;
+                    m_Main.m_FormAdd.Close();
+                });
+            }
+            finally { m_Program.Sql("UPDATE PCBAssembly SET PCB = SUBSTRING(PCB, 2) WHERE PCB LIKE 'xJALVEVIK%'"); }
+            Assert.Equal("JALVEVIK001_01_01A", l_strPCB);
+        }
+
         /// <summary>PCBA-01 trip: an empty PCB name is refused and nothing is inserted</summary>
         [Fact]
         public void AddPcbaRefusesAnEmptyName()

@@ -625,6 +625,27 @@ namespace Tests
             finally { Close(l_Return, l_Order); }
         }
 
+        /// <summary>"Ok &amp;&amp; Next" on the last PN to return puts it back once and opens no box again (PRB-03)</summary>
+        [Fact]
+        public void ReturnOkAndNextOnTheLastPNOpensNothing()
+        {
+            StockData l_Data = new StockData(m_Program);
+            SentDNWithReturn(m_Program, l_Data);
+            ManufacturingOrder l_Order = null;
+            PNreturnBox l_Return = null;
+            try
+            {
+                Ui.Run(() =>
+                {
+                    l_Return = OpenReturnBox(l_Data, out l_Order);
+                    Ui.Click(Ui.Find<Panel>(l_Return, "m_PanelBtnTextBox"), "Ok & Next");
+                });
+                Assert.Null(m_Main.m_FormPNReturnBox);
+                Assert.Equal(23, l_Data.Stock(l_Data.m_strStockID));
+            }
+            finally { Close(m_Main.m_FormPNReturnBox, l_Return, l_Order); }
+        }
+
         /// <summary>"Next >" of the return box reopens it on the next PN to return of the order list (PRB-03)</summary>
         [Fact]
         public void ReturnBoxNextOpensTheNextPNToReturn()

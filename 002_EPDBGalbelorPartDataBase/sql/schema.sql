@@ -38,7 +38,7 @@ CREATE TABLE `PartNumber` (`Part Number` VARCHAR(64) NOT NULL, `Short Descriptio
   CONSTRAINT `fk_ECADStatusPartNumber` FOREIGN KEY (`ECAD Status`) REFERENCES `ECADStatus` (`ID`) ON DELETE RESTRICT ON UPDATE CASCADE) ENGINE=InnoDB;
 CREATE TABLE `MfrPartNumber` (`ID` INT NOT NULL AUTO_INCREMENT, `Mfr Item No` VARCHAR(100) NULL, `Manufacturer Name` INT NULL,
   `Comment` TEXT NULL, `PDF` VARCHAR(512) NULL, `PDF2` VARCHAR(512) NULL, `PDF3` VARCHAR(512) NULL,
-  `Purchasing & Quality Status` INT NULL, `Quality Status 1` INT NULL, `Purchasing Status` INT NULL, PRIMARY KEY (`ID`),
+  `Purchasing & Quality Status` INT NULL DEFAULT 3, `Quality Status 1` INT NULL, `Purchasing Status` INT NULL, PRIMARY KEY (`ID`),
   CONSTRAINT `fk_MfrNameMfrPartNumber` FOREIGN KEY (`Manufacturer Name`) REFERENCES `MfrName` (`ID`) ON DELETE RESTRICT ON UPDATE CASCADE,
   CONSTRAINT `fk_PurchasingQualityStatusMfrPartNumber` FOREIGN KEY (`Purchasing & Quality Status`) REFERENCES `PurchasingQualityStatus` (`ID`) ON DELETE RESTRICT ON UPDATE CASCADE) ENGINE=InnoDB;
 CREATE TABLE `PartNumberAssembly` (`Part Number` VARCHAR(64) NOT NULL, `Mfr Part Number ID` INT NOT NULL, `Quantity` INT NULL,

@@ -288,7 +288,7 @@ namespace EPDB_GalbelorPartDataBase
                     bReturned = true;
             if (!bReturned)
             {
-                string[] strListDataType = Global.MySQLDataType;
+                string[] strListDataType = (string[])Global.MySQLDataType.Clone();
                 string strFieldName = "FieldName";
                 string strDefaultValue = "NULL";
                 bool bValueNull = false;

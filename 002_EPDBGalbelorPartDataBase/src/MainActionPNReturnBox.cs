@@ -35,6 +35,7 @@ namespace EPDB_GalbelorPartDataBase
                         // a new preparation.
                         if (m_Main.m_FormPNReturnBox.UpdateStock(false))
                         {
+                            string l_strReturnedPN = m_Main.m_FormPNReturnBox.m_strCurrentPartNumber;
                             m_Main.m_FormPNReturnBox?.Close();
                             // The filter is switched to "To return" before ReturnPNs is called, so
                             // the order form lists only items still to return; it is set only when
@@ -44,12 +45,17 @@ namespace EPDB_GalbelorPartDataBase
                                 m_Main.m_FormManufacturingOrder.m_CBQtyFilter.Text = "To return";
                             }
 
-                            m_Main.m_ActMfrOrder.ReturnPNs(x_SmartSqlList?.GetNextData("Part Number"),
-                                                           m_Main.m_FormManufacturingOrder.m_strPCBASelected,
-                                                           m_Main.m_FormManufacturingOrder.m_iPotentialReturned,
-                                                           m_Main.m_FormManufacturingOrder.m_strSelectedDN,
-                                                           m_Main.m_FormManufacturingOrder.m_strSelectedMFGOrder,
-                                                           x_SmartSqlList);
+                            // At the last row the next-row lookup gives the returned PN again: there is no next one to open.
+                            string l_strNextPN = x_SmartSqlList?.GetNextData("Part Number");
+                            if (l_strNextPN != l_strReturnedPN)
+                            {
+                                m_Main.m_ActMfrOrder.ReturnPNs(l_strNextPN,
+                                                               m_Main.m_FormManufacturingOrder.m_strPCBASelected,
+                                                               m_Main.m_FormManufacturingOrder.m_iPotentialReturned,
+                                                               m_Main.m_FormManufacturingOrder.m_strSelectedDN,
+                                                               m_Main.m_FormManufacturingOrder.m_strSelectedMFGOrder,
+                                                               x_SmartSqlList);
+                            }
 
                             m_Main.m_FormManufacturingOrder?.RefreshMfrList(true);
                         }
@@ -136,18 +142,24 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     if (m_Main.m_FormPNReturnBox.UpdateStock(true))
                     {
+                        string l_strReturnedPN = m_Main.m_FormPNReturnBox.m_strCurrentPartNumber;
                         m_Main.m_FormPNReturnBox?.Close();
                         if (m_Main.m_FormManufacturingOrder.m_CBQtyFilter.Text != "To return")
                         {
                             m_Main.m_FormManufacturingOrder.m_CBQtyFilter.Text = "To return";
                         }
 
-                        m_Main.m_ActMfrOrder.ReturnPNs(m_Main.m_FormManufacturingOrder.m_strNextPN,
-                                                        m_Main.m_FormManufacturingOrder.m_strPCBASelected,
-                                                        m_Main.m_FormManufacturingOrder.m_iPotentialReturned,
-                                                        m_Main.m_FormManufacturingOrder.m_strSelectedDN,
-                                                        m_Main.m_FormManufacturingOrder.m_strSelectedMFGOrder,
-                                                        x_SmartSqlList);
+                        // At the last row the next-row lookup gives the returned PN again: there is no next one to open.
+                        string l_strNextPN = m_Main.m_FormManufacturingOrder.m_strNextPN;
+                        if (l_strNextPN != l_strReturnedPN)
+                        {
+                            m_Main.m_ActMfrOrder.ReturnPNs(l_strNextPN,
+                                                            m_Main.m_FormManufacturingOrder.m_strPCBASelected,
+                                                            m_Main.m_FormManufacturingOrder.m_iPotentialReturned,
+                                                            m_Main.m_FormManufacturingOrder.m_strSelectedDN,
+                                                            m_Main.m_FormManufacturingOrder.m_strSelectedMFGOrder,
+                                                            x_SmartSqlList);
+                        }
 
                         m_Main.m_FormManufacturingOrder?.RefreshMfrList(true);
                     }

@@ -360,9 +360,7 @@ namespace EPDB_GalbelorPartDataBase
             {
                 // Manage error
                 string[] strError = m_Main.m_RequestSimplifier.WarningPCBA("The PCBA '$PCB' is archived but not protected");
-                // The message is shown only when more than one entry is returned. With exactly one
-                // entry the singular wording is never reached.
-                if (strError.Length > 1)
+                if (strError.Length > 0)
                 {
                     CustomMessage.MessageDetails.Show("Error PCBA", string.Format("There {0} {1}PCBA{2} which {3} archived\nand left unprotected, please re-protect {4}",
                         strError.Length > 1 ? "are" : "is",

@@ -177,9 +177,8 @@ namespace EPDB_GalbelorPartDataBase
                 }
             };
             
-            // Case data is loaded before the list is filled, and the form is shown before its
-            // layout is computed from real sizes.
-            GetData();
+            // RefreshList loads the case data before it fills the list, and the form is shown
+            // before its layout is computed from real sizes.
             RefreshList(null);
             Show();
             ResizeComponents();
@@ -208,9 +207,11 @@ namespace EPDB_GalbelorPartDataBase
         public void RefreshList(string x_strCondition)
         {
             // Null, empty or "1" all mean no real filter, so the list falls back to the
-            // part-number restriction and the filter boxes are emptied.
+            // part-number restriction, the case of that part number is read again and the
+            // filter boxes are emptied.
             if (x_strCondition == null || x_strCondition == "" || x_strCondition == "1")
             {
+                GetData();
                 m_SmartSqlList.RefreshAll(m_RequestCreator.CreateCondition("BOM", "Part Number", m_strPartNumberSelected));
                 m_FilterPCB.ClearAllTextBox();
             }

@@ -655,13 +655,13 @@ namespace Tools
         public static string GuessNextPCB(ManageDataBase x_ConnectedDataBase)
         {
             // The highest PCB starting with "JALVEVIK", in descending string order, is taken as
-            // the latest. Rows[0] throws when no such PCB exists.
+            // the latest. With no such PCB, the guess starts from "JALVEVIK000", giving "JALVEVIK001_01_01A".
             var l_sqlRequest = new MySQLRequestCreator();
 
             //Envoye une demande pour trouver le dernier JALVEVIK saisie dans la bdd
             var l_SQLResult = x_ConnectedDataBase.SendRequest(l_sqlRequest.SelectInTable("PCBAssembly",
                 new string[] { "PCB" }, l_sqlRequest.CreateCondition("PCBAssembly", "PCB", "JALVEVIK*")).TrimEnd(';') + " ORDER BY `PCBAssembly`.`PCB` DESC;", ManageDataBase.Access.Read);
-            string l_strPreviousJALVEVIK = l_SQLResult.Rows[0][0].ToString();
+            string l_strPreviousJALVEVIK = l_SQLResult.Rows.Count > 0 ? l_SQLResult.Rows[0][0].ToString() : "JALVEVIK000";
 
             string[] l_strPreviousJALVEVIKSplit = l_strPreviousJALVEVIK.Split('_');
             // Only the text before the first '_' is incremented, and a fresh "_01_01A" suffix is
