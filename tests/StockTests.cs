@@ -114,7 +114,8 @@ namespace Tests
             l_Data.AddPrep(l_Data.m_strPN2, l_Data.m_strDN, 1, 3, l_Data.m_strStockID2);
             string l_strSentDN = l_Data.AddDN(l_Data.m_strOrder);
             m_Program.Sql("UPDATE BL SET Sent=1 WHERE `DN N°`=@0", l_strSentDN);
-            string l_strPotRet = l_Data.AddPrep(l_Data.m_strPN, l_strSentDN, 2, 9, l_Data.m_strStockID);
+            l_Data.AddPrep(l_Data.m_strPN, l_strSentDN, 2, 6, l_Data.m_strStockID);
+            l_Data.AddPrep(l_Data.m_strPN, l_strSentDN, 2, 3, l_strSecond);
 
             PNStockView l_View = OpenStockView(l_Data.m_strPN);
             try
@@ -125,8 +126,8 @@ namespace Tests
                     Assert.Equal(new[] { l_Data.m_strStockID, l_strSecond }, List(l_View, "m_SqlListStock").GetColumn("ID").OrderBy(s => s));
                     Assert.All(List(l_View, "m_SqlListStock").GetColumn("Part Number"), s => Assert.Equal(l_Data.m_strPN, s));
                     Assert.Equal(new[] { l_strPrep }, List(l_View, "m_SqlListInPrep").GetColumn("N°"));
-                    Assert.Equal(new[] { l_strPotRet }, List(l_View, "m_SqlListPotRet").GetColumn("N°"));
-                    // 9 delivered for 2 a board on 3 boards: 3 may come back
+                    Assert.Equal(new[] { l_strSentDN }, List(l_View, "m_SqlListPotRet").GetColumn("DN N°"));
+                    // 6 + 3 picked from two locations for 2 a board on 3 boards: 3 may come back
                     Assert.Equal(new[] { "3" }, List(l_View, "m_SqlListPotRet").GetColumn("Pot. return Qty"));
                 });
             }

@@ -68,12 +68,18 @@ namespace Tools
 
         public string SelectInMultitable(ParamsSqlList x_Infos)
         {
-            return (SelectInMultitable(x_Infos.Tables, x_Infos.Associations, x_Infos.Conditions, x_Infos.GroupBy));
+            return (SelectInMultitable(x_Infos.Tables, x_Infos.Associations, x_Infos.Conditions, x_Infos.GroupBy).TrimEnd(';') + CreateHaving(x_Infos.Having));
         }
 
         public string SelectInMultitable(ParamsSqlList x_Infos, string x_strCondition)
         {
-            return (SelectInMultitable(x_Infos.Tables, x_Infos.Associations, x_Infos.Conditions, x_Infos.GroupBy, x_strCondition));
+            return (SelectInMultitable(x_Infos.Tables, x_Infos.Associations, x_Infos.Conditions, x_Infos.GroupBy, x_strCondition).TrimEnd(';') + CreateHaving(x_Infos.Having));
+        }
+
+        /// <summary>The HAVING clause of the conditions on the groups, then the ';' (only the ';' without conditions)</summary>
+        public string CreateHaving(Condition[] x_Having)
+        {
+            return (x_Having == null ? ";" : " HAVING " + CreateCondition(x_Having) + ";");
         }
 
         public string SelectInMultitable(Table[] x_tTable, Association[] x_Association, Condition[] x_Condition, Association[] x_GroupBy)

@@ -181,6 +181,8 @@ namespace Tools
         public Association[] Associations { get; set; }
         public Condition[] Conditions { get; set; }
         public Association[] GroupBy { get; set; }
+        /// <summary>Conditions on the groups (HAVING), e.g. on a SUM</summary>
+        public Condition[] Having { get; set; }
     }
 
     public class ActionSQlList
