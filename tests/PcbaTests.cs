@@ -999,6 +999,25 @@ namespace Tests
             Assert.Equal(2, l_iCleared);
         }
 
+        /// <summary>"Potential Mfr return": a part picked from two locations shows its return per delivery note, beside its whole stock (#21)</summary>
+        [Fact]
+        public void StockViewPotentialReturnSumsASplitPick()
+        {
+            StockData l_Data = new StockData(m_Program);
+            string l_strSecond = l_Data.AddStock(l_Data.m_strPN, 4, "Shelf A2");
+            m_Program.Sql("UPDATE BL SET Sent=1 WHERE `DN N°`=@0", l_Data.m_strDN);
+            l_Data.AddPrep(l_Data.m_strPN, l_Data.m_strDN, 2, 6, l_Data.m_strStockID);
+            l_Data.AddPrep(l_Data.m_strPN, l_Data.m_strDN, 2, 3, l_strSecond);
+            string l_strRows = null;
+            OnStockWindow(l_Data.m_strPCB, f =>
+            {
+                Ui.Find<ComboBox>(f, "m_CBQtyFilter").Text = "Potential Mfr return";
+                l_strRows = string.Join(" ", f.m_SqlListPCBAStock.m_CurrentDataTable.AsEnumerable().Select(r => $"{r["DN N°"]}/{r["Pot. return Qty"]}/{r["Remaining Stock Qty"]}"));
+            });
+            // 6 + 3 picked for 2 a board on 3 boards: 3 may come back; 20 + 4 left in stock
+            Assert.Equal($"{l_Data.m_strDN}/3/24", l_strRows);
+        }
+
         /// <summary>PSD-04: "Color mode" colours a row green when the stock covers the need, red when short, and white again when unticked</summary>
         [Fact]
         public void ColorModeColoursTheShortagesRed()

@@ -306,12 +306,15 @@ namespace EPDB_GalbelorPartDataBase
                     dt.Columns["Stock Qty"].ColumnName = "Stock Sum";
                     dt = m_DataTableManager.ComputeSubstract(dt, "Stock Sum", new string[] { "Required Qty" }, "Remaining Stock Qty");
                     break;
+                case "Potential Mfr return":
+                    dt = AddRemainingStock(dt);
+                    break;
                 case "All":
                     dtPrep = m_ConnectedDataBase.SendRequest(ManageSpecialChar(m_RequestCreator.SelectInMultitable(m_ParamsSqlListDetailsInPrep.SqlList)), ManageDataBase.Access.Read);
                     dtPrep = m_DataTableManager.ConvertToInt64(dtPrep);
                     dt.Merge(dtPrep, false, MissingSchemaAction.Add);
                     dtPrep = m_ConnectedDataBase.SendRequest(ManageSpecialChar(m_RequestCreator.SelectInMultitable(m_ParamsSqlListDetailsPotRet.SqlList)), ManageDataBase.Access.Read);
-                    dtPrep = m_DataTableManager.ConvertToInt64(dtPrep);
+                    dtPrep = m_DataTableManager.ConvertToInt64(AddRemainingStock(dtPrep));
                     dt.Merge(dtPrep, false, MissingSchemaAction.Add);
                     dt = m_DataTableManager.SetDefaultValue(dt);
                     break;
@@ -343,6 +346,18 @@ namespace EPDB_GalbelorPartDataBase
             DataTable dtNoWrong = m_StockManagement.SumStockPN(m_DataTableManager.DataColumn(x_DataTable, "Part Number"));
             dtNoWrong.PrimaryKey = new DataColumn[] { dtNoWrong.Columns["Part Number"] };
             return dtNoWrong;
+        }
+
+        /// <summary>Adds the "Remaining Stock Qty" of the rows: the stock sum of their part number (0 without stock)</summary>
+        private DataTable AddRemainingStock(DataTable x_DataTable)
+        {
+            DataTable l_StockSum = GetStockSum(x_DataTable);
+            x_DataTable.Columns.Add("Remaining Stock Qty", typeof(long));
+            foreach (DataRow l_Row in x_DataTable.Rows)
+            {
+                l_Row["Remaining Stock Qty"] = l_StockSum.Rows.Find(l_Row["Part Number"])?["Stock Qty"] ?? 0;
+            }
+            return x_DataTable;
         }
 
         //Function to manage wild char (or often forgotten ?)
