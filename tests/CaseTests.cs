@@ -529,6 +529,22 @@ namespace Tests
             Assert.Contains("xdg-open", StubLogLine(l_iFrom, "soic8.gif"));
         }
 
+        /// <summary>CV-01: "Modify" on an open Case view opens that case, filled, for update</summary>
+        [Fact]
+        public void ViewModifyOpensTheCaseForUpdate()
+        {
+            string l_strCase = NewCase("fpViewModify");
+            var l_Shown = Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.ViewCase(l_strCase, null);
+                Ui.Click(FormAdd(), "Modify");
+                var l_Result = (FormAdd().m_TCurrentMode, Box(FormAdd(), "Allegro_PCB_Footprint").m_InputTextBox);
+                CloseAll<AddInDataBase>();
+                return l_Result;
+            });
+            Assert.Equal((AddInDataBase.TMode.update, "fpViewModify"), l_Shown);
+        }
+
         /// <summary>CV-04: the view's Allegro buttons start the viewer and the editor on the footprint and its ALT_SYMBOLS file</summary>
         [Fact]
         public void ViewAllegroButtonsOpenTheFootprints()
