@@ -567,6 +567,8 @@ namespace Tests
         public void PNDetailsButtonsOpenThePNWindows()
         {
             string l_strCase = NewCase(), l_strPN = NewPN(l_strCase);
+            NewMPN(l_strPN);
+            NewMPN(l_strPN);
             PNDetails l_Details = OpenPNDetails(l_strPN);
 
             Dialogs(() => Ui.Click(l_Details, "Stock..."));
@@ -713,9 +715,9 @@ namespace Tests
         public void DeleteAllMPNsKeepsTheSharedOnes()
         {
             string l_strPN = NewPN(), l_strOther = NewPN();
-            string l_strOwn = NewMPN(l_strPN), l_strShared = NewMPN(l_strPN, l_strOther);
-            SelectPN(l_strPN);
-            List<string> l_Seen = Dialogs(() => m_Main.m_ActPNDetails.DeleteAllMPN(l_strPN), "Yes", "Ok");
+            string l_strShared = NewMPN(l_strPN, l_strOther), l_strOwn = NewMPN(l_strPN);
+            PNDetails l_Details = OpenPNDetails(l_strPN);
+            List<string> l_Seen = Dialogs(() => Ui.Click(l_Details, "Delete all MPNs"), "Yes", "Ok");
             Assert.Contains(l_Seen, s => s.Contains("not been deleted"));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `PartNumberAssembly` WHERE `Part Number`=@0", l_strPN));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID`=@0", l_strOwn));

@@ -88,9 +88,9 @@ namespace GUI
         {
             Size actualSize = x_Size;
 
-            if (actualSize.Width > m_SqlListView.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width) + m_SqlListView.RowHeadersWidth)
+            if (actualSize.Width > m_iColumnsWidth + m_SqlListView.RowHeadersWidth)
             {
-                actualSize.Width = m_SqlListView.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width) + m_SqlListView.RowHeadersWidth;
+                actualSize.Width = m_iColumnsWidth + m_SqlListView.RowHeadersWidth;
             }
 
             m_SqlListView.Location = new Point(0, m_ParamsSmartList.HeaderHeight);
@@ -118,9 +118,9 @@ namespace GUI
         {
             Size actualSize = x_Size;
 
-            if (actualSize.Width > m_SqlListView.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width) + m_SqlListView.RowHeadersWidth)
+            if (actualSize.Width > m_iColumnsWidth + m_SqlListView.RowHeadersWidth)
             {
-                m_SqlListView.Columns[m_SqlListView.Columns.Count - 1].Width = x_Size.Width - m_SqlListView.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width);
+                m_SqlListView.Columns[m_SqlListView.Columns.Count - 1].Width = x_Size.Width - m_iColumnsWidth;
             }
 
             m_SqlListView.Location = new Point(0, m_ParamsSmartList.HeaderHeight);

@@ -34,6 +34,11 @@ namespace GUI
         }
 
         /// <summary>
+        /// Width of the visible columns, row headers left out.
+        /// </summary>
+        protected int    m_iColumnsWidth => m_SqlListView.Columns.Cast<DataGridViewColumn>().Where(x_Col => x_Col.Visible).Sum(x_Col => x_Col.Width);
+
+        /// <summary>
         /// Show the last refresh time of the current DataTable displayed in the list.
         /// </summary>
         protected long   m_iLastRefreshTime
@@ -445,15 +450,16 @@ namespace GUI
             // When the requested width exceeds the visible columns plus the row headers, the
             // control shrinks to the content. For example, columns of 300 plus headers of 41
             // requested at 500 give a width of 343.
-            if (m_Size.Width > m_SqlListView.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width) + m_SqlListView.RowHeadersWidth)
+            if (m_Size.Width > m_iColumnsWidth + m_SqlListView.RowHeadersWidth)
             {
-                m_Size.Width = m_SqlListView.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width) + m_SqlListView.RowHeadersWidth + 2;
+                m_Size.Width = m_iColumnsWidth + m_SqlListView.RowHeadersWidth + 2;
 
-                // The height only shrinks when it exceeds the rows plus the column headers, and it
-                // never grows here.
+                // The height only shrinks when it exceeds the rows plus the column headers. Mono's
+                // grid shows each scroll bar from the other's last state, so under Mono the room
+                // left is a scroll bar's height, or the two bars take turns for ever.
                 if (m_Size.Height > m_SqlListView.Rows.GetRowsHeight(DataGridViewElementStates.Visible) + m_SqlListView.ColumnHeadersHeight)
                 {
-                    m_Size.Height = m_SqlListView.Rows.GetRowsHeight(DataGridViewElementStates.Visible) + m_SqlListView.ColumnHeadersHeight + 13;
+                    m_Size.Height = m_SqlListView.Rows.GetRowsHeight(DataGridViewElementStates.Visible) + m_SqlListView.ColumnHeadersHeight + (Environment.OSVersion.Platform == PlatformID.Unix ? SystemInformation.HorizontalScrollBarHeight : 13);
                 }
             }
             else
