@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -100,17 +101,17 @@ namespace Tests
         [Fact]
         public void QuestionMarkCellShowsHelpAndSelectsOneRow()
         {
-            string l_strSeen = null;
+            string l_strSeen = null, l_strCase = NewCase();
             var l_Multi = Ui.Run(() =>
             {
-                m_Main.SetTabFocus("m_tabCase");
+                SelectInCaseTab(l_strCase);
                 DataGridView l_Grid = Ui.Controls(m_Main.m_MTabCase.m_SmartSqlList).OfType<DataGridView>().First();
-                GridEvent(l_Grid, "CellMouseDown", 0, 0);
+                Mouse(l_Grid, CellPoint(l_Grid, 0, 0), 1);
                 bool l_bOnCell = l_Grid.MultiSelect;
-                GridEvent(l_Grid, "CellMouseDown", -1, -1);
+                Mouse(l_Grid, new Point(3, 3), 1);
                 bool l_bOnQuestionMark = l_Grid.MultiSelect;
                 Ui.AnswerMessageBox("OK", t => l_strSeen = t);
-                GridEvent(l_Grid, "CellMouseDoubleClick", -1, -1);
+                Mouse(l_Grid, new Point(3, 3), 2);
                 return (l_bOnCell, l_bOnQuestionMark);
             });
             Assert.Equal((true, false), l_Multi);
@@ -128,9 +129,10 @@ namespace Tests
             {
                 SelectInCaseTab(l_strPrefix + "*");
                 DataGridView l_Grid = Ui.Controls(m_Main.m_MTabCase.m_SmartSqlList).OfType<DataGridView>().First();
-                Grid(l_Grid, "OnRowHeaderMouseDoubleClick", -1, 1);
+                Mouse(l_Grid, CellPoint(l_Grid, -1, 1), 1);
+                Mouse(l_Grid, CellPoint(l_Grid, -1, 1), 2);
                 var l_Cell = (l_Grid.SelectionMode, m_Main.m_MTabCase.GetSelectedValue("Case"));
-                Grid(l_Grid, "OnRowHeaderMouseClick", -1, 0);
+                Mouse(l_Grid, CellPoint(l_Grid, -1, 0), 1);
                 var l_Row = (l_Grid.SelectionMode, m_Main.m_MTabCase.GetSelectedValue("Case"));
                 m_Main.m_MTabCase.m_Filter.SetValue("Case", "Case", "");
                 return (l_Cell, l_Row);
@@ -139,17 +141,38 @@ namespace Tests
             Assert.Equal((DataGridViewSelectionMode.FullRowSelect, l_strPrefix + "A"), l_Modes.l_Row);
         }
 
-        /// <summary>Raise a mouse event of the list's grid on that cell, as the mouse does (-1 = header)</summary>
-        private static void Grid(DataGridView x_Grid, string x_strEvent, int x_iColumn, int x_iRow)
-            => typeof(DataGridView).GetMethod(x_strEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(x_Grid,
-                new object[] { new DataGridViewCellMouseEventArgs(x_iColumn, x_iRow, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
-
-        /// <summary>Call the list's own handlers of a grid event on that cell (Mono's grid throws on the top-left cell before raising it)</summary>
-        private static void GridEvent(DataGridView x_Grid, string x_strEvent, int x_iColumn, int x_iRow)
+        /// <summary>MW-09: a double-click on the row that is already the current one runs the list's action, with no cell editor</summary>
+        [Fact]
+        public void DoubleClickOnTheCurrentRowRunsTheAction()
         {
-            object l_Key = typeof(DataGridView).GetField(x_strEvent + "Event", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            var l_Handlers = (System.ComponentModel.EventHandlerList)typeof(System.ComponentModel.Component).GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(x_Grid);
-            l_Handlers[l_Key].DynamicInvoke(x_Grid, new DataGridViewCellMouseEventArgs(x_iColumn, x_iRow, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)));
+            string l_strCase = NewCase();
+            var l_Shown = Ui.Run(() =>
+            {
+                SelectInCaseTab(l_strCase);
+                DataGridView l_Grid = Ui.Controls(m_Main.m_MTabCase.m_SmartSqlList).OfType<DataGridView>().First();
+                Point l_Point = CellPoint(l_Grid, l_Grid.CurrentCell.ColumnIndex, 0);
+                Mouse(l_Grid, l_Point, 1);
+                Mouse(l_Grid, l_Point, 2);
+                var l_Result = (l_Grid.IsCurrentCellInEditMode, FormAdd().m_TCurrentMode, Box(FormAdd(), "Case").m_InputTextBox);
+                CloseAll<AddInDataBase>();
+                return l_Result;
+            });
+            Assert.Equal((false, AddInDataBase.TMode.view, l_strCase), l_Shown);
+        }
+
+        /// <summary>Press the mouse on the list's grid at that point, once or twice, as the window does (the pointer moved there)</summary>
+        private static void Mouse(DataGridView x_Grid, Point x_Point, int x_iClicks)
+        {
+            Cursor.Position = x_Grid.PointToScreen(x_Point);
+            foreach (string l_strOn in x_iClicks == 1 ? new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" } : new[] { "OnMouseDown", "OnDoubleClick", "OnMouseDoubleClick", "OnMouseUp" })
+                typeof(DataGridView).GetMethod(l_strOn, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(x_Grid, new object[] { new MouseEventArgs(MouseButtons.Left, x_iClicks, x_Point.X, x_Point.Y, 0) });
+        }
+
+        /// <summary>A point inside that cell of the grid (column -1: the row header)</summary>
+        private static Point CellPoint(DataGridView x_Grid, int x_iColumn, int x_iRow)
+        {
+            Rectangle l_Row = x_Grid.GetRowDisplayRectangle(x_iRow, false);
+            return new Point(x_iColumn < 0 ? 5 : x_Grid.GetCellDisplayRectangle(x_iColumn, x_iRow, false).X + 5, l_Row.Y + l_Row.Height / 2);
         }
 
         /// <summary>MW-05, MW-06: "PCB Tools" and "User Guide" open the programs Parameters.JSON names</summary>

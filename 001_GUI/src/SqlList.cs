@@ -176,19 +176,21 @@ namespace GUI
                     }
                 };
 
-            this.m_SqlListView.RowHeaderMouseDoubleClick += (object sender, DataGridViewCellMouseEventArgs x_EventDataGrid) =>
+            DataGridViewCellMouseEventHandler l_RowHeaderDoubleClick = (object sender, DataGridViewCellMouseEventArgs x_EventDataGrid) =>
                 {
                     // A double-click on a row header toggles between row and cell selection. A
                     // single click always forces row selection.
                     this.m_RowSelection = !m_RowSelection;
                     this.GoToRow(x_EventDataGrid.RowIndex);
                 };
+            this.m_SqlListView.RowHeaderMouseDoubleClick += l_RowHeaderDoubleClick;
 
-            this.m_SqlListView.RowHeaderMouseClick += (object sender, DataGridViewCellMouseEventArgs x_EventDataGrid) =>
+            DataGridViewCellMouseEventHandler l_RowHeaderClick = (object sender, DataGridViewCellMouseEventArgs x_EventDataGrid) =>
                 {
                     this.m_RowSelection = true;
                     this.GoToRow(x_EventDataGrid.RowIndex);
                 };
+            this.m_SqlListView.RowHeaderMouseClick += l_RowHeaderClick;
 
             this.m_SqlListView.KeyDown += (object sender, KeyEventArgs x_KeyPressed) =>
                 {
@@ -246,7 +248,7 @@ namespace GUI
             this.m_SqlListView.TopLeftHeaderCell.Style.Font = new Font(m_SqlListView.DefaultCellStyle.Font, FontStyle.Bold);
             this.m_SqlListView.TopLeftHeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
 
-            this.m_SqlListView.CellMouseDown += (sender, x_EventDataGridView) =>
+            DataGridViewCellMouseEventHandler l_CellMouseDown = (sender, x_EventDataGridView) =>
                 {
                     // Row -1 and column -1 is the top-left header cell. Clicking it limits the
                     // selection to the current row, and any other cell allows multi-selection
@@ -262,8 +264,9 @@ namespace GUI
                         m_SqlListView.MultiSelect = true;
                     }
                 };
+            this.m_SqlListView.CellMouseDown += l_CellMouseDown;
             
-            this.m_SqlListView.CellMouseDoubleClick += (sender, x_EventDataGridView) =>
+            DataGridViewCellMouseEventHandler l_CellMouseDoubleClick = (sender, x_EventDataGridView) =>
                 {
                     // Header left
                     if (x_EventDataGridView.ColumnIndex == -1 && x_EventDataGridView.RowIndex == -1)
@@ -278,6 +281,29 @@ namespace GUI
                             "Help " + this.Name, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 };
+            this.m_SqlListView.CellMouseDoubleClick += l_CellMouseDoubleClick;
+
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                // Mono's grid raises its cell mouse events for data cells only, so a click on a row
+                // header or on the "?" cell is passed on here from the grid's plain mouse events.
+                Action<MouseEventArgs, DataGridViewCellMouseEventHandler, DataGridViewCellMouseEventHandler> l_OnHeader = (x_MouseArgs, x_OnRowHeader, x_OnTopLeft) =>
+                    {
+                        DataGridView.HitTestInfo l_Hit = m_SqlListView.HitTest(x_MouseArgs.X, x_MouseArgs.Y);
+                        DataGridViewCellMouseEventArgs l_Args = new DataGridViewCellMouseEventArgs(l_Hit.ColumnIndex, l_Hit.RowIndex, x_MouseArgs.X, x_MouseArgs.Y, x_MouseArgs);
+                        if (l_Hit.Type == DataGridViewHitTestType.RowHeader)
+                        {
+                            x_OnRowHeader?.Invoke(m_SqlListView, l_Args);
+                        }
+                        else if (l_Hit.Type == DataGridViewHitTestType.TopLeftHeader)
+                        {
+                            x_OnTopLeft?.Invoke(m_SqlListView, l_Args);
+                        }
+                    };
+                this.m_SqlListView.MouseDown += (sender, x_MouseArgs) => l_OnHeader(x_MouseArgs, l_CellMouseDown, l_CellMouseDown);
+                this.m_SqlListView.MouseClick += (sender, x_MouseArgs) => l_OnHeader(x_MouseArgs, l_RowHeaderClick, null);
+                this.m_SqlListView.MouseDoubleClick += (sender, x_MouseArgs) => l_OnHeader(x_MouseArgs, l_RowHeaderDoubleClick, l_CellMouseDoubleClick);
+            }
         }
 
         /// <summary>
@@ -863,6 +889,7 @@ namespace GUI
             this.m_SqlListView.AllowUserToResizeRows = false;
             this.m_SqlListView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.m_SqlListView.EditMode = System.Windows.Forms.DataGridViewEditMode.EditProgrammatically;
+            this.m_SqlListView.ReadOnly = true;
             this.m_SqlListView.Location = new System.Drawing.Point(0, 0);
             this.m_SqlListView.Margin = new System.Windows.Forms.Padding(2, 4, 2, 4);
             this.m_SqlListView.Name = "m_SqlListView";
