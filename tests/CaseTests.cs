@@ -79,7 +79,7 @@ namespace Tests
             Assert.Equal(l_strPrefix + "B", l_Shown.Item2);
         }
 
-        /// <summary>MW-04: the PN tab's "stock" and "design" options switch the columns of the list</summary>
+        /// <summary>MW-04: the PN tab's options switch the columns of the list ("all" and "quality" with every filter box)</summary>
         [Fact]
         public void ViewModeSwitchesThePNColumns()
         {
@@ -88,13 +88,18 @@ namespace Tests
                 m_Main.SetTabFocus("m_tabPN");
                 Func<string, string[]> l_Columns = x_strMode =>
                 {
-                    m_Main.m_MTabPN.m_aRadioButtonOpt.First(r => r.Text == x_strMode).Checked = true;
+                    m_Main.Activate();
+                    RadioButton l_Radio = m_Main.m_MTabPN.m_aRadioButtonOpt.First(r => r.Text == x_strMode);
+                    l_Radio.Focus();
+                    l_Radio.Checked = true;
                     return Ui.Controls(m_Main.m_MTabPN.m_SmartSqlList).OfType<DataGridView>().First().Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToArray();
                 };
-                return (l_Columns("stock"), l_Columns("design"));
+                int[] l_aiBoxes = new[] { "all", "quality" }.Select(m => l_Columns(m).Length > 0 ? m_Main.m_MTabPN.m_Filter.m_Params.NbTextBox - m_Main.m_MTabPN.m_Filter.Controls.Count : -1).ToArray();
+                return (l_Columns("stock"), l_Columns("design"), l_aiBoxes);
             });
             Assert.Equal(new[] { "Part Number", "Short Description", "Case", "Value", "Stock Qty" }, l_Shown.Item1);
             Assert.Equal(new[] { "Part Number", "Short Description", "Case", "Value", "Schematic Part", "PCB_Footprint", "ALT_SYMBOLS", "ECAD status" }, l_Shown.Item2);
+            Assert.Equal(new[] { 0, 0 }, l_Shown.Item3);
         }
 
         /// <summary>MW-07: double-clicking the "?" cell shows the list help; a click on it sets single-row selection</summary>

@@ -583,6 +583,12 @@ namespace GUI
         }
         public void AutoAdjustTextBox()//Adjust textbox position
         {
+            // Filling a list while Init adds the boxes can move the focus, and the tab then lays
+            // out boxes that do not exist yet (seen under Mono): Init lays them out once all exist.
+            if (m_aInputTextBox.Count + m_aSearchList.Count + m_aSmartCheckBox.Count < m_Params.NbTextBox)
+            {
+                return;
+            }
             int y = 0;                  //Auto adjust translation
             int x = 0;                  //Auto adjust translation           
             int iColumn = 0;            //Auto adjust Column            
