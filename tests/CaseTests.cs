@@ -671,6 +671,26 @@ namespace Tests
             Assert.Equal("", CaseField(l_strCase, "Image"));
         }
 
+        /// <summary>FORM-15: the case picture follows the "Image" path typed key after key</summary>
+        [Fact]
+        public void TypingTheImagePathShowsThePicture()
+        {
+            var l_Shown = Ui.Run(() =>
+            {
+                m_Main.m_ActTabCase.AddCase();
+                AddInDataBase l_Form = FormAdd();
+                PictureBox l_Picture = Ui.Controls(l_Form).OfType<PictureBox>().First();
+                for (int l_iLength = 1; l_iLength <= c_strImage.Length; l_iLength++)
+                    Box(l_Form, "Image").m_InputTextBox = c_strImage.Substring(0, l_iLength);
+                Application.DoEvents();
+                var l_Result = l_Picture.Image?.Size;
+                Ui.AnswerMessageBox("No");
+                l_Form.Close();
+                return l_Result;
+            });
+            Assert.Equal(Image.FromFile(c_strImage).Size, l_Shown);
+        }
+
         /// <summary>FORM-14: double-clicking the case picture opens the image; a missing one says "Path not found"</summary>
         [Fact]
         public void DoubleClickOnThePictureOpensTheImage()

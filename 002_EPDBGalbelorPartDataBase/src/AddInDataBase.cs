@@ -1038,10 +1038,20 @@ namespace EPDB_GalbelorPartDataBase
 
             Action l_ActRefreshImage = () =>
             {
-                l_Picture.ImageLocation = m_Insert.m_aInputTextBox[x_iIndexTextBox].m_InputTextBox;
-                // Assigning ErrorImage right after ImageLocation forces a redraw; the image at
-                // ImageLocation then replaces it when loaded.
-                l_Picture.Image = l_Picture.ErrorImage;  //Sometimes it doesnt show the update picture
+                string l_strPath = m_Insert.m_aInputTextBox[x_iIndexTextBox].m_InputTextBox;
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    // Mono's picture box throws when a path comes while the last one still loads
+                    // (one a key typed), so under Mono the picture is read at once.
+                    l_Picture.Image = System.IO.File.Exists(l_strPath) ? Image.FromFile(l_strPath) : l_Picture.ErrorImage;
+                }
+                else
+                {
+                    l_Picture.ImageLocation = l_strPath;
+                    // Assigning ErrorImage right after ImageLocation forces a redraw; the image at
+                    // ImageLocation then replaces it when loaded.
+                    l_Picture.Image = l_Picture.ErrorImage;  //Sometimes it doesnt show the update picture
+                }
             };
             l_ActRefreshImage();
             // Assignment, not +=, replaces earlier handlers on this textbox, including the
