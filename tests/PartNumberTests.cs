@@ -212,7 +212,7 @@ namespace Tests
             Assert.NotNull(Open<AddInDataBase>());
         }
 
-        /// <summary>PN-02: "Modify the selected PN" updates the selected PN, its key locked and the statuses read-only</summary>
+        /// <summary>PN-02: "Modify the selected PN" updates the selected PN, its key locked and the statuses read-only, with no box but the result</summary>
         [Fact]
         public void ModifyPNUpdatesTheSelectedPN()
         {
@@ -229,7 +229,7 @@ namespace Tests
                 Ui.Click(l_Form, "Update");
             }, "OK");
 
-            Assert.Contains(l_Seen, s => s.Contains("PartNumber " + l_strPN + " has been updated"));
+            Assert.Contains("PartNumber " + l_strPN + " has been updated", Assert.Single(l_Seen));
             Assert.Equal("changed", Scalar("SELECT `Short Description` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
         }
 

@@ -101,7 +101,9 @@ namespace GUI
             m_DropDownList.Enter += (sender, e) => { m_DropDownList.SelectAll(); };
             m_DropDownList.KeyDown += (sender, x_KeyPressed) => { if (x_KeyPressed.KeyCode == Keys.Return) { m_ActKeyEnter(); } };
 
-            m_DropDownList.Validated += (sender, e) => { SetCondition(); m_ActValidated(); };
+            // Mono also validates a list that is disabled (on closing the form) or that is being
+            // removed (ManageFilter.ClearAllFilter): only a list the user can reach is checked.
+            m_DropDownList.Validated += (sender, e) => { if (Enabled && Parent != null) { SetCondition(); m_ActValidated(); } };
             m_DropDownList.SelectedIndexChanged += (sender, e) => { SetCondition(); m_ActKeyEnter(); };
 
             m_DropDownList.TextChanged += (sender, e) => { m_ActSelectedIndexChanged(); };
