@@ -684,7 +684,6 @@ namespace Tests
                     Box(l_Form, "Image").m_InputTextBox = c_strImage.Substring(0, l_iLength);
                 Application.DoEvents();
                 var l_Result = l_Picture.Image?.Size;
-                Ui.AnswerMessageBox("No");
                 l_Form.Close();
                 return l_Result;
             });
@@ -826,7 +825,6 @@ namespace Tests
             var l_Data = NewPNOnTwoBoards();
             string l_strJalvevik = "JALVEVIK" + ProgramFixture.Unique("").Substring(3) + "_01_01A";
             m_Program.Sql("INSERT INTO PCBAssembly (PCB) VALUES (@0)", l_strJalvevik);
-            string l_strSeen = null;
             if (m_Program.Sql("SELECT ID FROM Projects WHERE Project='PCBA tests'").Rows.Count == 0)
                 m_Program.Sql("INSERT INTO Projects (Project) VALUES ('PCBA tests')");
             m_Program.Sql("UPDATE PCBAssembly SET Project=(SELECT ID FROM Projects WHERE Project='PCBA tests') WHERE PCB=@0", l_Data.PCB2);
@@ -837,7 +835,6 @@ namespace Tests
                     m_Main.m_ActTabPN.SearchPNinPCBA(l_Data.PN, null);
                     SearchPNinPCBA l_Form = Application.OpenForms.OfType<SearchPNinPCBA>().Last();
                     l_Form.m_SmartSqlList.GoToRowWithValue("Part Reference", "R5");
-                    Ui.AnswerMessageBox("OK", t => l_strSeen = t);
                     Ui.Click(l_Form, "View PCBA (Dclic)");
                     var l_Result = (FormAdd().m_TCurrentMode, Box(FormAdd(), "PCB").m_InputTextBox);
                     CloseAll<AddInDataBase>();
