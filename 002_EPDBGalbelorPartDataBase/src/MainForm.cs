@@ -316,11 +316,11 @@ namespace EPDB_GalbelorPartDataBase
                 // m_ListForms, so each open window needs a unique title as its key. A title that
                 // is not registered gives null. When another window is active, the first open form
                 // of this type is returned.
-                if (ActiveForm?.GetType() == typeof(AddInDataBase))
+                if (ActiveForm is AddInDataBase l_Active)
                 {
-                    // ContainsKey throws on a null key. ActiveForm is not null here, since its
-                    // type was just matched.
-                    return m_ListForms.ContainsKey(ActiveForm?.Text) ? (AddInDataBase)m_ListForms[ActiveForm.Text] : null;
+                    // The active form is read once: under Mono it follows the window manager and can
+                    // change between two reads.
+                    return m_ListForms.ContainsKey(l_Active.Text) ? (AddInDataBase)m_ListForms[l_Active.Text] : null;
                 }
                 else
                 {
@@ -345,9 +345,9 @@ namespace EPDB_GalbelorPartDataBase
         {
             get
             {
-                if (ActiveForm?.GetType() == typeof(PNDetails))
+                if (ActiveForm is PNDetails l_Active)
                 {
-                    return m_ListForms.ContainsKey(ActiveForm.Text) ? (PNDetails)m_ListForms[ActiveForm.Text] : null;
+                    return m_ListForms.ContainsKey(l_Active.Text) ? (PNDetails)m_ListForms[l_Active.Text] : null;
                 }
                 else
                 {
@@ -370,9 +370,9 @@ namespace EPDB_GalbelorPartDataBase
         {
             get
             {
-                if (ActiveForm?.GetType() == typeof(MPNDetails))
+                if (ActiveForm is MPNDetails l_Active)
                 {
-                    return m_ListForms.ContainsKey(ActiveForm.Text) ? (MPNDetails)m_ListForms[ActiveForm.Text] : null;
+                    return m_ListForms.ContainsKey(l_Active.Text) ? (MPNDetails)m_ListForms[l_Active.Text] : null;
                 }
                 else
                 {
@@ -395,9 +395,9 @@ namespace EPDB_GalbelorPartDataBase
         {
             get
             {
-                if (ActiveForm?.GetType() == typeof(PNStockView))
+                if (ActiveForm is PNStockView l_Active)
                 {
-                    return m_ListForms.ContainsKey(ActiveForm.Text) ? (PNStockView)m_ListForms[ActiveForm.Text] : null;
+                    return m_ListForms.ContainsKey(l_Active.Text) ? (PNStockView)m_ListForms[l_Active.Text] : null;
                 }
                 else
                 {
@@ -419,9 +419,9 @@ namespace EPDB_GalbelorPartDataBase
         {
             get
             {
-                if (ActiveForm?.GetType() == typeof(SearchPNinPCBA))
+                if (ActiveForm is SearchPNinPCBA l_Active)
                 {
-                    return m_ListForms.ContainsKey(ActiveForm.Text) ? (SearchPNinPCBA)m_ListForms[ActiveForm.Text] : null;
+                    return m_ListForms.ContainsKey(l_Active.Text) ? (SearchPNinPCBA)m_ListForms[l_Active.Text] : null;
                 }
                 else
                 {
@@ -443,9 +443,9 @@ namespace EPDB_GalbelorPartDataBase
         {
             get
             {
-                if (ActiveForm?.GetType() == typeof(PCBADetails))
+                if (ActiveForm is PCBADetails l_Active)
                 {
-                    return m_ListForms.ContainsKey(ActiveForm.Text) ? (PCBADetails)m_ListForms[ActiveForm.Text] : null;
+                    return m_ListForms.ContainsKey(l_Active.Text) ? (PCBADetails)m_ListForms[l_Active.Text] : null;
                 }
                 else
                 {
@@ -468,9 +468,9 @@ namespace EPDB_GalbelorPartDataBase
         {
             get
             {
-                if (ActiveForm?.GetType() == typeof(PCBAStockDetails))
+                if (ActiveForm is PCBAStockDetails l_Active)
                 {
-                    return m_ListForms.ContainsKey(ActiveForm.Text) ? (PCBAStockDetails)m_ListForms[ActiveForm.Text] : null;
+                    return m_ListForms.ContainsKey(l_Active.Text) ? (PCBAStockDetails)m_ListForms[l_Active.Text] : null;
                 }
                 else
                 {
@@ -492,9 +492,9 @@ namespace EPDB_GalbelorPartDataBase
         {
             get
             {
-                if (ActiveForm?.GetType() == typeof(ManufacturingOrder))
+                if (ActiveForm is ManufacturingOrder l_Active)
                 {
-                    return m_ListForms.ContainsKey(ActiveForm.Text) ? (ManufacturingOrder)m_ListForms[ActiveForm.Text] : null;
+                    return m_ListForms.ContainsKey(l_Active.Text) ? (ManufacturingOrder)m_ListForms[l_Active.Text] : null;
                 }
                 else
                 {
@@ -516,9 +516,9 @@ namespace EPDB_GalbelorPartDataBase
         {
             get
             {
-                if (ActiveForm?.GetType() == typeof(PNCheckBox))
+                if (ActiveForm is PNCheckBox l_Active)
                 {
-                    return m_ListForms.ContainsKey(ActiveForm.Text) ? (PNCheckBox)m_ListForms[ActiveForm.Text] : null;
+                    return m_ListForms.ContainsKey(l_Active.Text) ? (PNCheckBox)m_ListForms[l_Active.Text] : null;
                 }
                 else
                 {
@@ -540,9 +540,9 @@ namespace EPDB_GalbelorPartDataBase
         {
             get
             {
-                if (ActiveForm?.GetType() == typeof(SearchCaseInPN))
+                if (ActiveForm is SearchCaseInPN l_Active)
                 {
-                    return m_ListForms.ContainsKey(ActiveForm.Text) ? (SearchCaseInPN)m_ListForms[ActiveForm.Text] : null;
+                    return m_ListForms.ContainsKey(l_Active.Text) ? (SearchCaseInPN)m_ListForms[l_Active.Text] : null;
                 }
                 else
                 {
@@ -564,9 +564,9 @@ namespace EPDB_GalbelorPartDataBase
         {
             get
             {
-                if (ActiveForm?.GetType() == typeof(PNreturnBox))
+                if (ActiveForm is PNreturnBox l_Active)
                 {
-                    return m_ListForms.ContainsKey(ActiveForm.Text) ? (PNreturnBox)m_ListForms[ActiveForm.Text] : null;
+                    return m_ListForms.ContainsKey(l_Active.Text) ? (PNreturnBox)m_ListForms[l_Active.Text] : null;
                 }
                 else
                 {
@@ -589,9 +589,9 @@ namespace EPDB_GalbelorPartDataBase
         {
             get
             {
-                if (ActiveForm?.GetType() == typeof(TableViewer))
+                if (ActiveForm is TableViewer l_Active)
                 {
-                    return m_ListForms.ContainsKey(ActiveForm.Text) ? (TableViewer)m_ListForms[ActiveForm.Text] : null;
+                    return m_ListForms.ContainsKey(l_Active.Text) ? (TableViewer)m_ListForms[l_Active.Text] : null;
                 }
                 else
                 {
