@@ -170,7 +170,7 @@ namespace Tests
             Assert.NotNull(Open<AddInDataBase>());
         }
 
-        /// <summary>PN-02 (issue 18): "Modify the selected PN" updates the selected PN, its key locked and the statuses read-only; values are stored and logged as typed, the untouched ones kept</summary>
+        /// <summary>PN-02 (issue 18): "Modify the selected PN" updates the selected PN, its key locked and the statuses read-only, with no box but the result; values are stored and logged as typed, the untouched ones kept</summary>
         [Fact]
         public void ModifyPNUpdatesTheSelectedPN()
         {
@@ -187,7 +187,7 @@ namespace Tests
                 Ui.Click(l_Form, "Update");
             }, "OK");
 
-            Assert.Contains(l_Seen, s => s.Contains("PartNumber " + l_strPN + " has been updated"));
+            Assert.Contains("PartNumber " + l_strPN + " has been updated", Assert.Single(l_Seen));
             Assert.Equal("Don't fit", Scalar("SELECT `Short Description` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
             Assert.Equal("mylib\\sym_1", Scalar("SELECT `Schematic Part` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
             DataRow l_Log = m_Program.Sql("SELECT `Comment1`, `Comment2` FROM `Log` WHERE `Action`=@0", "PN Modify [" + l_strPN + "]").Rows[0];
@@ -538,6 +538,8 @@ namespace Tests
         public void PNDetailsButtonsOpenThePNWindows()
         {
             string l_strCase = NewCase(), l_strPN = NewPN(l_strCase);
+            NewMPN(l_strPN);
+            NewMPN(l_strPN);
             PNDetails l_Details = OpenPNDetails(l_strPN);
 
             Ui.Dialogs(() => Ui.Click(l_Details, "Stock..."));
@@ -682,9 +684,9 @@ namespace Tests
         public void DeleteAllMPNsKeepsTheSharedOnes()
         {
             string l_strPN = NewPN(), l_strOther = NewPN();
-            string l_strOwn = NewMPN(l_strPN), l_strShared = NewMPN(l_strPN, l_strOther);
-            SelectPN(l_strPN);
-            List<string> l_Seen = Ui.Dialogs(() => m_Main.m_ActPNDetails.DeleteAllMPN(l_strPN), "Yes", "Ok");
+            string l_strShared = NewMPN(l_strPN, l_strOther), l_strOwn = NewMPN(l_strPN);
+            PNDetails l_Details = OpenPNDetails(l_strPN);
+            List<string> l_Seen = Ui.Dialogs(() => Ui.Click(l_Details, "Delete all MPNs"), "Yes", "Ok");
             Assert.Contains(l_Seen, s => s.Contains("not been deleted"));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `PartNumberAssembly` WHERE `Part Number`=@0", l_strPN));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID`=@0", l_strOwn));
