@@ -264,6 +264,26 @@ namespace Tests
             Assert.Equal("/tmp/schematic.pdf", Pcba(l_strPCB, "Schematic PDF"));
         }
 
+        /// <summary>PCBA-02 (issue 19): a modified PCBA saved from the close prompt is stored, and the next Modify still opens its form</summary>
+        [Fact]
+        public void ModifyPcbaSavedOnClosingKeepsTheForms()
+        {
+            string l_strPCB = NewPcba();
+            Ui.Dialogs(() =>
+            {
+                m_Main.m_ActTabPCBA.ModifyPCBA(l_strPCB);
+                m_Main.m_FormAdd.SetValue("PCBAssembly", "Description", "saved on closing");
+                m_Main.m_FormAdd.m_bDataChanged = true;
+                m_Main.m_FormAdd.Close();
+            }, Ui.When("Save current", "Yes"));
+            Assert.Equal("saved on closing", Pcba(l_strPCB, "Description"));
+            Assert.Equal("saved on closing", Ui.Run(() =>
+            {
+                m_Main.m_ActTabPCBA.ModifyPCBA(l_strPCB);
+                return m_Main.m_FormAdd.GetValue("PCBAssembly", "Description");
+            }));
+        }
+
         /// <summary>PCBA-02 (issue 20): "Get PDF ..." of the schematic and of the tech file find the files named as the program names them (_A60, -A56-)</summary>
         [Fact]
         public void GetPdfFindsTheA60SchematicAndTheA56TechFile()

@@ -63,15 +63,16 @@ namespace EPDB_GalbelorPartDataBase
                 });
 
                 // Create all files necessary at closing and after new PCB
+                AddInDataBase l_FormAdd = m_Main.m_FormAdd;
                 m_Main.m_FormAdd.m_ActClosed = () =>
                 {
                     // Folders are created only after a successful send in insert mode. Modify and
                     // view reuse this form, and for them only the refresh runs.
-                    if (m_Main.m_FormAdd.m_bHasBeenSentToDB)
+                    if (l_FormAdd.m_bHasBeenSentToDB)
                     {
-                        if (m_Main.m_FormAdd.m_TCurrentMode == AddInDataBase.TMode.insert)
+                        if (l_FormAdd.m_TCurrentMode == AddInDataBase.TMode.insert)
                         {
-                            NewPCB(m_Main.m_FormAdd.GetValue("PCBAssembly", "PCB"));
+                            NewPCB(l_FormAdd.GetValue("PCBAssembly", "PCB"));
                         }
                         ActionOnRefreshPCBA();
                     }
