@@ -105,6 +105,17 @@ namespace Tests
             m_Main.m_MTabMPN.m_Filter.SetValue("MfrPartNumber", "ID", x_strID);
         });
 
+        /// <summary>x_Open opens an add form, x_Edit changes it as the user would; then it is closed with the window's close button and
+        /// "Save current … ?" answered Yes: the form is gone when its close hook runs (issue 25). Other boxes as in Ui.Dialogs</summary>
+        private List<string> SaveOnClosing(Action x_Open, Action<AddInDataBase> x_Edit) => Ui.Dialogs(() =>
+        {
+            x_Open();
+            AddInDataBase l_Form = m_Main.m_FormAdd;
+            x_Edit(l_Form);
+            l_Form.m_bDataChanged = true;
+            l_Form.Close();
+        }, Ui.When("Save current", "Yes"));
+
         private T Open<T>() where T : Form => Ui.Run(() => Application.OpenForms.OfType<T>().LastOrDefault());
 
         private string Clipboard() => Ui.Run(() => System.Windows.Forms.Clipboard.GetText());
@@ -347,6 +358,28 @@ namespace Tests
             Assert.Equal(l_strItem, l_Links.Rows[0][2]);
         }
 
+        /// <summary>PN-07, PN-02 (issue 25): a copy and a modified PN saved from the close prompt ("Save current … ?" Yes) get their
+        /// footprint and statuses from the close hook, with no exception box, and the next form opens as usual</summary>
+        [Fact]
+        public void PNSavedOnClosingIsRefreshedAndKeepsTheForms()
+        {
+            string l_strSrc = NewLastPN(), l_strDst = ProgramFixture.Unique("PN");
+            string l_strCase = Scalar("SELECT `Case` FROM `PartNumber` WHERE `Part Number`=@0", l_strSrc);
+            SelectPN(l_strSrc);
+            List<string> l_Seen = SaveOnClosing(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Copy PN"), f => f.SetValue("PartNumber", "Part Number", l_strDst));
+            DataRow l_Row = m_Program.Sql("SELECT `PCB_Footprint`, `ECAD Status`, `Multi-Source Status` FROM `PartNumber` WHERE `Part Number`=@0", l_strDst).Rows[0];
+            Assert.Equal(new object[] { "fp_" + l_strCase, 1, 5 }, l_Row.ItemArray.Select(o => o is string ? o : (object)Convert.ToInt32(o)));
+
+            l_Seen.AddRange(SaveOnClosing(() => m_Main.m_ActTabPN.ModifyPartNumber(l_strDst), f => f.SetValue("PartNumber", "Short Description", "saved on closing")));
+            Assert.Equal("saved on closing", Scalar("SELECT `Short Description` FROM `PartNumber` WHERE `Part Number`=@0", l_strDst));
+            Assert.Equal(4, l_Seen.Count);
+            Assert.Equal("saved on closing", Ui.Run(() =>
+            {
+                m_Main.m_ActTabPN.ModifyPartNumber(l_strDst);
+                return m_Main.m_FormAdd.GetValue("PartNumber", "Short Description");
+            }));
+        }
+
         /// <summary>PN-10: the clipboard buttons copy the selected PN, its short description and its case</summary>
         [Fact]
         public void ClipboardButtonsCopyTheSelectedPN()
@@ -397,7 +430,7 @@ namespace Tests
         #endregion
 
         #region MPN tab (§4)
-        /// <summary>MPN-01: "Add MPN" saves the MPN; closing recomputes the purchasing &amp; quality status of the MPNs</summary>
+        /// <summary>MPN-01 (issue 25): "Add MPN" saved from the close prompt saves the MPN; closing recomputes the purchasing &amp; quality status of the MPNs</summary>
         [Fact]
         public void AddMPNSavesItAndRecomputesStatuses()
         {
@@ -405,15 +438,15 @@ namespace Tests
             string l_strOther = NewMPN();
             m_Program.Sql("UPDATE `MfrPartNumber` SET `Quality Status 1`=1, `Purchasing Status`=1, `Purchasing & Quality Status`=NULL WHERE `ID`=@0", l_strOther);
             string l_strMfr = Scalar("SELECT n.`Manufacturer Name` FROM `MfrName` n JOIN `MfrPartNumber` m ON m.`Manufacturer Name`=n.`ID` WHERE m.`ID`=@0", l_strOther);
-            List<string> l_Seen = Ui.Dialogs(() =>
+            List<string> l_Seen = SaveOnClosing(() =>
             {
                 m_Main.SetTabFocus("m_tabMPN");
                 Ui.Click(m_Main.m_MTabMPN.m_GBButtonArea, "Add MPN");
-                AddInDataBase l_Form = m_Main.m_FormAdd;
-                l_Form.SetValue("MfrPartNumber", "Mfr Item No", l_strItem);
-                l_Form.SetValue("MfrName", "Manufacturer Name", l_strMfr);
-                Ui.Click(l_Form, "Add");
-            }, "OK");
+            }, f =>
+            {
+                f.SetValue("MfrPartNumber", "Mfr Item No", l_strItem);
+                f.SetValue("MfrName", "Manufacturer Name", l_strMfr);
+            });
 
             Assert.Contains(l_Seen, s => s.Contains("has been added successfully"));
             Assert.Equal(l_strMfr, Scalar("SELECT n.`Manufacturer Name` FROM `MfrName` n JOIN `MfrPartNumber` m ON m.`Manufacturer Name`=n.`ID` WHERE m.`Mfr Item No`=@0", l_strItem));
@@ -630,22 +663,19 @@ namespace Tests
             Assert.Contains(l_Seen, s => s.Contains("This MPN is already attached"));
         }
 
-        /// <summary>PND-11: "Attach New MPN" saves the new MPN and attaches it to the PN with the quantity typed</summary>
+        /// <summary>PND-11 (issue 25): "Attach New MPN" saved from the close prompt saves the new MPN and attaches it to the PN with the quantity typed</summary>
         [Fact]
         public void AttachNewMPNSavesAndAttachesIt()
         {
             string l_strPN = NewPN(), l_strItem = ProgramFixture.Unique("ITEM");
             string l_strMfr = Scalar("SELECT `Manufacturer Name` FROM `MfrName` WHERE `ID`=@0", NewMfrName());
             PNDetails l_Details = OpenPNDetails(l_strPN);
-            Ui.Dialogs(() =>
+            SaveOnClosing(() => Ui.Click(l_Details, "Attach New MPN"), f =>
             {
-                Ui.Click(l_Details, "Attach New MPN");
-                AddInDataBase l_Form = m_Main.m_FormAdd;
-                l_Form.SetValue("MfrPartNumber", "Mfr Item No", l_strItem);
-                l_Form.SetValue("MfrName", "Manufacturer Name", l_strMfr);
-                Ui.Controls(l_Form).OfType<TextBox>().Last(t => t.Text == "1").Text = "4";
-                Ui.Click(l_Form, "Add");
-            }, "OK");
+                f.SetValue("MfrPartNumber", "Mfr Item No", l_strItem);
+                f.SetValue("MfrName", "Manufacturer Name", l_strMfr);
+                f.Controls.OfType<TextBox>().Last().Text = "4";
+            });
 
             string l_strID = Scalar("SELECT `ID` FROM `MfrPartNumber` WHERE `Mfr Item No`=@0", l_strItem);
             Assert.NotNull(l_strID);
@@ -704,20 +734,21 @@ namespace Tests
             Assert.Equal(2, Count("SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID` IN (@0, @1)", l_strMPN1, l_strMPN2));
         }
 
-        /// <summary>PND-16: "Modify MPN" from PN details saves the MPN and the quantity typed for this PN</summary>
+        /// <summary>PND-16 (issue 25): "Modify MPN" from PN details shows the quantity stored for this PN; saved from the close prompt, it
+        /// saves the MPN and the quantity typed</summary>
         [Fact]
         public void ModifyMPNFromPNDetailsSavesTheQuantity()
         {
             string l_strPN = NewPN(), l_strMPN = NewMPN(l_strPN);
             PNDetails l_Details = OpenPNDetails(l_strPN);
-            Ui.Dialogs(() =>
+            string l_strShown = null;
+            SaveOnClosing(() => Ui.Click(l_Details, "Modify MPN (crtl + Dclic)"), f =>
             {
-                Ui.Click(l_Details, "Modify MPN (crtl + Dclic)");
-                AddInDataBase l_Form = Open<AddInDataBase>();
-                l_Form.SetValue("MfrPartNumber", "Comment", "from details");
-                Ui.Controls(l_Form).OfType<TextBox>().Last(t => t.Text == "1").Text = "9";
-                Ui.Click(l_Form, "Update");
-            }, "OK", "OK");
+                f.SetValue("MfrPartNumber", "Comment", "from details");
+                l_strShown = f.Controls.OfType<TextBox>().Last().Text;
+                f.Controls.OfType<TextBox>().Last().Text = "9";
+            });
+            Assert.Equal("2", l_strShown);
 
             Assert.Equal("from details", Scalar("SELECT `Comment` FROM `MfrPartNumber` WHERE `ID`=@0", l_strMPN));
             Assert.Equal("9", Scalar("SELECT `Quantity` FROM `PartNumberAssembly` WHERE `Part Number`=@0 AND `Mfr Part Number ID`=@1", l_strPN, l_strMPN));
@@ -765,20 +796,17 @@ namespace Tests
             Assert.Single(Ui.Run(() => Application.OpenForms.OfType<MPNDetails>().ToList()));
         }
 
-        /// <summary>MPD-02: "Modify PN" saves the selected PN and the MPN details list shows the change</summary>
+        /// <summary>MPD-02 (issue 25): "Modify PN" saved from the close prompt saves the selected PN and the MPN details list shows the change</summary>
         [Fact]
         public void MPNDetailsModifiesTheSelectedPN()
         {
             string l_strPN = NewPN(), l_strMPN = NewMPN(l_strPN);
             MPNDetails l_Details = OpenMPNDetails(l_strMPN);
-            Ui.Dialogs(() =>
+            SaveOnClosing(() => Ui.Click(l_Details, "Modify PN (crtl + Dclic)"), f =>
             {
-                Ui.Click(l_Details, "Modify PN (crtl + Dclic)");
-                AddInDataBase l_Form = Open<AddInDataBase>();
-                Assert.Equal(l_strPN, l_Form.GetValue("PartNumber", "Part Number"));
-                l_Form.SetValue("PartNumber", "Short Description", "from MPN details");
-                Ui.Click(l_Form, "Update");
-            }, "OK");
+                Assert.Equal(l_strPN, f.GetValue("PartNumber", "Part Number"));
+                f.SetValue("PartNumber", "Short Description", "from MPN details");
+            });
             Assert.Equal("from MPN details", Scalar("SELECT `Short Description` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
             Assert.Equal("from MPN details", Ui.Run(() => l_Details.m_strShortDesc));
         }

@@ -851,7 +851,8 @@ namespace Tests
             Assert.Equal(new[] { "R1", "R7" }, Refs(l_strPCB));
         }
 
-        /// <summary>PAD-17 / PAD-18: Modify Reference saves the edited reference as modified, and "Not Mounted" sets its value to NC</summary>
+        /// <summary>PAD-17 / PAD-18 (issue 25): Modify Reference saved from the close prompt saves the edited reference as modified,
+        /// "Not Mounted" sets its value to NC, and the next form opens as usual</summary>
         [Fact]
         public void ModifyReferenceSavesItAsModifiedAndNotMountedSetsNC()
         {
@@ -862,12 +863,18 @@ namespace Tests
                 m_Main.m_ActBOMReference.ModifyReference(l_strBomId);
                 m_Main.m_FormAdd.SetValue("BOM", "Comment", "hand fitted");
                 Ui.Controls(m_Main.m_FormAdd).OfType<CheckBox>().First(c => c.Text == "Not Mounted").CheckState = CheckState.Checked;
-                m_Main.m_FormAdd.SendToDataBase();
-            });
+                m_Main.m_FormAdd.m_bDataChanged = true;
+                m_Main.m_FormAdd.Close();
+            }, Ui.When("Save current", "Yes"));
             DataRow l_Row = m_Program.Sql("SELECT * FROM BOM WHERE `BOM ID` = @0", l_strBomId).Rows[0];
             Assert.Equal("hand fitted", l_Row["Comment"].ToString());
             Assert.Equal("NC", l_Row["Value"].ToString());
             Assert.Equal("True", l_Row["Modified"].ToString());
+            Assert.Equal("hand fitted", Ui.Run(() =>
+            {
+                m_Main.m_ActBOMReference.ModifyReference(l_strBomId);
+                return m_Main.m_FormAdd.GetValue("BOM", "Comment");
+            }));
         }
 
         /// <summary>PAD-17 trip: a short circuit (Value SC) to an unknown SC_PN is refused</summary>

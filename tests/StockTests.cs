@@ -220,7 +220,7 @@ namespace Tests
             finally { Close(l_View, Ui.Run(() => m_Main.m_FormAdd)); }
         }
 
-        /// <summary>"Edit stock" opens the selected location in edit mode; sending it updates its quantity (PSV-04)</summary>
+        /// <summary>"Edit stock" opens the selected location in edit mode; saving it from the close prompt updates its quantity and the list (PSV-04, issue 25)</summary>
         [Fact]
         public void EditStockUpdatesTheSelectedLocation()
         {
@@ -228,17 +228,18 @@ namespace Tests
             PNStockView l_View = OpenStockView(l_Data.m_strPN);
             try
             {
-                Ui.Run(() =>
+                Ui.Dialogs(() =>
                 {
                     // the current row, the only location (see DeleteStockLocationRemovesItsRow)
                     Ui.Click(l_View, "Edit stock");
                     AddInDataBase l_Form = m_Main.m_FormAdd;
                     Assert.Equal("20", l_Form.GetValue("Stock", "Stock"));
                     l_Form.SetValue("Stock", "Stock", "11");
-                    Ui.AnswerMessageBox("OK");
-                    l_Form.SendToDataBase();
-                });
+                    l_Form.m_bDataChanged = true;
+                    l_Form.Close();
+                }, Ui.When("Save current", "Yes"), "OK");
                 Assert.Equal(11, l_Data.Stock(l_Data.m_strStockID));
+                Assert.Equal(new[] { "11" }, Ui.Run(() => List(l_View, "m_SqlListStock").GetColumn("Stock")));
             }
             finally { Close(l_View, Ui.Run(() => m_Main.m_FormAdd)); }
         }

@@ -66,9 +66,10 @@ namespace EPDB_GalbelorPartDataBase
                 m_Main.m_FormAdd.AddButtonArea(2, 1, 150, InitListAddedButtonBOMReference());
                 // Open PCBA detail lists are refreshed only if the form actually wrote to the
                 // database; the null check covers the case where that form is not open.
+                AddInDataBase l_FormAdd = m_Main.m_FormAdd;
                 m_Main.m_FormAdd.m_ActClosed = () =>
                 {
-                    if (m_Main.m_FormAdd.m_bHasBeenSentToDB)
+                    if (l_FormAdd.m_bHasBeenSentToDB)
                     {
                         m_Main.m_FormPCBADetails?.RefreshLists();
                     }

@@ -31,9 +31,10 @@ namespace EPDB_GalbelorPartDataBase
                         m_Main.m_ActTabPN.ModifyPartNumber(m_Main.m_FormMPNDetails.m_strPartNumber);
                         // Must come after ModifyPartNumber, which creates the new m_FormAdd; set
                         // before that, the handler would attach to the previous form.
+                        AddInDataBase l_FormAdd = m_Main.m_FormAdd;
                         m_Main.m_FormAdd.m_ActClosed = () =>
                         {
-                            if(m_Main.m_FormAdd.m_bHasBeenSentToDB)
+                            if(l_FormAdd.m_bHasBeenSentToDB)
                             {
                                 m_Main.m_FormMPNDetails.RefreshList();
                             }

@@ -24,12 +24,13 @@ namespace EPDB_GalbelorPartDataBase
             {
                 m_Main.m_ActTabMPN.AddMPN();
                 TextBox l_TBQuantity = m_Main.m_FormAdd.AddTextBox("1", "Quantity :");
+                AddInDataBase l_FormAdd = m_Main.m_FormAdd;
                 m_Main.m_FormAdd.m_ActClosed = () =>
                 {
-                    if (m_Main.m_FormAdd.m_bHasBeenSentToDB)
+                    if (l_FormAdd.m_bHasBeenSentToDB)
                     {
                         m_Main.m_ActTabMPN.ActionOnRefreshMPN();
-                        AttachMPNPN(x_strPartNumber, m_Main.m_FormAdd.GetValue("MfrPartNumber", "ID"), l_TBQuantity.Text, false);
+                        AttachMPNPN(x_strPartNumber, l_FormAdd.GetValue("MfrPartNumber", "ID"), l_TBQuantity.Text, false);
                     }
                 };
             }

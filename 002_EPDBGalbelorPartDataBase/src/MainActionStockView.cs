@@ -28,8 +28,9 @@ namespace EPDB_GalbelorPartDataBase {
                 m_Main.m_FormAdd = new AddInDataBase(m_Main.m_DVPELEC, m_Main.m_Params.InsertFilterStock);
                 m_Main.m_FormAdd.SetValue("Stock", "Part Number", x_strPartNumber);
 
+                AddInDataBase l_FormAdd = m_Main.m_FormAdd;
                 m_Main.m_FormAdd.m_ActClosed = () => {
-                    if (m_Main.m_FormAdd.m_bHasBeenSentToDB) {
+                    if (l_FormAdd.m_bHasBeenSentToDB) {
                         ActionRefreshStock();
                     }
                 };

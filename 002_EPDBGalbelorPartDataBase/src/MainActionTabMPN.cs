@@ -48,11 +48,12 @@ namespace EPDB_GalbelorPartDataBase
             });
 
             //Refresh Main List on closed Add Windows
+            AddInDataBase l_FormAdd = m_Main.m_FormAdd;
             m_Main.m_FormAdd.m_ActClosed = new Action(() =>
             {
                 // The main list is refreshed only when the window really wrote to the database,
                 // not when it was cancelled.
-                if (m_Main.m_FormAdd.m_bHasBeenSentToDB)
+                if (l_FormAdd.m_bHasBeenSentToDB)
                 {
                     ActionOnRefreshMPN();
                 }
@@ -101,14 +102,15 @@ namespace EPDB_GalbelorPartDataBase
 
                     if (bChangeQuantity)
                     {
-                        TextBox l_TBQuantity = m_Main.m_FormAdd.AddTextBox("1", "Quantity :");
+                        TextBox l_TBQuantity = m_Main.m_FormAdd.AddTextBox(m_Main.m_RequestSimplifier.GetQuantity(x_strMPNID, x_strPN), "Quantity :");
 
                         // This replaces the refresh-only close action set by AddMPN, so the
                         // quantity update must call ActionOnRefreshMPN itself.
+                        AddInDataBase l_FormAdd = m_Main.m_FormAdd;
                         m_Main.m_FormAdd.m_ActClosed = new Action(() =>
                         {
-                            MessageBox.Show(m_Main.m_FormAdd.m_bHasBeenSentToDB.ToString());
-                            if (m_Main.m_FormAdd.m_bHasBeenSentToDB)
+                            MessageBox.Show(l_FormAdd.m_bHasBeenSentToDB.ToString());
+                            if (l_FormAdd.m_bHasBeenSentToDB)
                             {
                                 // The quantity is read from the text box when the window closes,
                                 // not when it opens, and is sent as typed; only the row matching

@@ -27,11 +27,12 @@ namespace EPDB_GalbelorPartDataBase
             m_Main.m_FormAdd.AddPath("Schematic Part", true);
             // The list is refreshed only if the form really sent data. Closing without saving
             // leaves the list as it is.
+            AddInDataBase l_FormAdd = m_Main.m_FormAdd;
             m_Main.m_FormAdd.m_ActClosed = () =>
             {
-                if (m_Main.m_FormAdd.m_bHasBeenSentToDB)
+                if (l_FormAdd.m_bHasBeenSentToDB)
                 {
-                    ActionOnRefreshPN(MPNCopyMODE.None, "");
+                    ActionOnRefreshPN(MPNCopyMODE.None, "", l_FormAdd);
                 }
             };
             // The form runs this check before it accepts the input, so a PN cannot be saved
@@ -90,20 +91,21 @@ namespace EPDB_GalbelorPartDataBase
         /// Does some things depending on x_TCopyMPN
         /// Does some refresh
         /// </summary>
-        public void ActionOnRefreshPN(MPNCopyMODE x_TCopyMPN, string x_strSelectedPN)
+        /// <param name="x_FormAdd">The add form that closes (its getter gives null once the form is closed)</param>
+        public void ActionOnRefreshPN(MPNCopyMODE x_TCopyMPN, string x_strSelectedPN, AddInDataBase x_FormAdd = null)
         {
             // All refresh work is skipped unless auto refresh is on and the user has update
             // rights. That includes the MPN copy and the ECAD status recalculation.
             if (Global.AutoRefresh && Global.UserAccess.Update)
             {
                 // The copy and field sync only run after the add form has actually written to the
-                // database. The null-conditional covers the case where no add form was ever
-                // opened, for example after a delete.
-                if (m_Main.m_FormAdd?.m_bHasBeenSentToDB == true)
+                // database. The null-conditional covers the case where no add form is given, for
+                // example after a delete.
+                if (x_FormAdd?.m_bHasBeenSentToDB == true)
                 {
                     string strPNSource = x_strSelectedPN;
-                    string strPNDestination = m_Main.m_FormAdd.GetValue("PartNumber", "Part Number");
-                    string strCase = m_Main.m_FormAdd.GetValue("Case", "Case");
+                    string strPNDestination = x_FormAdd.GetValue("PartNumber", "Part Number");
+                    string strCase = x_FormAdd.GetValue("Case", "Case");
                     // The footprint and alternate symbols come from the Case table for the chosen
                     // case. They are copied onto the PN row so it mirrors its case.
                     string strPRD = m_Main.m_RequestSimplifier.DataCase(strCase, "Allegro_PCB_Footprint");
@@ -243,15 +245,16 @@ namespace EPDB_GalbelorPartDataBase
 
                 // This replaces the closed handler set by AddPartNumber, so the refresh runs once,
                 // with the copy mode.
+                AddInDataBase l_FormAdd = m_Main.m_FormAdd;
                 m_Main.m_FormAdd.m_ActClosed = () =>
                 {
-                    if (m_Main.m_FormAdd.m_bHasBeenSentToDB)
+                    if (l_FormAdd.m_bHasBeenSentToDB)
                     {
-                        if (m_Main.m_FormAdd.m_bHasBeenSentToDB)
+                        if (l_FormAdd.m_bHasBeenSentToDB)
                         {
                             // The source PN is taken from the list selection at the time the form
                             // closes, not from x_strPartNumber.
-                            ActionOnRefreshPN(x_TCopyMPN, m_Main.m_MTabPN.GetSelectedValue("Part Number"));
+                            ActionOnRefreshPN(x_TCopyMPN, m_Main.m_MTabPN.GetSelectedValue("Part Number"), l_FormAdd);
                         }
                     }
                 };
