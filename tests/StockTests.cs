@@ -647,27 +647,29 @@ namespace Tests
         #endregion
 
         #region PN details
-        /// <summary>PN details shows the part's stock, what is in preparation and the potential return, in parts and in records (ManageStock rules)</summary>
+        /// <summary>PN details shows the part's stock, what is in preparation and the potential return, in parts and in records (ManageStock
+        /// rules; issue 25: the return summed per delivery note, as the PN's potential-return list)</summary>
         [Fact]
         public void PNDetailsShowsStockPreparationAndReturn()
         {
             StockData l_Data = new StockData(m_Program);
-            l_Data.AddStock(l_Data.m_strPN, 5, "Shelf A2");
+            string l_strSecond = l_Data.AddStock(l_Data.m_strPN, 5, "Shelf A2");
             l_Data.AddPrep(l_Data.m_strPN, l_Data.m_strDN, 2, 4, l_Data.m_strStockID);
             string l_strSentDN = l_Data.AddDN(l_Data.m_strOrder);
             m_Program.Sql("UPDATE BL SET Sent=1 WHERE `DN N°`=@0", l_strSentDN);
-            l_Data.AddPrep(l_Data.m_strPN, l_strSentDN, 2, 10, l_Data.m_strStockID);
+            l_Data.AddPrep(l_Data.m_strPN, l_strSentDN, 2, 6, l_Data.m_strStockID);
+            l_Data.AddPrep(l_Data.m_strPN, l_strSentDN, 2, 4, l_strSecond);
             string l_strShown = Ui.Run(() =>
             {
                 m_Main.m_ActTabPN.PNDetails(l_Data.m_strPN, m_Main.m_MTabPN.m_SmartSqlList);
                 PNDetails l_Details = m_Main.m_FormPNDetails;
-                string l_strLabels = string.Join("|", new[] { "m_lbStockState", "m_lbStockStateRecord", "m_lbInPrepState", "m_lbInPrepStateRecord", "m_lbPotReturnState" }
+                string l_strLabels = string.Join("|", new[] { "m_lbStockState", "m_lbStockStateRecord", "m_lbInPrepState", "m_lbInPrepStateRecord", "m_lbPotReturnState", "m_lbPotReturnStateRecord" }
                     .Select(n => Ui.Find<Label>(l_Details, n).Text));
                 l_Details.Close();
                 return l_strLabels;
             });
-            // 20 + 5 in two locations; 4 in one preparation; 10 delivered for 2 a board on 3 boards
-            Assert.Equal("25 parts|2 records|4 parts|1 record|4 parts", l_strShown);
+            // 20 + 5 in two locations; 4 in one preparation; 6 + 4 delivered from two locations for 2 a board on 3 boards
+            Assert.Equal("25 parts|2 records|4 parts|1 record|4 parts|1 record", l_strShown);
         }
         #endregion
     }

@@ -109,55 +109,59 @@ namespace Tools
         }
 
         /// <summary>
-        /// Returnable leftover is the total delivered minus the total used, Unitary Qty times
-        /// Boards Qty, and never less than 0. For example, 120 delivered against 2 per board times
-        /// 50 boards gives 20.
+        /// Returnable leftover, as the part's potential-return list: per delivery note, the
+        /// delivered lines summed minus the need, Unitary Qty times Boards Qty, kept where it is
+        /// above 0. For example, 15 + 5 delivered against 1 per board times 15 boards gives 5.
+        /// With x_bRecord, the number of such delivery notes.
         /// </summary>
         public int GetStockPotRet(string x_strPartNumber, bool x_bRecord)
         {
             int iTotalStockPotRet = 0;
-            int iTotalBoardQty = 0;
-
-            string strCondition = GetConditionStockRet(x_strPartNumber);
+            string strPotRet = "(SUM)BOMorder.Delivered Qty(SUM)(minus)BOMorder.Unitary Qty(multiply)MFGorder.Boards Qty";
 
             DataTable BOMorder = m_ConnectedDataBase.SendRequest(
-               m_RequestCreator.SelectInMultitable(new Table[]
+               m_RequestCreator.SelectInMultitable(new ParamsSqlList()
                {
-                    new Table(){ TableName = "BOMorder", Columns = new Column[] { new Column() { Field = "Delivered Qty" }, new Column() { Field = "Unitary Qty" } } },
-                    new Table(){ TableName = "BL", Columns = new Column[] { new Column() { Field = "MFG Order" } } },
-                    new Table(){ TableName = "MFGorder", Columns = new Column[] { new Column() { Field = "Boards Qty" } } }
-               }, new Association[]
-               {
-                   new Association(){ TableName1 = "BOMorder", TableName2 = "BL", Field1 = "DN N°", Field2 = "DN N°" },
-                   new Association(){ TableName1 = "MFGorder", TableName2 = "BL", Field1 = "MFG Order", Field2 = "MFG Order" },
-               },
-               strCondition), ManageDataBase.Access.Read);
+                   Tables = new Table[]
+                   {
+                        new Table(){ TableName = "BOMorder", Columns = new Column[] { new Column() { Field = strPotRet, Alias = "Pot. return Qty" } } },
+                        new Table(){ TableName = "BL", Columns = new Column[] { } },
+                        new Table(){ TableName = "MFGorder", Columns = new Column[] { } }
+                   },
+                   Associations = new Association[]
+                   {
+                       new Association(){ TableName1 = "BOMorder", TableName2 = "BL", Field1 = "DN N°", Field2 = "DN N°" },
+                       new Association(){ TableName1 = "MFGorder", TableName2 = "BL", Field1 = "MFG Order", Field2 = "MFG Order" },
+                   },
+                   GroupBy = new Association[]
+                   {
+                       new Association(){ TableName1 = "BOMorder", Field1 = "DN N°" },
+                       new Association(){ TableName1 = "BOMorder", Field1 = "Unitary Qty" },
+                       new Association(){ TableName1 = "MFGorder", Field1 = "Boards Qty" }
+                   },
+                   Having = new Condition[] { new Condition() { Table = "BOMorder", Restriction = strPotRet + "=>0" } }
+               }, GetConditionStockRet(x_strPartNumber)), ManageDataBase.Access.Read);
 
             if (!x_bRecord)
             {
                 for (int i = 0; i < BOMorder.Rows.Count; i++)
                 {
-                    iTotalStockPotRet += Convert.ToInt32(BOMorder.Rows[i]["Delivered Qty"]);
-                    // Quantities are summed first and subtracted once, so a surplus on one line
-                    // can offset a shortfall on another.
-                    iTotalBoardQty += Convert.ToInt32(BOMorder.Rows[i]["Unitary Qty"]) * Convert.ToInt32(BOMorder.Rows[i]["Boards Qty"]);
+                    iTotalStockPotRet += Convert.ToInt32(BOMorder.Rows[i]["Pot. return Qty"]);
                 }
-                iTotalStockPotRet = (iTotalStockPotRet > iTotalBoardQty ? iTotalStockPotRet - iTotalBoardQty : 0);
             }
             return (x_bRecord == true ? BOMorder.Rows.Count : iTotalStockPotRet);
         }
 
         /// <summary>
         /// Covers lines that are not returned, not supplied by the manufacturer, belong to the
-        /// part, are on a sent note, and whose own leftover is positive.
+        /// part and are on a sent note.
         /// </summary>
         public string GetConditionStockRet(string x_strPartNumber)
         {
             return m_RequestCreator.CreateCondition("BOMorder",
                         "Returned=0",
                         "SuppliedMFR=0",
-                        "PN=" + x_strPartNumber,
-                        "BOMorder.Delivered Qty(minus)BOMorder.Unitary Qty(multiply)MFGorder.Boards Qty=>0")
+                        "PN=" + x_strPartNumber)
                 + " AND " +
                     m_RequestCreator.CreateCondition("BL",
                         "Sent=1");
