@@ -253,8 +253,9 @@ namespace GUI
             string gPrimaryKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.GetInfoPrimaryKey(m_Params.TableName)).Rows[0]["Column_name"].ToString();
             string strRightValue = m_RequestCreator.CreateCondition(m_Params.TableName, gPrimaryKey, x_Value);
 
-            string strKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.SelectInTable(m_Params.TableName, new string[] { m_Params.Field }, strRightValue)).Rows[0][0].ToString();
-            m_InputList = strKey;
+            DataTable dtKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.SelectInTable(m_Params.TableName, new string[] { m_Params.Field }, strRightValue));
+            // With no matching row (a NULL value) the box stays empty
+            m_InputList = dtKey.Rows.Count > 0 ? dtKey.Rows[0][0].ToString() : "";
         }
 
         public void ReadOnly()
