@@ -138,16 +138,19 @@ namespace Tests
         #endregion
 
         #region PN tab (§3)
-        /// <summary>PN-01: "Add PN" saves the PN and copies its case footprint, with ECAD status</summary>
+        /// <summary>PN-01: "Add PN" saves the PN and copies its case footprint, with ECAD status; the log (issue 25) names the PN added
+        /// below the highest one and its values whole</summary>
         [Fact]
         public void AddPNSavesItWithItsCaseFootprint()
         {
             string l_strPN = ProgramFixture.Unique("PN"), l_strType = NewPartType(), l_strCase = NewCase();
+            NewLastPN();
             List<string> l_Seen = Ui.Dialogs(() =>
             {
                 Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Add PN");
                 AddInDataBase l_Form = m_Main.m_FormAdd;
                 l_Form.SetValue("PartNumber", "Part Number", l_strPN);
+                l_Form.SetValue("PartNumber", "Short Description", "Resistor 10k, 1%");
                 l_Form.SetValue("PartType", "Part Type", l_strType);
                 l_Form.SetValue("Case", "Case", l_strCase);
                 l_Form.SetValue("PartNumber", "Schematic Part", "mylib\\sym_1");
@@ -161,6 +164,8 @@ namespace Tests
             Assert.Equal("1", l_Row[2].ToString());
             Assert.Equal(l_strType, l_Row[3]);
             Assert.Equal("mylib\\sym_1", Scalar("SELECT `Schematic Part` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
+            DataRow l_Log = m_Program.Sql("SELECT `Comment1`, `Comment3` FROM `Log` WHERE `Action`=@0", "PN Add [" + l_strPN + "]").Rows[0];
+            Assert.Equal(new object[] { "Short Desc.: Resistor 10k, 1%", "Case: " + l_strCase }, l_Log.ItemArray);
         }
 
         /// <summary>PN-01 trip: a PN without part number is refused and the form stays open</summary>
@@ -186,6 +191,7 @@ namespace Tests
         public void ModifyPNUpdatesTheSelectedPN()
         {
             string l_strPN = NewPN();
+            m_Program.Sql("UPDATE `PartNumber` SET `ECAD Status`=NULL, `Multi-Source Status`=NULL WHERE `Part Number`=@0", l_strPN);
             SelectPN(l_strPN);
             List<string> l_Seen = Ui.Dialogs(() =>
             {
@@ -239,11 +245,13 @@ namespace Tests
             Assert.Equal(1, Count("SELECT COUNT(*) FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
         }
 
-        /// <summary>PN-04: "View PN" shows the PN's values read-only, with a "Close" button</summary>
+        /// <summary>PN-04: "View PN" shows the PN's values read-only, with a "Close" button; statuses left NULL (issue 25: a PN added
+        /// with auto refresh off) stay empty</summary>
         [Fact]
         public void ViewPNShowsItReadOnly()
         {
             string l_strPN = NewPN();
+            m_Program.Sql("UPDATE `PartNumber` SET `ECAD Status`=NULL, `Multi-Source Status`=NULL WHERE `Part Number`=@0", l_strPN);
             SelectPN(l_strPN);
             Ui.Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "View PN"));
             AddInDataBase l_Form = Open<AddInDataBase>();
@@ -252,6 +260,7 @@ namespace Tests
                 Assert.Equal(AddInDataBase.TMode.view, l_Form.m_TCurrentMode);
                 Assert.Equal("desc " + l_strPN, l_Form.GetValue("PartNumber", "Short Description"));
                 Assert.Contains(Ui.Controls(l_Form).OfType<Button>(), b => b.Text == "Close");
+                Assert.Equal(new[] { "", "" }, Ui.Controls(l_Form).OfType<SmartList>().Where(s => s.m_Params.FieldDest.EndsWith("Status")).Select(s => s.m_InputList));
             });
         }
 

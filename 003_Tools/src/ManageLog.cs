@@ -322,7 +322,8 @@ namespace Tools
                             {
                                 if (l_strValueField[i].Trim(' ', ';', ')', '(').ToUpper() == string.Format("`{0}`", x_strField).ToUpper())
                                 {
-                                    l_strResult = l_strSplitted[1].Split(',')[i].Trim(' ', ';', ')', '(', '\'');
+                                    // The values are read whole: a quoted value, its escapes and commas included, or NULL
+                                    l_strResult = Regex.Matches(l_strSplitted[1], @"'((?:\\.|[^'\\])*)'|NULL")[i].Groups[1].Value;
 
                                     l_strResult = l_strResult.ToUpper() == "null".ToUpper() ? "" : l_strResult;
                                 }
@@ -472,7 +473,7 @@ namespace Tools
 
             for (int i = 0; i < l_strPrimaryKey.Length; i++)
             {
-                l_strPrimary += GetValue(x_strRequest, l_strPrimaryKey[i], ManageDataBase.RequestType.Update);
+                l_strPrimary += GetValue(x_strRequest, l_strPrimaryKey[i], ManageDataBase.RequestType.Insert);
                 l_strPksWhere[i] = string.Format("{0}={1}", l_strPrimaryKey[i], l_strPrimary.Split(',')[l_strPrimary.Split(',').Length - 1].Trim());
 
                 if (i != l_strPrimaryKey.Length - 1)
