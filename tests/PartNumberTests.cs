@@ -679,7 +679,7 @@ namespace Tests
             string l_strPN = NewPN(), l_strItem = ProgramFixture.Unique("ITEM");
             string l_strMfr = Scalar("SELECT `Manufacturer Name` FROM `MfrName` WHERE `ID`=@0", NewMfrName());
             PNDetails l_Details = OpenPNDetails(l_strPN);
-            SaveOnClosing(() => Ui.Click(l_Details, "Attach New MPN"), f =>
+            List<string> l_Seen = SaveOnClosing(() => Ui.Click(l_Details, "Attach New MPN"), f =>
             {
                 f.SetValue("MfrPartNumber", "Mfr Item No", l_strItem);
                 f.SetValue("MfrName", "Manufacturer Name", l_strMfr);
@@ -689,6 +689,7 @@ namespace Tests
             string l_strID = Scalar("SELECT `ID` FROM `MfrPartNumber` WHERE `Mfr Item No`=@0", l_strItem);
             Assert.NotNull(l_strID);
             Assert.Equal("4", Scalar("SELECT `Quantity` FROM `PartNumberAssembly` WHERE `Part Number`=@0 AND `Mfr Part Number ID`=@1", l_strPN, l_strID));
+            Assert.Equal(2, l_Seen.Count);
         }
 
         /// <summary>PND-12, PND-13: "Delete MPNs" deletes the MPN and its link; "Delete Attached" only detaches a shared MPN</summary>
