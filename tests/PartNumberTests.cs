@@ -253,7 +253,7 @@ namespace Tests
             string l_strPN = NewPN();
             m_Program.Sql("UPDATE `PartNumber` SET `ECAD Status`=NULL, `Multi-Source Status`=NULL WHERE `Part Number`=@0", l_strPN);
             SelectPN(l_strPN);
-            Ui.Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "View PN"));
+            List<string> l_Seen = Ui.Dialogs(() => Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "View PN"));
             AddInDataBase l_Form = Open<AddInDataBase>();
             Ui.Run(() =>
             {
@@ -262,6 +262,9 @@ namespace Tests
                 Assert.Contains(Ui.Controls(l_Form).OfType<Button>(), b => b.Text == "Close");
                 Assert.Equal(new[] { "", "" }, Ui.Controls(l_Form).OfType<SmartList>().Where(s => s.m_Params.FieldDest.EndsWith("Status")).Select(s => s.m_InputList));
             });
+            // Issue 28: the read-only lists are not checked, on opening or on "Close"
+            l_Seen.AddRange(Ui.Dialogs(() => Ui.Click(l_Form, "Close")));
+            Assert.Empty(l_Seen);
         }
 
         /// <summary>PN-05 / §8: "View MPNs (Dclic)" opens PN details with the PN, its statuses and its MPNs</summary>

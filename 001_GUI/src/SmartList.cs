@@ -101,9 +101,10 @@ namespace GUI
             m_DropDownList.Enter += (sender, e) => { m_DropDownList.SelectAll(); };
             m_DropDownList.KeyDown += (sender, x_KeyPressed) => { if (x_KeyPressed.KeyCode == Keys.Return) { m_ActKeyEnter(); } };
 
-            // Mono also validates a list that is disabled (on closing the form) or that is being
-            // removed (ManageFilter.ClearAllFilter): only a list the user can reach is checked.
-            m_DropDownList.Validated += (sender, e) => { if (Enabled && Parent != null) { SetCondition(); m_ActValidated(); } };
+            // Mono also validates a list that is disabled or hidden behind its read-only box (on
+            // closing the form) or that is being removed (ManageFilter.ClearAllFilter): only a
+            // list the user can reach is checked.
+            m_DropDownList.Validated += (sender, e) => { if (Enabled && Parent != null && m_DropDownList.Visible) { SetCondition(); m_ActValidated(); } };
             m_DropDownList.SelectedIndexChanged += (sender, e) => { SetCondition(); m_ActKeyEnter(); };
 
             m_DropDownList.TextChanged += (sender, e) => { m_ActSelectedIndexChanged(); };

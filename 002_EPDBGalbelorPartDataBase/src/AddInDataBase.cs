@@ -328,15 +328,16 @@ namespace EPDB_GalbelorPartDataBase
         /// </summary>
         public void SendToDataBase()
         {
-            // Values are read before any check.
-            string[] l_strValues = m_Insert.GetValues();
-            bool l_bSend = true;
-            // In view mode the main button reads "Close", so it only closes.
+            // In view mode the main button reads "Close", so it only closes: its values are not
+            // read, nor checked.
             if (m_TCurrentMode == TMode.view)
             {
                 Close();
                 return;
             }
+            // Values are read before any check.
+            string[] l_strValues = m_Insert.GetValues();
+            bool l_bSend = true;
 
             if (m_Insert.m_InsertValid)
             {
@@ -545,6 +546,9 @@ namespace EPDB_GalbelorPartDataBase
 
         public void SetViewMode(string x_strValue)
         {
+            // The lists are filled disabled: a value set moves the focus on (ManageFilter), and
+            // an enabled list it leaves would be checked.
+            m_Insert.m_aSearchList.ForEach(l => l.Enabled = false);
             FillWithPK(x_strValue);
             for (int i = 0; i < m_Insert.m_aInputTextBox.Count; i++)
             {
