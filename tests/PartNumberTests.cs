@@ -767,6 +767,26 @@ namespace Tests
             Assert.Equal("9", Scalar("SELECT `Quantity` FROM `PartNumberAssembly` WHERE `Part Number`=@0 AND `Mfr Part Number ID`=@1", l_strPN, l_strMPN));
         }
 
+        /// <summary>Issue 28: the log rows of attaching, modifying and detaching an MPN name that link (keyed by PN and MPN), not the
+        /// first link of the PN</summary>
+        [Fact]
+        public void MPNLinkLogNamesTheLink()
+        {
+            string l_strPN = NewPN(), l_strFirst = NewMPN(l_strPN), l_strMPN = NewMPN();
+            m_Program.Sql("UPDATE `PartNumberAssembly` SET `Quantity`=3 WHERE `Mfr Part Number ID`=@0", l_strFirst);
+            PNDetails l_Details = OpenPNDetails(l_strPN);
+            SelectMPN(l_strMPN);
+            Ui.Dialogs(() => Ui.Click(l_Details, "Attach MPN"), "OK", Ui.Input("9"));
+            Action l_SelectMPN = () => Open<PNDetails>().m_SqlListMPN.GoToRowWithValue("ID", l_strMPN);
+            SaveOnClosing(() => { l_SelectMPN(); Ui.Click(Open<PNDetails>(), "Modify MPN (crtl + Dclic)"); }, f => f.Controls.OfType<TextBox>().Last().Text = "7");
+            Ui.Dialogs(() => { l_SelectMPN(); Ui.Click(Open<PNDetails>(), "Delete Attached"); }, "No");
+
+            string l_strLink = string.Format("[{0}, {1}] | ", l_strPN, l_strMPN), l_strKey = string.Format("PN: {0} | Mfr PN ID: {1}", l_strPN, l_strMPN);
+            Assert.Equal(new[] { "MPN attach Add " + l_strLink + l_strKey, "MPN attach Modify " + l_strLink + "Quantity: 7 | 9", "MPN attach Delete " + l_strLink + l_strKey },
+                m_Program.Sql("SELECT CONCAT_WS(' | ', `Action`, `Comment1`, `Comment2`, `OldComment1`) FROM `Log` WHERE `Action` LIKE @0 ORDER BY `N°`", "MPN attach %[" + l_strPN + "%")
+                    .Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+        }
+
         /// <summary>PND-19: "Datasheet MPN Folder" opens the folder of the MPN's datasheet</summary>
         [Fact]
         public void DatasheetFolderOpensTheFolderOfThePDF()

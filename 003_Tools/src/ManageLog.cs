@@ -652,7 +652,7 @@ namespace Tools
             {
                 TableName = "PartNumberAssembly",
                 FirstField = new string[] { "*" },
-                PrimaryKey = "Part Number",
+                PrimaryKey = "Part Number;Mfr Part Number ID",
                 WatchInsertString = new string[] { "Part Number", "Mfr Part Number ID" }
             },
             new TSetLog()
