@@ -45,7 +45,7 @@ namespace EPDB_GalbelorPartDataBase
 
             m_BtnAreaTextBox = new CreateButtonArea(m_PanelBtnTextBox);
             m_BtnAreaTextBox.m_iBtnPerCol = 1;
-            m_BtnAreaTextBox.m_iHeightButton = 20;
+            m_BtnAreaTextBox.m_iHeightButton = 22;
             m_BtnAreaTextBox.m_PaddingVertical = 0;
             m_BtnAreaTextBox.m_PaddingHorizontal = 5;
             m_BtnAreaTextBox.m_iWidthButton = 70;
@@ -55,7 +55,7 @@ namespace EPDB_GalbelorPartDataBase
 
             m_BtnAreaRight = new CreateButtonArea(m_PanelBtnRight);
             m_BtnAreaRight.m_iBtnPerCol = 3;
-            m_BtnAreaRight.m_iHeightButton = 20;
+            m_BtnAreaRight.m_iHeightButton = 22;
             m_BtnAreaRight.m_PaddingVertical = 6;
             m_BtnAreaRight.m_iWidthButton = 80;
             m_BtnAreaRight.CreateButton(6);

@@ -55,7 +55,7 @@ namespace EPDB_GalbelorPartDataBase
 
             m_BtnAreaTextBox = new CreateButtonArea(m_PanelBtnTextBox);
             m_BtnAreaTextBox.m_iBtnPerCol = 3;
-            m_BtnAreaTextBox.m_iHeightButton = 20;
+            m_BtnAreaTextBox.m_iHeightButton = 22;
             m_BtnAreaTextBox.m_PaddingVertical = 6;
             m_BtnAreaTextBox.m_iWidthButton = 80;
             m_BtnAreaTextBox.CreateButton(6);
