@@ -111,7 +111,7 @@ namespace GUI
 
         public void InitEvent()
         {
-            m_CheckBox.KeyDown += (sender, x_KeyPressed) => { if (x_KeyPressed.KeyCode == Keys.Return) { m_CheckBox.CheckState = m_CheckBox.CheckState != CheckState.Indeterminate ? ++m_CheckBox.CheckState : CheckState.Unchecked; } };
+            m_CheckBox.KeyDown += (sender, x_KeyPressed) => { if (x_KeyPressed.KeyCode == Keys.Return) { m_CheckBox.CheckState = m_CheckBox.CheckState != CheckState.Indeterminate && (m_CheckBox.ThreeState || m_CheckBox.CheckState != CheckState.Checked) ? ++m_CheckBox.CheckState : CheckState.Unchecked; } };
 
             m_CheckBox.Validated += (sender, e) => { SetCondition(); m_ActValidated(); };
             m_CheckBox.CheckStateChanged += (sender, e) => { SetCondition(); m_ActValidated(); };
