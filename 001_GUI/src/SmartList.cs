@@ -266,6 +266,9 @@ namespace GUI
             tb.Location = m_DropDownList.Location;
             tb.Text = m_DropDownList.Text;
             tb.ReadOnly = true;
+            m_DropDownList.TextChanged += (sender, e) => { tb.Text = m_DropDownList.Text; };
+            m_DropDownList.LocationChanged += (sender, e) => { tb.Location = m_DropDownList.Location; };
+            m_DropDownList.SizeChanged += (sender, e) => { tb.Size = m_DropDownList.Size; };
 
             m_DropDownList.Hide();
             Controls.Add(tb);
