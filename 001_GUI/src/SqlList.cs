@@ -88,7 +88,7 @@ namespace GUI
                 System.Data.DataTable l_DTCurrentDataTable = null;
                 // The returned table has its columns reordered to match the grid's display order
                 // and is sorted like the grid.
-                l_DTCurrentDataTable = ((DataTable)m_SqlListView.DataSource).Clone();
+                l_DTCurrentDataTable = ((DataTable)m_SqlListView.DataSource).Copy();
 
                 for (int x = 0; x < m_astrOrderedColumn.Length; x++)
                 {
@@ -97,7 +97,10 @@ namespace GUI
 
                 // The sort string follows the grid's current sort column and direction, e.g. a
                 // descending sort on "Qty" gives "Qty DESC".
-                l_DTCurrentDataTable.DefaultView.Sort = m_SqlListView.SortedColumn.Name + (m_SqlListView.SortOrder == SortOrder.Descending ? " DESC" : " ASC");
+                if (m_SqlListView.SortedColumn != null)
+                {
+                    l_DTCurrentDataTable.DefaultView.Sort = m_SqlListView.SortedColumn.Name + (m_SqlListView.SortOrder == SortOrder.Descending ? " DESC" : " ASC");
+                }
                 return l_DTCurrentDataTable.DefaultView.ToTable();
             }
             set
