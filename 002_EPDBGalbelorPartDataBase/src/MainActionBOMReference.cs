@@ -147,6 +147,7 @@ namespace EPDB_GalbelorPartDataBase
                     // same references, not just this one.
                     m_Main.m_FormAdd.m_bUpdateAll = true;
                     SetBackPNProperties();
+                    m_Main.m_FormAdd.m_bUpdateAll = false;
                 },
                 m_bEnable = true,
                 m_iIndex = 0,
