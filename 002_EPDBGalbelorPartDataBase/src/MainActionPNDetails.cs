@@ -477,6 +477,11 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     string l_strCaptureDB = m_Main.m_RequestSimplifier.DataPartNumber(m_Main.m_FormPNDetails.m_strPNSelected, "Schematic part");
                     int l_iIndex = l_strCaptureDB.LastIndexOf("\\");
+                    if (l_iIndex < 0)
+                    {
+                        MessageBox.Show("No schematic part found for this PN", "Capture", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
                     Utils.OpenCaptureSymbol( l_strCaptureDB.Remove(l_iIndex) +".olb", l_strCaptureDB.Substring(l_iIndex + 1),
                                                  m_Main.m_Params.Applications.CadenceInstallDir + m_Main.m_Params.Applications.Capture, m_Main.m_Params.Applications.TempPath);
 
