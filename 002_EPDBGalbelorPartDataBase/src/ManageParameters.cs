@@ -47,9 +47,9 @@ namespace EPDB_GalbelorPartDataBase
         {
             bool bValueCorrect = true;
             bValueCorrect &= CheckParamsTable(x_SqlListParams.SqlList.Tables);
-            // With a single table, the association fields are checked against the database as
-            // well. With more tables, only their count is checked.
-            if (x_SqlListParams.SqlList.Tables.Length == 1 && x_SqlListParams.SqlList.Associations != null)
+            // The association fields are checked against the database as well. With more
+            // tables, their count is also checked.
+            if (x_SqlListParams.SqlList.Associations != null)
             {
                 bValueCorrect &= CheckParamsTable(x_SqlListParams.SqlList.Associations);
             }
