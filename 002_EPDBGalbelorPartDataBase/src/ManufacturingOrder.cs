@@ -807,7 +807,7 @@ namespace EPDB_GalbelorPartDataBase
             string[] l_astrColumn = m_SqlListMfr.GetColumn("MFG Order");
 
             l_strCondition += l_astrColumn == null ? "'[Error no MFG Order Selected]'" : "";
-            for (int i = 0; i < l_astrColumn.Length; i++)
+            for (int i = 0; l_astrColumn != null && i < l_astrColumn.Length; i++)
             {
                 l_strCondition += $"'{MySql.Data.MySqlClient.MySqlHelper.EscapeString(l_astrColumn[i])}'";
                 if (i != l_astrColumn.Length - 1)
