@@ -153,6 +153,7 @@ namespace EPDB_GalbelorPartDataBase
             }
             else
             {
+                m_TBReturned.Enabled = true;
                 m_BtnAreaTextBox.EnableAllButton();
                 m_BtnAreaBottom.EnableAllButton();
             }
@@ -186,13 +187,13 @@ namespace EPDB_GalbelorPartDataBase
             bool bReturn = false;
             int iReturnQty = m_TBReturned.m_iValue;
             int iCurrentStock;
-            // With no stock row selected, or an empty ID, stock ID "1" is used, so the stock
-            // update and the new BOMorder line both point at that row.
+            // With no stock row selected, or an empty ID, stock ID "1" is used for the new
+            // BOMorder line; the stock update needs a selected row.
             string strStockID = (m_SqlListStock.GetData("ID") == "" || m_SqlListStock.GetData("ID") == null ) ? "1" : m_SqlListStock.GetData("ID");
 
             // Nothing is written unless the list has at least one stock row; a zero quantity still
             // marks the line returned.
-            if (iReturnQty >= 0 && m_SqlListStock.m_iTotRow > 0)
+            if (iReturnQty >= 0 && m_SqlListStock.m_iTotRow > 0 && (!l_bSetInStock || !string.IsNullOrEmpty(m_SqlListStock.GetData("ID"))))
             {
                 //  Update DB   -   Fill the field "Returned" to 1
                 m_ConnectedDataBase.SendRequest(m_RequestCreator.UpdateTable("BOMorder", new string[] { "Returned=1" }
