@@ -146,6 +146,8 @@ namespace Tools
                             // stepped back to visit the row that now sits at position i.
                             m_ExcelTable.Rows.Remove(m_ExcelTable.Rows[i]);
                             i--;
+                            m_strWrongPN = m_strWrongPN.TrimEnd('\\');
+                            continue;
                         }
                         else
                         {
@@ -188,8 +190,8 @@ namespace Tools
                                         }
                             }
                         }
-                        // This check runs for every row left at index i, including the one just
-                        // shifted down after a removal, and each rule must have the form
+                        // This check runs for every row kept at index i, and a removed row is
+                        // never checked. Each rule must have the form
                         // "Column=Value". A rule without '=' makes Split('=')[1] throw, and a
                         // column name not present in the sheet makes the row lookup throw.
                         for (int j = 0; j < x_ParamsBOM.CheckValues.Length; j++)
