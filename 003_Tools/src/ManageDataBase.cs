@@ -169,7 +169,7 @@ namespace Tools
                 }
 
                 //We open connection database
-                open();
+                bAcceptConnection = open();
 
                 // The access value, not the request type, picks the execution path: a SELECT sent
                 // with Write runs through ExecuteNonQuery and returns an empty table.
@@ -208,7 +208,10 @@ namespace Tools
 
                         try
                         {
-                            cmdCommand.ExecuteNonQuery();
+                            if (bAcceptConnection)
+                            {
+                                cmdCommand.ExecuteNonQuery();
+                            }
                         }
                         catch (MySqlException err)
                         {
@@ -444,35 +447,40 @@ namespace Tools
                         if (hParts.Length > 1)
                         {
                             strInsertInto = hParts[0];
-                            strValues = hParts[1].Split(new string[] { "/*" }, StringSplitOptions.None)[0];
-                            strHeader = "INSERT INTO" + strValues.Split(new string[] { ") VALUES" }, StringSplitOptions.None)[0] + ") VALUES";
-                            // Rows are separated on "),", which is also cut wherever that sequence
-                            // appears inside a quoted value.
-                            hInsert = strValues.Split(new string[] { "VALUES" }, StringSplitOptions.None)[1].Split(new string[] { ")," }, StringSplitOptions.None);
 
                             //Create the table before inserting its rows
                             msbBackup.ImportFromString(strInsertInto);
-                            strInsertInto = strHeader;
 
-                            //Send the rows by packets of 500
-                            for (int ii = 0; ii < hInsert.Length; ii++)
+                            for (int p = 1; p < hParts.Length; p++)
                             {
-                                // Each row gets back the ")," the split removed, so every batch is
-                                // header plus rows joined by commas.
-                                strInsertInto += hInsert[ii] + "),";
+                                strValues = hParts[p].Split(new string[] { "/*" }, StringSplitOptions.None)[0];
+                                strHeader = "INSERT INTO" + strValues.Split(new string[] { ") VALUES" }, StringSplitOptions.None)[0] + ") VALUES";
+                                // Rows are separated on "),", except where that sequence appears
+                                // inside a quoted value.
+                                hInsert = SplitRows(strValues.Substring(strValues.IndexOf(") VALUES", StringComparison.Ordinal) + ") VALUES".Length));
 
-                                if (ii == hInsert.Length - 1)
+                                strInsertInto = strHeader;
+
+                                //Send the rows by packets of 500
+                                for (int ii = 0; ii < hInsert.Length; ii++)
                                 {
-                                    msbBackup.ImportFromString(strInsertInto);
-                                }
-                                else if (ii % 500 == 0 && ii != 0)
-                                {
-                                    // The trailing comma is swapped for ';' so the batch ends as a
-                                    // complete INSERT statement.
-                                    msbBackup.ImportFromString(strInsertInto.TrimEnd(',') + ";");
-                                    // The next batch restarts from the header, not from the
-                                    // table-creation text.
-                                    strInsertInto = strHeader;
+                                    // Each row but the last gets back the ")," the split removed, so
+                                    // every batch is header plus rows joined by commas.
+                                    strInsertInto += hInsert[ii] + (ii == hInsert.Length - 1 ? "" : "),");
+
+                                    if (ii == hInsert.Length - 1)
+                                    {
+                                        msbBackup.ImportFromString(strInsertInto);
+                                    }
+                                    else if (ii % 500 == 0 && ii != 0)
+                                    {
+                                        // The trailing comma is swapped for ';' so the batch ends as a
+                                        // complete INSERT statement.
+                                        msbBackup.ImportFromString(strInsertInto.TrimEnd(',') + ";");
+                                        // The next batch restarts from the header, not from the
+                                        // table-creation text.
+                                        strInsertInto = strHeader;
+                                    }
                                 }
                             }
                         }
@@ -504,6 +512,35 @@ namespace Tools
             return bReturn;
         }
         
+        private static string[] SplitRows(string x_strValues)
+        {
+            List<string> lstRows = new List<string>();
+            bool bInQuote = false;
+            int iStart = 0;
+
+            for (int i = 0; i < x_strValues.Length; i++)
+            {
+                char c = x_strValues[i];
+                if (bInQuote && c == '\\')
+                {
+                    i++;
+                }
+                else if (c == '\'')
+                {
+                    bInQuote = !bInQuote;
+                }
+                else if (!bInQuote && c == ')' && i + 1 < x_strValues.Length && x_strValues[i + 1] == ',')
+                {
+                    lstRows.Add(x_strValues.Substring(iStart, i - iStart));
+                    iStart = i + 2;
+                    i++;
+                }
+            }
+            lstRows.Add(x_strValues.Substring(iStart));
+
+            return lstRows.ToArray();
+        }
+
         /// <summary>
         /// Return the reuiqest type
         /// </summary>
