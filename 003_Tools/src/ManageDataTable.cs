@@ -161,6 +161,10 @@ namespace Tools
                 }
                 // Select in our data 
                 Condensed = l_DumpDataTable.Select(whereConditions);
+                if (Condensed.Length == 0)
+                {
+                    Condensed = new DataRow[] { l_DumpDataTable.Rows[0] };
+                }
                 // Initialisation of result datatable 
                 AssociateToCondense = new string[Condensed.Length];
                 // ColumnNames[0] is null when there is no column to condense. The else branch then
@@ -640,10 +644,10 @@ namespace Tools
             {
                 for (int i = 0; i < x_DataTable.Rows.Count; i++)
                 {
-                    x_DataTable.Rows[i][x_strColumn] = iValueToSubstract - Convert.ToInt32(x_DataTable.Rows[i][x_strColumn]);
+                    l_RetDataTable.Rows[i][x_strColumn] = iValueToSubstract - Convert.ToInt32(l_RetDataTable.Rows[i][x_strColumn]);
                 }
             }
-            return x_DataTable;
+            return l_RetDataTable;
         }
 
         public DataTable AdjustFormat(DataTable x_DataTable)
@@ -742,7 +746,7 @@ namespace Tools
         public static void AddEmptyColumn(DataTable x_DataTable, string x_strColumnName, int x_iIndex)
         {
             ManageDataTable l_ManangementDataTable = new ManageDataTable();
-            string[] l_ColumnNames = l_ManangementDataTable.GetColumnName(x_DataTable);
+            string[] l_ColumnNames = l_ManangementDataTable.GetColumnName(x_DataTable).Where(x_Name => x_Name != x_strColumnName).ToArray();
             if (!x_DataTable.Columns.Contains(x_strColumnName))
             {
                 x_DataTable.Columns.Add(x_strColumnName);
