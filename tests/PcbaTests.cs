@@ -459,7 +459,7 @@ namespace Tests
             Assert.Equal(new[] { "R1", "R2" }, l_Shown.OrderBy(r => r));
         }
 
-        /// <summary>PCBA-07 (issue 10): a BOM sheet imports into the PCBA's BOM; an unknown PN is dropped and a differing description only warns</summary>
+        /// <summary>PCBA-07 (issue 10): a BOM sheet imports into the PCBA's BOM; an unknown PN is dropped, a differing description only warns and empty cells read as empty</summary>
         [Fact]
         public void ImportBomInsertsTheSheetRows()
         {
@@ -468,10 +468,10 @@ namespace Tests
             string l_strFile = Path.Combine(NewFolder(), "bom.xlsx");
             WriteSheet(l_strFile, new string[,]
             {
-                { "Item Number", "Quantity", "Part Reference", "Part Number", "Value", "Short Description", "PCB Footprint", "ALT_SYMBOLS" },
-                { "1", "1", "R1", l_strPN, "10k", "desc " + l_strPN, "R0603", "RES" },
-                { "2", "1", "R2", l_strPN, "10k", "another text", "R0603", "RES" },
-                { "3", "1", "U1", "PN_UNKNOWN_X", "MCU", "mcu", "QFN", "U" },
+                { "Item Number", "Quantity", "Part Reference", "Part Number", "Value", "Short Description", "PCB Footprint", "ALT_SYMBOLS", "Comment" },
+                { "1", "1", "R1", l_strPN, "10k", "desc " + l_strPN, "R0603", "RES", null },
+                { "2", "1", "R2", l_strPN, "10k", "another text", "R0603", "RES", null },
+                { "3", "1", "U1", "PN_UNKNOWN_X", "MCU", "mcu", "QFN", "U", null },
             });
             ErrorType l_Result = ErrorType.KO;
             long l_lLog = StubLogLength();

@@ -89,14 +89,14 @@ namespace Tools
 
             // Value2 on a multi-cell range returns a 1-based object[,], so the preallocated array
             // is replaced and the loops below index from 1. Any empty cell comes back null and
-            // makes ToString throw.
+            // is read as an empty string.
             Data = m_WorkSheet.get_Range("A1", coordinates).Value2;
 
             for (int C = 1; C <= iColumn; C++)
             {
-                // The first sheet row becomes the column names, so a blank or repeated header cell
+                // The first sheet row becomes the column names, so a repeated header cell
                 // fails when the column is added.
-                Tbl.Columns.Add(Data[1, C].ToString());
+                Tbl.Columns.Add(Convert.ToString(Data[1, C]));
             }
 
             for (int R = 2; R <= iRow; R++)
@@ -104,7 +104,7 @@ namespace Tools
                 Tbl.Rows.Add();
                 for (int C = 1; C <= iColumn; C++)
                 {
-                    Tbl.Rows[R - 2][C - 1] = Data[R, C].ToString();
+                    Tbl.Rows[R - 2][C - 1] = Convert.ToString(Data[R, C]);
                 }
             }
 
