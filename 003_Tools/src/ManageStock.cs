@@ -428,6 +428,7 @@ namespace Tools
                                 Query.LeftHeaderPDF, Query.RightFooterPDF, Query.LeftFooterPDF);
 
                                 MExcel.Close();
+                                bCompleted = true;
                             }
                             catch
                             {
@@ -445,13 +446,14 @@ namespace Tools
                         }
                     }
 
-                    // The note is marked as sent even when the dialog is cancelled or writing
-                    // fails, once the prepared-part checks have passed.
-                    m_ConnectedDataBase.SendRequest(m_RequestCreator.UpdateTable("BL",
-                                new string[] { "Sent=1", "Emission Date=" + Global.CurrentDateTime },
-                                m_RequestCreator.CreateCondition("BL", "DN N°", x_strDN)), ManageDataBase.Access.Write);
-
-                    bCompleted = true;
+                    // The note is marked as sent only once the note file has been written,
+                    // after the prepared-part checks have passed.
+                    if (bCompleted)
+                    {
+                        m_ConnectedDataBase.SendRequest(m_RequestCreator.UpdateTable("BL",
+                                    new string[] { "Sent=1", "Emission Date=" + Global.CurrentDateTime },
+                                    m_RequestCreator.CreateCondition("BL", "DN N°", x_strDN)), ManageDataBase.Access.Write);
+                    }
                 }
             }
             else
