@@ -211,6 +211,21 @@ namespace Tests
             Assert.Equal(new object[] { "Short Description: Don't fit", DBNull.Value }, l_Log.ItemArray);
         }
 
+        /// <summary>PN-02: a value holding '=' is stored whole</summary>
+        [Fact]
+        public void ModifyPNStoresAValueWithAnEqualsSign()
+        {
+            string l_strPN = NewPN();
+            SelectPN(l_strPN);
+            Ui.Dialogs(() =>
+            {
+                Ui.Click(m_Main.m_MTabPN.m_GBButtonArea, "Modify the selected PN");
+                m_Main.m_FormAdd.SetValue("PartNumber", "Short Description", "R=10k, P=0.1W");
+                Ui.Click(m_Main.m_FormAdd, "Update");
+            }, "OK");
+            Assert.Equal("R=10k, P=0.1W", Scalar("SELECT `Short Description` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
+        }
+
         /// <summary>PN-02 trip (G6): modifying a PN that does not exist says so and opens no form</summary>
         [Fact]
         public void ModifyUnknownPNSaysNotFound()

@@ -218,7 +218,7 @@ namespace Tools
                     }
                 }
                 x_strField = x_strField.Replace("(DEFAULT)", "");
-                x_strField = x_strField.TrimEnd(l_strDefaultValue.ToCharArray());
+                x_strField = TrimDefaultValue(x_strField, l_strDefaultValue);
             }
             if (x_strField.Contains("(COUNT)"))
             {
@@ -285,7 +285,7 @@ namespace Tools
             }
             else if (l_SpecificOperation.Contains("IFNULL"))
             {
-                l_SpecificOperation += "`" + (x_strField.Contains('.') ? "" : string.Format("{0}.", x_strTable)) + x_strField.Replace("(DEFAULT)", "").TrimEnd(l_strDefaultValue.ToCharArray());
+                l_SpecificOperation += "`" + (x_strField.Contains('.') ? "" : string.Format("{0}.", x_strTable)) + x_strField.Replace("(DEFAULT)", "");
             }
             else if (l_SpecificOperation.Contains("SUM"))
             {
@@ -314,6 +314,15 @@ namespace Tools
             }
             l_SpecificOperation += (l_SpecificOperation.Contains("SUM") & l_bFirstTime ? ")" : "");
             return (l_SpecificOperation);
+        }
+
+        private static string TrimDefaultValue(string x_strField, string x_strDefaultValue)
+        {
+            if (x_strDefaultValue.Length > 0 && x_strField.EndsWith(x_strDefaultValue, StringComparison.Ordinal))
+            {
+                return (x_strField.Substring(0, x_strField.Length - x_strDefaultValue.Length));
+            }
+            return (x_strField);
         }
 
         public string ManageConcat(string x_strTable, string x_strRequestWithConcat)
@@ -779,13 +788,13 @@ namespace Tools
             string l_strSql = string.Format("UPDATE `{0}` SET ", x_strTable);
             for (int i = 0; i < x_strValue.Length; i++)
             {
-                if (x_strValue[i].Split('=')[1] == "NULL")
+                if (x_strValue[i].Split(new char[] { '=' }, 2)[1] == "NULL")
                 {
-                    l_strSql += string.Format("`{0}`={1},", x_strValue[i].Split('=')[0], x_strValue[i].Split('=')[1]);
+                    l_strSql += string.Format("`{0}`={1},", x_strValue[i].Split('=')[0], x_strValue[i].Split(new char[] { '=' }, 2)[1]);
                 }
                 else
                 {
-                    l_strSql += string.Format("`{0}`='{1}',", x_strValue[i].Split('=')[0], MySqlHelper.EscapeString(x_strValue[i].Split('=')[1]));
+                    l_strSql += string.Format("`{0}`='{1}',", x_strValue[i].Split('=')[0], MySqlHelper.EscapeString(x_strValue[i].Split(new char[] { '=' }, 2)[1]));
                 }
                 if (i == x_strValue.Length - 1)
                 {
@@ -936,13 +945,13 @@ namespace Tools
             l_strSql += ") VALUES (";
             for (int i = 0; i < x_ValueField.Length; i++)
             {
-                if (x_ValueField[i].Split('=')[1] == "NULL")
+                if (x_ValueField[i].Split(new char[] { '=' }, 2)[1] == "NULL")
                 {
-                    l_strSql += string.Format("{0}", x_ValueField[i].Split('=')[1]);
+                    l_strSql += string.Format("{0}", x_ValueField[i].Split(new char[] { '=' }, 2)[1]);
                 }
                 else
                 {
-                    l_strSql += string.Format("'{0}'", MySqlHelper.EscapeString(x_ValueField[i].Split('=')[1]));
+                    l_strSql += string.Format("'{0}'", MySqlHelper.EscapeString(x_ValueField[i].Split(new char[] { '=' }, 2)[1]));
                 }
                 if (i < x_ValueField.Length - 1)
                 {
@@ -961,7 +970,7 @@ namespace Tools
         public string DeleteFromTable(string x_strTable, string x_strCondition)
         {
             string l_strSql = string.Format("DELETE FROM `{0}` WHERE ", x_strTable);
-            l_strSql += CreateCondition(x_strTable, x_strCondition.Split('=')[0], x_strCondition.Split('=')[1]);
+            l_strSql += CreateCondition(x_strTable, x_strCondition.Split('=')[0], x_strCondition.Split(new char[] { '=' }, 2)[1]);
             return (l_strSql + ";");
         }
         public string DeleteTableCond(string x_strTable, string x_strCondition)
