@@ -1173,6 +1173,7 @@ namespace EPDB_GalbelorPartDataBase
             {
                 m_bUpdateAll = true;
                 SendToDataBase();
+                m_bUpdateAll = false;
             };
 
             // Both buttons get the same size.
