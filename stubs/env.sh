@@ -1,4 +1,4 @@
-# Stand-ins for the outside programs and network drives (issue 13): the part of the start they need.
+# Stand-ins for the outside programs and network drives: the part of the start they need.
 # Source it (bash) with the working folder - the folder the program or the tests run in, which holds
 # Parameters.JSON - as argument:   . stubs/env.sh 002_EPDBGalbelorPartDataBase/bin/Debug/net48
 # It puts stubs/programs first on PATH (cmd.exe, xdg-open), sets EPDB_STUB_LOG (the log of what the

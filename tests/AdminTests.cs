@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Admin tab (§18), its Register dialog and the table viewer (§19)</summary>
+    /// <summary>Admin tab, its Register dialog and the table viewer</summary>
     [Collection("Program")]
     public class AdminTests : IDisposable
     {
@@ -108,7 +108,7 @@ namespace Tests
         // |                   Top panel
         // +==============================================
 
-        /// <summary>ADM-01: "Update ECAD status" sets status 1 on a complete part number and 2 on one without schematic part</summary>
+        /// <summary>"Update ECAD status" sets status 1 on a complete part number and 2 on one without schematic part</summary>
         [Fact]
         public void UpdateEcadStatusRecomputesEveryPartNumber()
         {
@@ -133,7 +133,7 @@ namespace Tests
             }
         }
 
-        /// <summary>ADM-02: "Update purch&qual status" sets the purchasing and quality status of the MPNs from their two statuses</summary>
+        /// <summary>"Update purch&qual status" sets the purchasing and quality status of the MPNs from their two statuses</summary>
         [Fact]
         public void UpdatePurchAndQualStatusRecomputesTheMPNs()
         {
@@ -154,7 +154,7 @@ namespace Tests
             }
         }
 
-        /// <summary>ADM-03: "Update Multi-source status" sets a part number of two approved MPNs to "Approved multi-source"</summary>
+        /// <summary>"Update Multi-source status" sets a part number of two approved MPNs to "Approved multi-source"</summary>
         [Fact]
         public void UpdateMultiSourceStatusCountsTheApprovedMPNs()
         {
@@ -179,7 +179,7 @@ namespace Tests
             }
         }
 
-        /// <summary>ADM-04: "Update PCB_FootPrint [table : PN]" copies the case footprint into its part numbers</summary>
+        /// <summary>"Update PCB_FootPrint [table : PN]" copies the case footprint into its part numbers</summary>
         [Fact]
         public void UpdateFootprintCopiesTheCaseFootprintIntoItsPartNumbers()
         {
@@ -204,7 +204,7 @@ namespace Tests
             }
         }
 
-        /// <summary>ADM-05: "Show Arch. and unprot. PCBA" lists the archived boards left unprotected</summary>
+        /// <summary>"Show Arch. and unprot. PCBA" lists the archived boards left unprotected</summary>
         [Fact]
         public void ShowArchivedUnprotectedListsTheBoards()
         {
@@ -230,7 +230,7 @@ namespace Tests
             }
         }
 
-        /// <summary>ADM-05 with one board archived and left unprotected: it is reported, in the singular</summary>
+        /// <summary>With one board archived and left unprotected: it is reported, in the singular</summary>
         [Fact]
         public void ShowArchivedUnprotectedReportsASingleBoard()
         {
@@ -255,7 +255,7 @@ namespace Tests
             Assert.StartsWith("There is 1PCBA which is archived", l_strSeen);
         }
 
-        /// <summary>ADM-06: "Log" shows the Log table in a table viewer</summary>
+        /// <summary>"Log" shows the Log table in a table viewer</summary>
         [Fact]
         public void LogButtonShowsTheLogTable()
         {
@@ -268,7 +268,7 @@ namespace Tests
             Assert.Contains("T5 log row", Ui.Run(() => Rows(l_Viewer, "Action")));
         }
 
-        /// <summary>ADM-08: "Debug Mode" switches the debug traces of the requests on and off</summary>
+        /// <summary>"Debug Mode" switches the debug traces of the requests on and off</summary>
         [Fact]
         public void DebugModeShowsEachRequest()
         {
@@ -296,7 +296,7 @@ namespace Tests
             Assert.Contains("Debug mode : Off", l_Seen[1]);
         }
 
-        /// <summary>ADM-09: "Auto refresh" switches the refresh of the status columns off and on</summary>
+        /// <summary>"Auto refresh" switches the refresh of the status columns off and on</summary>
         [Fact]
         public void AutoRefreshOffStopsTheStatusUpdates()
         {
@@ -328,7 +328,7 @@ namespace Tests
             Assert.Contains("Auto refresh mode : On", l_Seen[1]);
         }
 
-        /// <summary>ADM-10 (issue 18): "Deplace case path" moves the folder and rewrites the paths of the cases in it, as typed</summary>
+        /// <summary>"Deplace case path" moves the folder and rewrites the paths of the cases in it, as typed</summary>
         [Fact]
         public void DeplaceCaseMovesTheFolderAndItsCasePaths()
         {
@@ -359,7 +359,7 @@ namespace Tests
             }
         }
 
-        /// <summary>ADM-11: "Refresh params+Global" reloads the table list, so a new table can be viewed</summary>
+        /// <summary>"Refresh params+Global" reloads the table list, so a new table can be viewed</summary>
         [Fact]
         public void RefreshGlobalFindsNewTables()
         {
@@ -384,7 +384,7 @@ namespace Tests
         // |                   Users
         // +==============================================
 
-        /// <summary>ADM-12, REG-01: "Add user" signs a new user up with the hash of the password</summary>
+        /// <summary>"Add user" signs a new user up with the hash of the password</summary>
         [Fact]
         public void AddUserSignsUpANewUser()
         {
@@ -407,7 +407,7 @@ namespace Tests
             Assert.Equal(l_strUser, Ui.Run(() => m_Main.m_TBUsernameGBUser.Text));
         }
 
-        /// <summary>REG-01: different passwords or a taken username give the dialog again with the reason; "Cancel" creates nothing</summary>
+        /// <summary>Different passwords or a taken username give the dialog again with the reason; "Cancel" creates nothing</summary>
         [Fact]
         public void RegisterRefusesDifferentPasswordsAndTakenNames()
         {
@@ -440,7 +440,7 @@ namespace Tests
             Assert.Empty(Column("SELECT Username FROM Users WHERE Username=@0", l_strUser));
         }
 
-        /// <summary>ADM-13: "View users", then a double click on a user puts the name in the box and closes the viewer</summary>
+        /// <summary>"View users", then a double click on a user puts the name in the box and closes the viewer</summary>
         [Fact]
         public void ViewUsersPicksAUser()
         {
@@ -456,7 +456,7 @@ namespace Tests
             Assert.Empty(Ui.Run(() => Application.OpenForms.OfType<TableViewer>().ToList()));
         }
 
-        /// <summary>ADM-14: "Delete users" deletes the user of the box once confirmed</summary>
+        /// <summary>"Delete users" deletes the user of the box once confirmed</summary>
         [Fact]
         public void DeleteUserDeletesTheUser()
         {
@@ -474,7 +474,7 @@ namespace Tests
             Assert.Empty(Column("SELECT Username FROM Users WHERE Username=@0", l_strDeleted));
         }
 
-        /// <summary>ADM-15: "Modify user" opens the user's row, or says the user is not found</summary>
+        /// <summary>"Modify user" opens the user's row, or says the user is not found</summary>
         [Fact]
         public void ModifyUserOpensTheUserRow()
         {
@@ -493,7 +493,7 @@ namespace Tests
             Assert.Contains(l_strUser, l_Texts);
         }
 
-        /// <summary>ADM-16: "Permission user" writes the ticked rights; Cancel writes nothing</summary>
+        /// <summary>"Permission user" writes the ticked rights; Cancel writes nothing</summary>
         [Fact]
         public void PermissionUserWritesTheTickedRights()
         {
@@ -519,7 +519,7 @@ namespace Tests
         // |                   Tables
         // +==============================================
 
-        /// <summary>ADM-17: "Table View" shows the rows of the table named in the box; a wrong name is refused</summary>
+        /// <summary>"Table View" shows the rows of the table named in the box; a wrong name is refused</summary>
         [Fact]
         public void TableViewShowsTheRows()
         {
@@ -535,7 +535,7 @@ namespace Tests
             Assert.Equal(new[] { "one", "two" }, l_Names.OrderBy(n => n));
         }
 
-        /// <summary>ADM-18: "Add in table" opens the generic form of the named table, which adds the typed row</summary>
+        /// <summary>"Add in table" opens the generic form of the named table, which adds the typed row</summary>
         [Fact]
         public void AddInTableAddsTheTypedRow()
         {
@@ -554,7 +554,7 @@ namespace Tests
             Assert.Equal(new[] { "three" }, Column($"SELECT Name FROM `{m_strTable}` WHERE ID=3"));
         }
 
-        /// <summary>ADM-19: "New field" adds a column of the chosen type; a cancelled question adds nothing</summary>
+        /// <summary>"New field" adds a column of the chosen type; a cancelled question adds nothing</summary>
         [Fact]
         public void NewFieldAddsAColumn()
         {
@@ -589,7 +589,7 @@ namespace Tests
             Assert.Contains("VARCHAR", l_Types);
         }
 
-        /// <summary>ADM-20: "PhpMyAdmin" opens the database admin page and shows how to log in</summary>
+        /// <summary>"PhpMyAdmin" opens the database admin page and shows how to log in</summary>
         [Fact]
         public void PhpMyAdminOpensThePage()
         {
@@ -604,7 +604,7 @@ namespace Tests
             Assert.Contains("http://dbhost.example/phpMyAdmin/index.php", File.ReadAllText(Environment.GetEnvironmentVariable("EPDB_STUB_LOG")));
         }
 
-        /// <summary>ADM-21: "Get table" puts the chosen table in the box; Cancel keeps the box</summary>
+        /// <summary>"Get table" puts the chosen table in the box; Cancel keeps the box</summary>
         [Fact]
         public void GetTablePutsTheChosenTableInTheBox()
         {
@@ -622,7 +622,7 @@ namespace Tests
             Assert.Equal(m_strTable, Ui.Run(() => m_Main.m_TBTableGBTable.Text));
         }
 
-        /// <summary>ADM-22: "Get columns info" lists the columns; a double click deletes the column once confirmed</summary>
+        /// <summary>"Get columns info" lists the columns; a double click deletes the column once confirmed</summary>
         [Fact]
         public void ColumnsInfoDeletesAColumn()
         {
@@ -642,7 +642,7 @@ namespace Tests
             Assert.Equal(new[] { "ID" }, Ui.Run(() => Rows(Application.OpenForms.OfType<TableViewer>().Last(), "Field")));
         }
 
-        /// <summary>ADM-24, ADM-23: "Create relation" adds a foreign key; Shift+double click on it in "Get columns relations" drops it</summary>
+        /// <summary>"Create relation" adds a foreign key; Shift+double click on it in "Get columns relations" drops it</summary>
         [Fact]
         public void CreateRelationAndDeleteIt()
         {
@@ -669,7 +669,7 @@ namespace Tests
             Assert.Empty(Column("SELECT CONSTRAINT_NAME FROM information_schema.KEY_COLUMN_USAGE WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0 AND CONSTRAINT_NAME=@1", l_strChild, l_strKey));
         }
 
-        /// <summary>ADM-25: "Add table" creates a table with its first field; an existing name is refused</summary>
+        /// <summary>"Add table" creates a table with its first field; an existing name is refused</summary>
         [Fact]
         public void AddTableCreatesATable()
         {
@@ -692,7 +692,7 @@ namespace Tests
             Assert.Equal(l_strNew, Ui.Run(() => m_Main.m_TBTableGBTable.Text));
         }
 
-        /// <summary>ADM-26: "Delete table": No empties the table, Yes drops it</summary>
+        /// <summary>"Delete table": No empties the table, Yes drops it</summary>
         [Fact]
         public void DeleteTableEmptiesOrDrops()
         {
@@ -712,7 +712,7 @@ namespace Tests
             Assert.False(TableExists(m_strTable));
         }
 
-        /// <summary>ADM-27: "Set Auto Increment" makes the chosen column auto-increment</summary>
+        /// <summary>"Set Auto Increment" makes the chosen column auto-increment</summary>
         [Fact]
         public void SetAutoIncrementOnTheChosenField()
         {
@@ -727,7 +727,7 @@ namespace Tests
             Assert.Equal("auto_increment", Assert.Single(Column("SELECT EXTRA FROM information_schema.COLUMNS WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0 AND COLUMN_NAME='ID'", m_strTable)));
         }
 
-        /// <summary>ADM-29, ADM-30 (issue 11): "Export tables" then "Import table" bring back the rows</summary>
+        /// <summary>"Export tables" then "Import table" bring back the rows</summary>
         [Fact]
         public void ExportThenImportRoundTripsTheRows()
         {
@@ -753,7 +753,7 @@ namespace Tests
             Assert.Equal(new[] { "one", "two" }, Column($"SELECT Name FROM `{m_strTable}` ORDER BY ID"));
         }
 
-        /// <summary>ADM-31: the crypt box shows the hash that the Users table holds for that user and password (sql/seed.sql)</summary>
+        /// <summary>The crypt box shows the hash that the Users table holds for that user and password (sql/seed.sql)</summary>
         [Fact]
         public void CryptBoxShowsThePasswordHash()
         {
@@ -773,7 +773,7 @@ namespace Tests
         // |                   Table viewer
         // +==============================================
 
-        /// <summary>TV-01: a filter box narrows the rows</summary>
+        /// <summary>A filter box narrows the rows</summary>
         [Fact]
         public void ViewerFilterNarrowsTheRows()
         {
@@ -786,7 +786,7 @@ namespace Tests
             Assert.Equal(new[] { "two" }, l_Names);
         }
 
-        /// <summary>TV-02: a double click deletes the selected row once confirmed</summary>
+        /// <summary>A double click deletes the selected row once confirmed</summary>
         [Fact]
         public void ViewerDoubleClickDeletesTheRow()
         {
@@ -806,7 +806,7 @@ namespace Tests
             Assert.Equal(new[] { "one" }, l_Names);
         }
 
-        /// <summary>TV-03: Shift+double click shows the rows added since</summary>
+        /// <summary>Shift+double click shows the rows added since</summary>
         [Fact]
         public void ViewerShiftDoubleClickRefreshes()
         {

@@ -21,8 +21,8 @@ namespace Tests
         public CaseTests(ProgramFixture x_Program) { m_Program = x_Program; }
 
 
-        #region §2 Main window: filter, first/last, refresh, tools
-        /// <summary>MW-01 (issue 18): a filter typed in a box narrows the list and its total, a pattern with a backslash too</summary>
+        #region Main window: filter, first/last, refresh, tools
+        /// <summary>A filter typed in a box narrows the list and its total, a pattern with a backslash too</summary>
         [Fact]
         public void FilterNarrowsTheListAndItsTotal()
         {
@@ -42,7 +42,7 @@ namespace Tests
             Assert.Equal("2", l_Shown.Item2);
         }
 
-        /// <summary>MW-02: "First" and "Last" select the ends of the list</summary>
+        /// <summary>"First" and "Last" select the ends of the list</summary>
         [Fact]
         public void FirstAndLastSelectTheEndsOfTheList()
         {
@@ -62,7 +62,7 @@ namespace Tests
             Assert.Equal(l_strPrefix + "A", l_Selected.Item2);
         }
 
-        /// <summary>MW-03: "Refresh" reads the table again and selects the row added meanwhile</summary>
+        /// <summary>"Refresh" reads the table again and selects the row added meanwhile</summary>
         [Fact]
         public void RefreshShowsAndSelectsTheNewRow()
         {
@@ -79,7 +79,7 @@ namespace Tests
             Assert.Equal(l_strPrefix + "B", l_Shown.Item2);
         }
 
-        /// <summary>MW-04: the PN tab's options switch the columns of the list ("all" and "quality" with every filter box)</summary>
+        /// <summary>The PN tab's options switch the columns of the list ("all" and "quality" with every filter box)</summary>
         [Fact]
         public void ViewModeSwitchesThePNColumns()
         {
@@ -102,7 +102,7 @@ namespace Tests
             Assert.Equal(new[] { 0, 0 }, l_Shown.Item3);
         }
 
-        /// <summary>MW-07: double-clicking the "?" cell shows the list help; a click on it sets single-row selection</summary>
+        /// <summary>Double-clicking the "?" cell shows the list help; a click on it sets single-row selection</summary>
         [Fact]
         public void QuestionMarkCellShowsHelpAndSelectsOneRow()
         {
@@ -123,7 +123,7 @@ namespace Tests
             Assert.Contains("In this list, you can order by column by clicking on it", l_strSeen);
         }
 
-        /// <summary>MW-08: double-clicking a row header switches the list to cell selection, a click on it back to rows</summary>
+        /// <summary>Double-clicking a row header switches the list to cell selection, a click on it back to rows</summary>
         [Fact]
         public void RowHeaderSwitchesRowAndCellSelection()
         {
@@ -146,7 +146,7 @@ namespace Tests
             Assert.Equal((DataGridViewSelectionMode.FullRowSelect, l_strPrefix + "A"), l_Modes.l_Row);
         }
 
-        /// <summary>MW-09: a double-click on the row that is already the current one runs the list's action, with no cell editor</summary>
+        /// <summary>A double-click on the row that is already the current one runs the list's action, with no cell editor</summary>
         [Fact]
         public void DoubleClickOnTheCurrentRowRunsTheAction()
         {
@@ -180,7 +180,7 @@ namespace Tests
             return new Point(x_iColumn < 0 ? 5 : x_Grid.GetCellDisplayRectangle(x_iColumn, x_iRow, false).X + 5, l_Row.Y + l_Row.Height / 2);
         }
 
-        /// <summary>MW-05, MW-06: "PCB Tools" and "User Guide" open the programs Parameters.JSON names</summary>
+        /// <summary>"PCB Tools" and "User Guide" open the programs Parameters.JSON names</summary>
         [Fact]
         public void ToolButtonsOpenPcbToolsAndUserGuide()
         {
@@ -196,8 +196,8 @@ namespace Tests
         }
         #endregion
 
-        #region §5 Case tab
-        /// <summary>CASE-01, FORM-01: "Add CASE" saves the typed case and tells so</summary>
+        #region Case tab
+        /// <summary>"Add CASE" saves the typed case and tells so</summary>
         [Fact]
         public void AddCaseSavesTheRow()
         {
@@ -217,7 +217,7 @@ namespace Tests
             Assert.Empty(Ui.Run(() => Application.OpenForms.OfType<AddInDataBase>().ToList()));
         }
 
-        /// <summary>CASE-01 trip: a case without name is refused and the form stays open</summary>
+        /// <summary>A case without name is refused and the form stays open</summary>
         [Fact]
         public void AddCaseWithoutNameIsRefused()
         {
@@ -240,7 +240,7 @@ namespace Tests
             Assert.Equal(0, m_Program.Sql("SELECT * FROM `Case` WHERE `Allegro_PCB_Footprint`=@0", l_strFootprint).Rows.Count);
         }
 
-        /// <summary>CASE-02, G5: "Modify CASE" saves the case and copies its footprint into its part numbers</summary>
+        /// <summary>"Modify CASE" saves the case and copies its footprint into its part numbers</summary>
         [Fact]
         public void ModifyCaseUpdatesTheRowAndItsPartNumbers()
         {
@@ -258,7 +258,7 @@ namespace Tests
             Assert.Equal("fpNew", m_Program.Sql("SELECT PCB_Footprint FROM PartNumber WHERE `Part Number`=@0", l_strPN).Rows[0][0].ToString());
         }
 
-        /// <summary>CASE-03: "Delete CASE" deletes an unused case after Yes, and refuses a case a part number uses</summary>
+        /// <summary>"Delete CASE" deletes an unused case after Yes, and refuses a case a part number uses</summary>
         [Fact]
         public void DeleteCaseOnlyWhenNoPartNumberUsesIt()
         {
@@ -280,7 +280,7 @@ namespace Tests
             Assert.Equal(1, m_Program.Sql("SELECT * FROM `Case` WHERE `Case`=@0", l_strUsed).Rows.Count);
         }
 
-        /// <summary>CASE-05, FORM-07: "Show Case" opens the case read-only, its main button closing it</summary>
+        /// <summary>"Show Case" opens the case read-only, its main button closing it</summary>
         [Fact]
         public void ViewCaseShowsTheCaseReadOnly()
         {
@@ -301,7 +301,7 @@ namespace Tests
             Assert.Equal(0, l_Shown.Item2);
         }
 
-        /// <summary>CASE-06, CASE-07: "Datasheet" and "Image" open the case's stored files</summary>
+        /// <summary>"Datasheet" and "Image" open the case's stored files</summary>
         [Fact]
         public void DatasheetAndImageOpenTheStoredFiles()
         {
@@ -317,7 +317,7 @@ namespace Tests
             Assert.Contains("xdg-open", StubLogLine(l_iFrom, "soic8.gif"));
         }
 
-        /// <summary>CASE-08: the clipboard buttons copy the selected case's name, image and comment</summary>
+        /// <summary>The clipboard buttons copy the selected case's name, image and comment</summary>
         [Fact]
         public void ClipboardButtonsCopyTheSelectedCase()
         {
@@ -334,7 +334,7 @@ namespace Tests
             Assert.Equal(new[] { l_strCase, c_strImage, "clip comment" }, l_Copied);
         }
 
-        /// <summary>CASE-09: "Copy CASE" fills a new case from the selected one, saved under its new name</summary>
+        /// <summary>"Copy CASE" fills a new case from the selected one, saved under its new name</summary>
         [Fact]
         public void CopyCaseSavesACopyUnderTheNewName()
         {
@@ -356,7 +356,7 @@ namespace Tests
             Assert.Equal("fpCopy", CaseField(l_strSource, "Allegro_PCB_Footprint"));
         }
 
-        /// <summary>CASE-10 (issue 13): "Allegro view..." starts the viewer on the case's footprint path</summary>
+        /// <summary>"Allegro view..." starts the viewer on the case's footprint path</summary>
         [Fact]
         public void AllegroViewStartsTheViewerOnTheFootprint()
         {
@@ -370,7 +370,7 @@ namespace Tests
             Assert.Contains("<" + c_strFootprint + ">", StubLogLine(l_iFrom, "allegro_viewer"));
         }
 
-        /// <summary>CASE-10 trip: a case without footprint path says "Unknow path" and starts nothing</summary>
+        /// <summary>A case without footprint path says "Unknow path" and starts nothing</summary>
         [Fact]
         public void AllegroViewWithoutPathSaysUnknownPath()
         {
@@ -386,8 +386,8 @@ namespace Tests
         }
         #endregion
 
-        #region §6 Add / modify / view form
-        /// <summary>FORM-01: in a modify form the key can be renamed, but not to a key that exists</summary>
+        #region Add / modify / view form
+        /// <summary>In a modify form the key can be renamed, but not to a key that exists</summary>
         [Fact]
         public void ModifyRenamesTheKeyButRefusesAnExistingOne()
         {
@@ -412,7 +412,7 @@ namespace Tests
             Assert.Equal("fp", CaseField(l_strOther, "Allegro_PCB_Footprint"));
         }
 
-        /// <summary>FORM-02: typing an existing key switches the form to update and fills it; a new key switches back</summary>
+        /// <summary>Typing an existing key switches the form to update and fills it; a new key switches back</summary>
         [Fact]
         public void TypingAnExistingKeySwitchesToUpdate()
         {
@@ -435,7 +435,7 @@ namespace Tests
             Assert.Equal((AddInDataBase.TMode.insert, "", "Add"), l_Seen.l_New);
         }
 
-        /// <summary>FORM-03: "$Last" typed in a box becomes the column's highest value plus one</summary>
+        /// <summary>"$Last" typed in a box becomes the column's highest value plus one</summary>
         [Fact]
         public void DollarLastBecomesTheNextValue()
         {
@@ -454,7 +454,7 @@ namespace Tests
             Assert.Equal("ZZZZZ" + (int.Parse(l_strDigits) + 1).ToString().PadLeft(l_strDigits.Length, '0'), l_strNext);
         }
 
-        /// <summary>FORM-04 (G7): double-clicking a path box opens the file it names</summary>
+        /// <summary>Double-clicking a path box opens the file it names</summary>
         [Fact]
         public void DoubleClickOnAPathBoxOpensTheFile()
         {
@@ -472,7 +472,7 @@ namespace Tests
             Assert.Contains("xdg-open", StubLogLine(l_iFrom, "sample_datasheet.pdf"));
         }
 
-        /// <summary>FORM-05: the calendar button of the PCBA form shows a calendar whose picked day fills the date as yyyy-MM-dd</summary>
+        /// <summary>The calendar button of the PCBA form shows a calendar whose picked day fills the date as yyyy-MM-dd</summary>
         [Fact]
         public void CalendarFillsTheDate()
         {
@@ -505,7 +505,7 @@ namespace Tests
             }
         }
 
-        /// <summary>FORM-06: closing with unsaved changes asks; Cancel keeps the form, Yes saves</summary>
+        /// <summary>Closing with unsaved changes asks; Cancel keeps the form, Yes saves</summary>
         [Fact]
         public void ClosingWithChangesAsksToSave()
         {
@@ -531,8 +531,8 @@ namespace Tests
         }
         #endregion
 
-        #region §6b Case view form and the extras of the case forms
-        /// <summary>CV-02, CV-03: the view's datasheet, image and clipboard buttons use the case it shows</summary>
+        #region Case view form and the extras of the case forms
+        /// <summary>The view's datasheet, image and clipboard buttons use the case it shows</summary>
         [Fact]
         public void ViewButtonsUseTheShownCase()
         {
@@ -557,7 +557,7 @@ namespace Tests
             Assert.Contains("xdg-open", StubLogLine(l_iFrom, "soic8.gif"));
         }
 
-        /// <summary>CV-01: "Modify" on an open Case view opens that case, filled, for update</summary>
+        /// <summary>"Modify" on an open Case view opens that case, filled, for update</summary>
         [Fact]
         public void ViewModifyOpensTheCaseForUpdate()
         {
@@ -573,7 +573,7 @@ namespace Tests
             Assert.Equal((AddInDataBase.TMode.update, "fpViewModify"), l_Shown);
         }
 
-        /// <summary>CV-04: the view's Allegro buttons start the viewer and the editor on the footprint and its ALT_SYMBOLS file</summary>
+        /// <summary>The view's Allegro buttons start the viewer and the editor on the footprint and its ALT_SYMBOLS file</summary>
         [Fact]
         public void ViewAllegroButtonsOpenTheFootprints()
         {
@@ -593,7 +593,7 @@ namespace Tests
             Assert.Equal(2, l_astrStarted.Count(l => l.Contains(" allegro <") && l.Contains("soic8.dra")));
         }
 
-        /// <summary>CV-05: "Next >" and "First" on the view show the neighbouring cases of the opener list</summary>
+        /// <summary>"Next >" and "First" on the view show the neighbouring cases of the opener list</summary>
         [Fact]
         public void ViewStepsThroughTheOpenerList()
         {
@@ -616,7 +616,7 @@ namespace Tests
             Assert.Equal((l_strPrefix + "C", l_strPrefix + "A", 1), l_Shown);
         }
 
-        /// <summary>FORM-12: "Show in case list ..." brings the Case tab forward on the form's case</summary>
+        /// <summary>"Show in case list ..." brings the Case tab forward on the form's case</summary>
         [Fact]
         public void ShowInCaseListSelectsTheCase()
         {
@@ -635,7 +635,7 @@ namespace Tests
             Assert.Equal(("m_tabCase", l_strPrefix + "B"), l_Shown);
         }
 
-        /// <summary>FORM-13: "Guess image path" on the modify form fills Image from the footprint (not saved until Update)</summary>
+        /// <summary>"Guess image path" on the modify form fills Image from the footprint (not saved until Update)</summary>
         [Fact]
         public void GuessImagePathFillsTheImageFromTheFootprint()
         {
@@ -654,7 +654,7 @@ namespace Tests
             Assert.Equal("", CaseField(l_strCase, "Image"));
         }
 
-        /// <summary>FORM-15: the case picture follows the "Image" path typed key after key</summary>
+        /// <summary>The case picture follows the "Image" path typed key after key</summary>
         [Fact]
         public void TypingTheImagePathShowsThePicture()
         {
@@ -673,7 +673,7 @@ namespace Tests
             Assert.Equal(Image.FromFile(c_strImage).Size, l_Shown);
         }
 
-        /// <summary>FORM-14: double-clicking the case picture opens the image; a missing one says "Path not found"</summary>
+        /// <summary>Double-clicking the case picture opens the image; a missing one says "Path not found"</summary>
         [Fact]
         public void DoubleClickOnThePictureOpensTheImage()
         {
@@ -698,7 +698,7 @@ namespace Tests
         }
         #endregion
 
-        #region §10 Search PN in PCBAs window
+        #region Search PN in PCBAs window
         /// <summary>A part number of a new case used on two new boards: R1, R2 on the first, R5 on the second</summary>
         private (string Case, string PN, string PCB1, string PCB2) NewPNOnTwoBoards()
         {
@@ -712,7 +712,7 @@ namespace Tests
             return (l_strCase, l_strPN, l_strPCB1, l_strPCB2);
         }
 
-        /// <summary>PN-06, issue 7: the window lists the BOM rows of the part number and shows its case from the database</summary>
+        /// <summary>The window lists the BOM rows of the part number and shows its case from the database</summary>
         [Fact]
         public void SearchPNinPCBAListsTheBomRowsAndTheCase()
         {
@@ -730,7 +730,7 @@ namespace Tests
             Assert.Equal((l_Data.Case, "fpInfo", "info comment"), (l_Shown.Item2, l_Shown.Item3, l_Shown.Item4));
         }
 
-        /// <summary>SPP-02, SPP-03: the filter replaces the part-number restriction; "Condensed list" joins the references of a board</summary>
+        /// <summary>The filter replaces the part-number restriction; "Condensed list" joins the references of a board</summary>
         [Fact]
         public void SearchPNinPCBAFiltersAndCondenses()
         {
@@ -755,7 +755,7 @@ namespace Tests
             Assert.Equal(3, l_Shown.l_iDetailed);
         }
 
-        /// <summary>SPP-07: "Search back PN" reloads the window (list and case) for the part number selected in the PN tab</summary>
+        /// <summary>"Search back PN" reloads the window (list and case) for the part number selected in the PN tab</summary>
         [Fact]
         public void SearchBackTakesThePNOfThePNTab()
         {
@@ -782,7 +782,7 @@ namespace Tests
             Assert.Equal(l_strOtherCase, l_Shown.Item3);
         }
 
-        /// <summary>SPP-04, SPP-06: the bottom buttons open the PN details and the BOM of the selected row</summary>
+        /// <summary>The bottom buttons open the PN details and the BOM of the selected row</summary>
         [Fact]
         public void SearchPNinPCBAOpensPNPcbaAndBom()
         {
@@ -805,7 +805,7 @@ namespace Tests
             Assert.Equal(l_Data.PCB2, l_Shown.l_strBom);
         }
 
-        /// <summary>SPP-05: "View PCBA (Dclic)" shows the board of the selected row read-only</summary>
+        /// <summary>"View PCBA (Dclic)" shows the board of the selected row read-only</summary>
         [Fact]
         public void SearchPNinPCBAViewsThePcba()
         {
@@ -836,7 +836,7 @@ namespace Tests
             }
         }
 
-        /// <summary>SPP-01, SPP-08: "Next >" opens the window for the next PN of the opener list; the picture opens the case</summary>
+        /// <summary>"Next >" opens the window for the next PN of the opener list; the picture opens the case</summary>
         [Fact]
         public void SearchPNinPCBAStepsAndShowsTheCase()
         {
@@ -866,8 +866,8 @@ namespace Tests
         }
         #endregion
 
-        #region §11 Search case in PNs window
-        /// <summary>CASE-04: "Search in PNs" shows the case's footprint and comment and the part numbers using it</summary>
+        #region Search case in PNs window
+        /// <summary>"Search in PNs" shows the case's footprint and comment and the part numbers using it</summary>
         [Fact]
         public void SearchCaseInPNListsThePartNumbersOfTheCase()
         {
@@ -887,7 +887,7 @@ namespace Tests
             Assert.Equal(l_astrPN.OrderBy(p => p), l_Shown.Item4);
         }
 
-        /// <summary>SCP-04, SCP-05, SCP-06: the buttons open the selected part number's details, copy it, and show the case</summary>
+        /// <summary>The buttons open the selected part number's details, copy it, and show the case</summary>
         [Fact]
         public void SearchCaseInPNButtonsActOnTheSelection()
         {
@@ -915,7 +915,7 @@ namespace Tests
             Assert.Equal((AddInDataBase.TMode.view, l_strCase), l_Shown.l_Case);
         }
 
-        /// <summary>SCP-02, SCP-03: "View PN" shows the selected part number read-only, "Modify PN" opens it for update</summary>
+        /// <summary>"View PN" shows the selected part number read-only, "Modify PN" opens it for update</summary>
         [Fact]
         public void SearchCaseInPNViewsAndModifiesThePN()
         {
@@ -945,7 +945,7 @@ namespace Tests
             Assert.Equal((AddInDataBase.TMode.update, l_strPN), l_Shown.l_Modify);
         }
 
-        /// <summary>SCP-01: "Next >" reopens the window for the next case of the opener list</summary>
+        /// <summary>"Next >" reopens the window for the next case of the opener list</summary>
         [Fact]
         public void SearchCaseInPNStepsThroughTheOpenerList()
         {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Spreadsheets through Tools.ManageExcel and the Excel stand-in (issue 10)</summary>
+    /// <summary>Spreadsheets through Tools.ManageExcel and the Excel stand-in</summary>
     [Collection("Program")]
     public class ExcelTests
     {
@@ -35,7 +35,7 @@ namespace Tests
             finally { l_Excel.Close(); }
         }
 
-        /// <summary>Issue 10: a user without the ExportFile right gets no file written, and is told so</summary>
+        /// <summary>A user without the ExportFile right gets no file written, and is told so</summary>
         [Fact]
         public void WithoutTheExportFileRightNoFileIsWritten()
         {

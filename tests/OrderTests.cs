@@ -76,7 +76,7 @@ namespace Tests
             return l_strNew;
         }
 
-        /// <summary>"Delete Prepared PN" on a prepared row asks first, then deletes its BOMorder line (MO-15, #14)</summary>
+        /// <summary>"Delete Prepared PN" on a prepared row asks first, then deletes its BOMorder line</summary>
         [Fact]
         public void DeletePreparedPNRemovesItsBOMorderRow()
         {
@@ -101,7 +101,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>A boards quantity that is no whole number is refused and no order is written (MO-04 trip)</summary>
+        /// <summary>A boards quantity that is no whole number is refused and no order is written</summary>
         [Fact]
         public void NewOrderWithBadBoardsQtyIsRefused()
         {
@@ -129,7 +129,7 @@ namespace Tests
             finally { Close(Ui.Run(() => m_Main.m_FormAdd), l_Order); }
         }
 
-        /// <summary>"Modify Order" opens the selected order in edit mode; sending it updates the order (MO-05)</summary>
+        /// <summary>"Modify Order" opens the selected order in edit mode; sending it updates the order</summary>
         [Fact]
         public void ModifyOrderUpdatesIt()
         {
@@ -152,7 +152,7 @@ namespace Tests
             finally { Close(Ui.Run(() => m_Main.m_FormAdd), l_Order); }
         }
 
-        /// <summary>"Delete Order" refuses while a DN is attached, and once none is, asks and deletes the order (MO-06)</summary>
+        /// <summary>"Delete Order" refuses while a DN is attached, and once none is, asks and deletes the order</summary>
         [Fact]
         public void DeleteOrderOnlyWithoutDeliveryNote()
         {
@@ -183,7 +183,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>"Delete Delivery Note" asks, then deletes the DN and its prepared lines; the stock is left as it is (MO-11)</summary>
+        /// <summary>"Delete Delivery Note" asks, then deletes the DN and its prepared lines; the stock is left as it is</summary>
         [Fact]
         public void DeleteDeliveryNoteRemovesItAndItsLines()
         {
@@ -206,7 +206,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>A sent DN: the button reads "Modify Delivery Note" and sets it back to not sent, unless PNs were already returned (MO-01, MO-09)</summary>
+        /// <summary>A sent DN: the button reads "Modify Delivery Note" and sets it back to not sent, unless PNs were already returned</summary>
         [Fact]
         public void SentDeliveryNoteIsSetBackToNotSent()
         {
@@ -242,7 +242,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>"Send Delivery Note" refuses a DN with no prepared PN, and one with a prepared quantity of 0 (MO-08 trips)</summary>
+        /// <summary>"Send Delivery Note" refuses a DN with no prepared PN, and one with a prepared quantity of 0</summary>
         [Fact]
         public void SendDeliveryNoteRefusesEmptyOrZeroPreparations()
         {
@@ -270,7 +270,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>"Set MFR supply" (filter Remaining) records the quantity typed as supplied by the manufacturer; "Reset MFR supply" removes it (MO-17)</summary>
+        /// <summary>"Set MFR supply" (filter Remaining) records the quantity typed as supplied by the manufacturer; "Reset MFR supply" removes it</summary>
         [Fact]
         public void ManufacturerSupplySetAndReset()
         {
@@ -306,7 +306,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>The quantity filter chooses the rows: Synthesis the BOM with the required quantity, In prep. only the prepared lines (MO-02)</summary>
+        /// <summary>The quantity filter chooses the rows: Synthesis the BOM with the required quantity, In prep. only the prepared lines</summary>
         [Fact]
         public void QuantityFilterChoosesTheRows()
         {
@@ -333,7 +333,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>"get PN" filters the list on the selected PN; the same button, now "Clear filter", shows every row again (MO-13, MO-03)</summary>
+        /// <summary>"get PN" filters the list on the selected PN; the same button, now "Clear filter", shows every row again</summary>
         [Fact]
         public void GetPNFiltersOnTheSelectedPN()
         {
@@ -353,7 +353,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>"Refresh" shows the orders and DNs written since the window opened (MO-12)</summary>
+        /// <summary>"Refresh" shows the orders and DNs written since the window opened</summary>
         [Fact]
         public void RefreshShowsNewDeliveryNotes()
         {
@@ -373,7 +373,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>"View PN/MPNs" opens the PN details and "Stock" the PN stock view of the selected PN, whose "Next >" steps to the next PN of the order list (MO-19, PSV-05)</summary>
+        /// <summary>"View PN/MPNs" opens the PN details and "Stock" the PN stock view of the selected PN, whose "Next >" steps to the next PN of the order list</summary>
         [Fact]
         public void ViewPNAndStockOfTheSelectedPN()
         {
@@ -399,7 +399,7 @@ namespace Tests
             finally { Close(l_View, l_Details, l_Order); }
         }
 
-        /// <summary>"View Offer" opens the order's offer link with the default program (MO-07)</summary>
+        /// <summary>"View Offer" opens the order's offer link with the default program</summary>
         [Fact]
         public void ViewOfferOpensTheOfferLink()
         {
@@ -420,7 +420,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>"Send Delivery Note" with the file dialog cancelled leaves the DN not sent; else it writes the DN's prepared PNs into the workbook chosen (proposed as &lt;PCB&gt;_ODR&lt;order&gt;_DN&lt;dn&gt; in the PCB's Delivery_Notes folder) and marks the DN sent (MO-08)</summary>
+        /// <summary>"Send Delivery Note" with the file dialog cancelled leaves the DN not sent; else it writes the DN's prepared PNs into the workbook chosen (proposed as &lt;PCB&gt;_ODR&lt;order&gt;_DN&lt;dn&gt; in the PCB's Delivery_Notes folder) and marks the DN sent</summary>
         [Fact]
         public void SendDeliveryNoteWritesItAndMarksItSent()
         {
@@ -453,7 +453,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>"Print..." writes the current list into the workbook chosen (proposed as &lt;PCB&gt;_Stock_Synth_ODR&lt;order&gt; in the PCB's Stock folder) and opens it (MO-14)</summary>
+        /// <summary>"Print..." writes the current list into the workbook chosen (proposed as &lt;PCB&gt;_Stock_Synth_ODR&lt;order&gt; in the PCB's Stock folder) and opens it</summary>
         [Fact]
         public void PrintWritesTheCurrentList()
         {
@@ -479,7 +479,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>The DN chosen in "Selected DN (pot. return re-affect)" is the one the return box proposes (MO-20)</summary>
+        /// <summary>The DN chosen in "Selected DN (pot. return re-affect)" is the one the return box proposes</summary>
         [Fact]
         public void ChosenReaffectDNIsProposedInTheReturnBox()
         {

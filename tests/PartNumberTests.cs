@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>PN tab, MPN tab, PN details and MPN details windows (jobs.md §3, §4, §8, §9)</summary>
+    /// <summary>PN tab, MPN tab, PN details and MPN details windows</summary>
     [Collection("Program")]
     public class PartNumberTests : IDisposable
     {
@@ -106,7 +106,7 @@ namespace Tests
         });
 
         /// <summary>x_Open opens an add form, x_Edit changes it as the user would; then it is closed with the window's close button and
-        /// "Save current … ?" answered Yes: the form is gone when its close hook runs (issue 25). Other boxes as in Ui.Dialogs</summary>
+        /// "Save current … ?" answered Yes: the form is gone when its close hook runs. Other boxes as in Ui.Dialogs</summary>
         private List<string> SaveOnClosing(Action x_Open, Action<AddInDataBase> x_Edit) => Ui.Dialogs(() =>
         {
             x_Open();
@@ -137,8 +137,8 @@ namespace Tests
         }
         #endregion
 
-        #region PN tab (§3)
-        /// <summary>PN-01: "Add PN" saves the PN and copies its case footprint, with ECAD status; the log (issue 25) names the PN added
+        #region PN tab
+        /// <summary>"Add PN" saves the PN and copies its case footprint, with ECAD status; the log names the PN added
         /// below the highest one and its values whole</summary>
         [Fact]
         public void AddPNSavesItWithItsCaseFootprint()
@@ -168,7 +168,7 @@ namespace Tests
             Assert.Equal(new object[] { "Short Desc.: Resistor 10k, 1%", "Case: " + l_strCase }, l_Log.ItemArray);
         }
 
-        /// <summary>PN-01 trip: a PN without part number is refused and the form stays open</summary>
+        /// <summary>A PN without part number is refused and the form stays open</summary>
         [Fact]
         public void AddPNWithoutPartNumberIsRefused()
         {
@@ -186,7 +186,7 @@ namespace Tests
             Assert.NotNull(Open<AddInDataBase>());
         }
 
-        /// <summary>PN-02 (issue 18): "Modify the selected PN" updates the selected PN, its key locked and the statuses read-only, with no box but the result; values are stored and logged as typed, the untouched ones kept</summary>
+        /// <summary>"Modify the selected PN" updates the selected PN, its key locked and the statuses read-only, with no box but the result; values are stored and logged as typed, the untouched ones kept</summary>
         [Fact]
         public void ModifyPNUpdatesTheSelectedPN()
         {
@@ -211,7 +211,7 @@ namespace Tests
             Assert.Equal(new object[] { "Short Description: Don't fit", DBNull.Value }, l_Log.ItemArray);
         }
 
-        /// <summary>PN-02: a value holding '=' is stored whole</summary>
+        /// <summary>A value holding '=' is stored whole</summary>
         [Fact]
         public void ModifyPNStoresAValueWithAnEqualsSign()
         {
@@ -226,7 +226,7 @@ namespace Tests
             Assert.Equal("R=10k, P=0.1W", Scalar("SELECT `Short Description` FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
         }
 
-        /// <summary>PN-02 trip (G6): modifying a PN that does not exist says so and opens no form</summary>
+        /// <summary>Modifying a PN that does not exist says so and opens no form</summary>
         [Fact]
         public void ModifyUnknownPNSaysNotFound()
         {
@@ -235,7 +235,7 @@ namespace Tests
             Assert.Null(Open<AddInDataBase>());
         }
 
-        /// <summary>PN-03 (issue 3): "Delete PN" with Yes removes the PN row; No keeps it</summary>
+        /// <summary>"Delete PN" with Yes removes the PN row; No keeps it</summary>
         [Fact]
         public void DeletePNRemovesTheRow()
         {
@@ -249,7 +249,7 @@ namespace Tests
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
         }
 
-        /// <summary>PN-03 trip: a PN with attached MPNs is not deleted</summary>
+        /// <summary>A PN with attached MPNs is not deleted</summary>
         [Fact]
         public void DeletePNWithMPNIsRefused()
         {
@@ -260,7 +260,7 @@ namespace Tests
             Assert.Equal(1, Count("SELECT COUNT(*) FROM `PartNumber` WHERE `Part Number`=@0", l_strPN));
         }
 
-        /// <summary>PN-04: "View PN" shows the PN's values read-only, with a "Close" button; statuses left NULL (issue 25: a PN added
+        /// <summary>"View PN" shows the PN's values read-only, with a "Close" button; statuses left NULL (a PN added
         /// with auto refresh off) stay empty</summary>
         [Fact]
         public void ViewPNShowsItReadOnly()
@@ -277,12 +277,12 @@ namespace Tests
                 Assert.Contains(Ui.Controls(l_Form).OfType<Button>(), b => b.Text == "Close");
                 Assert.Equal(new[] { "", "" }, Ui.Controls(l_Form).OfType<SmartList>().Where(s => s.m_Params.FieldDest.EndsWith("Status")).Select(s => s.m_InputList));
             });
-            // Issue 28: the read-only lists are not checked, on opening or on "Close"
+            // The read-only lists are not checked, on opening or on "Close"
             l_Seen.AddRange(Ui.Dialogs(() => Ui.Click(l_Form, "Close")));
             Assert.Empty(l_Seen);
         }
 
-        /// <summary>PN-05 / §8: "View MPNs (Dclic)" opens PN details with the PN, its statuses and its MPNs</summary>
+        /// <summary>"View MPNs (Dclic)" opens PN details with the PN, its statuses and its MPNs</summary>
         [Fact]
         public void ViewMPNsOpensPNDetails()
         {
@@ -302,7 +302,7 @@ namespace Tests
             });
         }
 
-        /// <summary>PN-06: "Search in PCBA" opens the list of the boards whose BOM holds the PN</summary>
+        /// <summary>"Search in PCBA" opens the list of the boards whose BOM holds the PN</summary>
         [Fact]
         public void SearchInPCBAListsTheBoardsOfThePN()
         {
@@ -319,7 +319,7 @@ namespace Tests
             });
         }
 
-        /// <summary>PN-07: "Copy PN" fills the add form from the source with key $Last (next value); saving adds a PN without MPNs</summary>
+        /// <summary>"Copy PN" fills the add form from the source with key $Last (next value); saving adds a PN without MPNs</summary>
         [Fact]
         public void CopyPNAddsACopyWithoutMPNs()
         {
@@ -342,7 +342,7 @@ namespace Tests
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `PartNumberAssembly` WHERE `Part Number`=@0", l_strDst));
         }
 
-        /// <summary>PN-08: "Copy PN + MPNs" attaches the source's MPNs (with their quantity) to the copy</summary>
+        /// <summary>"Copy PN + MPNs" attaches the source's MPNs (with their quantity) to the copy</summary>
         [Fact]
         public void CopyPNWithMPNsAttachesTheSameMPNs()
         {
@@ -363,7 +363,7 @@ namespace Tests
             Assert.True(Linked(l_strSrc, l_strMPN1));
         }
 
-        /// <summary>PN-09: "Copy PN + new MPNs" creates a copy of each source MPN (next IDs) and attaches the copies</summary>
+        /// <summary>"Copy PN + new MPNs" creates a copy of each source MPN (next IDs) and attaches the copies</summary>
         [Fact]
         public void CopyPNWithNewMPNsAttachesNewCopies()
         {
@@ -385,7 +385,7 @@ namespace Tests
             Assert.Equal(l_strItem, l_Links.Rows[0][2]);
         }
 
-        /// <summary>PN-07, PN-02 (issue 25): a copy and a modified PN saved from the close prompt ("Save current … ?" Yes) get their
+        /// <summary>A copy and a modified PN saved from the close prompt ("Save current … ?" Yes) get their
         /// footprint and statuses from the close hook, with no exception box, and the next form opens as usual</summary>
         [Fact]
         public void PNSavedOnClosingIsRefreshedAndKeepsTheForms()
@@ -407,7 +407,7 @@ namespace Tests
             }));
         }
 
-        /// <summary>PN-10: the clipboard buttons copy the selected PN, its short description and its case</summary>
+        /// <summary>The clipboard buttons copy the selected PN, its short description and its case</summary>
         [Fact]
         public void ClipboardButtonsCopyTheSelectedPN()
         {
@@ -421,7 +421,7 @@ namespace Tests
             Assert.Equal(l_strCase, Clipboard());
         }
 
-        /// <summary>PN-11: "Show Case" opens the selected PN's case in view mode; a PN without case says "not found"</summary>
+        /// <summary>"Show Case" opens the selected PN's case in view mode; a PN without case says "not found"</summary>
         [Fact]
         public void ShowCaseOpensTheCaseOfThePN()
         {
@@ -439,7 +439,7 @@ namespace Tests
             Assert.Contains(l_Seen, s => s.Contains("not found"));
         }
 
-        /// <summary>PN-12: "Show stock" opens the PN stock view with the PN's stock locations</summary>
+        /// <summary>"Show stock" opens the PN stock view with the PN's stock locations</summary>
         [Fact]
         public void ShowStockOpensThePNStock()
         {
@@ -456,8 +456,8 @@ namespace Tests
         }
         #endregion
 
-        #region MPN tab (§4)
-        /// <summary>MPN-01 (issue 25): "Add MPN" saved from the close prompt saves the MPN; closing recomputes the purchasing &amp; quality status of the MPNs</summary>
+        #region MPN tab
+        /// <summary>"Add MPN" saved from the close prompt saves the MPN; closing recomputes the purchasing &amp; quality status of the MPNs</summary>
         [Fact]
         public void AddMPNSavesItAndRecomputesStatuses()
         {
@@ -490,7 +490,7 @@ namespace Tests
             }));
         }
 
-        /// <summary>MPN-01 trip: an MPN without "Mfr Item No" is refused</summary>
+        /// <summary>An MPN without "Mfr Item No" is refused</summary>
         [Fact]
         public void AddMPNWithoutItemNoIsRefused()
         {
@@ -507,7 +507,7 @@ namespace Tests
             Assert.NotNull(Open<AddInDataBase>());
         }
 
-        /// <summary>MPN-02: "Modify MPN" updates the selected MPN; with several PNs attached it asks first (Cancel opens nothing)</summary>
+        /// <summary>"Modify MPN" updates the selected MPN; with several PNs attached it asks first (Cancel opens nothing)</summary>
         [Fact]
         public void ModifyMPNUpdatesTheSelectedMPN()
         {
@@ -528,7 +528,7 @@ namespace Tests
             Assert.Equal("new comment", Scalar("SELECT `Comment` FROM `MfrPartNumber` WHERE `ID`=@0", l_strMPN));
         }
 
-        /// <summary>MPN-03: "Delete MPN" removes a free MPN after Yes; an attached MPN is refused</summary>
+        /// <summary>"Delete MPN" removes a free MPN after Yes; an attached MPN is refused</summary>
         [Fact]
         public void DeleteMPNRemovesAFreeMPN()
         {
@@ -542,7 +542,7 @@ namespace Tests
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID`=@0", l_strFree));
         }
 
-        /// <summary>MPN-04 / §9: "View PNs (Dclic)" opens MPN details with the MPN, its maker, status and the PNs using it</summary>
+        /// <summary>"View PNs (Dclic)" opens MPN details with the MPN, its maker, status and the PNs using it</summary>
         [Fact]
         public void ViewPNsOpensMPNDetails()
         {
@@ -560,7 +560,7 @@ namespace Tests
             });
         }
 
-        /// <summary>MPN-05: "Copy MPN" fills the add form from the MPN with the next ID; saving adds the copy</summary>
+        /// <summary>"Copy MPN" fills the add form from the MPN with the next ID; saving adds the copy</summary>
         [Fact]
         public void CopyMPNAddsACopyWithTheNextID()
         {
@@ -581,7 +581,7 @@ namespace Tests
             Assert.Equal(l_strItem, Scalar("SELECT `Mfr Item No` FROM `MfrPartNumber` WHERE `ID`=@0", l_strNext));
         }
 
-        /// <summary>MPN-06: "Datasheet" opens the MPN's stored PDF paths (a missing file is reported by its path)</summary>
+        /// <summary>"Datasheet" opens the MPN's stored PDF paths (a missing file is reported by its path)</summary>
         [Fact]
         public void DatasheetOpensTheStoredPDF()
         {
@@ -592,8 +592,8 @@ namespace Tests
         }
         #endregion
 
-        #region PN details window (§8)
-        /// <summary>PND-01..05: the PN details tool buttons open the stock, view, modify, PCBA search and case windows of the PN</summary>
+        #region PN details window
+        /// <summary>The PN details tool buttons open the stock, view, modify, PCBA search and case windows of the PN</summary>
         [Fact]
         public void PNDetailsButtonsOpenThePNWindows()
         {
@@ -620,7 +620,7 @@ namespace Tests
             Ui.Run(() => Assert.Equal(l_strCase, Open<AddInDataBase>().GetValue("Case", "Case")));
         }
 
-        /// <summary>PND-06, PND-20: the clipboard buttons copy the PN, its short description, its case and the selected MPN</summary>
+        /// <summary>The clipboard buttons copy the PN, its short description, its case and the selected MPN</summary>
         [Fact]
         public void PNDetailsClipboardButtons()
         {
@@ -636,7 +636,7 @@ namespace Tests
             Assert.Equal(Scalar("SELECT `Mfr Item No` FROM `MfrPartNumber` WHERE `ID`=@0", l_strMPN), Clipboard());
         }
 
-        /// <summary>PND-07: "Next >", "Last", "First", "&lt; Previous" reopen PN details for the neighbour PN of the PN tab list</summary>
+        /// <summary>"Next >", "Last", "First", "&lt; Previous" reopen PN details for the neighbour PN of the PN tab list</summary>
         [Fact]
         public void PNDetailsStepsThroughTheTabList()
         {
@@ -655,7 +655,7 @@ namespace Tests
             Assert.Equal(l_strPN1, Ui.Run(() => Open<PNDetails>().m_strPNSelected));
         }
 
-        /// <summary>PND-08, PND-09: "Allegro..." opens the case footprint in the Allegro viewer, "Capture" the PN's symbol in Capture</summary>
+        /// <summary>"Allegro..." opens the case footprint in the Allegro viewer, "Capture" the PN's symbol in Capture</summary>
         [Fact]
         public void PNDetailsOpensFootprintAndSymbol()
         {
@@ -675,7 +675,7 @@ namespace Tests
             Assert.Contains("sym_1", l_strRun);
         }
 
-        /// <summary>PND-10: "Attach MPN" attaches the MPN selected in the MPN tab, with the quantity typed; a second time is refused</summary>
+        /// <summary>"Attach MPN" attaches the MPN selected in the MPN tab, with the quantity typed; a second time is refused</summary>
         [Fact]
         public void AttachMPNAttachesTheMPNOfTheMPNTab()
         {
@@ -690,7 +690,7 @@ namespace Tests
             Assert.Contains(l_Seen, s => s.Contains("This MPN is already attached"));
         }
 
-        /// <summary>PND-11 (issue 25): "Attach New MPN" saved from the close prompt saves the new MPN and attaches it to the PN with the quantity typed</summary>
+        /// <summary>"Attach New MPN" saved from the close prompt saves the new MPN and attaches it to the PN with the quantity typed</summary>
         [Fact]
         public void AttachNewMPNSavesAndAttachesIt()
         {
@@ -710,7 +710,7 @@ namespace Tests
             Assert.Equal(2, l_Seen.Count);
         }
 
-        /// <summary>PND-12, PND-13: "Delete MPNs" deletes the MPN and its link; "Delete Attached" only detaches a shared MPN</summary>
+        /// <summary>"Delete MPNs" deletes the MPN and its link; "Delete Attached" only detaches a shared MPN</summary>
         [Fact]
         public void PNDetailsDeletesOrDetachesTheSelectedMPN()
         {
@@ -727,7 +727,7 @@ namespace Tests
             Assert.True(Linked(l_strOther, l_strShared));
         }
 
-        /// <summary>PND-13: detaching the last PN of an MPN with Yes deletes the MPN too</summary>
+        /// <summary>Detaching the last PN of an MPN with Yes deletes the MPN too</summary>
         [Fact]
         public void DetachingTheLastPNDeletesTheMPNOnYes()
         {
@@ -737,7 +737,7 @@ namespace Tests
             Assert.Equal(0, Count("SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID`=@0", l_strMPN));
         }
 
-        /// <summary>PND-14: "Delete all MPNs" detaches all and deletes those no other PN uses, listing the others</summary>
+        /// <summary>"Delete all MPNs" detaches all and deletes those no other PN uses, listing the others</summary>
         [Fact]
         public void DeleteAllMPNsKeepsTheSharedOnes()
         {
@@ -751,7 +751,7 @@ namespace Tests
             Assert.True(Linked(l_strOther, l_strShared));
         }
 
-        /// <summary>PND-15: "Delete all Attached" removes every link of the PN and keeps the MPNs</summary>
+        /// <summary>"Delete all Attached" removes every link of the PN and keeps the MPNs</summary>
         [Fact]
         public void DeleteAllAttachedDetachesEveryMPN()
         {
@@ -762,7 +762,7 @@ namespace Tests
             Assert.Equal(2, Count("SELECT COUNT(*) FROM `MfrPartNumber` WHERE `ID` IN (@0, @1)", l_strMPN1, l_strMPN2));
         }
 
-        /// <summary>PND-16 (issue 25): "Modify MPN" from PN details shows the quantity stored for this PN; saved from the close prompt, it
+        /// <summary>"Modify MPN" from PN details shows the quantity stored for this PN; saved from the close prompt, it
         /// saves the MPN and the quantity typed</summary>
         [Fact]
         public void ModifyMPNFromPNDetailsSavesTheQuantity()
@@ -782,7 +782,7 @@ namespace Tests
             Assert.Equal("9", Scalar("SELECT `Quantity` FROM `PartNumberAssembly` WHERE `Part Number`=@0 AND `Mfr Part Number ID`=@1", l_strPN, l_strMPN));
         }
 
-        /// <summary>Issue 28: the log rows of attaching, modifying and detaching an MPN name that link (keyed by PN and MPN), not the
+        /// <summary>The log rows of attaching, modifying and detaching an MPN name that link (keyed by PN and MPN), not the
         /// first link of the PN</summary>
         [Fact]
         public void MPNLinkLogNamesTheLink()
@@ -802,7 +802,7 @@ namespace Tests
                     .Rows.Cast<DataRow>().Select(r => r[0].ToString()));
         }
 
-        /// <summary>PND-19: "Datasheet MPN Folder" opens the folder of the MPN's datasheet</summary>
+        /// <summary>"Datasheet MPN Folder" opens the folder of the MPN's datasheet</summary>
         [Fact]
         public void DatasheetFolderOpensTheFolderOfThePDF()
         {
@@ -816,7 +816,7 @@ namespace Tests
             Assert.Contains("L:/Datasheets>", File.ReadAllText(l_strLog).Substring((int)l_iStart));
         }
 
-        /// <summary>PND-21: "Copy Datasheet to Case" writes the chosen MPN datasheets into the case; none found is reported</summary>
+        /// <summary>"Copy Datasheet to Case" writes the chosen MPN datasheets into the case; none found is reported</summary>
         [Fact]
         public void CopyDatasheetToCaseSetsTheCasePDF()
         {
@@ -831,8 +831,8 @@ namespace Tests
         }
         #endregion
 
-        #region MPN details window (§9)
-        /// <summary>MPD-01: "Next >" reopens MPN details for the next MPN of the MPN tab list (the buttons are PND-07's)</summary>
+        #region MPN details window
+        /// <summary>"Next >" reopens MPN details for the next MPN of the MPN tab list</summary>
         [Fact]
         public void MPNDetailsStepsThroughTheTabList()
         {
@@ -844,7 +844,7 @@ namespace Tests
             Assert.Single(Ui.Run(() => Application.OpenForms.OfType<MPNDetails>().ToList()));
         }
 
-        /// <summary>MPD-02 (issue 25): "Modify PN" saved from the close prompt saves the selected PN and the MPN details list shows the change</summary>
+        /// <summary>"Modify PN" saved from the close prompt saves the selected PN and the MPN details list shows the change</summary>
         [Fact]
         public void MPNDetailsModifiesTheSelectedPN()
         {
@@ -859,7 +859,7 @@ namespace Tests
             Assert.Equal("from MPN details", Ui.Run(() => l_Details.m_strShortDesc));
         }
 
-        /// <summary>MPD-03, MPD-05, MPD-06: "View PNs", "Show Case" and "Search in PCBA" open the windows of the selected PN</summary>
+        /// <summary>"View PNs", "Show Case" and "Search in PCBA" open the windows of the selected PN</summary>
         [Fact]
         public void MPNDetailsButtonsOpenThePNWindows()
         {
@@ -873,7 +873,7 @@ namespace Tests
             Assert.Equal(l_strPN, Ui.Run(() => Open<SearchPNinPCBA>().m_strPartNumberSelected));
         }
 
-        /// <summary>MPD-04: the clipboard buttons copy the selected PN, its short description and its case</summary>
+        /// <summary>The clipboard buttons copy the selected PN, its short description and its case</summary>
         [Fact]
         public void MPNDetailsClipboardButtons()
         {

@@ -14,7 +14,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
 {
-    /// <summary>PCBA tab (jobs §7), PCBA details / BOM window (§13), PCBA stock details window (§14)</summary>
+    /// <summary>PCBA tab, PCBA details / BOM window, PCBA stock details window</summary>
     [Collection("Program")]
     public class PcbaTests : IDisposable
     {
@@ -180,8 +180,8 @@ namespace Tests
         }
         #endregion
 
-        #region §7 PCBA tab
-        /// <summary>PCBA-01: Add PCB inserts the PCBA, creates its project folder and copies the Capture and Allegro templates into it</summary>
+        #region PCBA tab
+        /// <summary>Add PCB inserts the PCBA, creates its project folder and copies the Capture and Allegro templates into it</summary>
         [Fact]
         public void AddPcbaCreatesItsFolderWithTheTemplates()
         {
@@ -209,7 +209,7 @@ namespace Tests
             Assert.Contains("A60", Pcba(l_strPCB, "Path"));
         }
 
-        /// <summary>PCBA-01 on a database with no board yet: the form opens with the first board name</summary>
+        /// <summary>On a database with no board yet: the form opens with the first board name</summary>
         [Fact]
         public void AddPcbaWithNoBoardGuessesTheFirstName()
         {
@@ -231,7 +231,7 @@ namespace Tests
             Assert.Equal("JALVEVIK001_01_01A", l_strPCB);
         }
 
-        /// <summary>PCBA-01 trip: an empty PCB name is refused and nothing is inserted</summary>
+        /// <summary>An empty PCB name is refused and nothing is inserted</summary>
         [Fact]
         public void AddPcbaRefusesAnEmptyName()
         {
@@ -248,7 +248,7 @@ namespace Tests
             Assert.Equal(l_iBefore, Convert.ToInt32(m_Program.Sql("SELECT COUNT(*) FROM PCBAssembly").Rows[0][0]));
         }
 
-        /// <summary>PCBA-02: Modify PCB saves the changed fields of the PCBA</summary>
+        /// <summary>Modify PCB saves the changed fields of the PCBA</summary>
         [Fact]
         public void ModifyPcbaUpdatesTheRow()
         {
@@ -264,7 +264,7 @@ namespace Tests
             Assert.Equal("/tmp/schematic.pdf", Pcba(l_strPCB, "Schematic PDF"));
         }
 
-        /// <summary>PCBA-02 (issue 19): a modified PCBA saved from the close prompt is stored, and the next Modify still opens its form</summary>
+        /// <summary>A modified PCBA saved from the close prompt is stored, and the next Modify still opens its form</summary>
         [Fact]
         public void ModifyPcbaSavedOnClosingKeepsTheForms()
         {
@@ -284,7 +284,7 @@ namespace Tests
             }));
         }
 
-        /// <summary>PCBA-02 (issue 20): "Get PDF ..." of the schematic and of the tech file find the files named as the program names them (_A60, -A56-)</summary>
+        /// <summary>"Get PDF ..." of the schematic and of the tech file find the files named as the program names them (_A60, -A56-)</summary>
         [Fact]
         public void GetPdfFindsTheA60SchematicAndTheA56TechFile()
         {
@@ -306,7 +306,7 @@ namespace Tests
             Assert.EndsWith(l_strTech + "-A56-PCB technical specification.pdf", l_astrFound[1]);
         }
 
-        /// <summary>PCBA-13: View PCBA shows the PCBA's values read-only, and its button only closes</summary>
+        /// <summary>View PCBA shows the PCBA's values read-only, and its button only closes</summary>
         [Fact]
         public void ViewPcbaShowsTheValuesAndSavesNothing()
         {
@@ -323,7 +323,7 @@ namespace Tests
             Assert.Equal("test board", Pcba(l_strPCB, "Description"));
         }
 
-        /// <summary>PCBA-12: Copy PCBA fills the form from the source under a new name, and saving inserts the copy</summary>
+        /// <summary>Copy PCBA fills the form from the source under a new name, and saving inserts the copy</summary>
         [Fact]
         public void CopyPcbaInsertsACopyUnderTheNextName()
         {
@@ -339,7 +339,7 @@ namespace Tests
             Assert.Equal("test board", Pcba(l_strCopy, "Description"));
         }
 
-        /// <summary>PCBA-03: Delete PCB deletes the PCBA and its BOM after Yes; an archived PCBA is refused</summary>
+        /// <summary>Delete PCB deletes the PCBA and its BOM after Yes; an archived PCBA is refused</summary>
         [Fact]
         public void DeletePcbaDeletesItAndItsBomButNotWhenArchived()
         {
@@ -362,7 +362,7 @@ namespace Tests
             Assert.Equal(1, m_Program.Sql("SELECT * FROM PCBAssembly WHERE PCB = @0", l_strArchived).Rows.Count);
         }
 
-        /// <summary>PCBA-04: Unprotect folder runs the protection (ssh chmod through cmd.exe) and clears Protected</summary>
+        /// <summary>Unprotect folder runs the protection (ssh chmod through cmd.exe) and clears Protected</summary>
         [Fact]
         public void ToggleProtectRunsTheProtectionAndSetsTheFlag()
         {
@@ -383,7 +383,7 @@ namespace Tests
             finally { m_Program.Sql("UPDATE PCBAssembly SET Protected = 1 WHERE PCB = @0", l_strPCB); }
         }
 
-        /// <summary>PCBA-04 trip: without the ArchiveProtect right the folder protection is refused</summary>
+        /// <summary>Without the ArchiveProtect right the folder protection is refused</summary>
         [Fact]
         public void ToggleProtectWithoutTheRightIsRefused()
         {
@@ -401,7 +401,7 @@ namespace Tests
             Assert.Equal("True", Pcba(l_strPCB, "Protected"));
         }
 
-        /// <summary>PCBA-05 (issue 13): archiving moves the board folder from EnCours to Archives, cleans it up, protects it and marks it archived</summary>
+        /// <summary>Archiving moves the board folder from EnCours to Archives, cleans it up, protects it and marks it archived</summary>
         [Fact]
         public void ArchivePcbaMovesItsFolderProtectsItAndMarksIt()
         {
@@ -429,7 +429,7 @@ namespace Tests
             Assert.Contains("sudo chmod -R a-w", StubLog(l_lLog, "chmod"));
         }
 
-        /// <summary>PCBA-05 trip: a PCBA whose folder is missing is not archived</summary>
+        /// <summary>A PCBA whose folder is missing is not archived</summary>
         [Fact]
         public void ArchivePcbaWithoutItsFolderIsRefused()
         {
@@ -441,7 +441,7 @@ namespace Tests
             Assert.Equal("False", Pcba(l_strPCB, "Archived"));
         }
 
-        /// <summary>PCBA-06: View BOM opens the BOM window of the PCBA listing its references</summary>
+        /// <summary>View BOM opens the BOM window of the PCBA listing its references</summary>
         [Fact]
         public void ViewBomShowsTheReferencesOfThePcba()
         {
@@ -459,7 +459,7 @@ namespace Tests
             Assert.Equal(new[] { "R1", "R2" }, l_Shown.OrderBy(r => r));
         }
 
-        /// <summary>PCBA-07 (issue 10): a BOM sheet imports into the PCBA's BOM; an unknown PN is dropped, a differing description only warns and empty cells read as empty</summary>
+        /// <summary>A BOM sheet imports into the PCBA's BOM; an unknown PN is dropped, a differing description only warns and empty cells read as empty</summary>
         [Fact]
         public void ImportBomInsertsTheSheetRows()
         {
@@ -491,7 +491,7 @@ namespace Tests
             Assert.Contains("xdg-open <" + Path.GetDirectoryName(l_strFile) + @"\BOM_IMPORT.txt>", StubLog(l_lLog, "BOM_IMPORT.txt"));
         }
 
-        /// <summary>PCBA-07 rules: a footprint differing from the PN's is an error, and a column unknown to the BOM table stops the import: nothing is inserted</summary>
+        /// <summary>BOM import rules: a footprint differing from the PN's is an error, and a column unknown to the BOM table stops the import: nothing is inserted</summary>
         [Fact]
         public void ImportBomWithAnErrorInsertsNothing()
         {
@@ -525,7 +525,7 @@ namespace Tests
             Assert.Empty(Refs(l_strColumn));
         }
 
-        /// <summary>PCBA-07 trips: no import into an archived PCBA nor over an attached BOM (no file asked)</summary>
+        /// <summary>No import into an archived PCBA nor over an attached BOM (no file asked)</summary>
         [Fact]
         public void ImportBomIsRefusedWhenArchivedOrAlreadyAttached()
         {
@@ -544,7 +544,7 @@ namespace Tests
             Assert.Equal(new[] { "R1" }, Refs(l_strAttached));
         }
 
-        /// <summary>PCBA-08: Export BOM writes the production workbook and the assembly workbook holding the BOM's part numbers and references</summary>
+        /// <summary>Export BOM writes the production workbook and the assembly workbook holding the BOM's part numbers and references</summary>
         [Fact]
         public void ExportBomWritesBothWorkbooks()
         {
@@ -569,7 +569,7 @@ namespace Tests
             Assert.Contains("xdg-open <" + Path.GetDirectoryName(l_strFile) + @"\BOM_Export.txt>", StubLog(l_lLog, "BOM_Export.txt"));
         }
 
-        /// <summary>PCBA-08 trip: a protected PCBA is not exported (no file asked)</summary>
+        /// <summary>A protected PCBA is not exported (no file asked)</summary>
         [Fact]
         public void ExportBomOfAProtectedPcbaIsRefused()
         {
@@ -578,7 +578,7 @@ namespace Tests
             Assert.Contains(l_Seen, t => t.Contains("export aborted"));
         }
 
-        /// <summary>PCBA-09: Delete BOM deletes the imported references and clears Import OK; No to "remove them also" keeps the manual ones</summary>
+        /// <summary>Delete BOM deletes the imported references and clears Import OK; No to "remove them also" keeps the manual ones</summary>
         [Fact]
         public void DeleteBomKeepsManualReferencesOnNo()
         {
@@ -593,7 +593,7 @@ namespace Tests
             Assert.Equal("False", Pcba(l_strPCB, "Import OK"));
         }
 
-        /// <summary>PCBA-09 trip: the BOM of an archived PCBA is not deleted</summary>
+        /// <summary>The BOM of an archived PCBA is not deleted</summary>
         [Fact]
         public void DeleteBomOfAnArchivedPcbaIsRefused()
         {
@@ -604,7 +604,7 @@ namespace Tests
             Assert.Equal(new[] { "R1" }, Refs(l_strPCB));
         }
 
-        /// <summary>PCBA-10 / PAD-11 / PSD-07: Manufacturing order opens the manufacturing order window of the PCBA</summary>
+        /// <summary>Manufacturing order opens the manufacturing order window of the PCBA</summary>
         [Fact]
         public void ManufacturingOrderOpensTheWindowOfThePcba()
         {
@@ -619,7 +619,7 @@ namespace Tests
             Assert.Contains(l_strPCB, l_strShown);
         }
 
-        /// <summary>PCBA-15, PCBA-17..19: the PCBA tab's buttons open the board's folder, layout PDF, Capture project and Allegro board (stand-ins)</summary>
+        /// <summary>The PCBA tab's buttons open the board's folder, layout PDF, Capture project and Allegro board (stand-ins)</summary>
         [Fact]
         public void PcbaFilesOpenInTheirPrograms()
         {
@@ -666,7 +666,7 @@ namespace Tests
                 }
             }, x_Rules);
 
-        /// <summary>PCBA-16: "Tech. file" opens the stored tech-file PDF; with several boards, Yes and a choice open that board's technical specification</summary>
+        /// <summary>"Tech. file" opens the stored tech-file PDF; with several boards, Yes and a choice open that board's technical specification</summary>
         [Fact]
         public void TechFileButtonOpensTheStoredOrTheChosenBoardsPdf()
         {
@@ -699,7 +699,7 @@ namespace Tests
         }
         #endregion
 
-        #region §13 PCBA details / BOM window
+        #region PCBA details / BOM window
         /// <summary>Open the BOM window of the PCBA, run x_Act on it, close it</summary>
         private List<string> OnBomWindow(string x_strPCB, Action<PCBADetails> x_Act, params Ui.Step[] x_Rules)
             => Ui.Dialogs(() =>
@@ -714,7 +714,7 @@ namespace Tests
         private static List<string> Shown(PCBADetails x_Form, string x_strColumn)
             => ((DataTable)Ui.Controls(x_Form.m_SqlListBOM).OfType<DataGridView>().First().DataSource).AsEnumerable().Select(r => r[x_strColumn].ToString()).ToList();
 
-        /// <summary>PAD-14 / PAD-15: the BOM view cycles detailed, condensed (one row per PN), dash condensed (R1-R3), and shows only added/modified references on demand</summary>
+        /// <summary>The BOM view cycles detailed, condensed (one row per PN), dash condensed (R1-R3), and shows only added/modified references on demand</summary>
         [Fact]
         public void BomViewsCondenseAndFilterTheReferences()
         {
@@ -739,7 +739,7 @@ namespace Tests
             Assert.Equal(3, l_All.Count);
         }
 
-        /// <summary>PAD-04: "Schem. PDF", "Layout PDF" and "Tech. file PDF" open the PCBA's stored PDFs</summary>
+        /// <summary>"Schem. PDF", "Layout PDF" and "Tech. file PDF" open the PCBA's stored PDFs</summary>
         [Fact]
         public void BomWindowPdfButtonsOpenTheStoredPdfs()
         {
@@ -758,7 +758,7 @@ namespace Tests
             foreach (string l_strPdf in l_astrPdf) Assert.Contains("xdg-open <" + l_strPdf + ">", l_strLog);
         }
 
-        /// <summary>PAD-06: a BOM filter box narrows the BOM list, and emptying it shows every reference again</summary>
+        /// <summary>A BOM filter box narrows the BOM list, and emptying it shows every reference again</summary>
         [Fact]
         public void BomFilterNarrowsTheList()
         {
@@ -778,7 +778,7 @@ namespace Tests
             Assert.Equal(new[] { "C1", "R1" }, l_All.OrderBy(r => r));
         }
 
-        /// <summary>PAD-12: "View MPNs (Dclic)" opens the PN details of the selected BOM row</summary>
+        /// <summary>"View MPNs (Dclic)" opens the PN details of the selected BOM row</summary>
         [Fact]
         public void ViewMpnsOpensThePnDetailsOfTheSelectedRow()
         {
@@ -799,7 +799,7 @@ namespace Tests
             Assert.Equal(l_strPN, l_strShown);
         }
 
-        /// <summary>PAD-13: "Search PN in PCBAs" lists the PCBAs using the selected row's PN</summary>
+        /// <summary>"Search PN in PCBAs" lists the PCBAs using the selected row's PN</summary>
         [Fact]
         public void SearchPnInPcbasListsThePcbasOfThePn()
         {
@@ -821,7 +821,7 @@ namespace Tests
             Assert.Equal(new[] { l_strPCB, l_strOther }.OrderBy(p => p), l_PCBs.OrderBy(p => p));
         }
 
-        /// <summary>PAD-16: Add Ref. adds a manual reference (Added, Modified) with the PN's values; a malformed or existing reference is refused</summary>
+        /// <summary>Add Ref. adds a manual reference (Added, Modified) with the PN's values; a malformed or existing reference is refused</summary>
         [Fact]
         public void AddReferenceInsertsAManualReference()
         {
@@ -851,7 +851,7 @@ namespace Tests
             Assert.Equal(new[] { "R1", "R7" }, Refs(l_strPCB));
         }
 
-        /// <summary>PAD-17 / PAD-18 (issue 25): Modify Reference saved from the close prompt saves the edited reference as modified,
+        /// <summary>Modify Reference saved from the close prompt saves the edited reference as modified,
         /// "Not Mounted" sets its value to NC, and the next form opens as usual</summary>
         [Fact]
         public void ModifyReferenceSavesItAsModifiedAndNotMountedSetsNC()
@@ -877,7 +877,7 @@ namespace Tests
             }));
         }
 
-        /// <summary>PAD-17 trip: a short circuit (Value SC) to an unknown SC_PN is refused</summary>
+        /// <summary>A short circuit (Value SC) to an unknown SC_PN is refused</summary>
         [Fact]
         public void ModifyReferenceRefusesAnUnknownShortCircuitPn()
         {
@@ -894,7 +894,7 @@ namespace Tests
             Assert.Equal("10k", m_Program.Sql("SELECT Value FROM BOM WHERE `BOM ID` = @0", l_strBomId).Rows[0][0].ToString());
         }
 
-        /// <summary>PAD-19: Update all References writes the change to every reference of the same PN in the PCBA</summary>
+        /// <summary>Update all References writes the change to every reference of the same PN in the PCBA</summary>
         [Fact]
         public void UpdateAllReferencesChangesEveryReferenceOfThePn()
         {
@@ -913,7 +913,7 @@ namespace Tests
                 m_Program.Sql("SELECT Comment FROM BOM WHERE PCB = @0", l_strPCB).AsEnumerable().Select(r => r[0].ToString()));
         }
 
-        /// <summary>PAD-20: Back to current PN prop. resets the reference to its PN's values and clears Modified and Comment</summary>
+        /// <summary>Back to current PN prop. resets the reference to its PN's values and clears Modified and Comment</summary>
         [Fact]
         public void BackToPnPropertiesResetsTheReference()
         {
@@ -932,7 +932,7 @@ namespace Tests
             Assert.Equal("", l_Row["Comment"].ToString());
         }
 
-        /// <summary>PAD-21: Delete Ref. deletes a manual reference after Yes, and refuses an imported one</summary>
+        /// <summary>Delete Ref. deletes a manual reference after Yes, and refuses an imported one</summary>
         [Fact]
         public void DeleteRefDeletesOnlyManualReferences()
         {
@@ -953,7 +953,7 @@ namespace Tests
         }
         #endregion
 
-        #region §14 PCBA stock details window
+        #region PCBA stock details window
         /// <summary>Open the stock window of the PCBA, run x_Act on it, close it</summary>
         private List<string> OnStockWindow(string x_strPCB, Action<PCBAStockDetails> x_Act, params Ui.Step[] x_Rules)
             => Ui.Dialogs(() =>
@@ -980,7 +980,7 @@ namespace Tests
             return l_strPCB;
         }
 
-        /// <summary>PSD-01 / PSD-05: the stock sum view shows need against stock; the board quantity multiplies the need, a non-number reverts</summary>
+        /// <summary>The stock sum view shows need against stock; the board quantity multiplies the need, a non-number reverts</summary>
         [Fact]
         public void StockViewComputesTheNeedForTheBoardQuantity()
         {
@@ -1003,7 +1003,7 @@ namespace Tests
             Assert.Equal("3", l_strQty);
         }
 
-        /// <summary>PSD-02 / PSD-03 / PSD-06: the Stock KO filter keeps the short part numbers; get PN filters on the selected PN and clears again</summary>
+        /// <summary>The Stock KO filter keeps the short part numbers; get PN filters on the selected PN and clears again</summary>
         [Fact]
         public void StockViewFiltersShortagesAndTheSelectedPn()
         {
@@ -1026,7 +1026,7 @@ namespace Tests
             Assert.Equal(2, l_iCleared);
         }
 
-        /// <summary>"Potential Mfr return": a part picked from two locations shows its return per delivery note, beside its whole stock (#21)</summary>
+        /// <summary>"Potential Mfr return": a part picked from two locations shows its return per delivery note, beside its whole stock</summary>
         [Fact]
         public void StockViewPotentialReturnSumsASplitPick()
         {
@@ -1045,7 +1045,7 @@ namespace Tests
             Assert.Equal($"{l_Data.m_strDN}/3/24", l_strRows);
         }
 
-        /// <summary>PSD-04: "Color mode" colours a row green when the stock covers the need, red when short, and white again when unticked</summary>
+        /// <summary>"Color mode" colours a row green when the stock covers the need, red when short, and white again when unticked</summary>
         [Fact]
         public void ColorModeColoursTheShortagesRed()
         {
@@ -1068,7 +1068,7 @@ namespace Tests
             Assert.Equal(System.Drawing.Color.White, l_Off);
         }
 
-        /// <summary>PSD-09: "View PN\MPNs (Dclic)" opens the PN details and "Stock (Crtl + Dclic)" the PN stock view of the selected row</summary>
+        /// <summary>"View PN\MPNs (Dclic)" opens the PN details and "Stock (Crtl + Dclic)" the PN stock view of the selected row</summary>
         [Fact]
         public void StockViewOpensThePnDetailsAndStockOfTheSelectedRow()
         {
@@ -1096,7 +1096,7 @@ namespace Tests
             Assert.Equal(l_strShort, l_strStock);
         }
 
-        /// <summary>PSD-08: Print writes the current stock view into a workbook and opens it</summary>
+        /// <summary>Print writes the current stock view into a workbook and opens it</summary>
         [Fact]
         public void StockPrintWritesTheViewAndOpensIt()
         {

@@ -121,7 +121,7 @@ namespace Tests
             Assert.StartsWith("Access denied", Assert.Single(Send("SELECT * FROM `Users`", ManageDataBase.Access.Read, 1)));
         }
 
-        /// <summary>The stock rights allow writing the stock tables (manufacturing orders included, issue 14) and no other table</summary>
+        /// <summary>The stock rights allow writing the stock tables (manufacturing orders included) and no other table</summary>
         [Fact]
         public void StockRightsWriteOnlyTheStockTables()
         {
@@ -138,7 +138,7 @@ namespace Tests
         }
 
         // +#==============================================
-        // |                   Condition syntax (MySQLRequestCreator, schema.md §1.3)
+        // |                   Condition syntax (MySQLRequestCreator)
         // +==============================================
 
         /// <summary>The rows that a condition in the program's syntax selects, among this test's cases</summary>

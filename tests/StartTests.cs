@@ -23,7 +23,7 @@ namespace Tests
             Assert.Contains(Ui.Run(() => m_Program.m_Main.m_tabControl.TabPages.Cast<TabPage>().Select(p => p.Name).ToList()), n => n == "m_tabPN");
         }
 
-        /// <summary>ST-03: cancelling the sign-in closes the starting program without the exit question</summary>
+        /// <summary>Cancelling the sign-in closes the starting program without the exit question</summary>
         [Fact]
         public void CancelSignInClosesTheStartingProgram()
         {
@@ -56,7 +56,7 @@ namespace Tests
             Assert.Contains(Ui.Run(() => Application.OpenForms.Cast<Form>().ToList()), f => f == m_Program.m_Main);
         }
 
-        /// <summary>ST-02: the user name is pre-filled from the Windows login, and Enter in the password box signs in</summary>
+        /// <summary>The user name is pre-filled from the Windows login, and Enter in the password box signs in</summary>
         [Fact]
         public void UserNameFromWindowsLoginAndEnterSignsIn()
         {
@@ -85,7 +85,7 @@ namespace Tests
             }
         }
 
-        /// <summary>ST-04 (issue 14): log off closes every window of the previous user; the next user gets his own rights</summary>
+        /// <summary>Log off closes every window of the previous user; the next user gets his own rights</summary>
         [Fact]
         public void LogOffClosesEveryWindowAndChangesTheRights()
         {
@@ -122,7 +122,7 @@ namespace Tests
             Assert.Contains(Ui.Run(() => m_Program.m_Main.m_tabControl.TabPages.Cast<TabPage>().ToList()), p => p == m_Program.m_Main.m_TabPageAdmin);
         }
 
-        /// <summary>ST-05: closing the main window asks first; Cancel keeps it open</summary>
+        /// <summary>Closing the main window asks first; Cancel keeps it open</summary>
         [Fact]
         public void QuitAsksFirst()
         {

@@ -104,7 +104,7 @@ namespace Tests
         private static SqlList List(Control x_Form, string x_strName) => Ui.Find<SqlList>(x_Form, x_strName);
 
         #region PN stock view
-        /// <summary>The stock view lists the stock locations, preparations and potential returns of that part only (PSV, #8)</summary>
+        /// <summary>The stock view lists the stock locations, preparations and potential returns of that part only</summary>
         [Fact]
         public void StockViewListsOnlyThePartsRows()
         {
@@ -134,7 +134,7 @@ namespace Tests
             finally { Close(l_View); }
         }
 
-        /// <summary>"Delete stock location" asks first: No keeps the current row, Yes deletes it and the list drops it (PSV-02, #8)</summary>
+        /// <summary>"Delete stock location" asks first: No keeps the current row, Yes deletes it and the list drops it</summary>
         [Fact]
         public void DeleteStockLocationRemovesItsRow()
         {
@@ -166,8 +166,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// With no stock location in the list, deleting says "Stock not found" and editing asks to select one (PSV-02,
-        /// PSV-04 trips); nothing is deleted
+        /// With no stock location in the list, deleting says "Stock not found" and editing asks to select one;
+        /// nothing is deleted
         /// </summary>
         [Fact]
         public void ButtonsWithoutStockRowAreRefused()
@@ -191,7 +191,7 @@ namespace Tests
             finally { Close(l_View); }
         }
 
-        /// <summary>"Add stock location" opens the Stock form with the part filled in; sending it adds the row to the list (PSV-03)</summary>
+        /// <summary>"Add stock location" opens the Stock form with the part filled in; sending it adds the row to the list</summary>
         [Fact]
         public void AddStockLocationInsertsRowOfThePart()
         {
@@ -220,7 +220,7 @@ namespace Tests
             finally { Close(l_View, Ui.Run(() => m_Main.m_FormAdd)); }
         }
 
-        /// <summary>"Edit stock" opens the selected location in edit mode; saving it from the close prompt updates its quantity and the list (PSV-04, issue 25)</summary>
+        /// <summary>"Edit stock" opens the selected location in edit mode; saving it from the close prompt updates its quantity and the list</summary>
         [Fact]
         public void EditStockUpdatesTheSelectedLocation()
         {
@@ -244,7 +244,7 @@ namespace Tests
             finally { Close(l_View, Ui.Run(() => m_Main.m_FormAdd)); }
         }
 
-        /// <summary>"View PN" opens the details of the part shown (PSV-01)</summary>
+        /// <summary>"View PN" opens the details of the part shown</summary>
         [Fact]
         public void ViewPNOpensThePartDetails()
         {
@@ -259,7 +259,7 @@ namespace Tests
             finally { Close(l_View, l_Details); }
         }
 
-        /// <summary>Double-clicking the case picture opens the part's case in view mode (PSV-06)</summary>
+        /// <summary>Double-clicking the case picture opens the part's case in view mode</summary>
         [Fact]
         public void PictureDoubleClickViewsTheCase()
         {
@@ -290,7 +290,7 @@ namespace Tests
             return m_Main.m_FormPNCheckBox;
         }
 
-        /// <summary>"Ok" takes the quantity typed from the selected location and records it in BOMorder of that DN (PCK-03, #9)</summary>
+        /// <summary>"Ok" takes the quantity typed from the selected location and records it in BOMorder of that DN</summary>
         [Fact]
         public void PreparationTakesQuantityFromStockIntoBOMorder()
         {
@@ -319,7 +319,7 @@ namespace Tests
             finally { Close(l_Check, l_Order); }
         }
 
-        /// <summary>A quantity above the stock of the location is refused: the box stays open and nothing is written (PCK-03, #9)</summary>
+        /// <summary>A quantity above the stock of the location is refused: the box stays open and nothing is written</summary>
         [Fact]
         public void QuantityAboveStockIsRefusedAndChangesNothing()
         {
@@ -345,7 +345,7 @@ namespace Tests
             finally { Close(l_Check, l_Order); }
         }
 
-        /// <summary>"Get just" gives the required quantity, "Get all" the whole stock, "Back all" 0, which puts the preparation back (PCK-01)</summary>
+        /// <summary>"Get just" gives the required quantity, "Get all" the whole stock, "Back all" 0, which puts the preparation back</summary>
         [Fact]
         public void FillButtonsSetTheQuantityAndBackAllReturnsThePreparation()
         {
@@ -376,7 +376,7 @@ namespace Tests
             finally { Close(l_Check, l_Order); }
         }
 
-        /// <summary>"Get 1st prep." loads the existing preparation of the PN in that DN: its location and quantity (PCK-02)</summary>
+        /// <summary>"Get 1st prep." loads the existing preparation of the PN in that DN: its location and quantity</summary>
         [Fact]
         public void GetFirstPrepLoadsTheExistingPreparation()
         {
@@ -401,7 +401,7 @@ namespace Tests
             finally { Close(l_Check, l_Order); }
         }
 
-        /// <summary>"Next" and "Previous" reopen the box on the next / previous PN without writing anything (PCK-05)</summary>
+        /// <summary>"Next" and "Previous" reopen the box on the next / previous PN without writing anything</summary>
         [Fact]
         public void NextAndPreviousMoveWithoutSaving()
         {
@@ -429,7 +429,7 @@ namespace Tests
             finally { Close(l_Check, l_Order); }
         }
 
-        /// <summary>"Cancel" closes the box and writes nothing (PCK-06)</summary>
+        /// <summary>"Cancel" closes the box and writes nothing</summary>
         [Fact]
         public void CancelClosesWithoutWriting()
         {
@@ -471,7 +471,7 @@ namespace Tests
             return x_Data.m_strDN;
         }
 
-        /// <summary>"Ok" puts the returned quantity back into the selected location and marks the line returned (PRB-01, PRB-07)</summary>
+        /// <summary>"Ok" puts the returned quantity back into the selected location and marks the line returned</summary>
         [Fact]
         public void ReturnPutsPartsBackIntoStock()
         {
@@ -494,7 +494,7 @@ namespace Tests
             finally { Close(l_Return, l_Order); }
         }
 
-        /// <summary>Choosing an unsent DN of another order re-affects the returned parts to it as a new preparation (PRB-02, MO-20)</summary>
+        /// <summary>Choosing an unsent DN of another order re-affects the returned parts to it as a new preparation</summary>
         [Fact]
         public void ReturnReaffectedToAnotherDN()
         {
@@ -525,7 +525,7 @@ namespace Tests
             finally { Close(l_Return, l_Order); }
         }
 
-        /// <summary>A negative returned quantity typed is reset to 0 (m_ActNegativeValue, PRB-07, #7)</summary>
+        /// <summary>A negative returned quantity typed is reset to 0 (m_ActNegativeValue)</summary>
         [Fact]
         public void NegativeReturnedQuantityIsResetToZero()
         {
@@ -547,7 +547,7 @@ namespace Tests
             finally { Close(l_Return, l_Order); }
         }
 
-        /// <summary>"Cancel" closes the return box and writes nothing (PRB-06)</summary>
+        /// <summary>"Cancel" closes the return box and writes nothing</summary>
         [Fact]
         public void ReturnCancelWritesNothing()
         {
@@ -569,7 +569,7 @@ namespace Tests
             finally { Close(l_Return, l_Order); }
         }
 
-        /// <summary>"New Location" and "Edit Location" open the Stock form for the PN: new, or the selected location (PRB-04, PRB-05)</summary>
+        /// <summary>"New Location" and "Edit Location" open the Stock form for the PN: new, or the selected location</summary>
         [Fact]
         public void ReturnBoxOpensStockLocationForms()
         {
@@ -601,7 +601,7 @@ namespace Tests
             finally { Close(l_Return, l_Order); }
         }
 
-        /// <summary>"Ok &amp;&amp; Next" on the last PN to return puts it back once and opens no box again (PRB-03)</summary>
+        /// <summary>"Ok &amp;&amp; Next" on the last PN to return puts it back once and opens no box again</summary>
         [Fact]
         public void ReturnOkAndNextOnTheLastPNOpensNothing()
         {
@@ -622,7 +622,7 @@ namespace Tests
             finally { Close(m_Main.m_FormPNReturnBox, l_Return, l_Order); }
         }
 
-        /// <summary>"Next >" of the return box reopens it on the next PN to return of the order list (PRB-03)</summary>
+        /// <summary>"Next >" of the return box reopens it on the next PN to return of the order list</summary>
         [Fact]
         public void ReturnBoxNextOpensTheNextPNToReturn()
         {
@@ -648,7 +648,7 @@ namespace Tests
 
         #region PN details
         /// <summary>PN details shows the part's stock, what is in preparation and the potential return, in parts and in records (ManageStock
-        /// rules; issue 25: the return summed per delivery note, as the PN's potential-return list)</summary>
+        /// rules; the return summed per delivery note, as the PN's potential-return list)</summary>
         [Fact]
         public void PNDetailsShowsStockPreparationAndReturn()
         {
