@@ -673,7 +673,7 @@ namespace GUI
             int iIndexResizeTextBox = x_iColumn * iNbLinesPerColumn;
             int iIndexInputTB = -1;
             int iIndexSearchTb = -1;
-            int iIndexMaxWidht = 0;
+            int iMaxLabelWidth = 0;
             // Walks from the first field, not the column start, so the typed counters end on the
             // last Text and List control of this column.
             for (int i = 0; i < iIndexResizeTextBox + iNbLinesPerColumn; i++)
@@ -686,16 +686,16 @@ namespace GUI
                             ++iIndexInputTB;
                             // Only fields inside the column count toward the widest label; earlier
                             // ones only advance the counters.
-                            if (m_aInputTextBox[iIndexInputTB].m_iWidthLB > iIndexMaxWidht && i >= iIndexResizeTextBox)
+                            if (m_aInputTextBox[iIndexInputTB].m_iWidthLB > iMaxLabelWidth && i >= iIndexResizeTextBox)
                             {
-                                iIndexMaxWidht = m_aInputTextBox[iIndexInputTB].m_iWidthLB;
+                                iMaxLabelWidth = m_aInputTextBox[iIndexInputTB].m_iWidthLB;
                             }
                             break;
                         case ParamsTextBox.TypeTextBox.SmartList:
                             ++iIndexSearchTb;
-                            if (m_aSearchList[iIndexSearchTb].m_iWidthLB > iIndexMaxWidht && i >= iIndexResizeTextBox)
+                            if (m_aSearchList[iIndexSearchTb].m_iWidthLB > iMaxLabelWidth && i >= iIndexResizeTextBox)
                             {
-                                iIndexMaxWidht = m_aSearchList[iIndexSearchTb].m_iWidthLB;
+                                iMaxLabelWidth = m_aSearchList[iIndexSearchTb].m_iWidthLB;
                             }
                             break;
                         case ParamsTextBox.TypeTextBox.SmartCheckBox:
@@ -717,12 +717,12 @@ namespace GUI
                     switch (m_TextBoxAssociation[i].TType)
                     {
                         case ParamsTextBox.TypeTextBox.SmartTextBox:
-                            m_aInputTextBox[iIndexInputTB].m_Params.SpaceLbTb = iIndexMaxWidht - m_aInputTextBox[iIndexInputTB].m_iWidthLB;
+                            m_aInputTextBox[iIndexInputTB].m_Params.SpaceLbTb = iMaxLabelWidth - m_aInputTextBox[iIndexInputTB].m_iWidthLB;
                             iIndexInputTB--;
 
                             break;
                         case ParamsTextBox.TypeTextBox.SmartList:
-                            m_aSearchList[iIndexSearchTb].m_Params.SpaceLbTb = iIndexMaxWidht - m_aSearchList[iIndexSearchTb].m_iWidthLB;
+                            m_aSearchList[iIndexSearchTb].m_Params.SpaceLbTb = iMaxLabelWidth - m_aSearchList[iIndexSearchTb].m_iWidthLB;
                             iIndexSearchTb--;
                             break;
                         case ParamsTextBox.TypeTextBox.SmartCheckBox:

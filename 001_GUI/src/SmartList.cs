@@ -221,18 +221,18 @@ namespace GUI
                         if(CheckData())
                         {
                             string strKey = "";
-                            string gPrimaryKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.GetInfoPrimaryKey(m_Params.TableName)).Rows[0]["Column_name"].ToString();
+                            string strPrimaryKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.GetInfoPrimaryKey(m_Params.TableName)).Rows[0]["Column_name"].ToString();
                             string strConditionKey = m_RequestCreator.CreateCondition(m_Params.TableName, m_Params.Field, m_InputList);
 
-                            DataTable dt = m_ConnectedDatabase.SendRequest(m_RequestCreator.SelectInTable(m_Params.TableName, new string[] { gPrimaryKey }, strConditionKey));
+                            DataTable dt = m_ConnectedDatabase.SendRequest(m_RequestCreator.SelectInTable(m_Params.TableName, new string[] { strPrimaryKey }, strConditionKey));
                             if (dt.Rows.Count > 0)
                             {
-                                strKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.SelectInTable(m_Params.TableName, new string[] { gPrimaryKey }, strConditionKey)).Rows[0][0].ToString();
+                                strKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.SelectInTable(m_Params.TableName, new string[] { strPrimaryKey }, strConditionKey)).Rows[0][0].ToString();
                             }
                             else
                             {
                                 strConditionKey = m_RequestCreator.CreateCondition(m_Params.TableName, m_Params.Field, m_InputList == "" ? "VOID" : m_InputList);
-                                strKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.SelectInTable(m_Params.TableName, new string[] { gPrimaryKey }, strConditionKey)).Rows[0][0].ToString();
+                                strKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.SelectInTable(m_Params.TableName, new string[] { strPrimaryKey }, strConditionKey)).Rows[0][0].ToString();
                             }
 
                             m_strCondition = $"{m_Params.FieldDest}={strKey}";
@@ -251,10 +251,10 @@ namespace GUI
 
         public void CorrespondingData(string x_Value)
         {
-            string gPrimaryKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.GetInfoPrimaryKey(m_Params.TableName)).Rows[0]["Column_name"].ToString();
-            string strRightValue = m_RequestCreator.CreateCondition(m_Params.TableName, gPrimaryKey, x_Value);
+            string strPrimaryKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.GetInfoPrimaryKey(m_Params.TableName)).Rows[0]["Column_name"].ToString();
+            string strConditionKey = m_RequestCreator.CreateCondition(m_Params.TableName, strPrimaryKey, x_Value);
 
-            DataTable dtKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.SelectInTable(m_Params.TableName, new string[] { m_Params.Field }, strRightValue));
+            DataTable dtKey = m_ConnectedDatabase.SendRequest(m_RequestCreator.SelectInTable(m_Params.TableName, new string[] { m_Params.Field }, strConditionKey));
             // With no matching row (a NULL value) the box stays empty
             m_InputList = dtKey.Rows.Count > 0 ? dtKey.Rows[0][0].ToString() : "";
         }

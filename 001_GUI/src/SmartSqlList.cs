@@ -47,7 +47,7 @@ namespace GUI
             {
                 if (m_ParamsSmartList != null)
                 {
-                    m_lbTotal.Text = m_ParamsSmartList.TextToDisplay + value.ToString();
+                    m_lbTotal.Text = m_ParamsSmartList.TextToDisplay + value;
                 }
             }
         }

@@ -711,7 +711,7 @@ namespace GUI
         {
             if (m_SqlListView.Rows.Count > 0)
             {
-                GoToRow((int)m_SqlListView.Rows.Count - 1);
+                GoToRow(m_SqlListView.Rows.Count - 1);
             }
         }
 

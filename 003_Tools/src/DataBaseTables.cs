@@ -147,7 +147,7 @@ namespace Tools
     {
         public const string DataTableName = "MfrName";
         public const string ID = "ID";
-        public const string MfyName = "Manufacturer Name";
+        public const string ManufacturerName = "Manufacturer Name";
     }
 
     /// <summary>

@@ -196,14 +196,14 @@ namespace Tools
                         // column name not present in the sheet makes the row lookup throw.
                         for (int j = 0; j < x_ParamsBOM.CheckValues.Length; j++)
                             if (m_ExcelTable.Rows[i][
-                                x_ParamsBOM.CheckValues[j].ToString().Split('=')[0]].ToString() !=
-                                x_ParamsBOM.CheckValues[j].ToString().Split('=')[1])
+                                x_ParamsBOM.CheckValues[j].Split('=')[0]].ToString() !=
+                                x_ParamsBOM.CheckValues[j].Split('=')[1])
                             {
                                 m_lsWrongValue[j].Add(
                                     $"Error : the Part number {m_strCurrentPn} with value {m_ExcelTable.Rows[i]["Value"]} " +
                                     $"and Part reference {m_ExcelTable.Rows[i]["Part Reference"]}" +
                                     $" has not {x_ParamsBOM.CheckValues[j]} but" +
-                                    $" {x_ParamsBOM.CheckValues[j].ToString().Split('=')[0]} = {m_ExcelTable.Rows[i][x_ParamsBOM.CheckValues[j].ToString().Split('=')[0]]}");
+                                    $" {x_ParamsBOM.CheckValues[j].Split('=')[0]} = {m_ExcelTable.Rows[i][x_ParamsBOM.CheckValues[j].Split('=')[0]]}");
                                 m_nCptError++;
                             }
                         // Trimming inside the row loop strips the trailing separator after each
@@ -315,11 +315,11 @@ namespace Tools
                         NewLineToByte());
                     m_lsReport.AddRange(
                         NewLineToByte(
-                            $"-- {x_ParamsBOM.CheckValues[i].ToString().Split('=')[0]} test" +
+                            $"-- {x_ParamsBOM.CheckValues[i].Split('=')[0]} test" +
                             $" according to the rule {x_ParamsBOM.CheckValues[i]} --"));
                     m_lsReport.AddRange(
                         NewLineToByte(
-                            $"{x_ParamsBOM.CheckValues[i].ToString().Split('=')[0]}" +
+                            $"{x_ParamsBOM.CheckValues[i].Split('=')[0]}" +
                             $" test according to the rule {x_ParamsBOM.CheckValues[i]}" +
                             $" : Done"));
                     m_lsReport.AddRange(

@@ -95,13 +95,13 @@ namespace Tools
             catch (MySqlException err)
             {
                 // Number 0 is what the connector reports when the server cannot be reached, and
-                // 1045 is MySQL's access-denied error for bad credentials.
+                // 1045 (MySqlErrorCode.AccessDenied) is MySQL's access-denied error for bad credentials.
                 switch (err.Number)
                 {
                     case 0:
                         MessageBox.Show("Cannot connect to server.  Contact administrator", "Connection failed", MessageBoxButtons.OK, MessageBoxIcon.Error); 
                         break;
-                    case 1045:
+                    case (int)MySqlErrorCode.AccessDenied:
                         MessageBox.Show("Invalid username/password, please try again", "Connection failed", MessageBoxButtons.OK, MessageBoxIcon.Error); 
                         break;
                     default:
@@ -551,29 +551,29 @@ namespace Tools
             RequestType rtType = RequestType.Undefined;
             // Only upper-casing is applied, no trimming, so the keyword must be the very first
             // characters.
-            string strTrim = x_strRequest.ToUpper();
+            string strUpper = x_strRequest.ToUpper();
 
-            if (strTrim.StartsWith("SELECT"))
+            if (strUpper.StartsWith("SELECT"))
             {
                 rtType = RequestType.Select;
             }
-            else if (strTrim.StartsWith("INSERT"))
+            else if (strUpper.StartsWith("INSERT"))
             {
                 rtType = RequestType.Insert;
             }
-            else if (strTrim.StartsWith("UPDATE"))
+            else if (strUpper.StartsWith("UPDATE"))
             {
                 rtType = RequestType.Update;
             }
-            else if (strTrim.StartsWith("DELETE"))
+            else if (strUpper.StartsWith("DELETE"))
             {
                 rtType = RequestType.Delete;
             }
-            else if (strTrim.StartsWith("DROP") || strTrim.StartsWith("TRUNCATE"))
+            else if (strUpper.StartsWith("DROP") || strUpper.StartsWith("TRUNCATE"))
             {
                 rtType = RequestType.Drop;
             }
-            else if (strTrim.StartsWith("ALTER"))
+            else if (strUpper.StartsWith("ALTER"))
             {
                 rtType = RequestType.Alter;
             }

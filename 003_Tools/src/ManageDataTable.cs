@@ -486,7 +486,7 @@ namespace Tools
             DataTable l_result = x_DataTable1.Copy();
             string[] Columns = new string[x_DataTable2.Columns.Count];
             List<string> RemoveColumns = new List<string>(); 
-            bool addRow = true; 
+            bool bSideBySide = true; 
             for (int i = 0; i < Columns.Length; i++)
             {
                 Columns[i] = x_DataTable2.Columns[i].ColumnName;
@@ -495,7 +495,7 @@ namespace Tools
                 {
                     // A single shared column is enough to switch the whole merge to appending
                     // rows.
-                    addRow = false;
+                    bSideBySide = false;
                 }
                 else
                 {
@@ -505,7 +505,7 @@ namespace Tools
          
             }
             // Perform Merging
-            if (addRow)
+            if (bSideBySide)
             {
                 // Add row value 
                 for(int i = 0; i < l_result.Rows.Count; i++)
@@ -637,14 +637,14 @@ namespace Tools
             return l_RetDataTable;
         }
 
-        public DataTable ComputeSubstract(DataTable x_DataTable, string x_strColumn, int iValueToSubstract)
+        public DataTable ComputeSubstract(DataTable x_DataTable, string x_strColumn, int iValueToSubstractFrom)
         {
             DataTable l_RetDataTable = x_DataTable.Copy();
             if (x_DataTable.Columns.Contains(x_strColumn))
             {
                 for (int i = 0; i < x_DataTable.Rows.Count; i++)
                 {
-                    l_RetDataTable.Rows[i][x_strColumn] = iValueToSubstract - Convert.ToInt32(l_RetDataTable.Rows[i][x_strColumn]);
+                    l_RetDataTable.Rows[i][x_strColumn] = iValueToSubstractFrom - Convert.ToInt32(l_RetDataTable.Rows[i][x_strColumn]);
                 }
             }
             return l_RetDataTable;

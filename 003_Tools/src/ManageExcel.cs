@@ -130,7 +130,7 @@ namespace Tools
                 ChangeColumnWidth(x_fColumnWidth);
 
                 //Titre
-                cell.ChangeCell("A1", ((char)('A' + (x_strTitle.GetLength(1) - 1))).ToString() + (x_strTitle.GetLength(0) + (int)m_iTotRow).ToString());
+                cell.ChangeCell("A1", ((char)('A' + (x_strTitle.GetLength(1) - 1))).ToString() + (x_strTitle.GetLength(0) + m_iTotRow).ToString());
                 // Assigning a 2D array to a range fills it cell by cell. The range must match the
                 // array size, or cells are left empty or filled with #N/A.
                 m_WorkSheet.get_Range(cell.Column, cell.Row).Value2 = x_strTitle;

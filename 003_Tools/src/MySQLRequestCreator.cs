@@ -57,7 +57,7 @@ namespace Tools
 
         public string SelectInTable(string x_strTable, string[] x_astrField)
         {
-            return (SelectInTable(x_strTable, x_astrField, string.Format("true")));
+            return (SelectInTable(x_strTable, x_astrField, "true"));
         }
 
         //Return select with different table and field
@@ -117,7 +117,7 @@ namespace Tools
         public string SelectInMultitable(Table[] x_tTable, string[] x_strAssociation, string x_strCondition, string x_strGroupBy)
         {
             //Allow to return an unjoined table it is needed to display a view
-            int l_Ass = 0;
+            int l_iAssociation = 0;
             if (x_strCondition == "" || x_strCondition == null) x_strCondition = "1";
             string str = "SELECT ";
             for (int i = 0; i < x_tTable.Length; i++)
@@ -151,12 +151,12 @@ namespace Tools
             {
                 try
                 {
-                    if (x_strAssociation[l_Ass] != null)
+                    if (x_strAssociation[l_iAssociation] != null)
                     {
                         if (x_tTable[i].TableName[0] != '$')
                         {
-                            str += string.Format("LEFT JOIN `{0}` ON {1}", x_tTable[i].TableName, x_strAssociation[l_Ass]);
-                            l_Ass++;
+                            str += string.Format("LEFT JOIN `{0}` ON {1}", x_tTable[i].TableName, x_strAssociation[l_iAssociation]);
+                            l_iAssociation++;
                         }
                     }
                 }
@@ -459,7 +459,7 @@ namespace Tools
 
         public string GetTable()
         {
-            return (string.Format("SHOW TABLES"));
+            return ("SHOW TABLES");
         }
         public string GetColumn(string x_strTable)
         {
@@ -490,19 +490,18 @@ namespace Tools
 
         public string SetConditionField(string x_strCondition)
         {
-            bool l_bBlock1 = false;
-            l_bBlock1 = false;
+            bool l_bIsTableField = false;
             if (x_strCondition.Contains('.') && x_strCondition.Split('.')?.Length == 2)
             {
                 if (Global.DataTableField?.Keys.Contains(x_strCondition.Split('.')[0]) == true)
                 {
                     if (Global.DataTableField[x_strCondition.Split('.')[0]].Contains(x_strCondition.Split('.')[1]))
                     {
-                        l_bBlock1 = true;
+                        l_bIsTableField = true;
                     }
                 }
             }
-            return (string.Format("{0}", l_bBlock1 ? string.Format("`{0}`", x_strCondition.Replace(".", "`.`")) : string.Format("'{0}'", MySqlHelper.EscapeString(x_strCondition))));
+            return (l_bIsTableField ? string.Format("`{0}`", x_strCondition.Replace(".", "`.`")) : string.Format("'{0}'", MySqlHelper.EscapeString(x_strCondition)));
         }
 
         //Mysql helper tools
@@ -828,7 +827,7 @@ namespace Tools
                 {
                     if (i == 0) l_strSql += "='";
                     else l_strSql += "=";
-                    l_strSql += string.Format("{0}", MySqlHelper.EscapeString(x_Values.Split('=')[i]));
+                    l_strSql += MySqlHelper.EscapeString(x_Values.Split('=')[i]);
                 }
                 l_strSql += "';";
             }
@@ -947,7 +946,7 @@ namespace Tools
             {
                 if (x_ValueField[i].Split(new char[] { '=' }, 2)[1] == "NULL")
                 {
-                    l_strSql += string.Format("{0}", x_ValueField[i].Split(new char[] { '=' }, 2)[1]);
+                    l_strSql += x_ValueField[i].Split(new char[] { '=' }, 2)[1];
                 }
                 else
                 {

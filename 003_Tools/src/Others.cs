@@ -15,8 +15,8 @@ namespace Tools
         {
             string str = $"{ (TableName1 == null ? "" : $",TableName1:{TableName1}") }" +
                          $"{ (Field1 == null ? "" : $",Field1:{Field1}") }" +
-                         $"{ (TableName2 == null ? "" : $",TableName2:{TableName2.ToString()}") }" +
-                         $"{ (Field2 == null ? "" : $",Field2:{Field2.ToString()}") }";
+                         $"{ (TableName2 == null ? "" : $",TableName2:{TableName2}") }" +
+                         $"{ (Field2 == null ? "" : $",Field2:{Field2}") }";
             return str.TrimStart(',');
         }
     }

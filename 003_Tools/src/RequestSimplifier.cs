@@ -180,12 +180,12 @@ namespace Tools
         /// <returns></returns>
         public string DataPartNumber(string x_strPartNumber, string x_strField)
         {
-            DataTable dtDataCase = m_ConnectedDataBase.SendRequest(
+            DataTable dtData = m_ConnectedDataBase.SendRequest(
                m_RequestCreator.SelectInTable(PartNumber.DataTableName,
                new string[] { x_strField },
                m_RequestCreator.CreateCondition(PartNumber.DataTableName, PartNumber.PartNumberField, x_strPartNumber)), ManageDataBase.Access.Read);
 
-            return dtDataCase.Rows.Count > 0 ? dtDataCase.Rows[0][x_strField].ToString() : "";
+            return dtData.Rows.Count > 0 ? dtData.Rows[0][x_strField].ToString() : "";
         }
         
         /// <summary>
@@ -196,15 +196,15 @@ namespace Tools
         /// <returns></returns>
         public string[] DataPartNumber(string x_strPartNumber, string[] x_strField)
         {
-            DataTable dtDataCase = m_ConnectedDataBase.SendRequest(
+            DataTable dtData = m_ConnectedDataBase.SendRequest(
                m_RequestCreator.SelectInTable(PartNumber.DataTableName,
                x_strField,
                m_RequestCreator.CreateCondition(PartNumber.DataTableName, PartNumber.PartNumberField, x_strPartNumber)), ManageDataBase.Access.Read);
 
-            string[] Result = new string[dtDataCase.Columns.Count];
+            string[] Result = new string[dtData.Columns.Count];
             for (int i = 0; i < Result.Length; i++)
             {
-                Result[i] = dtDataCase.Rows[0][x_strField[i]].ToString();
+                Result[i] = dtData.Rows[0][x_strField[i]].ToString();
             }
             return Result;
         }
@@ -215,12 +215,12 @@ namespace Tools
         /// <returns></returns>
         public bool PNExist(string x_strPartNumber)
         {
-            DataTable dtDataCase = m_ConnectedDataBase.SendRequest(
+            DataTable dtData = m_ConnectedDataBase.SendRequest(
                m_RequestCreator.SelectInTable(PartNumber.DataTableName,
                new string[] { PartNumber.PartNumberField },
                m_RequestCreator.CreateCondition(PartNumber.DataTableName, PartNumber.PartNumberField, x_strPartNumber)));
 
-            return dtDataCase.Rows.Count > 0;
+            return dtData.Rows.Count > 0;
         }
         #endregion
 
@@ -233,12 +233,12 @@ namespace Tools
         /// <returns></returns>
         public string DataPCBA(string x_strPCB, string x_strField)
         {
-            DataTable dtDataCase = m_ConnectedDataBase.SendRequest(
+            DataTable dtData = m_ConnectedDataBase.SendRequest(
                         m_RequestCreator.SelectInTable(PCBAssembly.DataTableName,
                         new string[] { x_strField },
                         m_RequestCreator.CreateCondition(PCBAssembly.DataTableName, PCBAssembly.PCB, x_strPCB)), ManageDataBase.Access.Read);
 
-            return dtDataCase.Rows.Count > 0 ? dtDataCase.Rows[0][x_strField].ToString() : "";
+            return dtData.Rows.Count > 0 ? dtData.Rows[0][x_strField].ToString() : "";
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace Tools
                 return "";
             }
             strPath = strPath.TrimEnd('\\') + "\\allegro";
-            string[] allFiles = Directory.GetFiles(string.Format("{0}", strPath), "*.brd");
+            string[] allFiles = Directory.GetFiles(strPath, "*.brd");
             string strResult = "";
             int iChoice = -1;
             Dictionary<int, string> myDict = new Dictionary<int, string>();
@@ -387,7 +387,7 @@ namespace Tools
                             Columns = new Column[] { new Column() { Field = MfrPartNumber.ID } } }, 
                         new Table() {
                             TableName = MfrName.DataTableName,
-                            Columns = new Column[] { new Column() { Field = MfrName.MfyName } } } },
+                            Columns = new Column[] { new Column() { Field = MfrName.ManufacturerName } } } },
                     new Association[] {
                         new Association() {
                             TableName1 = MfrPartNumber.DataTableName, 
@@ -649,12 +649,12 @@ namespace Tools
         /// <returns>Returns the BOM ID linked to the PCB and PartNumber, empty string if not found</returns>
         public string GetBOMID(string x_strPCB, string x_strPartNumber)
         {
-            DataTable dtDataCase = m_ConnectedDataBase.SendRequest(m_RequestCreator.SelectInTable(BOM.DataTableName,
+            DataTable dtData = m_ConnectedDataBase.SendRequest(m_RequestCreator.SelectInTable(BOM.DataTableName,
                 new string[] { BOM.BOMID },
                 m_RequestCreator.CreateCondition(BOM.DataTableName, new string[] {
                     string.Format("{0}={1}", BOM.PartNumberField, x_strPartNumber),
                     string.Format("{0}={1}", BOM.PCB, x_strPCB) })), ManageDataBase.Access.Read);
-            return dtDataCase.Rows.Count > 0 ? dtDataCase.Rows[0][0].ToString() : "";
+            return dtData.Rows.Count > 0 ? dtData.Rows[0][0].ToString() : "";
         }
 
         /// <summary>
@@ -665,13 +665,13 @@ namespace Tools
         /// <returns></returns>
         public string DataBOM(string x_strBOMID, string x_strField)
         {
-            DataTable dtDataCase = m_ConnectedDataBase.SendRequest(
+            DataTable dtData = m_ConnectedDataBase.SendRequest(
                 m_RequestCreator.SelectInTable(BOM.DataTableName,
                 new string[] { x_strField },
                 m_RequestCreator.CreateCondition(BOM.DataTableName, new string[] { 
                     string.Format("{0}={1}", BOM.BOMID, x_strBOMID) })), ManageDataBase.Access.Read);
 
-            return dtDataCase.Rows.Count > 0 ? dtDataCase.Rows[0][0].ToString() : "";
+            return dtData.Rows.Count > 0 ? dtData.Rows[0][0].ToString() : "";
         }      
 
         /// <summary>
@@ -1430,7 +1430,7 @@ namespace Tools
         {
             DataTable dtListMfrPartNumber = m_ConnectedDataBase.SendRequest(
                 m_RequestCreator.SelectAllInTable(MfrName.DataTableName, m_RequestCreator.CreateCondition(
-                MfrName.DataTableName, MfrName.MfyName, x_strMfrName)), ManageDataBase.Access.Read);
+                MfrName.DataTableName, MfrName.ManufacturerName, x_strMfrName)), ManageDataBase.Access.Read);
             return (dtListMfrPartNumber.Rows.Count > 0);
         }
 

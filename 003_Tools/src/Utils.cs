@@ -188,15 +188,15 @@ namespace Tools
                 UseShellExecute = false
             };
 
-            var l_sqlProcess = Process.Start(l_startInfo);
+            var l_Process = Process.Start(l_startInfo);
 
             // When the caller does not wait, the result is always 0, so callers cannot tell
             // success from failure. ProtectPath waits so that it gets the real exit code.
             if (x_waitForExit)
             {
-                l_sqlProcess.WaitForExit();
-                l_iResult = l_sqlProcess.ExitCode;
-                l_sqlProcess.Close();
+                l_Process.WaitForExit();
+                l_iResult = l_Process.ExitCode;
+                l_Process.Close();
             }
             return l_iResult;
         }
@@ -1101,7 +1101,7 @@ namespace Tools
                     for (int k = 0; k < l_strKeysVal.Length; k++)
                     {
                         // A null cell throws here.
-                        x_Result.TitleText[i, j] = x_Result.TitleText[i, j].ToString().Replace(l_strKeysVal[k], x_DataToChange[l_strKeysVal[k]]);
+                        x_Result.TitleText[i, j] = x_Result.TitleText[i, j].Replace(l_strKeysVal[k], x_DataToChange[l_strKeysVal[k]]);
                     }
                 }
             }
@@ -1128,7 +1128,6 @@ namespace Tools
             // The conditions and associations are changed in place on the input object, which is
             // also the returned object. A null array is skipped through the null-conditional
             // length.
-            SqlListParameters x_Result = x_ParamsToChange;
             string[] l_strKeysVal = x_DataToChange.Keys.ToArray();
             //Change les conditions
             for (int i = 0; i < x_ParamsToChange.SqlList.Conditions?.Length; i++)
@@ -1153,7 +1152,7 @@ namespace Tools
                     x_ParamsToChange.SqlList.Associations[i].Field2 = x_ParamsToChange.SqlList.Associations[i].Field2.Replace(l_strKeysVal[j], x_DataToChange[l_strKeysVal[j]]);
                 }
             }
-            return x_Result;
+            return x_ParamsToChange;
         }
 
         /// <summary>
@@ -1198,11 +1197,11 @@ namespace Tools
                     if (l_DtReq.Rows[t]["Column_name"].ToString() == l_PossibleValue[i].Field)
                     {
                         //Récupère la table de la clé étrangère
-                        var l_DtReqTbIf = x_ConnectedDataBase.SendRequest(l_SQLRequest.GetReferenceTable(l_DtReq.Rows[t]["Key_name"].ToString()), ManageDataBase.Access.Read);
+                        var l_DtReferencedTable = x_ConnectedDataBase.SendRequest(l_SQLRequest.GetReferenceTable(l_DtReq.Rows[t]["Key_name"].ToString()), ManageDataBase.Access.Read);
                         l_PossibleValue[i].FieldDest = l_PossibleValue[i].Field;
                         l_PossibleValue[i].TableNameDest = l_PossibleValue[i].TableName;
-                        l_PossibleValue[i].TableName = l_DtReqTbIf.Rows[0]["REFERENCED_TABLE_NAME"].ToString();
-                        l_PossibleValue[i].Field = l_DtReqTbIf.Rows[0]["REFERENCED_COLUMN_NAME"].ToString();
+                        l_PossibleValue[i].TableName = l_DtReferencedTable.Rows[0]["REFERENCED_TABLE_NAME"].ToString();
+                        l_PossibleValue[i].Field = l_DtReferencedTable.Rows[0]["REFERENCED_COLUMN_NAME"].ToString();
                         //La remplace dans le nom de champ si jamais il n'y a qu'un seul champ
                         if (x_ConnectedDataBase.SendRequest(l_SQLRequest.GetColumnWithoutPrimaryKey(l_PossibleValue[i].TableName), ManageDataBase.Access.Read).Rows.Count == 1)
                         {
@@ -1295,26 +1294,26 @@ namespace Tools
             for (int i = 0; i < l_DtReq.Rows.Count; i++)
             {
                 //Récupère les champs qui correspondent à une clé étrangère
-                var l_DtReqTbIf = x_ConnectedDataBase.SendRequest(l_SQLRequest.GetReferenceTable(l_DtReq.Rows[i]["Key_name"].ToString()), ManageDataBase.Access.Read);
+                var l_DtReferencedTable = x_ConnectedDataBase.SendRequest(l_SQLRequest.GetReferenceTable(l_DtReq.Rows[i]["Key_name"].ToString()), ManageDataBase.Access.Read);
 
                 //Fait l'association dans la table
                 l_Asso.Add(new Association
                 {
                     TableName1 = x_strTable,
                     Field1 = l_DtReq.Rows[i]["Column_name"].ToString(),
-                    TableName2 = l_DtReqTbIf.Rows[0]["REFERENCED_TABLE_NAME"].ToString(),
-                    Field2 = l_DtReqTbIf.Rows[0]["REFERENCED_COLUMN_NAME"].ToString(),
+                    TableName2 = l_DtReferencedTable.Rows[0]["REFERENCED_TABLE_NAME"].ToString(),
+                    Field2 = l_DtReferencedTable.Rows[0]["REFERENCED_COLUMN_NAME"].ToString(),
                 });
 
                 //Créé une nouvelle table à partir des données
                 l_TableTmp = new Table();
-                l_TableTmp.TableName = l_DtReqTbIf.Rows[0]["REFERENCED_TABLE_NAME"].ToString();
-                var l_strFieldSelected = x_ConnectedDataBase.SendRequest(l_SQLRequest.GetColumnWithoutPrimaryKey(l_DtReqTbIf.Rows[0]["REFERENCED_TABLE_NAME"].ToString()), ManageDataBase.Access.Read);
+                l_TableTmp.TableName = l_DtReferencedTable.Rows[0]["REFERENCED_TABLE_NAME"].ToString();
+                var l_strFieldSelected = x_ConnectedDataBase.SendRequest(l_SQLRequest.GetColumnWithoutPrimaryKey(l_DtReferencedTable.Rows[0]["REFERENCED_TABLE_NAME"].ToString()), ManageDataBase.Access.Read);
                 l_TableTmp.Columns = new Column[]{
                     new Column{
                     Width = 100,
                     Index = l_iActualIndex,
-                    Field = l_strFieldSelected.Rows.Count == 1 ? l_strFieldSelected.Rows[0][0].ToString() : l_DtReqTbIf.Rows[0]["REFERENCED_COLUMN_NAME"].ToString()
+                    Field = l_strFieldSelected.Rows.Count == 1 ? l_strFieldSelected.Rows[0][0].ToString() : l_DtReferencedTable.Rows[0]["REFERENCED_COLUMN_NAME"].ToString()
                     },
                 };
                 l_iActualIndex++;

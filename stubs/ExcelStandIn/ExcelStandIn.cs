@@ -101,10 +101,10 @@ namespace ExcelStandIn
         /// </summary>
         public Excel.Range get_Range(object Cell1, object Cell2)
         {
-            ExcelAddressBase l_1 = new ExcelAddressBase((string)Cell1);
-            ExcelAddressBase l_2 = new ExcelAddressBase((Cell2 as string) ?? (string)Cell1);
-            return new Range(m_Sheet, Math.Min(l_1.Start.Row, l_2.Start.Row), Math.Min(l_1.Start.Column, l_2.Start.Column),
-                Math.Max(l_1.End.Row, l_2.End.Row), Math.Max(l_1.End.Column, l_2.End.Column));
+            ExcelAddressBase l_Address1 = new ExcelAddressBase((string)Cell1);
+            ExcelAddressBase l_Address2 = new ExcelAddressBase((Cell2 as string) ?? (string)Cell1);
+            return new Range(m_Sheet, Math.Min(l_Address1.Start.Row, l_Address2.Start.Row), Math.Min(l_Address1.Start.Column, l_Address2.Start.Column),
+                Math.Max(l_Address1.End.Row, l_Address2.End.Row), Math.Max(l_Address1.End.Column, l_Address2.End.Column));
         }
 
         public Excel.Range Columns { get { return new Range(m_Sheet, 1, 1, ExcelPackage.MaxRows, ExcelPackage.MaxColumns, 'C'); } }
