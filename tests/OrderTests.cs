@@ -322,7 +322,7 @@ namespace Tests
                     Assert.Equal(new[] { l_Data.m_strPN, l_Data.m_strPN2 }, l_List.GetColumn("Part Number").OrderBy(s => s));
                     l_List.GoToRowWithValue("Part Number", l_Data.m_strPN);
                     Assert.Equal("6", l_List.GetData("Required Qty"));
-                    Assert.Equal(6, l_Order.m_strRemainQuantity);
+                    Assert.Equal(6, l_Order.m_iRemainQuantity);
                     l_Order.m_CBQtyFilter.Text = "In prep. only";
                     Assert.Equal(new[] { l_Data.m_strPN2 }, l_List.GetColumn("Part Number"));
                     Assert.Equal(new[] { "2" }, l_List.GetColumn("In prep/Sent Qty"));

@@ -776,9 +776,9 @@ namespace EPDB_GalbelorPartDataBase
 
         void ButtonsPathFolderClicked(int x_iIndex)
         {
-            int l_iIterator = -1;
-            int l_iListSelectNext = -1;
-            int l_iCheckBoxState = -1;
+            int l_iIndexInputTb = -1;
+            int l_iIndexList = -1;
+            int l_iIndexCb = -1;
             var l_MyFolderBrowserDialog = new FolderBrowserDialog();
             // Each type has its own counter starting at -1, so the field at x_iIndex ends with a
             // zero-based index in its own type list.
@@ -787,15 +787,15 @@ namespace EPDB_GalbelorPartDataBase
                 switch (m_Insert.m_TextBoxAssociation[j].TType)
                 {
                     case ParamsTextBox.TypeTextBox.SmartTextBox:
-                        l_iIterator++;
+                        l_iIndexInputTb++;
                         break;
 
                     case ParamsTextBox.TypeTextBox.SmartList:
-                        l_iListSelectNext++;
+                        l_iIndexList++;
                         break;
 
                     case ParamsTextBox.TypeTextBox.SmartCheckBox:
-                        l_iCheckBoxState++;
+                        l_iIndexCb++;
                         break;
 
                     default:
@@ -807,12 +807,12 @@ namespace EPDB_GalbelorPartDataBase
             switch (m_Insert.m_TextBoxAssociation[x_iIndex].TType)
             {
                 case ParamsTextBox.TypeTextBox.SmartTextBox:
-                    l_MyFolderBrowserDialog.SelectedPath = m_Insert.m_aInputTextBox[l_iIterator].m_InputTextBox;
+                    l_MyFolderBrowserDialog.SelectedPath = m_Insert.m_aInputTextBox[l_iIndexInputTb].m_InputTextBox;
 
                     DialogResult l_DialogResult = l_MyFolderBrowserDialog.ShowDialog();
 
                     if (l_DialogResult == DialogResult.OK || l_DialogResult == DialogResult.Yes)
-                        m_Insert.m_aInputTextBox[l_iIterator].m_InputTextBox = l_MyFolderBrowserDialog.SelectedPath;
+                        m_Insert.m_aInputTextBox[l_iIndexInputTb].m_InputTextBox = l_MyFolderBrowserDialog.SelectedPath;
                     break;
 
                 case ParamsTextBox.TypeTextBox.SmartList:
@@ -830,24 +830,24 @@ namespace EPDB_GalbelorPartDataBase
 
         void ButtonsPathFileClicked(int x_iIndex)
         {
-            int l_iIterator = -1;
-            int l_iListSelectNext = -1;
-            int l_iCheckBoxState = -1;
+            int l_iIndexInputTb = -1;
+            int l_iIndexList = -1;
+            int l_iIndexCb = -1;
             var l_MyFileBrowserDialog = new OpenFileDialog();
             for (int j = 0; j <= x_iIndex; j++)
             {
                 switch (m_Insert.m_TextBoxAssociation[j].TType)
                 {
                     case ParamsTextBox.TypeTextBox.SmartTextBox:
-                        l_iIterator++;
+                        l_iIndexInputTb++;
                         break;
 
                     case ParamsTextBox.TypeTextBox.SmartList:
-                        l_iListSelectNext++;
+                        l_iIndexList++;
                         break;
 
                     case ParamsTextBox.TypeTextBox.SmartCheckBox:
-                        l_iCheckBoxState++;
+                        l_iIndexCb++;
                         break;
 
                     default:
@@ -859,11 +859,11 @@ namespace EPDB_GalbelorPartDataBase
             switch (m_Insert.m_TextBoxAssociation[x_iIndex].TType)
             {
                 case ParamsTextBox.TypeTextBox.SmartTextBox:
-                    if (m_Insert.m_aInputTextBox[l_iIterator].m_InputTextBox != "")
+                    if (m_Insert.m_aInputTextBox[l_iIndexInputTb].m_InputTextBox != "")
                     {
                         // The last path segment is stripped to open in the file's folder. For
                         // example, "L:\a\b.pdf" gives "L:\a\".
-                        l_MyFileBrowserDialog.InitialDirectory = m_Insert.m_aInputTextBox[l_iIterator].m_InputTextBox.Remove(m_Insert.m_aInputTextBox[l_iIterator].m_InputTextBox.Length - m_Insert.m_aInputTextBox[l_iIterator].m_InputTextBox.Split('\\')[m_Insert.m_aInputTextBox[l_iIterator].m_InputTextBox.Split('\\').Length - 1].Length);
+                        l_MyFileBrowserDialog.InitialDirectory = m_Insert.m_aInputTextBox[l_iIndexInputTb].m_InputTextBox.Remove(m_Insert.m_aInputTextBox[l_iIndexInputTb].m_InputTextBox.Length - m_Insert.m_aInputTextBox[l_iIndexInputTb].m_InputTextBox.Split('\\')[m_Insert.m_aInputTextBox[l_iIndexInputTb].m_InputTextBox.Split('\\').Length - 1].Length);
                     }
                     else
                     {
@@ -873,7 +873,7 @@ namespace EPDB_GalbelorPartDataBase
                     DialogResult l_DialogResult = l_MyFileBrowserDialog.ShowDialog();
 
                     if (l_DialogResult == DialogResult.OK || l_DialogResult == DialogResult.Yes)
-                        m_Insert.m_aInputTextBox[l_iIterator].m_InputTextBox = l_MyFileBrowserDialog.FileName;
+                        m_Insert.m_aInputTextBox[l_iIndexInputTb].m_InputTextBox = l_MyFileBrowserDialog.FileName;
                     break;
 
                 case ParamsTextBox.TypeTextBox.SmartList:

@@ -185,11 +185,11 @@ namespace EPDB_GalbelorPartDataBase
             }
         }
 
-        public void ChangeColor(int x_iIndex, Color x_strColor)
+        public void ChangeColor(int x_iIndex, Color x_Color)
         {
             if (x_iIndex >= 0 && x_iIndex < m_Button.Length)
             {
-                m_Button[x_iIndex].ForeColor = x_strColor;
+                m_Button[x_iIndex].ForeColor = x_Color;
             }
         }
 

@@ -133,8 +133,8 @@ namespace EPDB_GalbelorPartDataBase
         /// </summary>
         public void DeleteUser(string x_strUserToDelete)
         {
-            DialogResult OkCancel = MessageBox.Show(string.Format("Do you want to delete the user {0} ?", x_strUserToDelete), "Delete user", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
-            if (OkCancel != DialogResult.OK)
+            DialogResult dlgResult = MessageBox.Show(string.Format("Do you want to delete the user {0} ?", x_strUserToDelete), "Delete user", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+            if (dlgResult != DialogResult.OK)
                 return;
             m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.DeleteFromTable("Users", "Username=" + x_strUserToDelete), ManageDataBase.Access.Write);
             // The box is reset to its placeholder text after the delete.
@@ -282,18 +282,18 @@ namespace EPDB_GalbelorPartDataBase
         {
             // For an existing table, the table must pass CheckTable. When a new table is being
             // created, it does not exist yet, so the check is skipped.
-            bool bReturned = false;
+            bool bCancelled = false;
             if (!x_bCreateDataTable)
                 if (!Utils.CheckTable(x_strTable))
-                    bReturned = true;
-            if (!bReturned)
+                    bCancelled = true;
+            if (!bCancelled)
             {
                 string[] strListDataType = (string[])Global.MySQLDataType.Clone();
                 string strFieldName = "FieldName";
                 string strDefaultValue = "NULL";
                 bool bValueNull = false;
                 int iIndexDataType = -1;
-                bReturned = false;
+                bCancelled = false;
                 iIndexDataType = CustomMessage.ListMessage.Show("MySqlType", "Please select a type for the new field\nMore info in MySQL.com", strListDataType, MessageBoxIcon.Question);
                 if (iIndexDataType != -1)
                 {
@@ -302,7 +302,7 @@ namespace EPDB_GalbelorPartDataBase
                     {
                         // For types listed as needing a length, the length entered is appended as
                         // "(n)". Example: "VARCHAR" with 255 entered becomes "VARCHAR(255)".
-                        strListDataType[iIndexDataType] = string.Format("{0}", strListDataType[iIndexDataType]) + string.Format("({0})", Utils.StringToInt(string.Concat(CustomMessage.InputMessage.Show(string.Format("Please define a length\n{0}", Global.MySQLDataTypeLength[strListDataType[iIndexDataType]]), "1", true))));
+                        strListDataType[iIndexDataType] = strListDataType[iIndexDataType] + string.Format("({0})", Utils.StringToInt(string.Concat(CustomMessage.InputMessage.Show(string.Format("Please define a length\n{0}", Global.MySQLDataTypeLength[strListDataType[iIndexDataType]]), "1", true))));
                     }
                     strFieldName = string.Concat(CustomMessage.InputMessage.Show("Please enter the field name you want", strFieldName, false));
                     // An empty name ends the method without any request.
@@ -314,11 +314,11 @@ namespace EPDB_GalbelorPartDataBase
                             // the table, not against a fresh query.
                             if (Global.DataTableField[x_strTable].Contains(strFieldName))
                             {
-                                bReturned = true;
+                                bCancelled = true;
                                 MessageBox.Show(string.Format("The field '{0}' already exist in the table", strFieldName), "new Field", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
                         }
-                        if (!bReturned)
+                        if (!bCancelled)
                         {
                             strDefaultValue = string.Concat(CustomMessage.InputMessage.Show("Please enter the default value you want\nSet 'NULL' if you want it as NULL", strDefaultValue, false));
                             // An empty default value skips the NULL question, but it does not
@@ -335,11 +335,11 @@ namespace EPDB_GalbelorPartDataBase
                                         break;
                                     // Cancel on the NULL question aborts the whole creation.
                                     default:
-                                        bReturned = true;
+                                        bCancelled = true;
                                         break;
                                 }
                             }
-                            if (!bReturned)
+                            if (!bCancelled)
                             {
                                 DialogResult VerifValue = MessageBox.Show(string.Format("Do you want to add a new field : '{0}' to the table '{1}' as type", strFieldName, x_strTable) + string.Format(" '{0}' with default value = '{1}'", strListDataType[iIndexDataType], strDefaultValue) + string.Format(" and NULL values {0}", bValueNull ? "allowed" : "forbidden"), "new Field", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                                 switch (VerifValue)
@@ -347,7 +347,7 @@ namespace EPDB_GalbelorPartDataBase
                                     case DialogResult.Yes: // Execute the request
                                         break;
                                     default:
-                                        bReturned = true;
+                                        bCancelled = true;
                                         break; // Do nothing for the others values
                                 }
                             }
@@ -355,14 +355,14 @@ namespace EPDB_GalbelorPartDataBase
                     }
                     else
                     {
-                        bReturned = true;
+                        bCancelled = true;
                     }
                 }
                 else
                 {
-                    bReturned = true;
+                    bCancelled = true;
                 }
-                if (!bReturned)
+                if (!bCancelled)
                 {
                     if (x_bCreateDataTable)
                     {
@@ -383,7 +383,7 @@ namespace EPDB_GalbelorPartDataBase
                 }
             }
            // Returns true only when a field or table was actually created.
-           return !bReturned;
+           return !bCancelled;
         }
         /// <summary>
         /// Delete a field
@@ -414,15 +414,15 @@ namespace EPDB_GalbelorPartDataBase
         {
             DataTable Table = m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.GetTable(), ManageDataBase.Access.Read);
             string[] strTables = new string[Table.Rows.Count];
-            int ibIndex = -1;
-            for (int IIndexTable = 0; IIndexTable < strTables.Length; IIndexTable++)
+            int iSelected = -1;
+            for (int iIndexTable = 0; iIndexTable < strTables.Length; iIndexTable++)
             {
-                strTables[IIndexTable] = Table.Rows[IIndexTable][0].ToString();
+                strTables[iIndexTable] = Table.Rows[iIndexTable][0].ToString();
             }
-            ibIndex = CustomMessage.ListMessage.Show("Tables", "All tables found in the database", strTables, MessageBoxIcon.Question);
+            iSelected = CustomMessage.ListMessage.Show("Tables", "All tables found in the database", strTables, MessageBoxIcon.Question);
             // Returns the caller's default when the list is cancelled. CreateRelation passes null,
             // so a cancel there stops the relation.
-            return (ibIndex == -1) ? x_strDefaultTable : strTables[ibIndex];
+            return (iSelected == -1) ? x_strDefaultTable : strTables[iSelected];
         }
         /// <summary>
         /// Create a echanical relation between two tables
@@ -430,25 +430,25 @@ namespace EPDB_GalbelorPartDataBase
         /// <param name="x_strTable"></param>
         public void CreateRelation(string x_strTable)
         {
-            Association Ass = new Association();
-            Ass.TableName1 = x_strTable;
-            if (Utils.CheckTable(Ass.TableName1))
+            Association association = new Association();
+            association.TableName1 = x_strTable;
+            if (Utils.CheckTable(association.TableName1))
             {
-                Ass.Field1 = Utils.GetField(Ass.TableName1, m_Main.m_DVPELEC);
+                association.Field1 = Utils.GetField(association.TableName1, m_Main.m_DVPELEC);
                 // The relation is built only if a field, a second table and a second field are all
                 // chosen. A null at any step ends the method silently.
-                if (Ass.Field1 != null)
+                if (association.Field1 != null)
                 {
-                    Ass.TableName2 = GetTable(null);
-                    if (Ass.TableName2 != null)
+                    association.TableName2 = GetTable(null);
+                    if (association.TableName2 != null)
                     {
-                        Ass.Field2 = Utils.GetField(Ass.TableName2, m_Main.m_DVPELEC);
-                        if (Ass.Field2 != null)
+                        association.Field2 = Utils.GetField(association.TableName2, m_Main.m_DVPELEC);
+                        if (association.Field2 != null)
                         {
-                            DialogResult DlgRes = MessageBox.Show(string.Format("Do you want to create the relation between\n'{0}' from '{1}'\n'{2}' from '{3}'", Ass.Field1, Ass.TableName1, Ass.Field2, Ass.TableName2), "New relation", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                            DialogResult DlgRes = MessageBox.Show(string.Format("Do you want to create the relation between\n'{0}' from '{1}'\n'{2}' from '{3}'", association.Field1, association.TableName1, association.Field2, association.TableName2), "New relation", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                             if (DlgRes != DialogResult.Yes)
                                 return;
-                            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.AddForeignKey(Ass), ManageDataBase.Access.Write);
+                            m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.AddForeignKey(association), ManageDataBase.Access.Write);
                             MessageBox.Show("New relation has been created", "New relation", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         }
                     }

@@ -74,7 +74,7 @@ namespace EPDB_GalbelorPartDataBase {
 
             // The current add form is closed before the next case is shown, so stepping through
             // the list never leaves an outdated case form open.
-            ListBtn.AddRange(m_Main.m_ActSearchPNinPCBA.InitActionSelectInList((string x_strPN) => { m_Main.m_FormAdd?.Close(); m_Main.m_ActTabCase.ViewCase(x_strPN, x_SqlSelectionList); }, x_SqlSelectionList, "Case", 12));
+            ListBtn.AddRange(m_Main.m_ActSearchPNinPCBA.InitActionSelectInList((string x_strCase) => { m_Main.m_FormAdd?.Close(); m_Main.m_ActTabCase.ViewCase(x_strCase, x_SqlSelectionList); }, x_SqlSelectionList, "Case", 12));
 
             return ListBtn;
         }

@@ -336,13 +336,13 @@ namespace EPDB_GalbelorPartDataBase
                         // Update database
                         m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.InsertInTable("BOMorder", new string[8] { string.Format("PN={0}",
                                                                                             x_strPartNumber),
-                                                                                            string.Format("N°=NULL"),
+                                                                                            "N°=NULL",
                                                                                             string.Format("DN N°={0}", x_strDN),
                                                                                             string.Format("Unitary Qty={0}", m_Main.m_RequestSimplifier.GetUnitaryQty(x_strPartNumber, m_Main.m_RequestSimplifier.DataMFGOrder(x_strMFGOrder, "PCBA"))),
                                                                                             string.Format("Delivered Qty={0}",x_iSuppliedQty),
-                                                                                            string.Format("Stock ID=1"),
-                                                                                            string.Format("Returned=0"),
-                                                                                            string.Format("SuppliedMFR=1") }), ManageDataBase.Access.Write);
+                                                                                            "Stock ID=1",
+                                                                                            "Returned=0",
+                                                                                            "SuppliedMFR=1" }), ManageDataBase.Access.Write);
                         ActionRefreshMFGOrder();
                         bRequestOk = true;
                     }
@@ -384,7 +384,7 @@ namespace EPDB_GalbelorPartDataBase
         /// Check PN to be return ---> PN return box info 
         /// </summary>
         /// <param name="x_strPartNumber"></param>
-        public void ReturnPNs(string x_strPartNumber, string x_strPCB, int x_iPotReturn, string x_strDN, string x_strMFGOrder, SmartSqlList x_strSqlListOpener)
+        public void ReturnPNs(string x_strPartNumber, string x_strPCB, int x_iPotReturn, string x_strDN, string x_strMFGOrder, SmartSqlList x_SqlListOpener)
         {
             // Check if param are ok
             if (m_Main.m_RequestSimplifier.PNExist(x_strPartNumber) &&
@@ -393,7 +393,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_Main.m_RequestSimplifier.FieldValueExists("PCBAssembly", "PCB", x_strPCB))
             {
                 m_Main.m_FormPNReturnBox = new PNreturnBox(m_Main.m_DVPELEC, m_Main.m_Params.SqlListStockPNCheckBox, x_strPartNumber, x_strPCB, x_iPotReturn, 
-                                                            x_strDN, x_strMFGOrder, m_Main.m_ActPNReturnBox.InitBtnPNReturnBoxTextBox(x_strSqlListOpener), m_Main.m_ActPNReturnBox.InitBtnPNReturnBoxBottom(), m_Main.m_ActPNReturnBox.InitBtnPNReturnBoxGroupBox(x_strSqlListOpener));
+                                                            x_strDN, x_strMFGOrder, m_Main.m_ActPNReturnBox.InitBtnPNReturnBoxTextBox(x_SqlListOpener), m_Main.m_ActPNReturnBox.InitBtnPNReturnBoxBottom(), m_Main.m_ActPNReturnBox.InitBtnPNReturnBoxGroupBox(x_SqlListOpener));
                 m_Main.m_FormPNReturnBox.m_strReAffectDN = m_Main.m_FormManufacturingOrder.m_strReAffectDN;
             }
             else
@@ -574,7 +574,7 @@ namespace EPDB_GalbelorPartDataBase
             {
                 m_ActButton = () => {
                     CheckPrepPN(m_Main.m_FormManufacturingOrder.m_strPartNumberSelected,
-                    m_Main.m_FormManufacturingOrder.m_strRemainQuantity,
+                    m_Main.m_FormManufacturingOrder.m_iRemainQuantity,
                     m_Main.m_FormManufacturingOrder.m_strSelectedMFGOrder,
                     m_Main.m_FormManufacturingOrder.m_strSelectedDN,
                     m_Main.m_FormManufacturingOrder.m_iBOMorderID);
@@ -602,7 +602,7 @@ namespace EPDB_GalbelorPartDataBase
                         else if (m_Main.m_FormManufacturingOrder.m_CBQtyFilter.Text.ToUpper() == "Remaining".ToUpper()) // if remaining is selected
                         {
                             objInput = Tools.CustomMessage.InputMessage.Show(string.Format("Set the PN [{0}] to be supplied by the\nmanufacturer for the following quantity :", m_Main.m_FormManufacturingOrder.m_strPartNumberSelected),
-                                                                 string.Format("{0}", m_Main.m_FormManufacturingOrder.m_strRemainQuantity), true);
+                                                                 string.Format("{0}", m_Main.m_FormManufacturingOrder.m_iRemainQuantity), true);
                                                                                         // Open an input message window param : message , val , bvalid
                                                                                         // Return Null if the window is closed
 

@@ -105,7 +105,7 @@ namespace EPDB_GalbelorPartDataBase
                                 },
                                 m_Main.m_RequestCreator.CreateCondition("BOM", "PCB", x_strPCB)), ManageDataBase.Access.Read).Rows.Count > 0)
                     {
-                            MessageBox.Show(String.Format("A BOM is already attached to this PCBA\nPlease delete it first before imorting a new one"),
+                            MessageBox.Show("A BOM is already attached to this PCBA\nPlease delete it first before imorting a new one",
                             "Can't import BOM",
                             MessageBoxButtons.OK,
                             MessageBoxIcon.Warning);
@@ -598,7 +598,7 @@ namespace EPDB_GalbelorPartDataBase
             {
                 m_ActButton = () =>
                 {
-                    if (m_Main.m_FormPCBADetails.AddReference(((SqlList)m_Main.m_MTabPN.m_SmartSqlList).GetData("Part Number")))
+                    if (m_Main.m_FormPCBADetails.AddReference(m_Main.m_MTabPN.m_SmartSqlList.GetData("Part Number")))
                     {
                         m_Main.m_FormPCBADetails.RefreshLists();
                     }

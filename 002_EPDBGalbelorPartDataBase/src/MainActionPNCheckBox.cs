@@ -98,7 +98,7 @@ namespace EPDB_GalbelorPartDataBase
                         // is read from it.
                         if (CheckMfgOrder())
                         {
-                            m_Main.m_ActMfrOrder.CheckPrepPN(m_Main.m_FormManufacturingOrder.m_strNextPN, m_Main.m_FormManufacturingOrder.m_strRemainQuantity, m_Main.m_FormManufacturingOrder.m_strSelectedMFGOrder, m_Main.m_FormManufacturingOrder.m_strSelectedDN, m_Main.m_FormManufacturingOrder.m_iBOMorderID);
+                            m_Main.m_ActMfrOrder.CheckPrepPN(m_Main.m_FormManufacturingOrder.m_strNextPN, m_Main.m_FormManufacturingOrder.m_iRemainQuantity, m_Main.m_FormManufacturingOrder.m_strSelectedMFGOrder, m_Main.m_FormManufacturingOrder.m_strSelectedDN, m_Main.m_FormManufacturingOrder.m_iBOMorderID);
                             // The order list is refreshed only after saving; Next and Previous
                             // save nothing, so they skip it.
                             m_Main.m_FormManufacturingOrder?.RefreshMfrList(true);
@@ -118,7 +118,7 @@ namespace EPDB_GalbelorPartDataBase
                     m_Main.m_FormPNCheckBox?.Close();
                     if (CheckMfgOrder())
                     {
-                        m_Main.m_ActMfrOrder.CheckPrepPN(m_Main.m_FormManufacturingOrder.m_strNextPN, m_Main.m_FormManufacturingOrder.m_strRemainQuantity, m_Main.m_FormManufacturingOrder.m_strSelectedMFGOrder, m_Main.m_FormManufacturingOrder.m_strSelectedDN, m_Main.m_FormManufacturingOrder.m_iBOMorderID);
+                        m_Main.m_ActMfrOrder.CheckPrepPN(m_Main.m_FormManufacturingOrder.m_strNextPN, m_Main.m_FormManufacturingOrder.m_iRemainQuantity, m_Main.m_FormManufacturingOrder.m_strSelectedMFGOrder, m_Main.m_FormManufacturingOrder.m_strSelectedDN, m_Main.m_FormManufacturingOrder.m_iBOMorderID);
                     }
                 },
                 m_bEnable = true,
@@ -136,7 +136,7 @@ namespace EPDB_GalbelorPartDataBase
                     {
                         // The null-conditional here does not guard the other arguments;
                         // CheckMfgOrder has already confirmed that the form exists.
-                        m_Main.m_ActMfrOrder.CheckPrepPN(m_Main.m_FormManufacturingOrder?.m_strPreviousPN, m_Main.m_FormManufacturingOrder.m_strRemainQuantity, m_Main.m_FormManufacturingOrder.m_strSelectedMFGOrder, m_Main.m_FormManufacturingOrder.m_strSelectedDN, m_Main.m_FormManufacturingOrder.m_iBOMorderID);
+                        m_Main.m_ActMfrOrder.CheckPrepPN(m_Main.m_FormManufacturingOrder?.m_strPreviousPN, m_Main.m_FormManufacturingOrder.m_iRemainQuantity, m_Main.m_FormManufacturingOrder.m_strSelectedMFGOrder, m_Main.m_FormManufacturingOrder.m_strSelectedDN, m_Main.m_FormManufacturingOrder.m_iBOMorderID);
                     }
                 },
                 m_bEnable = true,

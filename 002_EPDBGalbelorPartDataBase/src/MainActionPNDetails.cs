@@ -143,13 +143,13 @@ namespace EPDB_GalbelorPartDataBase
             bool l_bProceed = !x_bWarning;
             bool l_bNeedDeleteMFR = false;
 
-            int l_iIndexAttachedPN = m_Main.m_RequestSimplifier.GetAttachedPN(x_strMPNID);
+            int l_iNbAttachedPN = m_Main.m_RequestSimplifier.GetAttachedPN(x_strMPNID);
 
             if (m_Main.m_RequestSimplifier.PNExist(x_strPN) && m_Main.m_RequestSimplifier.MPNExists(x_strMPNID))
             {
                 if (x_bWarning)
                 {
-                    if (l_iIndexAttachedPN > 1)
+                    if (l_iNbAttachedPN > 1)
                     {
                         DialogResult dialog = MessageBox.Show(string.Format("Delete the attachment of the MPN '{0}'\nwith the PN {1}?",
                                 m_Main.m_RequestSimplifier.DataMfrPartNumber(x_strMPNID, "Mfr Item No"), x_strPN), "Delete attachment", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
@@ -343,7 +343,7 @@ namespace EPDB_GalbelorPartDataBase
                         if (l_strSheetsForCase.Count > 0)
                         {
                             m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.UpdateTable("Case", l_strSheetsForCase.ToArray(),
-                                m_Main.m_RequestCreator.CreateCondition("Case", "Case", x_strCase)) + "", ManageDataBase.Access.Write);
+                                m_Main.m_RequestCreator.CreateCondition("Case", "Case", x_strCase)), ManageDataBase.Access.Write);
                         }
                     }
                 }

@@ -39,7 +39,7 @@ namespace EPDB_GalbelorPartDataBase
             m_Main.m_FormAdd.m_FuncAdditionalCondition = CheckCase;
             m_Main.m_FormAdd.AddButtonTitle("Show in case list ...", () => {
                 m_Main.SetTabFocus("m_tabCase");
-                ((SqlList)m_Main.m_MTabCase.m_SmartSqlList).GoToRowWithValue("Case", m_Main.m_FormAdd.GetValue("Case","Case"));
+                m_Main.m_MTabCase.m_SmartSqlList.GoToRowWithValue("Case", m_Main.m_FormAdd.GetValue("Case","Case"));
             });
             AddInDataBase l_FormAdd = m_Main.m_FormAdd;
             m_Main.m_FormAdd.m_ActClosed = () =>
@@ -119,9 +119,9 @@ namespace EPDB_GalbelorPartDataBase
                 }
                 else
                 {
-                    DialogResult DervResult = MessageBox.Show(string.Format("Do you want to delete the CASE : {0}", x_strCase),
+                    DialogResult dialogResult = MessageBox.Show(string.Format("Do you want to delete the CASE : {0}", x_strCase),
                         "Delete case", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                    if (DervResult == DialogResult.Yes)
+                    if (dialogResult == DialogResult.Yes)
                         bDelete = true;
                 }
             }
@@ -246,9 +246,9 @@ namespace EPDB_GalbelorPartDataBase
         /// </summary>
         public List<MainForm.STParamsButton> InitListCaseTabButtonArea()
         {
-            List<MainForm.STParamsButton> Temp = new List<MainForm.STParamsButton>();
+            List<MainForm.STParamsButton> ListBtn = new List<MainForm.STParamsButton>();
 
-            Temp.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () => {
                     m_Main.m_ActTabCase.AddCase();
@@ -258,7 +258,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Add CASE",
                 m_strToolTipText = "Add a new Case"
             });
-            Temp.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () => {
                     m_Main.m_ActTabCase.ModifyCase(m_Main.m_MTabCase.GetSelectedValue("Case"));
@@ -268,7 +268,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Modify CASE (crtl+Dcl)",
                 m_strToolTipText = "Modify the selected Case"
             });
-            Temp.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () => {
                     // The refresh runs only when a row was deleted, so cancelling or a blocked
@@ -283,7 +283,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Delete CASE",
                 m_strToolTipText = "Delete the selected Case"
             });
-            Temp.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () => {
                     SearchCaseInPN(m_Main.m_MTabCase.GetSelectedValue("Case"), m_Main.m_MTabCase.m_SmartSqlList);
@@ -293,7 +293,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Search in PNs (shift+Dclic)",
                 m_strToolTipText = "Search all PNs with the selected Case"
             });
-            Temp.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () => {
                     m_Main.m_ActTabCase.ViewCase(m_Main.m_MTabCase.GetSelectedValue("Case"), m_Main.m_MTabCase.m_SmartSqlList);
@@ -303,7 +303,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Show Case (Dclic)",
                 m_strToolTipText = "Show the selected CASE"
             });
-            Temp.Add(new MainForm.STParamsButton    // Hidden button to help the column alignement
+            ListBtn.Add(new MainForm.STParamsButton    // Hidden button to help the column alignement
             {
                 m_ActButton = () => { },
                 m_bEnable = false,
@@ -311,7 +311,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Hidden button",
                 m_bHide = true
             });
-            Temp.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () => {
                     m_Main.m_ActCaseView.OpenDataSheet(m_Main.m_MTabCase.GetSelectedValue("Case"));
@@ -321,7 +321,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Datasheet",
                 m_strToolTipText = "Show the Datasheet of the selected Case"
             });
-            Temp.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () => {
                     m_Main.m_ActCaseView.OpenImage(m_Main.m_MTabCase.GetSelectedValue("Case"));
@@ -331,7 +331,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Image",
                 m_strToolTipText = "Show the Image of the selected Case"
             });
-            Temp.Add(new MainForm.STParamsButton    // Hidden button to help the column alignement
+            ListBtn.Add(new MainForm.STParamsButton    // Hidden button to help the column alignement
             {
                 m_ActButton = () => { },
                 m_bEnable = false,
@@ -339,7 +339,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Hidden button",
                 m_bHide = true
             });
-            Temp.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () => {
                     Utils.SafeClipboard(m_Main.m_MTabCase.GetSelectedValue("Case"));
@@ -349,7 +349,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Clipboard Case",
                 m_strToolTipText = "Copy the selected Case name to the clipboard"
             });
-            Temp.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () => {
                     Utils.SafeClipboard(m_Main.m_MTabCase.GetSelectedValue("Image"));
@@ -359,7 +359,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Clipboard Image",
                 m_strToolTipText = "Copy the selected Case image to the clipboard"
             });
-            Temp.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () => {
                     Utils.SafeClipboard(m_Main.m_MTabCase.GetSelectedValue("Comment"));
@@ -369,7 +369,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Clipboard Comment",
                 m_strToolTipText = "Copy the selected Case name to the clipboard"
             });
-            Temp.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () => {
                     CopyCase(m_Main.m_MTabCase.GetSelectedValue("Case"));
@@ -379,7 +379,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Copy CASE",
                 m_strToolTipText = "Copy the selected Case to a new one"
             });
-            Temp.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () => {
                     // The viewer path is made by joining the install directory and the viewer
@@ -392,7 +392,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strBtnText = "Allegro view...",
                 m_strToolTipText = "Open the Allegro Footprint Viewer"
             });
-            return Temp;
+            return ListBtn;
         }
 
         /// <summary>

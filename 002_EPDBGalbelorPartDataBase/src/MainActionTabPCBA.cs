@@ -401,7 +401,7 @@ namespace EPDB_GalbelorPartDataBase
                     string[] strPDF = Directory.GetFiles(strPath, "*A60*.pdf");
                     string strOut = "";
                     int iIndParam = -1;
-                    Dictionary<int, string> strTable = new Dictionary<int, string>();
+                    Dictionary<int, string> dicFullPath = new Dictionary<int, string>();
 
                     if (strPDF.Length == 0)
                     {
@@ -421,7 +421,7 @@ namespace EPDB_GalbelorPartDataBase
                             {
                                 // The full paths are kept by index because the array is
                                 // overwritten with bare file names for display.
-                                strTable.Add(i, strPDF[i]);
+                                dicFullPath.Add(i, strPDF[i]);
                                 strPDF[i] = Path.GetFileName(strPDF[i]);
                             }
                             iIndParam = ListMessage.Show("Get schematic", "Please choose one schematic PDF", strPDF, MessageBoxIcon.Question);
@@ -429,7 +429,7 @@ namespace EPDB_GalbelorPartDataBase
                             // unchanged.
                             if (iIndParam > -1)
                             {
-                                strOut = strTable[iIndParam];
+                                strOut = dicFullPath[iIndParam];
                             }
                         }
                         else
@@ -478,7 +478,7 @@ namespace EPDB_GalbelorPartDataBase
                     string[] strPDF = Directory.GetFiles(strPath, string.Format("JALVEVIK{0}_{1}.pdf", structPCB.PCBNumber, structPCB.PCBAMajRev + structPCB.PCBAMinRev));
                     string strOut = "";
                     int iIndParam = -1;
-                    Dictionary<int, string> strTable = new Dictionary<int, string>();
+                    Dictionary<int, string> dicFullPath = new Dictionary<int, string>();
 
                     if (strPDF.Length == 0)
                     {
@@ -496,13 +496,13 @@ namespace EPDB_GalbelorPartDataBase
                         {
                             for (int i = 0; i < strPDF.Length; i++)
                             {
-                                strTable.Add(i, strPDF[i]);
+                                dicFullPath.Add(i, strPDF[i]);
                                 strPDF[i] = Path.GetFileName(strPDF[i]);
                             }
                             iIndParam = ListMessage.Show("Get layout", "Please choose a layout PDF", strPDF, MessageBoxIcon.Question);
                             if (iIndParam > -1)
                             {
-                                strOut = strTable[iIndParam];
+                                strOut = dicFullPath[iIndParam];
                             }
                         }
                         else
@@ -549,7 +549,7 @@ namespace EPDB_GalbelorPartDataBase
                     string[] strPDF = Directory.GetFiles(strPath, "*A56*.pdf");
                     string strOut = "";
                     int iIndParam = -1;
-                    Dictionary<int, string> strTable = new Dictionary<int, string>();
+                    Dictionary<int, string> dicFullPath = new Dictionary<int, string>();
 
                     if (strPDF.Length == 0)
                     {
@@ -562,13 +562,13 @@ namespace EPDB_GalbelorPartDataBase
                         {
                             for (int i = 0; i < strPDF.Length; i++)
                             {
-                                strTable.Add(i, strPDF[i]);
+                                dicFullPath.Add(i, strPDF[i]);
                                 strPDF[i] = Path.GetFileName(strPDF[i]);
                             }
                             iIndParam = ListMessage.Show("Get layout", "Please choose a Tech. file PDF", strPDF, MessageBoxIcon.Question);
                             if (iIndParam > -1)
                             {
-                                strOut = strTable[iIndParam];
+                                strOut = dicFullPath[iIndParam];
                             }
                         }
                         else
@@ -686,7 +686,7 @@ namespace EPDB_GalbelorPartDataBase
 
             if (m_Main.m_RequestSimplifier.FieldValueExists("PCBAssembly", "PCB", x_strPCB))
             {
-                bool bWarn = true;
+                bool bProceed = true;
                 PCBStruct PCBStructOld = new PCBStruct(x_strPCB);
                 // Conditions keeps only the number and the major revision plus a trailing '*', so
                 // the database update below matches every PCB of that major revision, not only
@@ -698,7 +698,7 @@ namespace EPDB_GalbelorPartDataBase
 
                 if (dtbl.Rows.Count > 0)
                 {
-                    bool bIsArchived = dtbl.Rows[0]["Protected"].ToString().ToUpper() == true.ToString().ToUpper(); // equal 1
+                    bool bIsProtected = dtbl.Rows[0]["Protected"].ToString().ToUpper() == true.ToString().ToUpper(); // equal 1
                     string strPathD = dtbl.Rows[0]["Path"].ToString();
 
                     // Re-compose path if needed
@@ -708,7 +708,7 @@ namespace EPDB_GalbelorPartDataBase
                     }
 
                     // Toggle protect state
-                    bIsArchived = !bIsArchived;
+                    bIsProtected = !bIsProtected;
 
                     // The path must exist and have at least two segments, so a bare drive letter
                     // is never protected.
@@ -719,28 +719,28 @@ namespace EPDB_GalbelorPartDataBase
                         if (x_bWarning)
                         {
                             DialogResult dialogResult = MessageBox.Show(string.Format("Do you want to {0} the path : {1}?"
-                                        , bIsArchived ? "protect" : "unprotect", strPathD), "Toggle protect", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                                        , bIsProtected ? "protect" : "unprotect", strPathD), "Toggle protect", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                             if (dialogResult != DialogResult.Yes)
                             {
-                                bWarn = false;
+                                bProceed = false;
                             }
                         }
 
-                        if (bWarn)
+                        if (bProceed)
                         {
                             // Do rename special stuffs : for protections
-                            if (Utils.ProtectPath(strPathD, m_Main.m_Params.Applications.TempPath, Global.UserAccess.WindowsName, bIsArchived,
+                            if (Utils.ProtectPath(strPathD, m_Main.m_Params.Applications.TempPath, Global.UserAccess.WindowsName, bIsProtected,
                                                     m_Main.m_Params.Applications.SSHPath, m_Main.m_Params.Applications.LinuxProjectPath))
                             {
                                 // Insert into field
                                 m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.UpdateTable("PCBAssembly",
-                                    new string[] { "Protected=" + (bIsArchived ? "1" : "0") },
+                                    new string[] { "Protected=" + (bIsProtected ? "1" : "0") },
                                     m_Main.m_RequestCreator.CreateCondition("PCBAssembly", "PCB", Conditions)), Access.Write);
                                 bOut = true;
                             }
                             else
                             {
-                                MessageBox.Show(string.Format("Error while {0} project.\nCan't change protect state", bIsArchived ? "protecting" : "unprotecting"),
+                                MessageBox.Show(string.Format("Error while {0} project.\nCan't change protect state", bIsProtected ? "protecting" : "unprotecting"),
                                                     "Toggle protect", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
                         }
@@ -749,7 +749,7 @@ namespace EPDB_GalbelorPartDataBase
                     {
                         if (x_bWarning)
                         {
-                            MessageBox.Show(string.Format("PCBA path not found\nprotect\\unprotect action can't be done"), "Toggle protect",
+                            MessageBox.Show("PCBA path not found\nprotect\\unprotect action can't be done", "Toggle protect",
                                             MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
@@ -758,7 +758,7 @@ namespace EPDB_GalbelorPartDataBase
                 {
                     if (x_bWarning)
                     {
-                        MessageBox.Show(string.Format("PCBA not found\nPlease select a PCBA"), "Toggle protect",
+                        MessageBox.Show("PCBA not found\nPlease select a PCBA", "Toggle protect",
                                             MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
@@ -985,20 +985,20 @@ namespace EPDB_GalbelorPartDataBase
 
                 if (Directory.Exists(strFolderPCB))
                 {
-                    string[] strExt = Directory.GetFiles(strFolderPCB, "*.brd");
+                    string[] strBrdFiles = Directory.GetFiles(strFolderPCB, "*.brd");
                     // A choice is offered only when more than one board file exists; otherwise the
                     // path stored in the database is opened.
-                    if (strExt.Length > 1)
+                    if (strBrdFiles.Length > 1)
                     {
                         DialogResult dialogResult = MessageBox.Show(string.Format("More than 1 brd files found for the PCBA {0}\n" +
                             "Do you want to choose one of them (YES), or open the default path (NO)", x_strPCB), "Tech. file", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                         switch (dialogResult)
                         {
                             case DialogResult.Yes:
-                                string[] strShort = new string[strExt.Length];
-                                for (int i = 0; i < strExt.Length; i++)
+                                string[] strShort = new string[strBrdFiles.Length];
+                                for (int i = 0; i < strBrdFiles.Length; i++)
                                 {
-                                    strShort[i] = Path.GetFileNameWithoutExtension(strExt[i]);
+                                    strShort[i] = Path.GetFileNameWithoutExtension(strBrdFiles[i]);
                                 }
 
                                 iR = ListMessage.Show("Tech file.", "Please select a PCB in the list", strShort, MessageBoxIcon.Question);
@@ -1056,18 +1056,18 @@ namespace EPDB_GalbelorPartDataBase
 
                 if (Directory.Exists(strFolderPCB))
                 {
-                    string[] strExt = Directory.GetFiles(strFolderPCB, "*.brd");
-                    if (strExt.Length > 1)
+                    string[] strBrdFiles = Directory.GetFiles(strFolderPCB, "*.brd");
+                    if (strBrdFiles.Length > 1)
                     {
                         DialogResult dialogResult = MessageBox.Show(string.Format("More than 1 brd files found for the PCBA {0}\n" +
                             "Do you want to choose one of them (YES), or open the default path (NO)", x_strPCB), "Tech. file", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                         switch (dialogResult)
                         {
                             case DialogResult.Yes:
-                                string[] strShort = new string[strExt.Length];
-                                for (int i = 0; i < strExt.Length; i++)
+                                string[] strShort = new string[strBrdFiles.Length];
+                                for (int i = 0; i < strBrdFiles.Length; i++)
                                 {
-                                    strShort[i] = Path.GetFileNameWithoutExtension(strExt[i]);
+                                    strShort[i] = Path.GetFileNameWithoutExtension(strBrdFiles[i]);
                                 }
 
                                 iR = ListMessage.Show("Layout", "Please select a PCB in the list", strShort, MessageBoxIcon.Question);
@@ -1106,8 +1106,8 @@ namespace EPDB_GalbelorPartDataBase
         /// </summary>
         public List<MainForm.STParamsButton> InitListPCBATabButtonArea()
         {
-            var tmpTabButArea = new List<MainForm.STParamsButton>();
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            var ListBtn = new List<MainForm.STParamsButton>();
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1119,7 +1119,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Add a new PCBA"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1131,7 +1131,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Modify the selected PCBA"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1143,7 +1143,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Delete the selected PCBA"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1157,7 +1157,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Unprotect/Reprotect the selected archived PCBA folder"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1170,7 +1170,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Archive/Unarchive the PCBA"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1182,7 +1182,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "View the BOM of the selected PCBA"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1198,7 +1198,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Import a new PN BOM issued from ORCAD CIS into the selected PCBA"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1210,7 +1210,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Export the full MPN BOM (production use) of the selected PCBA"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1222,7 +1222,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Delete the BOM attached to the selected PCBA"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1234,7 +1234,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Open the manufacturing order window"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1247,7 +1247,7 @@ namespace EPDB_GalbelorPartDataBase
             });
 
             // These are hidden, disabled placeholders that keep index 11 free in the button grid.
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1259,7 +1259,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_bHide = true
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1272,7 +1272,7 @@ namespace EPDB_GalbelorPartDataBase
             });
 
             // Another hidden placeholder, this one keeping index 13 free.
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1284,7 +1284,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_bHide = true
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1297,7 +1297,7 @@ namespace EPDB_GalbelorPartDataBase
             });
 
             // Open PDF
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1309,7 +1309,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Open the Schematic PDF"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1321,7 +1321,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Open the Layout PDF"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1333,7 +1333,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Open the technical file PDF"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1347,7 +1347,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Open Schematics with Capture"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1360,7 +1360,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Open PCB with Allegro editor"
             });
 
-            tmpTabButArea.Add(new MainForm.STParamsButton()
+            ListBtn.Add(new MainForm.STParamsButton()
             {
                 m_ActButton = () =>
                 {
@@ -1372,7 +1372,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Open the schematics folder"
             });
 
-            return tmpTabButArea;
+            return ListBtn;
         }
 
         /// <summary>

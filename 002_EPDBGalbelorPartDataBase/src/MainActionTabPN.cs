@@ -108,7 +108,7 @@ namespace EPDB_GalbelorPartDataBase
                     string strCase = x_FormAdd.GetValue("Case", "Case");
                     // The footprint and alternate symbols come from the Case table for the chosen
                     // case. They are copied onto the PN row so it mirrors its case.
-                    string strPRD = m_Main.m_RequestSimplifier.DataCase(strCase, "Allegro_PCB_Footprint");
+                    string strFootprint = m_Main.m_RequestSimplifier.DataCase(strCase, "Allegro_PCB_Footprint");
                     string strAltSym = m_Main.m_RequestSimplifier.DataCase(strCase, "ALT_SYMBOLS");
 
                     // The MPN copy runs before the multi-source status is read. That way the
@@ -126,10 +126,10 @@ namespace EPDB_GalbelorPartDataBase
                     // Empty values are written as the NULL literal so the column is cleared
                     // instead of being set to an empty string.
                     strAltSym = (strAltSym == "") ? "NULL" : strAltSym;
-                    strPRD = (strPRD == "") ? "NULL" : strPRD;
+                    strFootprint = (strFootprint == "") ? "NULL" : strFootprint;
 
                     m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.UpdateTable("PartNumber",
-                                                        new string[] { "PCB_Footprint=" + strPRD, "ALT_SYMBOLS=" + strAltSym, "Multi-Source Status=" + strStatus },
+                                                        new string[] { "PCB_Footprint=" + strFootprint, "ALT_SYMBOLS=" + strAltSym, "Multi-Source Status=" + strStatus },
                                                         m_Main.m_RequestCreator.CreateCondition(
                                                             "PartNumber",
                                                             "Part Number",
@@ -562,9 +562,9 @@ namespace EPDB_GalbelorPartDataBase
         /// </summary>
         public List<MainForm.STParamsButton> InitListPNTabButtonArea()
         {
-            List<MainForm.STParamsButton> straParam = new List<MainForm.STParamsButton>();
+            List<MainForm.STParamsButton> ListBtn = new List<MainForm.STParamsButton>();
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -576,7 +576,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Add a new PN"
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -588,7 +588,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = ""
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -600,7 +600,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Delete the selected PN"
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -612,7 +612,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "View the selected PN properties"
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -624,7 +624,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "View the MPN attached to the selected PN"
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -636,7 +636,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Search all PCBAs containing the selected PN"
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -650,7 +650,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Copy the selected PN to a new one without its MPNs attached"
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -662,7 +662,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Copy the selected PN to a new one and attach the same MPNs of the source PN"
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -674,7 +674,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Copy the selected PN to a new one, create new MPNs from those attached to the source PN and attached them to the new PN"
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -686,7 +686,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Copy the selected PN Name to the clipboard"
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -698,7 +698,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Copy the selected PN Short Description to the clipboard"
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -710,7 +710,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Copy the selected PN Case to the clipboard"
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -722,7 +722,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Show the selected PN Case"
             });
 
-            straParam.Add(new MainForm.STParamsButton
+            ListBtn.Add(new MainForm.STParamsButton
             {
                 m_ActButton = () =>
                 {
@@ -734,7 +734,7 @@ namespace EPDB_GalbelorPartDataBase
                 m_strToolTipText = "Show the selected PN stock"
             });
 
-            return straParam;
+            return ListBtn;
         }
 
         /// <summary>

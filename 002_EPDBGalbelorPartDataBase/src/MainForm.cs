@@ -819,29 +819,29 @@ namespace EPDB_GalbelorPartDataBase
                 // searches on.
                 string strSelectedValue = sqlList.GetData(0, sqlList.m_iCurrentRowSelect);
 
-                int chiTotRow = sqlList.m_iTotRow;
+                int iOldTotRow = sqlList.m_iTotRow;
                 // With the first row selected this reads index -1, so whatever GetData returns for
                 // an out-of-range row is what the selection goes to after a deletion.
                 string strSelectedValueNext = sqlList.GetData(0, sqlList.m_iCurrentRowSelect - 1);
                 string strNewValueToSet = "";
 
-                DataTable firstBinedData = sqlList.m_CurrentDataTable;
+                DataTable dtBeforeRefresh = sqlList.m_CurrentDataTable;
 
                 sqlList.RefreshAll(CurrentFilterCondition());
 
                 // A one-row drop means the selected row was deleted, so the selection moves to the
                 // row that stood just before it. This value was read before RefreshAll, because
                 // after the refresh the old neighbour can no longer be found by index.
-                if (chiTotRow - 1 == sqlList.m_iTotRow)
+                if (iOldTotRow - 1 == sqlList.m_iTotRow)
                 {
                     strNewValueToSet = strSelectedValueNext;
                 }
-                else if (chiTotRow + 1 == sqlList.m_iTotRow)
+                else if (iOldTotRow + 1 == sqlList.m_iTotRow)
                 {
                     // A one-row gain means a row was added, so the selection jumps to the value
                     // that is not in the table captured before the refresh. Any other change in
                     // count, including no change, keeps the old selected value.
-                    strNewValueToSet = sqlList.DifferentValue(firstBinedData);
+                    strNewValueToSet = sqlList.DifferentValue(dtBeforeRefresh);
                 }
                 else
                 {

@@ -197,11 +197,11 @@ namespace EPDB_GalbelorPartDataBase
 			Description: This method check all filter parameters and textbox association is correct
 	
 	*/
-        public bool CheckParamsFilter(ParamsFilter x_Params, ParamsTextBox[] x_ParamsLength)
+        public bool CheckParamsFilter(ParamsFilter x_Params, ParamsTextBox[] x_ParamsTextBox)
         {
             bool bValueCorrect = true;
             // NbTextBox cannot exceed the number of text boxes that are defined.
-            if (x_Params.NbTextBox > x_ParamsLength.Length)
+            if (x_Params.NbTextBox > x_ParamsTextBox.Length)
             {
                 MessageBox.Show("Number of Textbox is too low", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 bValueCorrect = false;
@@ -229,11 +229,11 @@ namespace EPDB_GalbelorPartDataBase
             // tells whether the property's JSON text contains the matching name from
             // SqlListContent. This is a plain substring test, so "Part Number" also matches inside
             // longer names.
-            JObject JobTemp = JObject.FromObject(x_Params);
+            JObject jsonParams = JObject.FromObject(x_Params);
             string strToClipboard = "";
             string strSqlList = "";
             string[] SqlListContent = { "Part Number", "Case", "MfrPartNumber", "PCBAssembly", "PartNumberAssembly", "Stock", "MFGorder" };
-            foreach (JProperty property in JobTemp.Properties())
+            foreach (JProperty property in jsonParams.Properties())
             {
                 if (property.Name.Contains("SqlList"))
                 {

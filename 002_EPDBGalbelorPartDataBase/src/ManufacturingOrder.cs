@@ -89,7 +89,7 @@ namespace EPDB_GalbelorPartDataBase
         /// <summary>
         /// Return the remaining quantity of selected PN in the current DN
         /// </summary>
-        public int m_strRemainQuantity
+        public int m_iRemainQuantity
         {
             get 
             {
@@ -109,7 +109,7 @@ namespace EPDB_GalbelorPartDataBase
         /// <summary>
         ///     Control if the DN is sent or not with the selected MFR
         /// </summary>
-        public bool m_bIsDNSent { get { return (m_SqlListMfr.GetData("DN Sent") == true.ToString() ? 1 : 0) != 0; } }
+        public bool m_bIsDNSent { get { return m_SqlListMfr.GetData("DN Sent") == true.ToString(); } }
         /// <summary>
         ///     Get the selected PCBA
         /// </summary>
@@ -380,8 +380,8 @@ namespace EPDB_GalbelorPartDataBase
         public void RefreshMfrList(bool l_bSameIndex)
         {
             int l_iIndexMfr = m_SqlListMfr.m_iCurrentRowSelect;
-            int l_iIndexDesing = m_SqlListDelivery.m_iCurrentRowSelect;
-            int l_iTotDesignBefore = m_SqlListDelivery.m_iTotRow;
+            int l_iIndexDelivery = m_SqlListDelivery.m_iCurrentRowSelect;
+            int l_iTotDeliveryBefore = m_SqlListDelivery.m_iTotRow;
             var l_strCurrentFilter = m_CBQtyFilter.Text;
 
             // do not move lines below
@@ -404,7 +404,7 @@ namespace EPDB_GalbelorPartDataBase
                     // do this before go to row, to update info as the filter use the current MFG order
                     m_CBQtyFilter.Text = l_strCurrentFilter;
                 }
-                m_SqlListDelivery.GoToRow(l_iIndexDesing + (m_SqlListDelivery.m_iTotRow - l_iTotDesignBefore));      
+                m_SqlListDelivery.GoToRow(l_iIndexDelivery + (m_SqlListDelivery.m_iTotRow - l_iTotDeliveryBefore));      
             }
 
             ResizeComponents();
@@ -899,7 +899,7 @@ namespace EPDB_GalbelorPartDataBase
             // Clone data table to export to avoid modification on main data table
             DataTable l_DataTableToExport = m_SqlListDelivery.m_CurrentDataTable.Copy();
             // get wild char, no modification on dictionary to keep restricted access to variables
-            Dictionary<string, string> l_DicomWidlChar = IniDictionnaryWildChar();
+            Dictionary<string, string> l_DicoWildChar = IniDictionnaryWildChar();
             string l_strNameOfFileToSave = "Error";
 
             #region Switch Qty Filter
@@ -909,7 +909,7 @@ namespace EPDB_GalbelorPartDataBase
                     #region Stock only
                     ManageDataTable.AddColumnIndex(l_DataTableToExport);
                     ManageDataTable.AddEmptyColumn(l_DataTableToExport, "Left Qty", 7);
-                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsStockOnly, l_DicomWidlChar);
+                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsStockOnly, l_DicoWildChar);
                     l_strNameOfFileToSave = $"{m_strPCBASelected}_Stock_ODR{m_strSelectedMFGOrder}";
 
                     m_DataTableManager.m_Datatable = l_DataTableToExport;
@@ -923,7 +923,7 @@ namespace EPDB_GalbelorPartDataBase
                     #region Sent Only (ALL DN)
                     ManageDataTable.AddColumnIndex(l_DataTableToExport);
                     l_DataTableToExport.Columns["In prep/Sent Qty"].ColumnName = "Sent Qty";
-                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsSentOnlyAll, l_DicomWidlChar);
+                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsSentOnlyAll, l_DicoWildChar);
                     l_strNameOfFileToSave = $"{m_strPCBASelected}_Stock_Sent_ODR{m_strSelectedMFGOrder}";
                     #endregion //Sent Only (ALL DN)
                     break;
@@ -931,7 +931,7 @@ namespace EPDB_GalbelorPartDataBase
                     #region Sent Only (current DN)
                     ManageDataTable.AddColumnIndex(l_DataTableToExport);
                     l_DataTableToExport.Columns["In prep/Sent Qty"].ColumnName = "Sent Qty";
-                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsSentOnly, l_DicomWidlChar);
+                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsSentOnly, l_DicoWildChar);
                     l_strNameOfFileToSave = $"{m_strPCBASelected}_Stock_Sent_DN{m_strSelectedDN}";
                     #endregion //Sent Only (current DN)
                     break;
@@ -939,7 +939,7 @@ namespace EPDB_GalbelorPartDataBase
                     #region In prep only
                     ManageDataTable.AddColumnIndex(l_DataTableToExport);
                     l_DataTableToExport.Columns["In prep/Sent Qty"].ColumnName = "In prep. Qty";
-                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsInPrep, l_DicomWidlChar);
+                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsInPrep, l_DicoWildChar);
                     l_strNameOfFileToSave = $"{m_strPCBASelected}_Stock_Prep_ODR{m_strSelectedMFGOrder}";
                     #endregion //In prep only
                     break;
@@ -947,13 +947,13 @@ namespace EPDB_GalbelorPartDataBase
                     #region Supplied by MFR
                     ManageDataTable.AddColumnIndex(l_DataTableToExport);
                     l_DataTableToExport.Columns["In prep/Sent Qty"].ColumnName = "MFR supplied Qty";
-                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsSuppliedByMfr, l_DicomWidlChar);
+                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsSuppliedByMfr, l_DicoWildChar);
                     l_strNameOfFileToSave = $"{m_strPCBASelected}_Stock_Supplied_MFR_ODR{m_strSelectedMFGOrder}";
                     #endregion //Supplied by MFR
                     break;
                 case "Synthesis":
                     #region Synthesis
-                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsSynthesis, l_DicomWidlChar);
+                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsSynthesis, l_DicoWildChar);
                     l_strNameOfFileToSave = $"{m_strPCBASelected}_Stock_Synth_ODR{m_strSelectedMFGOrder}";
 
                     m_DataTableManager.m_Datatable = l_DataTableToExport;
@@ -965,7 +965,7 @@ namespace EPDB_GalbelorPartDataBase
                     break;
                 case "Remaining":
                     #region Remaining
-                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsRemaining, l_DicomWidlChar);
+                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsRemaining, l_DicoWildChar);
                     l_strNameOfFileToSave = $"{m_strPCBASelected}_Stock_Remain_ODR{m_strSelectedMFGOrder}";
 
                     m_DataTableManager.m_Datatable = l_DataTableToExport;
@@ -978,7 +978,7 @@ namespace EPDB_GalbelorPartDataBase
                 case "To return":
                     #region Pot Return
                     l_DataTableToExport.Columns["In prep/Sent Qty"].ColumnName = "In Sent Qty";
-                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsToReturn, l_DicomWidlChar);
+                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsToReturn, l_DicoWildChar);
                     l_strNameOfFileToSave = $"{m_strPCBASelected}_Stock_Return_ODR{m_strSelectedMFGOrder}";
 
                     m_DataTableManager.m_Datatable = l_DataTableToExport;
@@ -992,14 +992,14 @@ namespace EPDB_GalbelorPartDataBase
                     #region All
                     ManageDataTable.AddColumnIndex(l_DataTableToExport);
                     ManageDataTable.AddEmptyColumn(l_DataTableToExport, "Left Qty", 8);
-                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsAll, l_DicomWidlChar);
+                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsAll, l_DicoWildChar);
                     l_strNameOfFileToSave = $"{m_strPCBASelected}_Stock_All_ODR{m_strSelectedMFGOrder}";
                     #endregion //All
                     break;
                 case "Returned":
                     #region Returned
                     ManageDataTable.AddColumnIndex(l_DataTableToExport);
-                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsReturned, l_DicomWidlChar);
+                    l_ExcelParams = Utils.ChangeExcelParam(m_ExcelParamsReturned, l_DicoWildChar);
                     l_strNameOfFileToSave = $"{m_strPCBASelected}_Stock_Returned_ODR{m_strSelectedMFGOrder}";
                     #endregion //Returned
                     break;
@@ -1041,71 +1041,71 @@ namespace EPDB_GalbelorPartDataBase
             /// The third element of each array is the not DN sent print: true for enable, false for disable
 
             #region Dictionnary of enable button
-            Dictionary<string, bool[]> l_DicomEnableButton = new Dictionary<string, bool[]>();
-            l_DicomEnableButton.Add("All", new bool[] { true, true, true, // Enable button
+            Dictionary<string, bool[]> l_DicoEnableButton = new Dictionary<string, bool[]>();
+            l_DicoEnableButton.Add("All", new bool[] { true, true, true, // Enable button
                                                         !m_bIsDNSent && (m_strSelectedDN ?? "") != "",  // Enable adding (DN is not send and DN is select)
                                                         false,  // Enable Prep only manage
                                                         false,  // Enable Qty supplied by MFR manage
                                                         m_bIsDNSent, // Enable return manage (when the DN is send without error)
                                                         true,
                                                         true});
-            l_DicomEnableButton.Add("Stock only", new bool[] { true, true, true, // Enable button
+            l_DicoEnableButton.Add("Stock only", new bool[] { true, true, true, // Enable button
                                                                false,  // Enable adding
                                                                !m_bIsDNSent && (m_strSelectedDN ?? "") != "",  // Enable Prep only manage
                                                                false,  // Enable Qty supplied by MFR manage
                                                                m_bIsDNSent, // Enable return manage (when the DN is send without error)
                                                                true,
                                                                true});
-            l_DicomEnableButton.Add("Sent only (ALL DNs)", new bool[] { true, true, true, // Enable button
+            l_DicoEnableButton.Add("Sent only (ALL DNs)", new bool[] { true, true, true, // Enable button
                                                                     false,  // Enable adding
                                                                     !m_bIsDNSent && (m_strSelectedDN ?? "") != "",  // Enable Prep only manage
                                                                     false,  // Enable Qty supplied by MFR manage
                                                                     m_bIsDNSent, // Enable return manage (when the DN is send without error)
                                                                     true,
                                                                     true});
-            l_DicomEnableButton.Add("Sent only", new bool[] { true, true, true, // Enable button
+            l_DicoEnableButton.Add("Sent only", new bool[] { true, true, true, // Enable button
                                                                false,  // Enable adding
                                                                !m_bIsDNSent && (m_strSelectedDN ?? "") != "",  // Enable Prep only manage
                                                                false,  // Enable Qty supplied by MFR manage
                                                                m_bIsDNSent, // Enable return manage (when the DN is send without error)
                                                                true,
                                                                true});
-            l_DicomEnableButton.Add("In prep. only", new bool[] { true, true, true, // Enable button
+            l_DicoEnableButton.Add("In prep. only", new bool[] { true, true, true, // Enable button
                                                                  !m_bIsDNSent && (m_strSelectedDN ?? "") != "",  // Enable adding
                                                                  !m_bIsDNSent,  // Enable Prep only manage
                                                                  false,  // Enable Qty supplied by MFR manage
                                                                  m_bIsDNSent,       // Enable return manage (when the DN is send without error)
                                                                  true,
                                                                  true});
-            l_DicomEnableButton.Add("Supplied by MFR", new bool[] { true, true, true, // Enable button
+            l_DicoEnableButton.Add("Supplied by MFR", new bool[] { true, true, true, // Enable button
                                                                   !m_bIsDNSent && (m_strSelectedDN ?? "") != "",  // Enable adding
                                                                   !m_bIsDNSent,  // Enable Prep only manage
                                                                   true,             // Enable Qty supplied by MFR manage
                                                                   m_bIsDNSent,       // Enable return manage (when the DN is send without error)
                                                                   true,
                                                                   true});
-            l_DicomEnableButton.Add("Remaining", new bool[] { true, true, true, // Enable button
+            l_DicoEnableButton.Add("Remaining", new bool[] { true, true, true, // Enable button
                                                               false,         // Enable adding
                                                               !m_bIsDNSent && (m_strSelectedDN ?? "") != "",  // Enable Prep only manage
                                                               true,             // Enable Qty supplied by MFR manage
                                                                m_bIsDNSent,       // Enable return manage (when the DN is send without error)
                                                               true,
                                                               true});
-            l_DicomEnableButton.Add("Synthesis", new bool[] { true, true, true, // Enable button
+            l_DicoEnableButton.Add("Synthesis", new bool[] { true, true, true, // Enable button
                                                              false,         // Enable adding
                                                              !m_bIsDNSent && (m_strSelectedDN ?? "") != "",  // Enable Prep only manage
                                                               false,  // Enable Qty supplied by MFR manage
                                                               m_bIsDNSent,       // Enable return manage (when the DN is send without error)
                                                               true,
                                                               true});
-            l_DicomEnableButton.Add("To return", new bool[] { true, true, true, // Enable button
+            l_DicoEnableButton.Add("To return", new bool[] { true, true, true, // Enable button
                                                              false,         // Enable adding
                                                              !m_bIsDNSent && (m_strSelectedDN ?? "") != "",  // Enable Prep only manage
                                                               false,  // Enable Qty supplied by MFR manage
                                                               m_bIsDNSent,       // Enable return manage (when the DN is send without error)
                                                               true,
                                                               true});
-            l_DicomEnableButton.Add("Returned", new bool[] { true, true, true, // Enable button
+            l_DicoEnableButton.Add("Returned", new bool[] { true, true, true, // Enable button
                                                              false,         // Enable adding
                                                              !m_bIsDNSent && (m_strSelectedDN ?? "") != "",  // Enable Prep only manage
                                                               false,  // Enable Qty supplied by MFR manage
@@ -1114,7 +1114,7 @@ namespace EPDB_GalbelorPartDataBase
                                                               true});
             #endregion //Dictionnary of enable button
 
-            return l_DicomEnableButton;
+            return l_DicoEnableButton;
         }
 
         /// <summary>
@@ -1122,12 +1122,12 @@ namespace EPDB_GalbelorPartDataBase
         /// </summary>
         private void UpdateEnableButton()
         {
-            Dictionary<string, bool[]> l_DicomEnableButton = InitDictionnaryEnableButton();
+            Dictionary<string, bool[]> l_DicoEnableButton = InitDictionnaryEnableButton();
 
             // Update
-            if (l_DicomEnableButton.ContainsKey(m_CBQtyFilter.Text))
+            if (l_DicoEnableButton.ContainsKey(m_CBQtyFilter.Text))
             {
-                m_BtnAreaBottom.EnableButton(l_DicomEnableButton[m_CBQtyFilter.Text]);
+                m_BtnAreaBottom.EnableButton(l_DicoEnableButton[m_CBQtyFilter.Text]);
             }
         }
 
@@ -1137,17 +1137,17 @@ namespace EPDB_GalbelorPartDataBase
         /// <returns>The dictionnary with implemented wild char</returns>
         private Dictionary<string, string> IniDictionnaryWildChar()
         {
-            var l_DicomWidlChar = new Dictionary<string, string>();
-            l_DicomWidlChar.Add("$MFGName", m_SqlListMfr.GetData("MFG Name"));
-            l_DicomWidlChar.Add("$AssemblyType", m_SqlListMfr.GetData("Type"));
-            l_DicomWidlChar.Add("$PCBQuantity", m_SqlListMfr.GetData("Boards Qty"));
-            l_DicomWidlChar.Add("$MFGOrder", m_strSelectedMFGOrder);
+            var l_DicoWildChar = new Dictionary<string, string>();
+            l_DicoWildChar.Add("$MFGName", m_SqlListMfr.GetData("MFG Name"));
+            l_DicoWildChar.Add("$AssemblyType", m_SqlListMfr.GetData("Type"));
+            l_DicoWildChar.Add("$PCBQuantity", m_SqlListMfr.GetData("Boards Qty"));
+            l_DicoWildChar.Add("$MFGOrder", m_strSelectedMFGOrder);
 
-            l_DicomWidlChar.Add("$PCBDesc", m_RequestSimplifier.DataPCBA(m_strPCBASelected, "Description"));
-            l_DicomWidlChar.Add("$CurrentPCB", m_strPCBASelected);
-            l_DicomWidlChar.Add("$DNN°", m_strSelectedDN);
+            l_DicoWildChar.Add("$PCBDesc", m_RequestSimplifier.DataPCBA(m_strPCBASelected, "Description"));
+            l_DicoWildChar.Add("$CurrentPCB", m_strPCBASelected);
+            l_DicoWildChar.Add("$DNN°", m_strSelectedDN);
 
-            return l_DicomWidlChar;
+            return l_DicoWildChar;
         }
 
         /// <summary>

@@ -262,10 +262,10 @@ namespace EPDB_GalbelorPartDataBase
 
                 if (!bError)
                 {
-                    DataTable PNDatasheet = m_ConnectedDataBase.SendRequest(m_RequestCreator.SelectInTable("PartNumber", new string[] { "Part Number", "Value", "Short Description", "PCB_Footprint", "ALT_SYMBOLS" }, m_RequestCreator.CreateCondition(new Tools.Condition[] { new Tools.Condition() { Table = "PartNumber", Restriction = string.Format("Part Number={0}", x_strPartNumber) } })), Tools.ManageDataBase.Access.Read);
-                    string[] strLinesToMove = { string.Format("PCB={0}", m_PCBASelected), "Item Number=0", "Quantity=1", string.Format("Value={0}", PNDatasheet.Rows[0]["Value"]), string.Format("Short Description={0}", PNDatasheet.Rows[0]["Short Description"]), string.Format("Part Number={0}", x_strPartNumber), string.Format("Part Reference={0}", strNewRef), "BOM ID=NULL", string.Format("PCB Footprint={0}", PNDatasheet.Rows[0]["PCB_Footprint"]), string.Format("ALT_SYMBOLS={0}", PNDatasheet.Rows[0]["ALT_SYMBOLS"]), "Comment=NULL", "NoExport=0", "Modified=1", "Added=1", "SC_PN=NULL" };
+                    DataTable dtPartNumber = m_ConnectedDataBase.SendRequest(m_RequestCreator.SelectInTable("PartNumber", new string[] { "Part Number", "Value", "Short Description", "PCB_Footprint", "ALT_SYMBOLS" }, m_RequestCreator.CreateCondition(new Tools.Condition[] { new Tools.Condition() { Table = "PartNumber", Restriction = string.Format("Part Number={0}", x_strPartNumber) } })), Tools.ManageDataBase.Access.Read);
+                    string[] strNewBOMRow = { string.Format("PCB={0}", m_PCBASelected), "Item Number=0", "Quantity=1", string.Format("Value={0}", dtPartNumber.Rows[0]["Value"]), string.Format("Short Description={0}", dtPartNumber.Rows[0]["Short Description"]), string.Format("Part Number={0}", x_strPartNumber), string.Format("Part Reference={0}", strNewRef), "BOM ID=NULL", string.Format("PCB Footprint={0}", dtPartNumber.Rows[0]["PCB_Footprint"]), string.Format("ALT_SYMBOLS={0}", dtPartNumber.Rows[0]["ALT_SYMBOLS"]), "Comment=NULL", "NoExport=0", "Modified=1", "Added=1", "SC_PN=NULL" };
 
-                    m_ConnectedDataBase.SendRequest(m_RequestCreator.InsertInTable("BOM", strLinesToMove), Tools.ManageDataBase.Access.Write);
+                    m_ConnectedDataBase.SendRequest(m_RequestCreator.InsertInTable("BOM", strNewBOMRow), Tools.ManageDataBase.Access.Write);
                 }
             }
             else

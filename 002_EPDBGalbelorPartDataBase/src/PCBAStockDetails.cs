@@ -128,7 +128,7 @@ namespace EPDB_GalbelorPartDataBase
         private void ResizeComponents()
         {
             int iDistanceBetweenSqlList = 20;// Distance entre les deux listes
-            int id = 5;
+            int iPaddingVertical = 5;
 
             //L'esemble des formulaires utilisé pour l'affichage esthétique
             //Position title
@@ -146,8 +146,8 @@ namespace EPDB_GalbelorPartDataBase
 
             //Les filtres
             //Position filtre
-            m_lbCriteria.Location = new Point(0, id + m_SqlListPCBA.Location.Y + m_SqlListPCBA.Size.Height + (m_TBCriteria.Size.Height - m_lbCriteria.Size.Height) / 2);
-            m_TBCriteria.Location = new Point(iDistanceBetweenSqlList + m_lbCriteria.Location.X + m_lbCriteria.Size.Width, id + m_SqlListPCBA.Location.Y + m_SqlListPCBA.Size.Height);
+            m_lbCriteria.Location = new Point(0, iPaddingVertical + m_SqlListPCBA.Location.Y + m_SqlListPCBA.Size.Height + (m_TBCriteria.Size.Height - m_lbCriteria.Size.Height) / 2);
+            m_TBCriteria.Location = new Point(iDistanceBetweenSqlList + m_lbCriteria.Location.X + m_lbCriteria.Size.Width, iPaddingVertical + m_SqlListPCBA.Location.Y + m_SqlListPCBA.Size.Height);
             m_lbFilter.Location = new Point(iDistanceBetweenSqlList + m_TBCriteria.Location.X + m_TBCriteria.Size.Width, m_lbCriteria.Location.Y);
             m_CBFilter.Location = new Point(iDistanceBetweenSqlList + m_lbFilter.Location.X + m_lbFilter.Size.Width, m_TBCriteria.Location.Y);
             m_lbQtyFilter.Location = new Point(iDistanceBetweenSqlList + m_CBFilter.Location.X + m_CBFilter.Size.Width, m_lbCriteria.Location.Y);
@@ -343,9 +343,9 @@ namespace EPDB_GalbelorPartDataBase
 
         private DataTable GetStockSum(DataTable x_DataTable)
         {
-            DataTable dtNoWrong = m_StockManagement.SumStockPN(m_DataTableManager.DataColumn(x_DataTable, "Part Number"));
-            dtNoWrong.PrimaryKey = new DataColumn[] { dtNoWrong.Columns["Part Number"] };
-            return dtNoWrong;
+            DataTable dtStockSum = m_StockManagement.SumStockPN(m_DataTableManager.DataColumn(x_DataTable, "Part Number"));
+            dtStockSum.PrimaryKey = new DataColumn[] { dtStockSum.Columns["Part Number"] };
+            return dtStockSum;
         }
 
         /// <summary>Adds the "Remaining Stock Qty" of the rows: the stock sum of their part number (0 without stock)</summary>
@@ -363,12 +363,12 @@ namespace EPDB_GalbelorPartDataBase
         //Function to manage wild char (or often forgotten ?)
         private string ManageSpecialChar(string x_strRequest)
         {
-            string strTest = x_strRequest;
-            strTest = strTest.Replace("`$CurrentPCBQty`", m_iQty.ToString());
-            strTest = strTest.Replace("$CurrentPCBQty", m_iQty.ToString() + "*");
-            strTest = strTest.Replace("$CurrentPCB", MySql.Data.MySqlClient.MySqlHelper.EscapeString(m_PCBASelected));
+            string strReturn = x_strRequest;
+            strReturn = strReturn.Replace("`$CurrentPCBQty`", m_iQty.ToString());
+            strReturn = strReturn.Replace("$CurrentPCBQty", m_iQty.ToString() + "*");
+            strReturn = strReturn.Replace("$CurrentPCB", MySql.Data.MySqlClient.MySqlHelper.EscapeString(m_PCBASelected));
 
-            return strTest;
+            return strReturn;
         }
 
         private void SetQuantity(string x_strText)
