@@ -189,11 +189,12 @@ namespace EPDB_GalbelorPartDataBase
             int iCurrentStock;
             // With no stock row selected, or an empty ID, stock ID "1" is used for the new
             // BOMorder line; the stock update needs a selected row.
-            string strStockID = (m_SqlListStock.GetData("ID") == "" || m_SqlListStock.GetData("ID") == null ) ? "1" : m_SqlListStock.GetData("ID");
+            string strSelectedID = m_SqlListStock.GetData("ID");
+            string strStockID = string.IsNullOrEmpty(strSelectedID) ? "1" : strSelectedID;
 
             // Nothing is written unless the list has at least one stock row; a zero quantity still
             // marks the line returned.
-            if (iReturnQty >= 0 && m_SqlListStock.m_iTotRow > 0 && (!l_bSetInStock || !string.IsNullOrEmpty(m_SqlListStock.GetData("ID"))))
+            if (iReturnQty >= 0 && m_SqlListStock.m_iTotRow > 0 && (!l_bSetInStock || !string.IsNullOrEmpty(strSelectedID)))
             {
                 //  Update DB   -   Fill the field "Returned" to 1
                 m_ConnectedDataBase.SendRequest(m_RequestCreator.UpdateTable("BOMorder", new string[] { "Returned=1" }

@@ -454,10 +454,11 @@ namespace Tools
                             for (int p = 1; p < hParts.Length; p++)
                             {
                                 strValues = hParts[p].Split(new string[] { "/*" }, StringSplitOptions.None)[0];
-                                strHeader = "INSERT INTO" + strValues.Split(new string[] { ") VALUES" }, StringSplitOptions.None)[0] + ") VALUES";
+                                int iRowsStart = strValues.IndexOf(") VALUES", StringComparison.Ordinal) + ") VALUES".Length;
+                                strHeader = "INSERT INTO" + strValues.Substring(0, iRowsStart);
                                 // Rows are separated on "),", except where that sequence appears
                                 // inside a quoted value.
-                                hInsert = SplitRows(strValues.Substring(strValues.IndexOf(") VALUES", StringComparison.Ordinal) + ") VALUES".Length));
+                                hInsert = SplitRows(strValues.Substring(iRowsStart));
 
                                 strInsertInto = strHeader;
 

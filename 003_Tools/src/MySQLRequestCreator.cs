@@ -787,13 +787,15 @@ namespace Tools
             string l_strSql = string.Format("UPDATE `{0}` SET ", x_strTable);
             for (int i = 0; i < x_strValue.Length; i++)
             {
-                if (x_strValue[i].Split(new char[] { '=' }, 2)[1] == "NULL")
+                // Split on the first '=' only: the value may hold more of them.
+                string[] l_strFieldValue = x_strValue[i].Split(new char[] { '=' }, 2);
+                if (l_strFieldValue[1] == "NULL")
                 {
-                    l_strSql += string.Format("`{0}`={1},", x_strValue[i].Split('=')[0], x_strValue[i].Split(new char[] { '=' }, 2)[1]);
+                    l_strSql += string.Format("`{0}`={1},", l_strFieldValue[0], l_strFieldValue[1]);
                 }
                 else
                 {
-                    l_strSql += string.Format("`{0}`='{1}',", x_strValue[i].Split('=')[0], MySqlHelper.EscapeString(x_strValue[i].Split(new char[] { '=' }, 2)[1]));
+                    l_strSql += string.Format("`{0}`='{1}',", l_strFieldValue[0], MySqlHelper.EscapeString(l_strFieldValue[1]));
                 }
                 if (i == x_strValue.Length - 1)
                 {
@@ -944,13 +946,15 @@ namespace Tools
             l_strSql += ") VALUES (";
             for (int i = 0; i < x_ValueField.Length; i++)
             {
-                if (x_ValueField[i].Split(new char[] { '=' }, 2)[1] == "NULL")
+                // The value is what follows the first '=': it may hold more of them.
+                string l_strValue = x_ValueField[i].Split(new char[] { '=' }, 2)[1];
+                if (l_strValue == "NULL")
                 {
-                    l_strSql += x_ValueField[i].Split(new char[] { '=' }, 2)[1];
+                    l_strSql += l_strValue;
                 }
                 else
                 {
-                    l_strSql += string.Format("'{0}'", MySqlHelper.EscapeString(x_ValueField[i].Split(new char[] { '=' }, 2)[1]));
+                    l_strSql += string.Format("'{0}'", MySqlHelper.EscapeString(l_strValue));
                 }
                 if (i < x_ValueField.Length - 1)
                 {
