@@ -38,6 +38,9 @@ namespace Tools
         {
             try
             {
+                // Mono has no COM, and creating the COM object there can abort the runtime instead of throwing.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    throw new PlatformNotSupportedException();
                 m_Application = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
             }
             catch
