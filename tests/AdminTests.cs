@@ -642,7 +642,7 @@ namespace Tests
             Assert.Equal(new[] { "ID" }, Ui.Run(() => Rows(Application.OpenForms.OfType<TableViewer>().Last(), "Field")));
         }
 
-        /// <summary>"Create relation" adds a foreign key; Shift+double click on it in "Get columns relations" drops it</summary>
+        /// <summary>"Create relation" adds a foreign key; Shift+double click on it in "Get columns relations", after a double click opened its details, drops it</summary>
         [Fact]
         public void CreateRelationAndDeleteIt()
         {
@@ -658,14 +658,16 @@ namespace Tests
                 Click(m_Main.m_GroupBoxManageTable, "Create relation");
             });
             Assert.Equal(new[] { m_strTable }, Column("SELECT REFERENCED_TABLE_NAME FROM information_schema.KEY_COLUMN_USAGE WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0 AND CONSTRAINT_NAME=@1", l_strChild, l_strKey));
-            Ui.Run(() =>
+            Ui.Dialogs(() =>
             {
                 Click(m_Main.m_GroupBoxManageTable, "Get columns relations");
                 TableViewer l_Viewer = Application.OpenForms.OfType<TableViewer>().Last();
                 List(l_Viewer).GoToRowWithValue("Key_name", l_strKey);
-                Ui.Answer(null, null, Ui.Box("Yes"));
+                List(l_Viewer).m_ActionOnList.m_ActDClickSqlList();
+                TableViewer l_Details = Application.OpenForms.OfType<TableViewer>().Last();
                 List(l_Viewer).m_ActionOnList.m_ActDClickShiftSqlList();
-            });
+                l_Details.Close();
+            }, Ui.Box("Yes"));
             Assert.Empty(Column("SELECT CONSTRAINT_NAME FROM information_schema.KEY_COLUMN_USAGE WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@0 AND CONSTRAINT_NAME=@1", l_strChild, l_strKey));
         }
 

@@ -301,7 +301,7 @@ namespace Tests
             Assert.Equal(0, l_Shown.Item2);
         }
 
-        /// <summary>"Datasheet" and "Image" open the case's stored files</summary>
+        /// <summary>"Datasheet" and "Image" open the case's stored files; "Datasheet" with no case listed opens nothing</summary>
         [Fact]
         public void DatasheetAndImageOpenTheStoredFiles()
         {
@@ -312,6 +312,8 @@ namespace Tests
                 SelectInCaseTab(l_strCase);
                 Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Datasheet");
                 Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Image");
+                SelectInCaseTab(l_strCase + "-none");
+                Ui.Click(m_Main.m_MTabCase.m_GBButtonArea, "Datasheet");
             });
             Assert.Contains("sample_datasheet.pdf", StubLogLine(l_iFrom, "sample_datasheet.pdf"));
             Assert.Contains("xdg-open", StubLogLine(l_iFrom, "soic8.gif"));

@@ -420,7 +420,7 @@ namespace Tests
             finally { Close(l_Order); }
         }
 
-        /// <summary>"Send Delivery Note" with the file dialog cancelled leaves the DN not sent; else it writes the DN's prepared PNs into the workbook chosen (proposed as &lt;PCB&gt;_ODR&lt;order&gt;_DN&lt;dn&gt; in the PCB's Delivery_Notes folder) and marks the DN sent</summary>
+        /// <summary>"Send Delivery Note" with the file dialog cancelled leaves the DN not sent; else it writes the DN's prepared PNs into the workbook chosen (proposed as &lt;PCB&gt;_ODR&lt;order&gt;_DN&lt;dn&gt; in the PCB's Delivery_Notes folder) and marks the DN sent, leaving the clipboard as it was</summary>
         [Fact]
         public void SendDeliveryNoteWritesItAndMarksItSent()
         {
@@ -433,9 +433,11 @@ namespace Tests
                 Ui.Run(() =>
                 {
                     l_Order = l_Data.OpenOrder(null, null);
+                    Clipboard.SetText("kept");
                     Ui.Answer<Form>(f => Ui.Click(f, "Cancel"), f => f.GetType().Name == "DialogForm");
                     Ui.Click(l_Order, "Send Delivery Note");
                 });
+                Assert.Equal("kept", Ui.Run(() => Clipboard.GetText()));
                 Assert.Equal("False", m_Program.Sql("SELECT Sent FROM BL WHERE `DN N°`=@0", l_Data.m_strDN).Rows[0][0].ToString());
                 Ui.Run(() =>
                 {

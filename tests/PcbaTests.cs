@@ -643,6 +643,9 @@ namespace Tests
             Assert.EndsWith("board.opj", l_strCapture.Trim());
             // the folder's parent as Directory.GetParent gives it, then the program's "\allegro" and the file found
             Assert.Contains("allegro <" + Path.GetDirectoryName(BoardFile(l_strPCB, "EnCours", "A60", "")) + @"\allegro/board.brd>", l_strLog);
+            // a board folder moved away: Capture opens nothing
+            m_Program.Sql("UPDATE PCBAssembly SET Path = @0 WHERE PCB = @1", l_strPath + "moved", l_strPCB);
+            OnPcbaTab(l_strPCB, () => Ui.Click(m_Main.m_MTabPCBA.m_GBButtonArea, "Capture..."));
         }
 
         /// <summary>Select the PCBA in the PCBA tab (any designer), run x_Act, then put the tab's filter and page back</summary>

@@ -25,7 +25,8 @@ namespace GUI
                     dt.Columns[m_astrOrderedColumn[i]].SetOrdinal(i);
                 }
 
-                dt.DefaultView.Sort = $"{m_SqlListView.SortedColumn?.Name}{(m_SqlListView.SortOrder == SortOrder.Descending ? " DESC" : " ASC")}";
+                if (m_SqlListView.SortedColumn != null)
+                    dt.DefaultView.Sort = $"{m_SqlListView.SortedColumn.Name}{(m_SqlListView.SortOrder == SortOrder.Descending ? " DESC" : " ASC")}";
 
                 return dt.DefaultView.ToTable();
             }

@@ -124,7 +124,7 @@ namespace EPDB_GalbelorPartDataBase
             InitializeComponent();
             this.Text = "GALBELORPartClient";
 
-            if (x_Params.TextBox[0].TableNameDest != "")
+            if (string.IsNullOrEmpty(x_Params.TextBox[0].TableNameDest))
                 m_strTable = x_Params.TextBox[0].TableName;
             else
                 m_strTable = x_Params.TextBox[0].TableNameDest;

@@ -256,8 +256,10 @@ namespace EPDB_GalbelorPartDataBase
             if (Utils.CheckTable(x_strTable))
             {
                 // After a relation is deleted, the viewer is rebuilt so the removed constraint no
-                // longer appears.
-                m_Main.m_FormTableViewer = new TableViewer(m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.GetInfoRelation(x_strTable), ManageDataBase.Access.Read), new ActionSQlList() { m_ActDClickSqlList = () => { ShowRelationInfos(m_Main.m_FormTableViewer.GetData("Key_name")); }, m_ActDClickShiftSqlList = () => { if (DeleteRelation(x_strTable, m_Main.m_FormTableViewer.GetData("Key_name"))) { m_Main.m_FormTableViewer?.Close(); ShowColumnRelation(x_strTable); } } });
+                // longer appears. The list's actions use this viewer, as a details window opened
+                // from it takes m_FormTableViewer.
+                TableViewer l_RelationViewer = null;
+                l_RelationViewer = m_Main.m_FormTableViewer = new TableViewer(m_Main.m_DVPELEC.SendRequest(m_Main.m_RequestCreator.GetInfoRelation(x_strTable), ManageDataBase.Access.Read), new ActionSQlList() { m_ActDClickSqlList = () => { ShowRelationInfos(l_RelationViewer.GetData("Key_name")); }, m_ActDClickShiftSqlList = () => { if (DeleteRelation(x_strTable, l_RelationViewer.GetData("Key_name"))) { l_RelationViewer.Close(); ShowColumnRelation(x_strTable); } } });
                 m_Main.m_FormTableViewer.m_strInfo = "Double click to show constraint details (do not works with primary key)\nShift click to delete a constraint";
             }
         }

@@ -118,7 +118,7 @@ namespace Tools
             List<string> lstPaths = new List<string>();
             for (int i = 0; i < dtDatasheetPath.Columns.Count; i++)
             {
-                lstPaths.Add(dtDatasheetPath.Rows[0][i].ToString());
+                lstPaths.Add(dtDatasheetPath.Rows.Count > 0 ? dtDatasheetPath.Rows[0][i].ToString() : "");
             }
             return lstPaths.ToArray();
         }
@@ -204,7 +204,7 @@ namespace Tools
             string[] Result = new string[dtData.Columns.Count];
             for (int i = 0; i < Result.Length; i++)
             {
-                Result[i] = dtData.Rows[0][x_strField[i]].ToString();
+                Result[i] = dtData.Rows.Count > 0 ? dtData.Rows[0][x_strField[i]].ToString() : "";
             }
             return Result;
         }
@@ -249,7 +249,7 @@ namespace Tools
         public string CapturePathPCBA(string x_strPCB)
         {
             string strPath = DataPCBA(x_strPCB, PCBAssembly.Path);
-            if (strPath == null || strPath == "")
+            if (strPath == null || strPath == "" || !Directory.Exists(strPath))
             {
                 return null;
             }
@@ -396,7 +396,7 @@ namespace Tools
                             Field2 = MfrName.ID } },
                     m_RequestCreator.CreateCondition(MfrPartNumber.DataTableName, MfrPartNumber.ID,x_strMfrPNID)), 
                     ManageDataBase.Access.Read);
-            return dtPartNumber.Rows.Count > 0 ? dtPartNumber.Rows[0][0].ToString() : "";
+            return dtPartNumber.Rows.Count > 0 ? dtPartNumber.Rows[0][1].ToString() : "";
         }
 
         /// <summary>
@@ -988,31 +988,6 @@ namespace Tools
                     Field2 = "PCB+(IF)BOM.Value=SC,BOM.SC_PN,BOM.Part Number" }}), 
             conditionStockPrep, m_RequestCreator.CreateGroupBy(new Association[] {
                 new Association() { TableName1 = BOMorder.DataTableName, Field1 = BOMorder.PartNumber } })), ManageDataBase.Access.Read);
-            Clipboard.SetText(m_RequestCreator.SelectInMultitable(new Table[] {
-                new Table() {
-                    TableName = BL.DataTableName,
-                    Columns = new Column[] { new Column() { Field = BL.DNNumber } } },
-                new Table() { TableName = MFGorder.DataTableName },
-                new Table() { TableName = BOMorder.DataTableName },
-                new Table() { TableName = BOM.DataTableName }},
-            m_RequestCreator.AssociationMultiTable(new Association[] {
-                new Association() {
-                    TableName1 = MFGorder.DataTableName,
-                    Field1 = MFGorder.MfgOrder,
-                    TableName2 = BL.DataTableName,
-                    Field2 = MFGorder.MfgOrder },
-                new Association() {
-                    TableName1 = BOMorder.DataTableName,
-                    Field1 = BOMorder.DNNumber,
-                    TableName2 = BL.DataTableName,
-                    Field2 = BOMorder.DNNumber },
-                new Association() {
-                    TableName1 = MFGorder.DataTableName + "+" + BOMorder.DataTableName,
-                    Field1 = MFGorder.PCBA + "+" + BOMorder.PartNumber,
-                    TableName2 = "BOM+$BOM",
-                    Field2 = "PCB+(IF)BOM.Value=SC,BOM.SC_PN,BOM.Part Number" }}), 
-            conditionStockPrep, m_RequestCreator.CreateGroupBy(new Association[] {
-                new Association() { TableName1 = BOMorder.DataTableName, Field1 = BOMorder.PartNumber } })));
             return dtResult.Rows.Count;
         }
         /// <summary>
@@ -1059,30 +1034,6 @@ namespace Tools
                     Field2 = "PCB+(IF)BOM.Value=SC,BOM.SC_PN,BOM.Part Number" }}), 
             conditionStockPrep, m_RequestCreator.CreateGroupBy(new Association[] {
                 new Association() { TableName1 = BOMorder.DataTableName, Field1 = BOMorder.PartNumber } })), ManageDataBase.Access.Read);
-            Clipboard.SetText(m_RequestCreator.SelectInMultitable(new Table[] {
-                new Table() { TableName = BL.DataTableName,
-                    Columns = new Column[] { new Column() { Field = BL.DNNumber } } },
-                new Table() { TableName = MFGorder.DataTableName },
-                new Table() { TableName = BOMorder.DataTableName },
-                new Table() { TableName = BOM.DataTableName }},
-            m_RequestCreator.AssociationMultiTable(new Association[] {
-                new Association() {
-                    TableName1 = MFGorder.DataTableName,
-                    Field1 = MFGorder.MfgOrder,
-                    TableName2 = BL.DataTableName,
-                    Field2 = MFGorder.MfgOrder },
-                new Association() {
-                    TableName1 = BOMorder.DataTableName,
-                    Field1 = BOMorder.DNNumber,
-                    TableName2 = BL.DataTableName,
-                    Field2 = BOMorder.DNNumber },
-                new Association() {
-                    TableName1 = MFGorder.DataTableName + "+" + BOMorder.DataTableName,
-                    Field1 = MFGorder.PCBA + "+" + BOMorder.PartNumber,
-                    TableName2 = "BOM+$BOM",
-                    Field2 = "PCB+(IF)BOM.Value=SC,BOM.SC_PN,BOM.Part Number" }}), 
-            conditionStockPrep, m_RequestCreator.CreateGroupBy(new Association[] {
-                new Association() { TableName1 = BOMorder.DataTableName, Field1 = BOMorder.PartNumber } })));
             return dtResult.Rows.Count;
         }
 
@@ -1382,7 +1333,7 @@ namespace Tools
             string[] arrDatasheetPath = new string[dtDatasheetPath.Columns.Count];
             for (int i = 0; i < dtDatasheetPath.Columns.Count; i++)
             {
-                arrDatasheetPath[i] = dtDatasheetPath.Rows[0][i].ToString();
+                arrDatasheetPath[i] = dtDatasheetPath.Rows.Count > 0 ? dtDatasheetPath.Rows[0][i].ToString() : "";
             }
             return arrDatasheetPath;
         }
@@ -1400,7 +1351,7 @@ namespace Tools
             string[] arrDatasheetPath = new string[dtDatasheetPath.Columns.Count];
             for (int i = 0; i < dtDatasheetPath.Columns.Count; i++)
             {
-                if (File.Exists(dtDatasheetPath.Rows[0][i].ToString()))
+                if (dtDatasheetPath.Rows.Count > 0 && File.Exists(dtDatasheetPath.Rows[0][i].ToString()))
                 {
                     arrDatasheetPath[i] = Directory.GetParent(dtDatasheetPath.Rows[0][i].ToString().TrimEnd('\\')).FullName;
                 }

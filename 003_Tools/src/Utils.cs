@@ -1351,7 +1351,7 @@ namespace Tools
             x_ConnectedDataBase.SendRequest("DROP TABLE Users", ManageDataBase.Access.ForceWrite);
             x_ConnectedDataBase.SendRequest("CREATE TABLE Users (`Username` VARCHAR(30) NOT NULL,`Password` VARCHAR(128) DEFAULT NULL,`Select` BOOLEAN NULL DEFAULT TRUE,`Update` BOOLEAN NULL DEFAULT FALSE,`Insert` BOOLEAN NULL DEFAULT FALSE,`Delete` BOOLEAN NULL DEFAULT FALSE,`Alter` BOOLEAN NULL DEFAULT FALSE,`Drop` BOOLEAN NULL DEFAULT FALSE,`ExportFile` BOOLEAN NULL DEFAULT TRUE,`AdminPanel` BOOLEAN NULL DEFAULT FALSE,`UserTools` BOOLEAN NULL DEFAULT FALSE,`TableTools` BOOLEAN NULL DEFAULT FALSE,`CryptTools` BOOLEAN NULL DEFAULT FALSE,`ExportTable` BOOLEAN NULL DEFAULT FALSE,`ImportTable` BOOLEAN NULL DEFAULT FALSE,PRIMARY KEY (Username)) ENGINE=INNODB;", ManageDataBase.Access.ForceWrite);
             x_ConnectedDataBase.SendRequest(l_SQLRequest.InsertInTable("Users", new string[] { "Username=AdminTEMP", "Password=<ADMIN_PASSWORD_HASH>",
-            "Select=1","Update=1","Insert=1","Delete=1","Alter=1","AdminPanel=1","UserTools=1","TableTools=1","CryptTools=1, ExportTable=1, ImportTable=1, Drop=1"}), ManageDataBase.Access.ForceWrite);
+            "Select=1","Update=1","Insert=1","Delete=1","Alter=1","AdminPanel=1","UserTools=1","TableTools=1","CryptTools=1", "ExportTable=1", "ImportTable=1", "Drop=1"}), ManageDataBase.Access.ForceWrite);
             // Guest receives only the column defaults: Select and ExportFile allowed, everything
             // else denied.
             x_ConnectedDataBase.SendRequest(l_SQLRequest.InsertInTable("Users", new string[] { "Username=Guest" }), ManageDataBase.Access.ForceWrite);
